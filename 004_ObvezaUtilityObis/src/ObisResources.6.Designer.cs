@@ -1,0 +1,1054 @@
+namespace Obveza.Utility.Obis {
+    internal partial class ObisResources {
+        
+        internal static string Code_1_1_4_12_0_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_0_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_0_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_0_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_0_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_0_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_1_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_1_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_1_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_1_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_1_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_1_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_2_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_2_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_2_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_2_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_2_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_2_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_3_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_3_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_3_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_3_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_3_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_3_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_4_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_4_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_4_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_4_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_4_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_4_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_5_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_5_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_5_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_5_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_5_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_5_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_6_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_6_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_6_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_6_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_6_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_6_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_7_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_7_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_7_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_7_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_7_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_7_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_8_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_8_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_8_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_8_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_8_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_8_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_9_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_9_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_9_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_9_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_12_9_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_12_9_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_0_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_0_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_0_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_0_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_0_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_0_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_1_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_1_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_1_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_1_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_1_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_1_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_2_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_2_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_2_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_2_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_2_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_2_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_3_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_3_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_3_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_3_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_3_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_3_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_4_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_4_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_4_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_4_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_4_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_4_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_5_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_5_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_5_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_5_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_5_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_5_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_6_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_6_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_6_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_6_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_6_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_6_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_7_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_7_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_7_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_7_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_7_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_7_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_8_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_8_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_8_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_8_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_8_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_8_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_9_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_9_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_9_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_9_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_2_9_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_2_9_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_0_0_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_0_0_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_0_0_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_0_0_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_0_0_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_0_0_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_0_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_0_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_0_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_0_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_0_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_0_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_1_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_1_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_1_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_1_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_1_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_1_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_2_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_2_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_2_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_2_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_2_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_2_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_3_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_3_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_3_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_3_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_3_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_3_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_4_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_4_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_4_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_4_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_4_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_4_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_5_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_5_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_5_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_5_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_5_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_5_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_6_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_6_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_6_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_6_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_6_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_6_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_7_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_7_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_7_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_7_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_7_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_7_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_8_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_8_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_8_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_8_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_8_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_8_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_9_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_9_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_9_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_9_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_29_9_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_29_9_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_0_0_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_0_0_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_0_0_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_0_0_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_0_0_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_0_0_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_0_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_0_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_0_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_0_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_0_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_0_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_1_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_1_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_1_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_1_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_1_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_1_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_2_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_2_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_2_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_2_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_2_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_2_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_3_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_3_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_3_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_3_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_3_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_3_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_4_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_4_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_4_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_4_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_4_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_4_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_5_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_5_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_5_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_5_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_5_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_5_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_6_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_6_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_6_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_6_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_6_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_6_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_7_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_7_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_7_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_7_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_7_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_7_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_8_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_8_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_8_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_8_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_8_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_8_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_9_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_9_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_9_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_9_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_8_9_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_8_9_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_9_0_0_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_9_0_0_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_9_0_0_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_9_0_0_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_9_0_0_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_9_0_0_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_9_0_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_9_0_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_9_0_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_9_0_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_9_0_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_9_0_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_9_1_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_9_1_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_9_1_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_9_1_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_9_1_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_9_1_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_9_2_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_9_2_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_9_2_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_9_2_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_9_2_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_9_2_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_9_3_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_9_3_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_9_3_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_9_3_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_9_3_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_9_3_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_9_4_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_9_4_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_9_4_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_9_4_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_1_4_9_4_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_1_4_9_4_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_0_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_0_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_0_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_0_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_0_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_0_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_1_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_1_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_1_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_1_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_1_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_1_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_2_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_2_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_2_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_2_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_2_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_2_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_3_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_3_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_3_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_3_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_3_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_3_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_4_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_4_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_4_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_4_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_4_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_4_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_5_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_5_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_5_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_5_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_5_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_5_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_6_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_6_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_6_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_6_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_6_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_6_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_7_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_7_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_7_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_7_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_7_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_7_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_8_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_8_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_8_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_8_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_8_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_8_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_9_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_9_255_Desc", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_9_255_Name {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_9_255_Name", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_128_1_29_9_255_ShortName {
+            get {
+                return ResourceManager.GetString("Code_1_128_1_29_9_255_ShortName", resourceCulture);
+            }
+        }
+        
+        internal static string Code_1_129_1_29_0_255_Desc {
+            get {
+                return ResourceManager.GetString("Code_1_129_1_29_0_255_Desc", resourceCulture);
+            }
+        }
+    }
+}
