@@ -3,17 +3,6 @@ using System.Collections.Generic;
 
 namespace Obveza.Utility.DotNet
 {
-    public interface IMovingAverage
-    {
-        float Average { get; }
-        float MovingTotal { get; }
-        float Total { get; }
-        int MovingCount { get; }
-        long TotalCount { get; }
-        void AddSample(float val);
-        void ClearSamples();
-        void InitializeSamples(float val);
-    }
     /// <summary>
     /// Time based moving average
     /// </summary>

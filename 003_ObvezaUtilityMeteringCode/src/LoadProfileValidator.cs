@@ -763,6 +763,7 @@ namespace Obveza.Utility.MeteringCode
                 newRow["TimeStamp"] = timeStamp;
                 newRow["StartTimeStamp"] = timeStamp.AddMinutes(-periodLength);
                 newRow["Value"] = value;
+                newRow["Status"] = StatusFlag.EnsureVe4Status(StatusFlag.FromChar(row.Field<string>("Status")[0])).Status.ToString();
                 dataTable.Rows.Add(newRow);
             }
             return dataTable;
@@ -802,6 +803,7 @@ namespace Obveza.Utility.MeteringCode
                     dataRow["TimeStamp"] = d;
                     dataRow["StartTimeStamp"] = d.AddMinutes(-periodLength);
                     dataRow["Value"] = 0;
+                    dataRow["Status"] = StatusFlag.VE4_MISSING.Status;
                     dataTable.Rows.Add(dataRow);
                 }
             }
@@ -932,7 +934,7 @@ namespace Obveza.Utility.MeteringCode
 
                             tmpStatus = StatusFlag.Max(StatusFlag.VE4_ALTERNATE, StatusFlag.FromChar(tmpStatus)).Status;
                             int cnt = 0;
-                            while (ts < tempTS)
+                            while (ts < tempTS && cnt + i + 1 < view.Count)
                             {
                                 // This walks forward through the view, so cnt counts the extra
                                 // rows that were merged.
@@ -941,6 +943,12 @@ namespace Obveza.Utility.MeteringCode
                                 tmpValue += Convert.ToDecimal(tmpRow["Value"]);
                                 var _k = Convert.ToString(tmpRow["Status"])[0];
                                 tmpStatus = StatusFlag.Max(StatusFlag.VE4_ALTERNATE, StatusFlag.FromChar(_k)).Status;
+                            }
+                            // The last rows all fall into a period already taken: they are dropped,
+                            // as a single last duplicate is above.
+                            if (ts < tempTS)
+                            {
+                                break;
                             }
 
                             tmpValue = calculateAverage ? tmpValue / (cnt + 1) : tmpValue;
@@ -965,9 +973,9 @@ namespace Obveza.Utility.MeteringCode
                         }
                     }
 
-                    StatusFlag StatusFlag = StatusFlag.FromChar(tmpStatus);
+                    StatusFlag statusFlag = StatusFlag.FromChar(tmpStatus);
                     // The status is passed through EnsureVe4Status before it is written.
-                    StatusFlag = StatusFlag.EnsureVe4Status(StatusFlag);
+                    statusFlag = StatusFlag.EnsureVe4Status(statusFlag);
                     DataRow newRow = newDataTable.NewRow();
 
                     if (containsStartTimeStampColumn)
@@ -976,7 +984,7 @@ namespace Obveza.Utility.MeteringCode
                     }
                     newRow["TimeStamp"] = ts;
                     newRow["Value"] = tmpValue;
-                    newRow["Status"] = StatusFlag.Status.ToString();
+                    newRow["Status"] = statusFlag.Status.ToString();
                     if (containsIdColumn)
                     {
                         newRow["ID"] = id;
