@@ -5,8 +5,17 @@ using Xunit;
 namespace Obveza.Tests
 {
     /// <summary>
+    /// Tests that capture the console run alone, as other parts print to it.
+    /// </summary>
+    [CollectionDefinition("Console", DisableParallelization = true)]
+    public class ConsoleCollection
+    {
+    }
+
+    /// <summary>
     /// 001: the installer helper, run through its entry point as the installer starts it.
     /// </summary>
+    [Collection("Console")]
     public class NsisHelperTests
     {
         private static Tuple<int, string> Run(params string[] args)
@@ -35,6 +44,26 @@ namespace Obveza.Tests
             Assert.DoesNotContain("\n", encrypted.Item2);
 
             Assert.Equal(Tuple.Create(0, "geheim 1"), Run("action=decrypt", "keyindex=3", "value=" + encrypted.Item2));
+        }
+
+        [Fact]
+        public void KeyIndexIsClampedAndKeyOverridesIt()
+        {
+            string tooLarge = Run("action=encrypt", "keyindex=99", "value=geheim").Item2;
+            Assert.Equal(Tuple.Create(0, "geheim"), Run("action=decrypt", "keyindex=10", "value=" + tooLarge));
+
+            string own = Run("/action=encrypt", "-KEY=eigener Schlüssel", "keyindex=2", "value=geheim").Item2;
+            Assert.Equal(Tuple.Create(0, "geheim"), Run("action=decrypt", "key=eigener Schlüssel", "value=" + own));
+        }
+
+        [Fact]
+        public void ErrorsExitWithOneAndTheirMessage()
+        {
+            var badIndex = Run("action=encrypt", "keyindex=drei", "value=geheim");
+            Assert.Equal(1, badIndex.Item1);
+            Assert.NotEmpty(badIndex.Item2);
+            Assert.Equal(1, Run("action=decrypt", "value=kein Base64").Item1);
+            Assert.Equal(Tuple.Create(0, ""), Run("action=zeigen", "value=geheim"));
         }
     }
 }

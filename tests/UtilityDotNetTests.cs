@@ -1,0 +1,302 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Globalization;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Resources;
+using System.Security.Authentication;
+using System.Text;
+using System.Threading;
+using Obveza.Utility.DotNet;
+using Xunit;
+
+namespace Obveza.Tests
+{
+    /// <summary>
+    /// 002: the utility library's jobs that run on this machine.
+    /// </summary>
+    public class UtilityDotNetTests
+    {
+        #region enum texts
+
+        /// <summary>
+        /// A resource class in the shape of a designer class, over fixed texts.
+        /// </summary>
+        internal class Texts
+        {
+            private class DictionaryResourceManager : ResourceManager
+            {
+                public override string GetString(string name, CultureInfo culture)
+                {
+                    var texts = new Dictionary<string, string> { { "Switch_On", "Ein" }, { "Lamp_Off", "Aus" }, { "Greeting", "{0} ist {1}" } };
+                    string text;
+                    return texts.TryGetValue(name, out text) ? text : null;
+                }
+            }
+
+            internal static ResourceManager ResourceManager { get { return new DictionaryResourceManager(); } }
+        }
+
+        [TypeConverter(typeof(EnumStringResourceConverter))]
+        [EnumStringResourceConverter(typeof(Texts))]
+        public enum Switch { On, Off }
+
+        [TypeConverter(typeof(EnumStringResourceConverter))]
+        [EnumStringResourceConverter(typeof(Texts), "Lamp")]
+        public enum LampState { On, Off }
+
+        [Fact]
+        public void EnumTextsComeFromTheNamedResourceClass()
+        {
+            Assert.Equal("Ein", EnumStringResourceConverter.GetString(Switch.On));
+            // No key: the member name.
+            Assert.Equal("Off", EnumStringResourceConverter.GetString(Switch.Off, CultureInfo.InvariantCulture));
+            // The attribute's enum name replaces the type name in the key.
+            Assert.Equal("Aus", EnumStringResourceConverter.GetString(LampState.Off));
+
+            TypeConverter converter = TypeDescriptor.GetConverter(typeof(Switch));
+            Assert.Equal("Ein", converter.ConvertToString(Switch.On));
+            Assert.Equal(Switch.On, converter.ConvertFromString("Ein"));
+            Assert.Equal(Switch.Off, converter.ConvertFromString("Off"));
+
+            // LocalizedText formats enum arguments with their texts.
+            var text = new LocalizedText(typeof(Texts), "Greeting", LampState.On, Switch.On);
+            Assert.Equal("On ist Ein", text.ToString(CultureInfo.InvariantCulture, null));
+        }
+
+        #endregion
+
+        [Fact]
+        public void ZipFileStartsEmptyAndKeepsItsChanges()
+        {
+            var zip = new BuiltInZipFile(new byte[0]);
+            Assert.Equal(0, zip.Count);
+            Assert.Null(zip["page.json"]);
+
+            zip.AddStringAsFile("{\"a\":1}", "page.json", "");
+            zip.AddStringAsFile("ä", "b.txt", "dir\\sub");
+            Assert.Throws<ArgumentException>(() => zip.AddStringAsFile("x", "page.json", ""));
+
+            var reread = new BuiltInZipFile(zip.GetBytes());
+            Assert.Equal(new[] { "page.json", "dir/sub/b.txt" }, reread.EntryFilenames);
+            Assert.Equal("{\"a\":1}", reread["page.json"].ExtractAsString());
+            Assert.Equal("ä", new StreamReader(reread.GetInputStream(reread[1])).ReadToEnd());
+
+            reread.RemoveEntry(reread["page.json"]);
+            using (var content = new MemoryStream(Encoding.UTF8.GetBytes("neu")))
+                reread.UpdateFileStream("b.txt", "dir/sub", content);
+            var last = new BuiltInZipFile(reread.GetBytes());
+            Assert.Equal(new[] { "dir/sub/b.txt" }, last.EntryFilenames);
+            Assert.Equal("neu", last[0].ExtractAsString());
+
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            try
+            {
+                last.ExtractAll(folder);
+                Assert.Equal("neu", File.ReadAllText(Path.Combine(folder, "dir", "sub", "b.txt")));
+                Assert.Throws<IOException>(() => last[0].Extract(folder, false));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void TimeZoneConversionsHandleDaylightSavingTime()
+        {
+            TimeZoneInfo berlin = TimeZoneInfo.FindSystemTimeZoneById(WindowsTimeZoneToOlsonMapper.Convert("W. Europe Standard Time"));
+            Assert.Equal("Europe/Berlin", berlin.Id);
+            Assert.Equal("W. Europe Standard Time", WindowsTimeZoneToOlsonMapper.ConvertFromOlson("Europe/Berlin"));
+            Assert.Throws<ArgumentException>(() => WindowsTimeZoneToOlsonMapper.Convert("Europe/Berlin"));
+
+            Assert.Equal(new DateTime(2024, 7, 1, 10, 0, 0), Extentions.ToUniversalTime(berlin, new DateTime(2024, 7, 1, 12, 0, 0)));
+            // 02:30 doesn't exist on the spring-forward day: taken as 03:30 summer time.
+            Assert.Equal(new DateTime(2024, 3, 31, 1, 30, 0), Extentions.ToUniversalTime(berlin, new DateTime(2024, 3, 31, 2, 30, 0)));
+            // 02:30 exists twice on the fall-back day: taken as standard time.
+            Assert.Equal(new DateTime(2024, 10, 27, 1, 30, 0), Extentions.ToUniversalTime(berlin, new DateTime(2024, 10, 27, 2, 30, 0)));
+            Assert.Equal(new DateTime(2024, 1, 1, 1, 0, 0), Extentions.FromUniversalTime(berlin, new DateTime(2024, 1, 1, 0, 0, 0)));
+        }
+
+        [Fact]
+        public void IsoWeekBelongsToTheYearOfItsThursday()
+        {
+            int isoYear;
+            Calendar calendar = CultureInfo.InvariantCulture.Calendar;
+            Assert.Equal(53, Extentions.GetIso8601WeekOfYear(calendar, new DateTime(2021, 1, 3), CalendarWeekRule.FirstDay, DayOfWeek.Sunday, out isoYear));
+            Assert.Equal(2020, isoYear);
+            Assert.Equal(1, Extentions.GetIso8601WeekOfYear(calendar, new DateTime(2024, 12, 30), CalendarWeekRule.FirstDay, DayOfWeek.Sunday, out isoYear));
+            Assert.Equal(2025, isoYear);
+            Assert.Equal(24, Extentions.GetIso8601WeekOfYear(calendar, new DateTime(2024, 6, 12), CalendarWeekRule.FirstDay, DayOfWeek.Sunday, out isoYear));
+            Assert.Equal(2024, isoYear);
+        }
+
+        public class FileMessage : LargeObjectMSMQMsg
+        {
+            public string FileName;
+        }
+
+        [Fact]
+        public void LargeMessageIsSplitIntoPartsAndJoinedAgain()
+        {
+            var message = new FileMessage { FileName = "a.bin", Data = Enumerable.Range(0, 10).Select(i => (byte)i).ToArray() };
+            FileMessage[] parts = LargeObjectMSMQMsg.CreateParts(message, 4);
+
+            Assert.Equal(new[] { 4, 4, 2 }, parts.Select(p => p.Data.Length));
+            Assert.All(parts, p => Assert.Equal(Tuple.Create(message.ID, "a.bin", 3), Tuple.Create(p.ID, p.FileName, p.NumDataParts)));
+            Assert.Equal(new[] { 1, 2, 3 }, parts.Select(p => p.DataPartIndex));
+
+            Assert.Null(LargeObjectMSMQMsg.AddReceivedPartMsg(parts[2], TimeSpan.FromMinutes(1)));
+            Assert.Null(LargeObjectMSMQMsg.AddReceivedPartMsg(parts[0], TimeSpan.FromMinutes(1)));
+            Assert.Equal(67, LargeObjectMSMQMsg.GetReceivedCacheInfo(parts[1]).PercentDone);
+            FileMessage joined = LargeObjectMSMQMsg.AddReceivedPartMsg(parts[1], TimeSpan.FromMinutes(1));
+            Assert.Equal(message.Data, joined.Data);
+            Assert.Equal("a.bin", joined.FileName);
+        }
+
+        [Fact]
+        public void TextFileIsLocalizedFromTheResxBesideIt()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
+            Directory.CreateDirectory(folder);
+            try
+            {
+                File.WriteAllText(Path.Combine(folder, "page.html"), "<p><%Gruss%>, <%Name%></p>");
+                using (var writer = new ResXResourceWriter(Path.Combine(folder, "page.resx")))
+                    writer.AddResource("Gruss", "Hallo");
+
+                TextLocalisator.CompileAllResourceFiles(folder);
+                var localisator = new TextLocalisator(CultureInfo.InvariantCulture);
+                string text = localisator.LocalizeFile(Path.Combine(folder, "page.html"), true);
+                Assert.Equal("<p>Hallo, Welt</p>", localisator.ReplaceText(text, "Name", "Welt"));
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void FifoLogbookKeepsTheNewestEntriesAcrossAReload()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "log.xml");
+            var logbook = new XmlFifoLogbook(file, 5);
+            DateTime start = DateTime.UtcNow.AddHours(-1);
+            for (int i = 0; i < 6; i++)
+                logbook.AddLog(new XmlFifoLogBookLogItem { Time = start.AddMinutes(i), Title = "T" + i, Text = "Eintrag " + i });
+
+            // The sixth entry passes the limit of 5: the log is cut to the newest 4.
+            Assert.Equal(new[] { "T5", "T4", "T3", "T2" }, logbook.Items.Select(item => item.Title));
+            Assert.Equal(new[] { "T5", "T4", "T3", "T2" }, new XmlFifoLogbook(file, 5).Items.Select(item => item.Title));
+
+            logbook.DeleteLogfile();
+            Assert.Empty(new XmlFifoLogbook(file, 5).Items);
+            Directory.Delete(Path.GetDirectoryName(file), true);
+        }
+
+        [Fact]
+        public void MovingAverageDropsSamplesOutsideItsWindow()
+        {
+            using (var average = new TimeMovingAverage(TimeSpan.FromMilliseconds(600), TimeSpan.FromMilliseconds(50)))
+            {
+                average.AddSample(2);
+                average.AddSample(4);
+                // A sample counts once the next part interval has begun.
+                Assert.True(SpinWait.SpinUntil(() => average.MovingCount == 2, 2000));
+                Assert.Equal(3, average.Average);
+                Assert.Equal(6, average.MovingTotal);
+                Assert.True(SpinWait.SpinUntil(() => average.MovingCount == 0, 3000));
+                Assert.Equal(2, average.TotalCount);
+            }
+        }
+
+        [Fact]
+        public void WorkerStopsOnRequestAndListReportsChanges()
+        {
+            var started = new ManualResetEventSlim();
+            bool sawStopRequest = false;
+            var worker = new WorkerThread();
+            worker.Start(() =>
+            {
+                started.Set();
+                sawStopRequest = worker.WaitForStopRequest(5000);
+                worker.SignalStopped();
+            });
+            Assert.True(started.Wait(5000));
+            Assert.True(worker.IsRunning);
+            worker.Stop(5000);
+            Assert.True(sawStopRequest);
+            Assert.False(worker.IsRunning);
+
+            var list = new LockedList<int>();
+            int events = 0;
+            list.OnListChanged += changed => events++;
+            Assert.False(list.ListChanged(false));
+            list.Add(1);
+            list.AddRange(new[] { 2, 3 });
+            list.RemoveAll(i => i > 1);
+            Assert.Equal(new[] { 1 }, list);
+            Assert.Equal(3, events);
+            Assert.True(list.ListChanged(true));
+            Assert.False(list.ListChanged(false));
+        }
+
+        [Fact]
+        public void SmallHelpersKeepHistoryAndPrintBytes()
+        {
+            var bits = new StatisticBits(3);
+            bits.Reset();
+            foreach (bool b in new[] { true, false, true, true })
+                bits.Set(b);
+            Assert.Equal(new[] { true, true, false }, bits.Bits());
+            Assert.Equal(2, bits.SetCount);
+
+            Assert.Equal("[0A FF]", BytearrayToString.ToString(new byte[] { 0x0A, 0xFF }));
+            Assert.Equal("[FF]", BytearrayToString.ToString(new byte[] { 0x0A, 0xFF, 0x01 }, 1, 1));
+            Assert.Equal("[]", BytearrayToString.ToString(null));
+        }
+
+        [Fact]
+        public void SmtpTestLogsInAndRejectsAWrongPassword()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var server = new Thread(() =>
+            {
+                // A mail server that greets, accepts HELO and accepts the login user/geheim.
+                for (int session = 0; session < 2; session++)
+                {
+                    using (TcpClient client = listener.AcceptTcpClient())
+                    using (var reader = new StreamReader(client.GetStream()))
+                    using (var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
+                    {
+                        writer.WriteLine("220 ready");
+                        reader.ReadLine();
+                        writer.WriteLine("250 hello");
+                        reader.ReadLine();
+                        writer.WriteLine("334 VXNlcm5hbWU6");
+                        string user = Encoding.UTF8.GetString(Convert.FromBase64String(reader.ReadLine()));
+                        writer.WriteLine("334 UGFzc3dvcmQ6");
+                        string password = Encoding.UTF8.GetString(Convert.FromBase64String(reader.ReadLine()));
+                        writer.WriteLine(user == "user" && password == "geheim" ? "235 ok" : "535 denied");
+                    }
+                }
+            });
+            server.IsBackground = true;
+            server.Start();
+            try
+            {
+                int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+                SmtpConnectionTest.Test("127.0.0.1", port, false, "user", "geheim");
+                Assert.Throws<AuthenticationException>(() => SmtpConnectionTest.Test("127.0.0.1", port, false, "user", "falsch"));
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+    }
+}
