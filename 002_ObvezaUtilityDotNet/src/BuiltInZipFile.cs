@@ -95,7 +95,7 @@ namespace Obveza.Utility.DotNet
                 foreach (BuiltInZipEntry entry in entries)
                 {
                     using (Stream es = archive.CreateEntry(entry.FullName).Open())
-                        es.Write(entry.ExtractBytes(), 0, (int)entry.Length);
+                        entry.Extract(es);
                 }
             }
         }
