@@ -25,5 +25,7 @@ namespace Obveza.Utility.Obis
 		Sum = 4,
 
 		Latest = 5,
+
+		Undefined = 6,
 	}
 }

@@ -605,7 +605,7 @@ namespace Obveza.Utility.Obis
         }
 
         /// <summary>
-        /// Blocks system rules unless forced, but the database call always receives false.
+        /// Blocks system rules unless forced.
         /// </summary>
         public bool Save(bool forceUpdate)
         {
@@ -614,7 +614,7 @@ namespace Obveza.Utility.Obis
                 throw new Exception(Properties.Resources.The_transformation_is_a_system_object_and_cannot_be_changed_);
             }
 
-            return Database.SaveTransformation(this, false);
+            return Database.SaveTransformation(this, forceUpdate);
         }
     }
 }

@@ -146,6 +146,13 @@ public sealed class ObisCode : IOverwriteable<ObisCode>
 			{
 				ParseCode(value, out var format, out var group_a, out var group_b, out var group_c,
 					out var group_d, out var group_e, out var group_f);
+				this.Format = format;
+				this.GroupA = group_a;
+				this.GroupB = group_b;
+				this.GroupC = group_c;
+				this.GroupD = group_d;
+				this.GroupE = group_e;
+				this.GroupF = group_f;
 			}
 		}
 	}
@@ -542,7 +549,7 @@ public sealed class ObisCode : IOverwriteable<ObisCode>
 
 	public override int GetHashCode()
 	{
-		return base.GetHashCode();
+		return ToString("F").GetHashCode() ^ (int)Format;
 	}
 
 	public string GetName(CultureInfo ci, string notFoundText = "?")

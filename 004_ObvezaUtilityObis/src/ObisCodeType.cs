@@ -24,9 +24,15 @@ namespace Obveza.Utility.Obis
 
 		SwitchAction = 7,
 
+		ManufacturerSpecific1 = 8,
+
+		ManufacturerSpecific2 = 9,
+
+		Average = 10,
+
 		/// <summary>
 		/// Values from 128 upward follow the same numbering as B 128 and B 129 in CodeConstants;
-		/// the gaps at 8 to 127 and 135 to 140 are unassigned.
+		/// the gaps at 11 to 127 and 135 to 140 are unassigned.
 		/// </summary>
 		Savings = 128,
 

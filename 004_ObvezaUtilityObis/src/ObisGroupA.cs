@@ -34,6 +34,16 @@ namespace Obveza.Utility.Obis
 
 		Nitrogen,
 
-		KeyFigures = 20
+		KeyFigures = 20,
+
+		MbusMeter,
+
+		SlaveMbus1,
+
+		TotalConsumption,
+
+		UTM,
+
+		Other
 	}
 }

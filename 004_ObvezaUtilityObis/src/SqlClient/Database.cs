@@ -495,7 +495,7 @@ namespace Obveza.Utility.Obis.SqlClient
                         var occs2 = new List<ObisCodeCulture>();
                         foreach (var occ in oc.Cultures)
                         {
-                            var ci = new CultureInfo(occ.Name);
+                            var ci = new CultureInfo(occ.Culture);
                             oc.CurrentCulture = ci;
                             var strType = EnumStringResourceConverter.GetString(standardCode, ci);
                             // Each derived name is the base text followed by the localized type
@@ -505,7 +505,7 @@ namespace Obveza.Utility.Obis.SqlClient
                             var desc = $"{oc.Description} [{strType}]";
                             var occ2 = new ObisCodeCulture
                                            {
-                                               Culture = occ.Name,
+                                               Culture = occ.Culture,
                                                ShortName = shortName,
                                                Name = name,
                                                Description = desc,

@@ -143,7 +143,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
                 if (value != null)
                 {
                     if (value.ObisGroupA != this.obisGroupA &&
-                        value.ObisGroupA != Obveza.Utility.Obis.ObisGroupA.NotDefined)
+                        value.ObisGroupA != Obveza.Utility.Obis.ObisGroupA.AbstractObject)
                     {
                         throw new ArgumentException(String.Format(Resources.InvalidObisId_Pattern, this.Name, this.Guid, value.Name, value.Guid), "value");
                     }
@@ -167,7 +167,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
                 if (value != null)
                 {
                     if (value.ObisGroupA != this.obisGroupA &&
-                        value.ObisGroupA != Obveza.Utility.Obis.ObisGroupA.NotDefined)
+                        value.ObisGroupA != Obveza.Utility.Obis.ObisGroupA.AbstractObject)
                     {
                         throw new ArgumentException(String.Format(Resources.InvalidObisId_Pattern, this.Name, this.Guid, value.Name, value.Guid), "value");
                     }
@@ -191,7 +191,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
                 if (value != null)
                 {
                     if (value.ObisGroupA != this.obisGroupA &&
-                        value.ObisGroupA != Obveza.Utility.Obis.ObisGroupA.NotDefined)
+                        value.ObisGroupA != Obveza.Utility.Obis.ObisGroupA.AbstractObject)
                     {
                         throw new ArgumentException(String.Format(Resources.InvalidObisId_Pattern, this.Name, this.Guid, value.Name, value.Guid), "value");
                     }
@@ -215,7 +215,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
                 if (value != null)
                 {
                     if (value.ObisGroupA != this.obisGroupA &&
-                        value.ObisGroupA != Obveza.Utility.Obis.ObisGroupA.NotDefined)
+                        value.ObisGroupA != Obveza.Utility.Obis.ObisGroupA.AbstractObject)
                     {
                         throw new ArgumentException(String.Format(Resources.InvalidObisId_Pattern, this.Name, this.Guid, value.Name, value.Guid), "value");
                     }
@@ -239,7 +239,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
                 if (value != null)
                 {
                     if (value.ObisGroupA != this.obisGroupA &&
-                        value.ObisGroupA != Obveza.Utility.Obis.ObisGroupA.NotDefined)
+                        value.ObisGroupA != Obveza.Utility.Obis.ObisGroupA.AbstractObject)
                     {
                         throw new ArgumentException(String.Format(Resources.InvalidObisId_Pattern, this.Name, this.Guid, value.Name, value.Guid), "value");
                     }
@@ -263,7 +263,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
                 if (value != null)
                 {
                     if (value.ObisGroupA != this.obisGroupA &&
-                        value.ObisGroupA != Obveza.Utility.Obis.ObisGroupA.NotDefined)
+                        value.ObisGroupA != Obveza.Utility.Obis.ObisGroupA.AbstractObject)
                     {
                         throw new ArgumentException(String.Format(Resources.InvalidObisId_Pattern, this.Name, this.Guid, value.Name, value.Guid), "value");
                     }

@@ -37,7 +37,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
             // When the format enum fails to load, the code is found again from the raw "Code"
             // member. This fails if the text has no such entry or if the value contains a comma,
             // because the text is split on commas.
-            if (pip.TargetObis.Format == ObisCodeFormat.UNDEFINED)
+            if (pip.TargetObis.Format == ObisCodeFormat.Invalid)
             {
                 // Hier muss ein Fehler passiert sein,
                 // weil die Enum ObisCodeFormat nicht deserialisiert werden konnte,

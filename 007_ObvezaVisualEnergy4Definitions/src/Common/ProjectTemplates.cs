@@ -208,7 +208,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
             strom.Name = "Strom";
             // The plan is tagged with the electricity OBIS group A, which applies to all boards
             // added below.
-            strom.ObisGroupA = ObisGroupA.Strom;
+            strom.ObisGroupA = ObisGroupA.Electricity;
             foreach (DistributingPlant distributingPlant in CreateDistributingPlants_Simple())
             {
                 strom.AddDistributingPlant(distributingPlant);
@@ -312,7 +312,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
             location.Name = "Singen";
             DistributionPlan strom = new DistributionPlan();
             strom.Name = "Strom";
-            strom.ObisGroupA = ObisGroupA.Strom;
+            strom.ObisGroupA = ObisGroupA.Electricity;
             // The boards are added to the plan in the order the builder returns them: each switch
             // house is followed by its three stations.
             foreach (DistributingPlant distributingPlant in CreateNorvivioSingenDistributingPlants())

@@ -353,7 +353,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
         /// <summary>
         /// Die OBIS-A Gruppe.
         /// </summary>
-        ObisGroupA obisGroupA = ObisGroupA.ELECTRICITY;
+        ObisGroupA obisGroupA = ObisGroupA.Electricity;
         public ObisGroupA ObisGroupA
         {
             get

@@ -124,18 +124,18 @@ namespace Obveza.VisualEnergy4.Definitions.Data
                 decimal value;
                 switch (aggregateFunction)
                 {
-                    case AggregateFunction.Maximum:
+                    case AggregateFunction.Max:
                         value = group.Max(x => x.Value);
                         break;
-                    case AggregateFunction.Minimum:
+                    case AggregateFunction.Min:
                         value = group.Min(x => x.Value);
                         break;
-                    case AggregateFunction.Average:
+                    case AggregateFunction.Avg:
                         // Plain mean over the readings present, e.g. 10, 20 and 30 give 20,
                         // however many readings the period should have.
                         value = group.Sum(x => x.Value) / count;
                         break;
-                    case AggregateFunction.LastRead:
+                    case AggregateFunction.Latest:
                         // The last reading is the one whose TimeStamp equals the group's latest
                         // TimeStamp; with several at that instant, the first one in table order
                         // wins.
@@ -181,7 +181,7 @@ namespace Obveza.VisualEnergy4.Definitions.Data
                 throw new ArgumentNullException("dataTable", "The argument 'dataTable' may not be null!");
             // Only Minimum and Maximum are accepted; the reading found is returned together with
             // its own window.
-            if (aggregateFunction != AggregateFunction.Minimum && aggregateFunction != AggregateFunction.Maximum)
+            if (aggregateFunction != AggregateFunction.Min && aggregateFunction != AggregateFunction.Max)
                 throw new ArgumentOutOfRangeException("aggregateFunction", aggregateFunction, "The value of the argument 'aggregateFunction' is not valid for this operation!");
             string keyFormat;
             switch (aggregationInterval)
@@ -252,7 +252,7 @@ namespace Obveza.VisualEnergy4.Definitions.Data
             foreach (var group in rawValues.GroupBy(x => x.Key))
             {
                 var count = group.Count();
-                var extremeValue = aggregateFunction == AggregateFunction.Minimum ? group.Min(x => x.Value) : group.Max(x => x.Value);
+                var extremeValue = aggregateFunction == AggregateFunction.Min ? group.Min(x => x.Value) : group.Max(x => x.Value);
                 // With ties, the reading that comes first in table order is taken.
                 RawValue raw = group.FirstOrDefault(x => x.Value.Equals(extremeValue));
                 // As in the aggregate, the status is the highest status of the whole group and not

@@ -306,10 +306,10 @@ namespace Obveza.VisualEnergy4.Definitions.Data
             Transformation tf1 = null;
             // Absolute and load-profile codes each look for a different kind of transformation. A
             // code of neither type gets no alternate values.
-            if (obisCode.IsOfType(ObisCodeType.Absolute))
-                tf1 = Transformation.Find(obisCode.Code, TransformationType.AbsoluteToLoadProfile);
+            if (obisCode.IsOfType(ObisCodeType.EnergyCounter))
+                tf1 = Transformation.Find(obisCode.Code, TransformationType.EnergyCounterToLoadProfile);
             else if (obisCode.IsOfType(ObisCodeType.LoadProfile))
-                tf1 = Transformation.Find(obisCode.Code, TransformationType.LoadProfileToMaximum);
+                tf1 = Transformation.Find(obisCode.Code, TransformationType.LoadProfileToCumulatedPeriodMax);
 
             if (tf1 != null)
             {
@@ -324,7 +324,7 @@ namespace Obveza.VisualEnergy4.Definitions.Data
             }
 
             // 2. Fall, Gasmengenumwerter
-            var tf2 = Transformation.Find(obisCode.Code, TransformationType.LoadProfileToCumulated);
+            var tf2 = Transformation.Find(obisCode.Code, TransformationType.LoadProfileToCumulatedDayMax);
 
             if (tf2 != null)
             {

@@ -884,19 +884,19 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.MainWorkItem
         Country country = new Country (name, name);
         // Clear first, so that only the defaults below remain. Add throws if a key is already
         // present, so this keeps the Add calls from clashing with entries the constructor may have
-        // set. Current and Summary default to 15; every other group defaults to 60.
+        // set. Electricity and Oil default to 15; every other group defaults to 60.
         country.PeriodLengths.Clear ();
-        country.PeriodLengths.Add (ObisGroupA.Current, 15);
-        country.PeriodLengths.Add (ObisGroupA.Summary, 15);
-        country.PeriodLengths.Add (ObisGroupA.ThermalEnergy, 60);
+        country.PeriodLengths.Add (ObisGroupA.Electricity, 15);
+        country.PeriodLengths.Add (ObisGroupA.Oil, 15);
+        country.PeriodLengths.Add (ObisGroupA.HeatCost, 60);
         country.PeriodLengths.Add (ObisGroupA.Gas, 60);
-        country.PeriodLengths.Add (ObisGroupA.HotwaterCold, 60);
-        country.PeriodLengths.Add (ObisGroupA.Water, 60);
+        country.PeriodLengths.Add (ObisGroupA.HotWater, 60);
+        country.PeriodLengths.Add (ObisGroupA.ColdWater, 60);
         country.PeriodLengths.Add (ObisGroupA.Heat, 60);
         country.PeriodLengths.Add (ObisGroupA.Cooling, 60);
-        country.PeriodLengths.Add (ObisGroupA.AbstractObjects, 60);
-        country.PeriodLengths.Add (ObisGroupA.Sub1, 60);
-        country.PeriodLengths.Add (ObisGroupA.Sub2, 60);
+        country.PeriodLengths.Add (ObisGroupA.AbstractObject, 60);
+        country.PeriodLengths.Add (ObisGroupA.AirPressure, 60);
+        country.PeriodLengths.Add (ObisGroupA.Nitrogen, 60);
 
         symbolLibService.UpdateCountry (country);
 

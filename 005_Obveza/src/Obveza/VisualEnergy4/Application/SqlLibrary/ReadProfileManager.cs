@@ -280,7 +280,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                                 dt.TableName = dataTableName;
 
                                 // The StartTimeStamp column is set to TimeStamp less the period length.
-                                if (obisCode.IsOfType(ObisCodeType.Block) || obisCode.IsOfType(ObisCodeType.Sum))
+                                if (obisCode.IsOfType(ObisCodeType.LoadProfile) || obisCode.IsOfType(ObisCodeType.EnergyFeed))
                                 {
                                     foreach (DataRow dr in dt.Rows)
                                     {
@@ -393,7 +393,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                                 dt.TableName = dataTableName;
 
                                 // The StartTimeStamp column is set to TimeStamp less the period length.
-                                if (obisCode.IsOfType(ObisCodeType.Block) || obisCode.IsOfType(ObisCodeType.Sum))
+                                if (obisCode.IsOfType(ObisCodeType.LoadProfile) || obisCode.IsOfType(ObisCodeType.EnergyFeed))
                                 {
                                     foreach (DataRow dr in dt.Rows)
                                     {
@@ -2285,7 +2285,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                     //we take the newly parsed values start time for deleting the old values - 
                     //regardless of whether it has moved into the future or the past
-                    if (currentFirstTimestampRaw != null && !DBNull.Value.Equals(currentFirstTimestampRaw) && !obisCode.IsOfType(ObisCodeType.Block))
+                    if (currentFirstTimestampRaw != null && !DBNull.Value.Equals(currentFirstTimestampRaw) && !obisCode.IsOfType(ObisCodeType.LoadProfile))
                     {
                         DateTime currentFirstTimestamp = (DateTime)currentFirstTimestampRaw;
                         firstTimestamp = (currentFirstTimestamp < firstTimestamp) ? currentFirstTimestamp.AddSeconds(1) : firstTimestamp;
@@ -2483,8 +2483,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             rowElement.Attributes.SetNamedItem(rowAttribute);
 
             //only include start if we are capable of rendering this as useful
-            if (!obisCode.IsOfType(ObisCodeType.Block)
-                    && !obisCode.IsOfType(ObisCodeType.Sum)
+            if (!obisCode.IsOfType(ObisCodeType.LoadProfile)
+                    && !obisCode.IsOfType(ObisCodeType.EnergyFeed)
                     && !row.IsNull("StartTimeStamp"))
             {
                 DateTime startTimeStamp = (DateTime)row["StartTimeStamp"];
@@ -3034,7 +3034,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     // period from the end, and point codes get a zero-length interval.
                     if (dr.IsNull("StartTimeStamp"))
                     {
-                        if (obisCode.IsOfType(ObisCodeType.Block) || obisCode.IsOfType(ObisCodeType.Sum) || obisCode.IsOfType(ObisCodeType.Average))
+                        if (obisCode.IsOfType(ObisCodeType.LoadProfile) || obisCode.IsOfType(ObisCodeType.EnergyFeed) || obisCode.IsOfType(ObisCodeType.Average))
                             startUtc = startUtc.AddMinutes(-periodLength);
                     }
                     else

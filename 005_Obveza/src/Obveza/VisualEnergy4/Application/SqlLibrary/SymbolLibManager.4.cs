@@ -79,7 +79,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary {
       // Each period length is unboxed straight to byte, so the column must arrive as a tinyint. A
       // NULL or any wider integer type throws InvalidCastException, which the public caller logs
       // and rethrows.
-      country.PeriodLengths.Add(ObisGroupA.AbstractMedium, (byte)dataReader["PeriodLengthAbstract"]);
+      country.PeriodLengths.Add(ObisGroupA.AbstractObject, (byte)dataReader["PeriodLengthAbstract"]);
       country.PeriodLengths.Add(ObisGroupA.ColdWater, (byte)dataReader["PeriodLengthColdWater"]);
       country.PeriodLengths.Add(ObisGroupA.Cooling, (byte)dataReader["PeriodLengthCooling"]);
       country.PeriodLengths.Add(ObisGroupA.Electricity, (byte)dataReader["PeriodLengthElectricity"]);

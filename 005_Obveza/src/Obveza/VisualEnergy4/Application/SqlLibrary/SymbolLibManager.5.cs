@@ -358,15 +358,15 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     // PeriodLengths must hold an entry for each of these eleven media, because
                     // each one is read by key. Each value is sent as a single byte, so it has to
                     // fit the range 0 to 255.
-                    db.AddInParameter(cmd, "PeriodLengthAbstract", DbType.Byte, country.PeriodLengths[Mediums.AbstractGroup]);
+                    db.AddInParameter(cmd, "PeriodLengthAbstract", DbType.Byte, country.PeriodLengths[Mediums.AbstractObject]);
                     db.AddInParameter(cmd, "PeriodLengthColdWater", DbType.Byte, country.PeriodLengths[Mediums.ColdWater]);
                     db.AddInParameter(cmd, "PeriodLengthCooling", DbType.Byte, country.PeriodLengths[Mediums.Cooling]);
                     db.AddInParameter(cmd, "PeriodLengthElectricity", DbType.Byte, country.PeriodLengths[Mediums.Electricity]);
                     db.AddInParameter(cmd, "PeriodLengthGas", DbType.Byte, country.PeriodLengths[Mediums.Gas]);
                     db.AddInParameter(cmd, "PeriodLengthHeat", DbType.Byte, country.PeriodLengths[Mediums.Heat]);
-                    db.AddInParameter(cmd, "PeriodLengthHeatCost", DbType.Byte, country.PeriodLengths[Mediums.HeatCostAlloctor]);
+                    db.AddInParameter(cmd, "PeriodLengthHeatCost", DbType.Byte, country.PeriodLengths[Mediums.HeatCost]);
                     db.AddInParameter(cmd, "PeriodLengthHotWater", DbType.Byte, country.PeriodLengths[Mediums.HotWater]);
-                    db.AddInParameter(cmd, "PeriodLengthOil", DbType.Byte, country.PeriodLengths[Mediums.OilEom]);
+                    db.AddInParameter(cmd, "PeriodLengthOil", DbType.Byte, country.PeriodLengths[Mediums.Oil]);
                     db.AddInParameter(cmd, "PeriodLengthAirPressure", DbType.Byte, country.PeriodLengths[Mediums.AirPressure]);
                     db.AddInParameter(cmd, "PeriodLengthNitrogen", DbType.Byte, country.PeriodLengths[Mediums.Nitrogen]);
                     db.AddInParameter(cmd, "RegExMeteringPointID", DbType.String, country.RegExMeteringPointID);
