@@ -858,8 +858,10 @@ namespace Obveza.VisualEnergy4.Deployment
                         serviceElement = new ServiceElement() { Name = serviceName, BehaviorConfiguration = behaviorName };
                         servicesSection.Services.Add(serviceElement);
 
-                        ServiceEndpointElement endpoint = new ServiceEndpointElement(new Uri("net.tcp://LOCALHOST:9022/M2MManagement"), "Obveza.EbusMaster.M2M.Management.IM2MWcfService")
+                        ServiceEndpointElement endpoint = new ServiceEndpointElement()
                         {
+                            Address = new Uri("net.tcp://LOCALHOST:9022/M2MManagement"),
+                            Contract = "Obveza.EbusMaster.M2M.Management.IM2MWcfService",
                             Name = endPointName,
                             Binding = "netTcpBinding",
                             BindingConfiguration = netTcpBindingName
@@ -911,8 +913,10 @@ namespace Obveza.VisualEnergy4.Deployment
                     {
                         context.LogMessage("       CHANGE: creating channel endpoint element '" + channelName + "'");
 
-                        conCe = new ChannelEndpointElement(new EndpointAddress("net.tcp://LOCALHOST:9022/M2MManagement"), "Obveza.EbusMaster.M2M.Management.IM2MWcfService")
+                        conCe = new ChannelEndpointElement()
                         {
+                            Address = new Uri("net.tcp://LOCALHOST:9022/M2MManagement"),
+                            Contract = "Obveza.EbusMaster.M2M.Management.IM2MWcfService",
                             Name = channelName,
                             Binding = "netTcpBinding",
                             BindingConfiguration = netTcpBindingName

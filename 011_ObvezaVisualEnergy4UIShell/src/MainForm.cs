@@ -15,7 +15,6 @@ using Obveza.Utility.DotNet;
 using Obveza.VisualEnergy4.Definitions;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.Definitions.Remoting;
-using Obveza.VisualEnergy4.Deployment.Actions;
 using Obveza.VisualEnergy4.Application.SqlManagement;
 using Obveza.VisualEnergy4.Definitions.Security;
 using Obveza.VisualEnergy4.UI.Services;
