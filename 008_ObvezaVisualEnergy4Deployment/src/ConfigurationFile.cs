@@ -243,6 +243,7 @@ namespace Obveza.VisualEnergy4.Deployment
                 {
                     // not found - create it
                     machineKeyElement = new MachineKeySection();
+                    c.GetSectionGroup("system.web").Sections.Add("machineKey", machineKeyElement);
                 }
 
                 machineKeyElement.Validation = MachineKeyValidation.SHA1;
@@ -320,6 +321,7 @@ namespace Obveza.VisualEnergy4.Deployment
                 {
                     // not found - create it
                     authenticationElement = new AuthenticationSection();
+                    c.GetSectionGroup("system.web").Sections.Add("authentication", authenticationElement);
                 }
 
                 authenticationElement.Mode = System.Web.Configuration.AuthenticationMode.Forms;
@@ -515,7 +517,7 @@ namespace Obveza.VisualEnergy4.Deployment
                 context.LogMessage("    Virtual Directory  = " + virtualDirectory);
 
                 string upperCaseStr = "." + virtualDirectory?.ToUpper();
-                string lowerCaseStr = "_" + virtualDirectory?.ToUpper();
+                string lowerCaseStr = "_" + virtualDirectory?.ToLower();
 
                 if (string.IsNullOrEmpty(virtualDirectory) || virtualDirectory.ToLower().Equals("ve4web") || virtualDirectory.ToLower().Equals("obveza"))
                 {
@@ -757,9 +759,10 @@ namespace Obveza.VisualEnergy4.Deployment
                     context.LogMessage("       CHANGE: creating section 'system.web.extensions'");
 
                     jsonSer = new ScriptingJsonSerializationSection();
-                    c.Sections.Add("system.web.extensions/scripting/webServices/jsonSerialization", jsonSer);
-                    jsonSer.MaxJsonLength = 4194304;
+                    c.GetSectionGroup("system.web.extensions/scripting/webServices").Sections.Add("jsonSerialization", jsonSer);
                 }
+
+                jsonSer.MaxJsonLength = 4194304;
             }
             catch (Exception ex)
             {
@@ -1394,15 +1397,15 @@ namespace Obveza.VisualEnergy4.Deployment
                     System.Diagnostics.EventLog.WriteEntry(className, errorMessage);
                 }
 
-                ServiceElement authorizationService = servicesSection.Services["AuthorizationService"];
-                if (!authorizationService.Endpoints.Cast<ServiceEndpointElement>().Any(x => x.BindingConfiguration == "HTTP_AuthorizationService"))
+                ServiceElement authorizationService = servicesSection.Services.ContainsKey("AuthorizationService") ? servicesSection.Services["AuthorizationService"] : null;
+                if (authorizationService != null && !authorizationService.Endpoints.Cast<ServiceEndpointElement>().Any(x => x.BindingConfiguration == "HTTP_AuthorizationService"))
                 {
                     authorizationService.Endpoints.Add(new ServiceEndpointElement() { Address = new Uri("", UriKind.Relative), Binding = "basicHttpBinding", BindingConfiguration = "HTTP_AuthorizationService", Contract = "IAuthorizationService" });
                     context.LogMessage("        ADD: Endpoint 'HTTP_AuthorizationService'");
                 }
 
-                ServiceElement service = servicesSection.Services["EbmConfigWeb.MemberPages.Service"];
-                if (!service.Endpoints.Cast<ServiceEndpointElement>().Any(x => x.BindingConfiguration == "HTTP_WebService"))
+                ServiceElement service = servicesSection.Services.ContainsKey("EbmConfigWeb.MemberPages.Service") ? servicesSection.Services["EbmConfigWeb.MemberPages.Service"] : null;
+                if (service != null && !service.Endpoints.Cast<ServiceEndpointElement>().Any(x => x.BindingConfiguration == "HTTP_WebService"))
                 {
                     service.Endpoints.Add(new ServiceEndpointElement() { BehaviorConfiguration = "EbmConfigWeb.MemberPages.ServiceAspNetAjaxBehavior", Address = new Uri("", UriKind.Relative), Binding = "webHttpBinding", BindingConfiguration = "HTTP_WebService", Contract = "EbmConfigWeb.MemberPages.Service" });
                     context.LogMessage("        ADD: Endpoint 'HTTP_WebService'");
@@ -1440,16 +1443,16 @@ namespace Obveza.VisualEnergy4.Deployment
                     System.Diagnostics.EventLog.WriteEntry(className, errorMessage);
                 }
 
-                ServiceElement authorizationService = servicesSection.Services["AuthorizationService"];
-                ServiceEndpointElement webHttpBinding = authorizationService.Endpoints.Cast<ServiceEndpointElement>().FirstOrDefault(x => x.BindingConfiguration == "HTTP_AuthorizationService");
+                ServiceElement authorizationService = servicesSection.Services.ContainsKey("AuthorizationService") ? servicesSection.Services["AuthorizationService"] : null;
+                ServiceEndpointElement webHttpBinding = authorizationService?.Endpoints.Cast<ServiceEndpointElement>().FirstOrDefault(x => x.BindingConfiguration == "HTTP_AuthorizationService");
                 if (webHttpBinding != null)
                 {
                     authorizationService.Endpoints.Remove(webHttpBinding);
                     context.LogMessage("        REMOVE: Endpoint 'HTTP_AuthorizationService'");
                 }
 
-                ServiceElement service = servicesSection.Services["EbmConfigWeb.MemberPages.Service"];
-                webHttpBinding = service.Endpoints.Cast<ServiceEndpointElement>().FirstOrDefault(x => x.BindingConfiguration == "HTTP_WebService");
+                ServiceElement service = servicesSection.Services.ContainsKey("EbmConfigWeb.MemberPages.Service") ? servicesSection.Services["EbmConfigWeb.MemberPages.Service"] : null;
+                webHttpBinding = service?.Endpoints.Cast<ServiceEndpointElement>().FirstOrDefault(x => x.BindingConfiguration == "HTTP_WebService");
                 if (webHttpBinding != null)
                 {
                     service.Endpoints.Remove(webHttpBinding);
@@ -1488,15 +1491,15 @@ namespace Obveza.VisualEnergy4.Deployment
                     System.Diagnostics.EventLog.WriteEntry(className, errorMessage);
                 }
 
-                ServiceElement authorizationService = servicesSection.Services["AuthorizationService"];
-                if (!authorizationService.Endpoints.Cast<ServiceEndpointElement>().Any(x => x.BindingConfiguration == "HTTPS_AuthorizationService"))
+                ServiceElement authorizationService = servicesSection.Services.ContainsKey("AuthorizationService") ? servicesSection.Services["AuthorizationService"] : null;
+                if (authorizationService != null && !authorizationService.Endpoints.Cast<ServiceEndpointElement>().Any(x => x.BindingConfiguration == "HTTPS_AuthorizationService"))
                 {
                     authorizationService.Endpoints.Add(new ServiceEndpointElement() { Address = new Uri("", UriKind.Relative), Binding = "basicHttpBinding", BindingConfiguration = "HTTPS_AuthorizationService", Contract = "IAuthorizationService" });
                     context.LogMessage("        ADD: Endpoint 'HTTPS_AuthorizationService'");
                 }
 
-                ServiceElement service = servicesSection.Services["EbmConfigWeb.MemberPages.Service"];
-                if (!service.Endpoints.Cast<ServiceEndpointElement>().Any(x => x.BindingConfiguration == "HTTPS_WebService"))
+                ServiceElement service = servicesSection.Services.ContainsKey("EbmConfigWeb.MemberPages.Service") ? servicesSection.Services["EbmConfigWeb.MemberPages.Service"] : null;
+                if (service != null && !service.Endpoints.Cast<ServiceEndpointElement>().Any(x => x.BindingConfiguration == "HTTPS_WebService"))
                 {
                     service.Endpoints.Add(new ServiceEndpointElement() { BehaviorConfiguration = "EbmConfigWeb.MemberPages.ServiceAspNetAjaxBehavior", Address = new Uri("", UriKind.Relative), Binding = "webHttpBinding", BindingConfiguration = "HTTPS_WebService", Contract = "EbmConfigWeb.MemberPages.Service" });
                     context.LogMessage("        ADD: Endpoint 'HTTPS_WebService'");
@@ -1534,16 +1537,16 @@ namespace Obveza.VisualEnergy4.Deployment
                     System.Diagnostics.EventLog.WriteEntry(className, errorMessage);
                 }
 
-                ServiceElement authorizationService = servicesSection.Services["AuthorizationService"];
-                ServiceEndpointElement webHttpBinding = authorizationService.Endpoints.Cast<ServiceEndpointElement>().FirstOrDefault(x => x.BindingConfiguration == "HTTPS_AuthorizationService");
+                ServiceElement authorizationService = servicesSection.Services.ContainsKey("AuthorizationService") ? servicesSection.Services["AuthorizationService"] : null;
+                ServiceEndpointElement webHttpBinding = authorizationService?.Endpoints.Cast<ServiceEndpointElement>().FirstOrDefault(x => x.BindingConfiguration == "HTTPS_AuthorizationService");
                 if (webHttpBinding != null)
                 {
                     authorizationService.Endpoints.Remove(webHttpBinding);
                     context.LogMessage("        REMOVE: Endpoint 'HTTPS_AuthorizationService'");
                 }
 
-                ServiceElement service = servicesSection.Services["EbmConfigWeb.MemberPages.Service"];
-                webHttpBinding = service.Endpoints.Cast<ServiceEndpointElement>().FirstOrDefault(x => x.BindingConfiguration == "HTTPS_WebService");
+                ServiceElement service = servicesSection.Services.ContainsKey("EbmConfigWeb.MemberPages.Service") ? servicesSection.Services["EbmConfigWeb.MemberPages.Service"] : null;
+                webHttpBinding = service?.Endpoints.Cast<ServiceEndpointElement>().FirstOrDefault(x => x.BindingConfiguration == "HTTPS_WebService");
                 if (webHttpBinding != null)
                 {
                     service.Endpoints.Remove(webHttpBinding);
