@@ -73,6 +73,9 @@ namespace Obveza.VisualEnergy4.Deployment
         {
             try
             {
+                // Windows' data protection API: Mono lacks it and throws NotSupportedException here, before the section is loaded
+                ProtectedConfiguration.Providers["DataProtectionConfigurationProvider"].Encrypt(new XmlDocument().CreateElement("connectionStrings"));
+
                 // encrypt connection strings
                 ConfigurationSection connStrings = c.GetSection("connectionStrings");
                 if ((connStrings != null) && (!connStrings.SectionInformation.IsLocked) && (!connStrings.SectionInformation.IsProtected))
@@ -80,6 +83,10 @@ namespace Obveza.VisualEnergy4.Deployment
                     connStrings.SectionInformation.ProtectSection("DataProtectionConfigurationProvider");
                     connStrings.SectionInformation.ForceSave = true;
                 }
+            }
+            catch (NotSupportedException ex)
+            {
+                context.LogMessage("    WARNING: Connection strings saved unencrypted: " + ex.Message);
             }
             catch (Exception ex)
             {
@@ -247,9 +254,10 @@ namespace Obveza.VisualEnergy4.Deployment
                 }
 
                 machineKeyElement.Validation = MachineKeyValidation.SHA1;
-                machineKeyElement.ValidationKey = "VALIDATION_KEY_PLACEHOLDER";
+                // the keys go in as plain values: Mono's key setters reject the placeholders, which are no hex keys
+                machineKeyElement.ElementInformation.Properties["validationKey"].Value = "VALIDATION_KEY_PLACEHOLDER";
                 machineKeyElement.Decryption = "AES";
-                machineKeyElement.DecryptionKey = "DECRYPTION_KEY_PLACEHOLDER";
+                machineKeyElement.ElementInformation.Properties["decryptionKey"].Value = "DECRYPTION_KEY_PLACEHOLDER";
             }
             catch (Exception ex)
             {
