@@ -73,6 +73,9 @@ namespace Obveza.VisualEnergy4.Deployment
         {
             try
             {
+                // Windows' data protection API: Mono lacks it and throws NotSupportedException here, before the section is loaded
+                ProtectedConfiguration.Providers["DataProtectionConfigurationProvider"].Encrypt(new XmlDocument().CreateElement("connectionStrings"));
+
                 // encrypt connection strings
                 ConfigurationSection connStrings = c.GetSection("connectionStrings");
                 if ((connStrings != null) && (!connStrings.SectionInformation.IsLocked) && (!connStrings.SectionInformation.IsProtected))
@@ -80,6 +83,10 @@ namespace Obveza.VisualEnergy4.Deployment
                     connStrings.SectionInformation.ProtectSection("DataProtectionConfigurationProvider");
                     connStrings.SectionInformation.ForceSave = true;
                 }
+            }
+            catch (NotSupportedException ex)
+            {
+                context.LogMessage("    WARNING: Connection strings saved unencrypted: " + ex.Message);
             }
             catch (Exception ex)
             {
@@ -243,12 +250,14 @@ namespace Obveza.VisualEnergy4.Deployment
                 {
                     // not found - create it
                     machineKeyElement = new MachineKeySection();
+                    c.GetSectionGroup("system.web").Sections.Add("machineKey", machineKeyElement);
                 }
 
                 machineKeyElement.Validation = MachineKeyValidation.SHA1;
-                machineKeyElement.ValidationKey = "VALIDATION_KEY_PLACEHOLDER";
+                // the keys go in as plain values: Mono's key setters reject the placeholders, which are no hex keys
+                machineKeyElement.ElementInformation.Properties["validationKey"].Value = "VALIDATION_KEY_PLACEHOLDER";
                 machineKeyElement.Decryption = "AES";
-                machineKeyElement.DecryptionKey = "DECRYPTION_KEY_PLACEHOLDER";
+                machineKeyElement.ElementInformation.Properties["decryptionKey"].Value = "DECRYPTION_KEY_PLACEHOLDER";
             }
             catch (Exception ex)
             {
@@ -320,6 +329,7 @@ namespace Obveza.VisualEnergy4.Deployment
                 {
                     // not found - create it
                     authenticationElement = new AuthenticationSection();
+                    c.GetSectionGroup("system.web").Sections.Add("authentication", authenticationElement);
                 }
 
                 authenticationElement.Mode = System.Web.Configuration.AuthenticationMode.Forms;
@@ -515,7 +525,7 @@ namespace Obveza.VisualEnergy4.Deployment
                 context.LogMessage("    Virtual Directory  = " + virtualDirectory);
 
                 string upperCaseStr = "." + virtualDirectory?.ToUpper();
-                string lowerCaseStr = "_" + virtualDirectory?.ToUpper();
+                string lowerCaseStr = "_" + virtualDirectory?.ToLower();
 
                 if (string.IsNullOrEmpty(virtualDirectory) || virtualDirectory.ToLower().Equals("ve4web") || virtualDirectory.ToLower().Equals("obveza"))
                 {
@@ -757,9 +767,10 @@ namespace Obveza.VisualEnergy4.Deployment
                     context.LogMessage("       CHANGE: creating section 'system.web.extensions'");
 
                     jsonSer = new ScriptingJsonSerializationSection();
-                    c.Sections.Add("system.web.extensions/scripting/webServices/jsonSerialization", jsonSer);
-                    jsonSer.MaxJsonLength = 4194304;
+                    c.GetSectionGroup("system.web.extensions/scripting/webServices").Sections.Add("jsonSerialization", jsonSer);
                 }
+
+                jsonSer.MaxJsonLength = 4194304;
             }
             catch (Exception ex)
             {
@@ -858,8 +869,10 @@ namespace Obveza.VisualEnergy4.Deployment
                         serviceElement = new ServiceElement() { Name = serviceName, BehaviorConfiguration = behaviorName };
                         servicesSection.Services.Add(serviceElement);
 
-                        ServiceEndpointElement endpoint = new ServiceEndpointElement(new Uri("net.tcp://LOCALHOST:9022/M2MManagement"), "Obveza.EbusMaster.M2M.Management.IM2MWcfService")
+                        ServiceEndpointElement endpoint = new ServiceEndpointElement()
                         {
+                            Address = new Uri("net.tcp://LOCALHOST:9022/M2MManagement"),
+                            Contract = "Obveza.EbusMaster.M2M.Management.IM2MWcfService",
                             Name = endPointName,
                             Binding = "netTcpBinding",
                             BindingConfiguration = netTcpBindingName
@@ -911,8 +924,10 @@ namespace Obveza.VisualEnergy4.Deployment
                     {
                         context.LogMessage("       CHANGE: creating channel endpoint element '" + channelName + "'");
 
-                        conCe = new ChannelEndpointElement(new EndpointAddress("net.tcp://LOCALHOST:9022/M2MManagement"), "Obveza.EbusMaster.M2M.Management.IM2MWcfService")
+                        conCe = new ChannelEndpointElement()
                         {
+                            Address = new Uri("net.tcp://LOCALHOST:9022/M2MManagement"),
+                            Contract = "Obveza.EbusMaster.M2M.Management.IM2MWcfService",
                             Name = channelName,
                             Binding = "netTcpBinding",
                             BindingConfiguration = netTcpBindingName
@@ -1390,15 +1405,15 @@ namespace Obveza.VisualEnergy4.Deployment
                     System.Diagnostics.EventLog.WriteEntry(className, errorMessage);
                 }
 
-                ServiceElement authorizationService = servicesSection.Services["AuthorizationService"];
-                if (!authorizationService.Endpoints.Cast<ServiceEndpointElement>().Any(x => x.BindingConfiguration == "HTTP_AuthorizationService"))
+                ServiceElement authorizationService = servicesSection.Services.ContainsKey("AuthorizationService") ? servicesSection.Services["AuthorizationService"] : null;
+                if (authorizationService != null && !authorizationService.Endpoints.Cast<ServiceEndpointElement>().Any(x => x.BindingConfiguration == "HTTP_AuthorizationService"))
                 {
                     authorizationService.Endpoints.Add(new ServiceEndpointElement() { Address = new Uri("", UriKind.Relative), Binding = "basicHttpBinding", BindingConfiguration = "HTTP_AuthorizationService", Contract = "IAuthorizationService" });
                     context.LogMessage("        ADD: Endpoint 'HTTP_AuthorizationService'");
                 }
 
-                ServiceElement service = servicesSection.Services["EbmConfigWeb.MemberPages.Service"];
-                if (!service.Endpoints.Cast<ServiceEndpointElement>().Any(x => x.BindingConfiguration == "HTTP_WebService"))
+                ServiceElement service = servicesSection.Services.ContainsKey("EbmConfigWeb.MemberPages.Service") ? servicesSection.Services["EbmConfigWeb.MemberPages.Service"] : null;
+                if (service != null && !service.Endpoints.Cast<ServiceEndpointElement>().Any(x => x.BindingConfiguration == "HTTP_WebService"))
                 {
                     service.Endpoints.Add(new ServiceEndpointElement() { BehaviorConfiguration = "EbmConfigWeb.MemberPages.ServiceAspNetAjaxBehavior", Address = new Uri("", UriKind.Relative), Binding = "webHttpBinding", BindingConfiguration = "HTTP_WebService", Contract = "EbmConfigWeb.MemberPages.Service" });
                     context.LogMessage("        ADD: Endpoint 'HTTP_WebService'");
@@ -1436,16 +1451,16 @@ namespace Obveza.VisualEnergy4.Deployment
                     System.Diagnostics.EventLog.WriteEntry(className, errorMessage);
                 }
 
-                ServiceElement authorizationService = servicesSection.Services["AuthorizationService"];
-                ServiceEndpointElement webHttpBinding = authorizationService.Endpoints.Cast<ServiceEndpointElement>().FirstOrDefault(x => x.BindingConfiguration == "HTTP_AuthorizationService");
+                ServiceElement authorizationService = servicesSection.Services.ContainsKey("AuthorizationService") ? servicesSection.Services["AuthorizationService"] : null;
+                ServiceEndpointElement webHttpBinding = authorizationService?.Endpoints.Cast<ServiceEndpointElement>().FirstOrDefault(x => x.BindingConfiguration == "HTTP_AuthorizationService");
                 if (webHttpBinding != null)
                 {
                     authorizationService.Endpoints.Remove(webHttpBinding);
                     context.LogMessage("        REMOVE: Endpoint 'HTTP_AuthorizationService'");
                 }
 
-                ServiceElement service = servicesSection.Services["EbmConfigWeb.MemberPages.Service"];
-                webHttpBinding = service.Endpoints.Cast<ServiceEndpointElement>().FirstOrDefault(x => x.BindingConfiguration == "HTTP_WebService");
+                ServiceElement service = servicesSection.Services.ContainsKey("EbmConfigWeb.MemberPages.Service") ? servicesSection.Services["EbmConfigWeb.MemberPages.Service"] : null;
+                webHttpBinding = service?.Endpoints.Cast<ServiceEndpointElement>().FirstOrDefault(x => x.BindingConfiguration == "HTTP_WebService");
                 if (webHttpBinding != null)
                 {
                     service.Endpoints.Remove(webHttpBinding);
@@ -1484,15 +1499,15 @@ namespace Obveza.VisualEnergy4.Deployment
                     System.Diagnostics.EventLog.WriteEntry(className, errorMessage);
                 }
 
-                ServiceElement authorizationService = servicesSection.Services["AuthorizationService"];
-                if (!authorizationService.Endpoints.Cast<ServiceEndpointElement>().Any(x => x.BindingConfiguration == "HTTPS_AuthorizationService"))
+                ServiceElement authorizationService = servicesSection.Services.ContainsKey("AuthorizationService") ? servicesSection.Services["AuthorizationService"] : null;
+                if (authorizationService != null && !authorizationService.Endpoints.Cast<ServiceEndpointElement>().Any(x => x.BindingConfiguration == "HTTPS_AuthorizationService"))
                 {
                     authorizationService.Endpoints.Add(new ServiceEndpointElement() { Address = new Uri("", UriKind.Relative), Binding = "basicHttpBinding", BindingConfiguration = "HTTPS_AuthorizationService", Contract = "IAuthorizationService" });
                     context.LogMessage("        ADD: Endpoint 'HTTPS_AuthorizationService'");
                 }
 
-                ServiceElement service = servicesSection.Services["EbmConfigWeb.MemberPages.Service"];
-                if (!service.Endpoints.Cast<ServiceEndpointElement>().Any(x => x.BindingConfiguration == "HTTPS_WebService"))
+                ServiceElement service = servicesSection.Services.ContainsKey("EbmConfigWeb.MemberPages.Service") ? servicesSection.Services["EbmConfigWeb.MemberPages.Service"] : null;
+                if (service != null && !service.Endpoints.Cast<ServiceEndpointElement>().Any(x => x.BindingConfiguration == "HTTPS_WebService"))
                 {
                     service.Endpoints.Add(new ServiceEndpointElement() { BehaviorConfiguration = "EbmConfigWeb.MemberPages.ServiceAspNetAjaxBehavior", Address = new Uri("", UriKind.Relative), Binding = "webHttpBinding", BindingConfiguration = "HTTPS_WebService", Contract = "EbmConfigWeb.MemberPages.Service" });
                     context.LogMessage("        ADD: Endpoint 'HTTPS_WebService'");
@@ -1530,16 +1545,16 @@ namespace Obveza.VisualEnergy4.Deployment
                     System.Diagnostics.EventLog.WriteEntry(className, errorMessage);
                 }
 
-                ServiceElement authorizationService = servicesSection.Services["AuthorizationService"];
-                ServiceEndpointElement webHttpBinding = authorizationService.Endpoints.Cast<ServiceEndpointElement>().FirstOrDefault(x => x.BindingConfiguration == "HTTPS_AuthorizationService");
+                ServiceElement authorizationService = servicesSection.Services.ContainsKey("AuthorizationService") ? servicesSection.Services["AuthorizationService"] : null;
+                ServiceEndpointElement webHttpBinding = authorizationService?.Endpoints.Cast<ServiceEndpointElement>().FirstOrDefault(x => x.BindingConfiguration == "HTTPS_AuthorizationService");
                 if (webHttpBinding != null)
                 {
                     authorizationService.Endpoints.Remove(webHttpBinding);
                     context.LogMessage("        REMOVE: Endpoint 'HTTPS_AuthorizationService'");
                 }
 
-                ServiceElement service = servicesSection.Services["EbmConfigWeb.MemberPages.Service"];
-                webHttpBinding = service.Endpoints.Cast<ServiceEndpointElement>().FirstOrDefault(x => x.BindingConfiguration == "HTTPS_WebService");
+                ServiceElement service = servicesSection.Services.ContainsKey("EbmConfigWeb.MemberPages.Service") ? servicesSection.Services["EbmConfigWeb.MemberPages.Service"] : null;
+                webHttpBinding = service?.Endpoints.Cast<ServiceEndpointElement>().FirstOrDefault(x => x.BindingConfiguration == "HTTPS_WebService");
                 if (webHttpBinding != null)
                 {
                     service.Endpoints.Remove(webHttpBinding);
