@@ -7,9 +7,12 @@ using Microsoft.Practices.CompositeUI;
 namespace Obveza.VisualEnergy4.UI.Library.Interfaces
 {
     /// <summary>
-    /// The three workspaces that callers of IShellExtensionService choose from.
+    /// The three workspaces that callers of IShellExtensionService choose from. The names the
+    /// module uses stand for them: Side and Toolbox for the side workspace, Modal, Dialog,
+    /// Floating, Window and Page for the window workspace.
     /// </summary>
-    public enum ShellWorkspaceType {SideWorkspace, ContentWorkspace, WindowWorkspace}
+    public enum ShellWorkspaceType {SideWorkspace, ContentWorkspace, WindowWorkspace,
+        Side, Toolbox, Modal, Dialog, Floating, Window, Page}
     
     /// <summary>
     /// The shell's service through which modules place views, menu entries, toolbar items and shell
