@@ -15,7 +15,8 @@ namespace Obveza.VisualEnergy4.Definitions.Common
         Feeding,
         Feeding_Internal,
         Consumption,
-        Distribution
+        Distribution,
+        Cage
     }
 
     /// <summary>

@@ -8,19 +8,14 @@ using System.Xml.Serialization;
 
 using Obveza.Utility.DotNet;
 using Obveza.Utility.Obis;
-using Obveza.VisualEnergy4.Definitions.Analysis;
 using Obveza.VisualEnergy4.Definitions.Base;
-using Obveza.VisualEnergy4.Definitions.Comex;
 using Obveza.VisualEnergy4.Definitions.ObjectData;
-using Obveza.VisualEnergy4.Definitions.Report.Data.Crystal;
 using Obveza.VisualEnergy4.Definitions.Security;
 using Obveza.VisualEnergy4.Definitions.Validation;
 
-using Obveza.VisualEnergy4.Definitions.Resources;
 using System.Drawing;
 using System.Drawing.Imaging;
 using Obveza.VisualEnergy4.Definitions.Svg;
-using Obveza.VisualEnergy4.Definitions.Report.Data.DataTable;
 using Obveza.Utility.MeteringCode;
 
 namespace Obveza.VisualEnergy4.Definitions.Common

@@ -9,13 +9,10 @@ using System.Xml.Serialization;
 using Obveza.Utility.DotNet;
 
 using Obveza.Utility.Obis;
-using Obveza.VisualEnergy4.Definitions.Analysis;
 using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.ObjectData;
-using Obveza.VisualEnergy4.Definitions.Report.Data.Crystal;
 using Obveza.VisualEnergy4.Definitions.Security;
 using Obveza.VisualEnergy4.Definitions.Validation;
-using Obveza.VisualEnergy4.Definitions.Report.Data.DataTable;
 
 namespace Obveza.VisualEnergy4.Definitions.Common
 {

@@ -7,17 +7,11 @@ using System.Text;
 using System.Xml.Serialization;
 
 using Obveza.Utility.DotNet;
-using Obveza.VisualEnergy4.Definitions.Analysis;
 using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.ObjectData;
-using Obveza.VisualEnergy4.Definitions.Report.Data.Crystal;
 using Obveza.VisualEnergy4.Definitions.Security;
 using Obveza.VisualEnergy4.Definitions.Validation;
-using Obveza.VisualEnergy4.Definitions.Report.Data.DataTable;
-using Obveza.VisualEnergy4.Definitions.Export.AdmComexEnergy;
-using Obveza.VisualEnergy4.Definitions.Configuration;
 using Obveza.Utility.MeteringCode;
-using Obveza.VisualEnergy4.Definitions.FileSystem;
 
 
 namespace Obveza.VisualEnergy4.Definitions.Common

@@ -317,11 +317,11 @@ namespace Obveza.VisualEnergy4.Definitions.Mobile
             // The checks are ordered and only the first one that matches adds a flag. A missing
             // current reading therefore hides every later check.
             if (!this.NewValueExists)
-                this.StatusFlag = this.StatusFlag | (int)MeterReadingStatusFlag.CurrentReadingMissing;
+                this.StatusFlag = this.StatusFlag | (int)MeterReadingStatusFlag.ValidatedErrorMissingValue;
             else if (this.ValueNew >= Math.Pow(10, (double)NumDigits - (double)NumDecimals))
-                this.StatusFlag = this.StatusFlag | (int)MeterReadingStatusFlag.CurrentReadingCausedOverflow;
+                this.StatusFlag = this.StatusFlag | (int)MeterReadingStatusFlag.ValidatedErrorCounterLimitExceeded;
             else if ((this.NewValueExists && this.OldValueExists) && this.ValueNewTS < this.ValueOldTS.AddMinutes(this.PeriodLength))
-                this.StatusFlag = this.StatusFlag | (int)MeterReadingStatusFlag.MessagingIntervalInvalid;
+                this.StatusFlag = this.StatusFlag | (int)MeterReadingStatusFlag.ValidatedErrorTimeStamp;
             else if (consumption == decimal.Zero)
             {
                 this.StatusFlag = this.StatusFlag | (int)MeterReadingStatusFlag.PreviousReadingMissed;
@@ -330,16 +330,16 @@ namespace Obveza.VisualEnergy4.Definitions.Mobile
             {
                 decimal currentAbsConsumption = this.CalculateIntervalConsumption();
 
-                // The limits are inclusive: a value equal to either limit counts as NoError.
+                // The limits are inclusive: a value equal to either limit counts as ValidatedSuccess.
                 if (currentAbsConsumption < (decimal)this.AbsoluteLowerLimit)
-                    this.StatusFlag = this.StatusFlag | (int)MeterReadingStatusFlag.LowerAbsoluteLimitExceeded;
+                    this.StatusFlag = this.StatusFlag | (int)MeterReadingStatusFlag.ValidatedInvalidLowerLimitViolation;
                 else if (currentAbsConsumption > (decimal)this.AbsoluteUpperLimit)
-                    this.StatusFlag = this.StatusFlag | (int)MeterReadingStatusFlag.UpperAbsoluteLimitExceeded;
+                    this.StatusFlag = this.StatusFlag | (int)MeterReadingStatusFlag.ValidatedInvalidUpperLimitViolation;
                 else
-                    this.StatusFlag = this.StatusFlag | (int)MeterReadingStatusFlag.NoError;
+                    this.StatusFlag = this.StatusFlag | (int)MeterReadingStatusFlag.ValidatedSuccess;
             }
             else
-                this.StatusFlag = this.StatusFlag | (int)MeterReadingStatusFlag.NoError;
+                this.StatusFlag = this.StatusFlag | (int)MeterReadingStatusFlag.ValidatedSuccess;
 
             // Returns the same value that was stored in StatusFlag.
             return (MeterReadingStatusFlag)this.StatusFlag;

@@ -21,8 +21,10 @@ namespace Obveza.VisualEnergy4.Definitions.Mobile
         AbsoluteValidationViolation = 0x10,
         EnergyMeterIgnored = 0x20,
         ZeroConsumption = 0x40,
+        BothReadingsMissed = 0x80,
+        PreviousReadingMissed = 0x100,
         /// <summary>
-        /// Validation bits start at 0x1000, which leaves 0x80 to 0x800 free for further reading
+        /// Validation bits start at 0x1000, which leaves 0x200 to 0x800 free for further reading
         /// flags.
         /// </summary>
         ValidatedSuccess = 0x1000,

@@ -255,7 +255,7 @@ namespace Obveza.VisualEnergy4.Definitions.ObjectData
         /// Only String and NText get real checks. They run in order (required, then length, then
         /// pattern), and the first failure is returned. Every other type always returns Success.
         /// </summary>
-        public ValidationTask Validate()
+        public override ValidationTask Validate()
         {
             switch (DataType)
             {

@@ -1,7 +1,6 @@
 using Obveza.Utility.DotNet;
 using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.Common;
-using Obveza.VisualEnergy4.Definitions.Logger;
 using Obveza.VisualEnergy4.Definitions.Security;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

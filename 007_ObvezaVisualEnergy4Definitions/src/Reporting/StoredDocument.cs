@@ -1,5 +1,4 @@
 using Obveza.VisualEnergy4.Definitions.Base;
-using Obveza.VisualEnergy4.Definitions.Logger;
 using System;
 using System.Text;
 

@@ -14,6 +14,7 @@ using Obveza.VisualEnergy4.Definitions.OnlineData;
 using Obveza.VisualEnergy4.Definitions.ObjectData;
 using System.Drawing;
 using System.Web;
+using Switch = Obveza.VisualEnergy4.Definitions.Common.Switch;
 
 namespace Obveza.VisualEnergy4.Definitions.Svg
 {

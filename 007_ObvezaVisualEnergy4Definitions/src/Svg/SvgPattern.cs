@@ -1,7 +1,6 @@
 using System;
 using System.Text;
 
-using Obveza.VisualEnergy4.Definitions.Simulation;
 
 namespace Obveza.VisualEnergy4.Definitions.Svg
 {
