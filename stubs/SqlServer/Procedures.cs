@@ -1,0 +1,186 @@
+// Stands in for the program's stored procedures: the naming convention <table>_<verb> over the row
+// store for the names listed in procs.txt, and the procedures that need their own logic as code.
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+
+namespace StandIn.SqlServer
+{
+    /// <summary>One procedure call or text statement with its parameters, and what it answers.</summary>
+    public sealed class Call
+    {
+        public readonly string Name;
+        public readonly List<Param> Params;
+        public Catalog Db;
+        public bool IsText;
+        public readonly List<ResultSet> Results = new List<ResultSet>();
+        public int Status;
+        public int RowCount = -1;
+
+        public Call(string name, List<Param> parameters)
+        {
+            Name = name;
+            Params = parameters;
+        }
+
+        public Param Find(string name) => Params?.Find(p => string.Equals(p.Name, name, StringComparison.OrdinalIgnoreCase));
+
+        public object this[string name] => Find(name)?.Value;
+
+        public IEnumerable<Param> Inputs => Params.Where(p => !p.Output);
+
+        public void Scalar(Type type, object value) => Results.Add(new ResultSet { Rows = { new[] { value } } }.Column("", type));
+    }
+
+    static partial class Procedures
+    {
+        static readonly HashSet<string> Conventional = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+        static readonly Dictionary<string, Action<Call>> Special = new Dictionary<string, Action<Call>>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>Parameters whose name differs from the column they filter.</summary>
+        static readonly Dictionary<string, string> Aliases = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "ParentGuid", "Parent" }, { "FolderType", "ObjectType" },
+        };
+
+        /// <summary>Rows that other tables still point at: deleting them fails with error 547.</summary>
+        static readonly string[][] References =
+        {
+            new[] { "symbollib_ObjectData_Defaults", "project_ObjectData", "ObjectDataDefaultID" },
+        };
+
+        /// <summary>The table behind each object type name that the general procedures receive.</summary>
+        static readonly Dictionary<string, string> TypeTables = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "Folder", "symbollib_Folders" }, { "Symbol", "symbollib_Symbols" }, { "PaintObject", "symbollib_PaintObjects" },
+            { "DataType", "symbollib_ObjectData_Types" }, { "Default", "symbollib_ObjectData_Defaults" },
+            { "Property", "symbollib_ObjectData_Properties" }, { "Template", "symbollib_Templates" },
+            { "Country", "project_Localization_Countries" }, { "Region", "project_Localization_Regions" },
+            { "City", "project_Localization_Cities" }, { "Holiday", "project_Localization_Holidays" },
+            { "NetworkOperator", "project_Localization_NetworkOperators" }, { "EnergySupplier", "project_Localization_EnergySuppliers" },
+            { "Tariff", "project_Localization_Tariffs" }, { "Address", "project_Addresses" }, { "Contact", "project_Contacts" },
+        };
+
+        static Procedures()
+        {
+            using (var r = new StreamReader(typeof(Procedures).Assembly.GetManifestResourceStream("procs.txt")))
+                for (string line; (line = r.ReadLine()) != null;)
+                    if (line.Trim().Length > 0 && !line.StartsWith("#"))
+                        Conventional.Add(line.Trim());
+            SymbolLibrary();
+            AspNet();
+        }
+
+        public static void Run(Call c)
+        {
+            string name = c.Name.Trim();
+            if (name.StartsWith("dbo.", StringComparison.OrdinalIgnoreCase) || name.StartsWith("[dbo].", StringComparison.OrdinalIgnoreCase))
+                name = name.Substring(name.IndexOf('.') + 1);
+            name = name.Trim('[', ']');
+            if (Special.TryGetValue(name, out Action<Call> run))
+                run(c);
+            else if (Conventional.Contains(name))
+                Convention(c, name);
+            else
+                throw new SqlError(2812, "Could not find stored procedure '" + name + "'.");
+        }
+
+        static void Convention(Call c, string name)
+        {
+            int i = name.LastIndexOf('_');
+            string table = name.Substring(0, i), verb = name.Substring(i + 1);
+            if (verb == "Update")
+                Upsert(c, table, c.Inputs);
+            else if (verb == "Add" || verb == "Insert")
+                Write(c, c.Db.Table(table), null, c.Inputs);
+            else if (verb == "AddHoliday")
+                Write(c, c.Db.Table(HolidayLinks(table)), null, c.Inputs.Concat(new[] { new Param { Name = "ID", Type = typeof(Guid), Value = Guid.NewGuid() } }));
+            else if (verb == "RemoveHoliday")
+                Delete(c, HolidayLinks(table), Where(c.Db, HolidayLinks(table), c.Inputs));
+            else if (verb == "Move")
+                Write(c, c.Db.Table(table), ById(c, table), c.Inputs.Where(p => p.Name != "ID"));
+            else if (verb == "Exists")
+                c.Params.First(p => p.Output).Value = Where(c.Db, table, c.Inputs).Any();
+            else if (verb.StartsWith("Delete"))
+                Delete(c, table, Where(c.Db, table, c.Inputs));
+            else if (verb == "GetRootFolders")
+                Answer(c, Where(c.Db, table, c.Inputs).Where(r => r.Get("Parent") == null), c.Db.Find(table));
+            else if (verb.StartsWith("Get"))
+                Answer(c, Where(c.Db, table, c.Inputs), c.Db.Find(table));
+            else
+                throw new SqlError(2812, "Could not find stored procedure '" + name + "'.");
+        }
+
+        /// <summary>Rows whose columns equal every given parameter (NULL matches NULL).</summary>
+        static IEnumerable<Row> Where(Catalog db, string table, IEnumerable<Param> filter) =>
+            db.Rows(table).Where(r => filter.All(p => Catalog.Equal(r.Get(Aliases.TryGetValue(p.Name, out string col) ? col : p.Name), p.Value)));
+
+        static Row ById(Call c, string table) => c.Db.Rows(table).FirstOrDefault(r => Catalog.Equal(r.Get("ID"), c["ID"]));
+
+        static string HolidayLinks(string table) => "project_Localization_HolidaysOf" + table.Substring("project_Localization_".Length);
+
+        /// <summary>Insert or update by ID; keeps Created, sets Changed (server local time).</summary>
+        static void Upsert(Call c, string table, IEnumerable<Param> values)
+        {
+            Row row = ById(c, table);
+            Write(c, c.Db.Table(table), row, values);
+        }
+
+        static void Write(Call c, Table t, Row row, IEnumerable<Param> values)
+        {
+            DateTime now = DateTime.Now;
+            if (row == null)
+            {
+                row = c.Db.Insert(t);
+                c.Db.Set(t, row, "Created", now);
+            }
+            foreach (Param p in values)
+                c.Db.Set(t, row, p.Name, p.Type, p.Value);
+            c.Db.Set(t, row, "Changed", now);
+        }
+
+        static void Delete(Call c, string table, IEnumerable<Row> rows)
+        {
+            Table t = c.Db.Find(table);
+            foreach (Row row in rows.ToList())
+            {
+                foreach (string[] reference in References.Where(x => x[0] == t.Name))
+                    if (c.Db.Rows(reference[1]).Any(r => Catalog.Equal(r.Get(reference[2]), row.Get("ID"))))
+                        throw new SqlError(547, "The DELETE statement conflicted with the REFERENCE constraint \"FK_" + reference[1] + "_" + table
+                            + "\". The conflict occurred in database \"" + c.Db.Name + "\", table \"dbo." + reference[1] + "\", column '" + reference[2] + "'.");
+                c.Db.Delete(t, row);
+            }
+        }
+
+        /// <summary>Answers rows with the columns of the given tables first, then any other columns the rows hold.</summary>
+        static void Answer(Call c, IEnumerable<Row> rows, params Table[] schemas)
+        {
+            var rs = new ResultSet();
+            var names = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
+            List<Row> list = rows.ToList();
+            foreach (Table t in schemas.Where(t => t != null))
+                foreach (string col in t.Columns)
+                    if (names.Add(col))
+                        rs.Column(col, t.Types[col]);
+            foreach (Row r in list)
+                foreach (var kv in r)
+                    if (names.Add(kv.Key))
+                        rs.Column(kv.Key, kv.Value?.GetType() ?? typeof(string));
+            foreach (Row r in list)
+                rs.Rows.Add(rs.Names.Select(n => r.Get(n)).ToArray());
+            c.Results.Add(rs);
+        }
+
+        /// <summary>A row joined with columns of another, under new names (pairs of name, value).</summary>
+        static Row Join(Row row, params object[] pairs)
+        {
+            var r = new Row();
+            foreach (var kv in row)
+                r[kv.Key] = kv.Value;
+            for (int i = 0; i < pairs.Length; i += 2)
+                r[(string)pairs[i]] = pairs[i + 1];
+            return r;
+        }
+    }
+}

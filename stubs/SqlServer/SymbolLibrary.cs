@@ -1,0 +1,99 @@
+// Stands in for the stored procedures of the symbol library, localisation and registered servers that
+// don't follow the naming convention: general rename/move/delete by object type, link-table joins,
+// prefix search and the master-index scalars.
+using System;
+using System.Linq;
+
+namespace StandIn.SqlServer
+{
+    static partial class Procedures
+    {
+        static void SymbolLibrary()
+        {
+            Special["symbollib_General_Rename"] = c => Write(c, TypeTable(c, out _), Existing(c), new[] { new Param { Name = "Name", Type = typeof(string), Value = c["NewName"] } });
+            Special["symbollib_General_Move"] = c =>
+            {
+                Table t = TypeTable(c, out string type);
+                string parent = type == "Region" ? "CountryID" : type == "City" ? "RegionID" : "Parent";
+                Write(c, t, Existing(c), new[] { new Param { Name = parent, Type = typeof(Guid), Value = c["NewParent"] } });
+            };
+            Special["project_General_Delete"] = c =>
+            {
+                Table t = TypeTable(c, out _);
+                Delete(c, t.Name, t.Rows.Where(r => Catalog.Equal(r.Get("ID"), c["ID"])));
+            };
+            foreach (char field in "BCDEFGI")
+                Special["symbollib_Symbols_GetForField" + field + "ByObisGroupA"] = c =>
+                    Answer(c, Where(c.Db, "symbollib_Symbols", c.Inputs).Where(r => Equals(r.Get("Field" + field + "IsValid"), true)), c.Db.Find("symbollib_Symbols"));
+            Special["symbollib_PaintObjects_GetUsage"] = c =>
+                Answer(c, c.Db.Rows("project_PaintObjectReferences").Where(r => Catalog.Equal(r.Get("PaintObjectID"), c["ID"]))
+                    .Select(r => Join(new Row(), "Name", r.Get("Name"))));
+            Special["symbollib_ObjectData_PropertyMappings_GetByObjectDataTypeID"] = c =>
+                Answer(c, from m in Where(c.Db, "symbollib_ObjectData_PropertyMappings", c.Inputs)
+                          join p in c.Db.Rows("symbollib_ObjectData_Properties") on m.Get("ObjectDataPropertyID") equals p.Get("ID")
+                          orderby m.Get("Ordinal")
+                          select Join(p, "MappingID", m.Get("ID"), "Required", m.Get("Required"), "MappingIsSystemObject", m.Get("IsSystemObject"),
+                              "FieldName", m.Get("FieldName"), "Ordinal", m.Get("Ordinal")),
+                    c.Db.Find("symbollib_ObjectData_Properties"));
+            foreach (string owner in new[] { "Country", "Region", "City" })
+                Special["project_Localization_Holidays_GetBy" + owner] = c =>
+                {
+                    string links = HolidayLinks(TypeTables[owner]);
+                    var ids = Where(c.Db, links, c.Inputs).Select(r => r.Get("HolidayID")).ToList();
+                    Answer(c, c.Db.Rows("project_Localization_Holidays").Where(h => ids.Any(id => Catalog.Equal(id, h.Get("ID")))),
+                        c.Db.Find("project_Localization_Holidays"));
+                };
+            Special["project_Localization_NetworkOperators_GetByStartLetters"] = c =>
+                Answer(c, c.Db.Rows("project_Localization_NetworkOperators")
+                    .Where(r => (r.Get("Name") as string ?? "").StartsWith((string)c["startLetters"] ?? "", StringComparison.OrdinalIgnoreCase)),
+                    c.Db.Find("project_Localization_NetworkOperators"));
+            Special["project_Addresses_Get"] = c => Addresses(c, Where(c.Db, "project_Addresses", c.Inputs));
+            Special["project_Addresses_GetAll"] = c => Addresses(c, c.Db.Rows("project_Addresses"));
+            Special["project_RegisteredServers_GetChanged"] = c =>
+                Answer(c, c.Db.Rows("project_RegisteredServers").Where(r => Catalog.Compare(r.Get("Changed"), c["Changed"]) > 0),
+                    c.Db.Find("project_RegisteredServers"));
+            Special["project_RegisteredServers_GetNextMasterIndex"] = c =>
+            {
+                var indexes = c.Db.Rows("project_RegisteredServers").Select(r => r.Get("MasterIndex")).Where(i => i != null).Select(Convert.ToInt32).ToList();
+                c.Scalar(typeof(int), indexes.Count == 0 ? (object)null : indexes.Max() + 1);
+            };
+            Special["project_RegisteredServers_ValidateMasterIndex"] = c =>
+                c.Scalar(typeof(int), Where(c.Db, "project_RegisteredServers", c.Inputs).Count());
+        }
+
+        /// <summary>The table of the object type named in @objectType (folder kinds all live in the folder table).</summary>
+        static Table TypeTable(Call c, out string type)
+        {
+            type = (string)c["objectType"] ?? "";
+            if (type.StartsWith("Folder", StringComparison.OrdinalIgnoreCase))
+                type = "Folder";
+            if (!TypeTables.TryGetValue(type, out string table))
+                throw new SqlError(50000, "Unknown object type '" + type + "'.");
+            return c.Db.Table(table);
+        }
+
+        static Row Existing(Call c)
+        {
+            Row row = ById(c, TypeTable(c, out _).Name);
+            if (row == null)
+                throw new SqlError(50000, "No " + c["objectType"] + " with ID " + c["ID"] + ".");
+            return row;
+        }
+
+        /// <summary>Addresses with the names of their city, region and country.</summary>
+        static void Addresses(Call c, System.Collections.Generic.IEnumerable<Row> addresses)
+        {
+            Answer(c, from a in addresses
+                      join city in c.Db.Rows("project_Localization_Cities") on a.Get("CityID") equals city.Get("ID")
+                      join region in c.Db.Rows("project_Localization_Regions") on city.Get("RegionID") equals region.Get("ID")
+                      join country in c.Db.Rows("project_Localization_Countries") on region.Get("CountryID") equals country.Get("ID")
+                      select Join(a, "CityName", city.Get("Name"), "Community", city.Get("Community"), "County", city.Get("County"),
+                          "District", city.Get("District"), "DepartmentFederation", city.Get("DepartmentFederation"),
+                          "GovernmentRegion", city.Get("GovernmentRegion"), "Zip", city.Get("Zip"),
+                          "RegionID", region.Get("ID"), "RegionName", region.Get("Name"), "RegionShortName", region.Get("ShortName"),
+                          "CountryID", country.Get("ID"), "CountryName", country.Get("Name"), "CountryShortName", country.Get("ShortName"),
+                          "RegExMeteringPointID", country.Get("RegExMeteringPointID")),
+                c.Db.Find("project_Addresses"));
+        }
+    }
+}

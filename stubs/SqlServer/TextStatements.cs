@@ -1,0 +1,25 @@
+// Stands in for SQL Server's handling of text statements (SQL batches and sp_executesql): the statements
+// the program sends are recognised by their normalised text; anything else is a syntax error.
+using System;
+using System.Collections.Generic;
+using System.Text.RegularExpressions;
+
+namespace StandIn.SqlServer
+{
+    static class TextStatements
+    {
+        /// <summary>Normalised statement text -> what it does. The symbol library, the login and the version
+        /// check send no text statements; the parts that do add theirs here.</summary>
+        static readonly Dictionary<string, Action<Call>> Statements = new Dictionary<string, Action<Call>>(StringComparer.OrdinalIgnoreCase);
+
+        /// <summary>One blank for every run of white space, none at either end, no trailing semicolon.</summary>
+        public static string Normalise(string text) => Regex.Replace(text ?? "", @"\s+", " ").Trim().TrimEnd(';').Trim();
+
+        public static void Run(Call c)
+        {
+            if (!Statements.TryGetValue(c.Name, out Action<Call> run))
+                throw new SqlError(102, "Incorrect syntax near '" + (c.Name.Length > 40 ? c.Name.Substring(0, 40) : c.Name) + "'.");
+            run(c);
+        }
+    }
+}
