@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Specialized;
+using System.Configuration;
 using System.Data;
 using System.Data.SqlClient;
 using System.IO;
+using System.Web.Security;
 using StandIn.SqlServer;
 using Xunit;
 
@@ -140,6 +143,72 @@ namespace Obveza.Tests
             Assert.Equal(2812, Assert.Throws<SqlException>(() => Exec("symbollib_Nothing_GetAll")).Number);
             using (var connection = new SqlConnection(ConnectionString(password: "wrong")))
                 Assert.Equal(18456, Assert.Throws<SqlException>(() => connection.Open()).Number);
+        }
+    
+        /// <summary>
+        /// A provider as the program's config names it, on the LocalSqlServer connection string (which
+        /// Mono's machine.config defines read-only) pointed at this test's stand-in.
+        /// </summary>
+        private T Provider<T>(T provider) where T : System.Configuration.Provider.ProviderBase
+        {
+            ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings["LocalSqlServer"];
+            typeof(ConfigurationElement).GetField("readOnly", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(settings, false);
+            settings.ConnectionString = ConnectionString("LocalSqlServer");
+            provider.Initialize("SqlProvider", new NameValueCollection
+            {
+                { "connectionStringName", "LocalSqlServer" }, { "applicationName", "Obveza.VisualEnergy4.Application" },
+                { "passwordFormat", "Hashed" }, { "minRequiredPasswordLength", "3" }, { "minRequiredNonalphanumericCharacters", "0" },
+                { "requiresQuestionAndAnswer", "false" }, { "requiresUniqueEmail", "false" }, { "enablePasswordReset", "true" },
+            });
+            return provider;
+        }
+
+        [Fact]
+        public void LoginChecksThePasswordAndTheRolesOfAStoredUser()
+        {
+            var membership = Provider(new SqlMembershipProvider());
+            var roles = Provider(new SqlRoleProvider());
+            MembershipCreateStatus status;
+            membership.CreateUser("OBVEZA Support", "geheim", null, null, null, true, null, out status);
+            Assert.Equal(MembershipCreateStatus.Success, status);
+            membership.CreateUser("obveza support", "anders", null, null, null, true, null, out status);
+            Assert.Equal(MembershipCreateStatus.DuplicateUserName, status);
+            roles.CreateRole("SysAdmin");
+            roles.CreateRole("ProjectManager");
+            roles.AddUsersToRoles(new[] { "OBVEZA Support" }, new[] { "SysAdmin" });
+
+            Assert.True(membership.ValidateUser("OBVEZA Support", "geheim"));
+            Assert.False(membership.ValidateUser("OBVEZA Support", "falsch"));
+            Assert.False(membership.ValidateUser("Niemand", "geheim"));
+            Assert.Equal(new[] { "SysAdmin" }, roles.GetRolesForUser("OBVEZA Support"));
+            Assert.True(roles.IsUserInRole("OBVEZA Support", "SysAdmin"));
+            Assert.False(roles.IsUserInRole("OBVEZA Support", "ProjectManager"));
+            Assert.Throws<System.Configuration.Provider.ProviderException>(() => roles.AddUsersToRoles(new[] { "OBVEZA Support" }, new[] { "SysAdmin" }));
+        }
+
+        [Fact]
+        public void UserAdministrationUpdatesChangesPasswordsAndDeletes()
+        {
+            var membership = Provider(new SqlMembershipProvider());
+            var roles = Provider(new SqlRoleProvider());
+            MembershipCreateStatus status;
+            membership.CreateUser("anna", "eins", "anna@example.org", "was is", "nix", true, null, out status);
+            roles.CreateRole("ProjectManager");
+            roles.AddUsersToRoles(new[] { "anna" }, new[] { "ProjectManager" });
+            MembershipUser user = membership.GetUser("anna", false);
+            user.Comment = "Projektleiterin";
+            membership.UpdateUser(user);
+            Assert.True(membership.ChangePassword("anna", "eins", "zwei"));
+            Assert.True(membership.ValidateUser("anna", "zwei"));
+            Assert.Equal("Projektleiterin", membership.GetUser("anna", false).Comment);
+            int total;
+            Assert.Equal(1, membership.GetAllUsers(0, 10, out total).Count);
+            Assert.Throws<System.Configuration.Provider.ProviderException>(() => roles.DeleteRole("ProjectManager", true));
+
+            Assert.True(membership.DeleteUser("anna", true));
+            Assert.Null(membership.GetUser("anna", false));
+            Assert.Empty(roles.GetUsersInRole("ProjectManager"));
+            Assert.True(roles.DeleteRole("ProjectManager", true));
         }
     }
 }
