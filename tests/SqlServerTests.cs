@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Collections.Specialized;
 using System.Configuration;
 using System.Data;
@@ -44,12 +45,12 @@ namespace Obveza.Tests
             return cmd;
         }
 
-        private int Exec(string name, params object[] parameters)
+        private object Exec(string name, params object[] parameters)
         {
             using (var connection = new SqlConnection(ConnectionString()))
             {
                 connection.Open();
-                return Procedure(connection, name, parameters).ExecuteNonQuery();
+                return Procedure(connection, name, parameters).ExecuteScalar();
             }
         }
 
@@ -209,6 +210,93 @@ namespace Obveza.Tests
             Assert.Null(membership.GetUser("anna", false));
             Assert.Empty(roles.GetUsersInRole("ProjectManager"));
             Assert.True(roles.DeleteRole("ProjectManager", true));
+        }
+    
+        private List<Dictionary<string, object>> Rows(string name, params object[] parameters)
+        {
+            var rows = new List<Dictionary<string, object>>();
+            using (var connection = new SqlConnection(ConnectionString()))
+            {
+                connection.Open();
+                using (var reader = Procedure(connection, name, parameters).ExecuteReader())
+                    while (reader.Read())
+                    {
+                        var row = new Dictionary<string, object>();
+                        for (int i = 0; i < reader.FieldCount; i++)
+                            row[reader.GetName(i)] = reader[i];
+                        rows.Add(row);
+                    }
+            }
+            return rows;
+        }
+
+        [Fact]
+        public void LocalisationJoinsCitiesRegionsCountriesAndHolidays()
+        {
+            Guid de = Guid.NewGuid(), at = Guid.NewGuid(), bayern = Guid.NewGuid(), passau = Guid.NewGuid(), neujahr = Guid.NewGuid(), address = Guid.NewGuid();
+            Exec("project_Localization_Countries_Update", "ID", de, "Name", "Deutschland", "ShortName", "DE", "PeriodLengthGas", (byte)60);
+            Exec("project_Localization_Countries_Update", "ID", at, "Name", "Österreich", "ShortName", "AT");
+            Exec("project_Localization_Regions_Update", "ID", bayern, "CountryID", at, "Name", "Bayern", "ShortName", "BY");
+            Exec("symbollib_General_Move", "ID", bayern, "objectType", "Region", "NewParent", de);
+            Exec("project_Localization_Cities_Update", "ID", passau, "RegionID", bayern, "Name", "Passau", "Zip", "94032");
+            Exec("project_Addresses_Update", "ID", address, "CityID", passau, "Street", "Domplatz 1");
+            Exec("project_Localization_Holidays_Update", "ID", neujahr, "Name", "Neujahr", "Date", new DateTime(2026, 1, 1));
+            Exec("project_Localization_Countries_AddHoliday", "CountryID", de, "HolidayID", neujahr);
+
+            Dictionary<string, object> row = Rows("project_Addresses_Get", "ID", address)[0];
+            Assert.Equal("Passau|94032|Bayern|Deutschland|DE", string.Join("|", row["CityName"], row["Zip"], row["RegionName"], row["CountryName"], row["CountryShortName"]));
+            Assert.Equal(de, (Guid)row["CountryID"]);
+            Assert.Equal((byte)60, Rows("project_Localization_Countries_Get", "ID", de)[0]["PeriodLengthGas"]);
+            Assert.Single(Rows("project_Localization_Holidays_GetByCountry", "CountryID", de));
+            Assert.Empty(Rows("project_Localization_Holidays_GetByCountry", "CountryID", at));
+            Exec("project_Localization_Countries_RemoveHoliday", "CountryID", de, "HolidayID", neujahr);
+            Assert.Empty(Rows("project_Localization_Holidays_GetByCountry", "CountryID", de));
+            Assert.Equal(50000, Assert.Throws<SqlException>(() => Exec("symbollib_General_Move", "ID", bayern, "objectType", "Planet", "NewParent", de)).Number);
+        }
+
+        [Fact]
+        public void DataTypeMappingsComeWithTheirPropertiesInOrdinalOrder()
+        {
+            Guid type = Guid.NewGuid(), first = Guid.NewGuid(), second = Guid.NewGuid();
+            Exec("symbollib_ObjectData_Properties_Update", "ID", first, "Name", "Hersteller", "DefaultValue", "OBVEZA", "IsSystemObject", false);
+            Exec("symbollib_ObjectData_Properties_Update", "ID", second, "Name", "Baujahr", "IsSystemObject", false);
+            Exec("symbollib_ObjectData_PropertyMappings_Add", "ID", Guid.NewGuid(), "ObjectDataTypeID", type, "ObjectDataPropertyID", second, "FieldName", "Baujahr", "Ordinal", 2, "Required", true, "IsSystemObject", false);
+            Exec("symbollib_ObjectData_PropertyMappings_Add", "ID", Guid.NewGuid(), "ObjectDataTypeID", type, "ObjectDataPropertyID", first, "FieldName", "Hersteller", "Ordinal", 1, "Required", false, "IsSystemObject", true);
+            Exec("symbollib_ObjectData_Defaults_Update", "ID", Guid.NewGuid(), "ObjectDataTypeID", type, "IsSystemObject", false, "Hersteller", "OBVEZA", "Baujahr", 2019);
+
+            using (var connection = new SqlConnection(ConnectionString()))
+            {
+                connection.Open();
+                using (var reader = Procedure(connection, "symbollib_ObjectData_PropertyMappings_GetByObjectDataTypeID", "ObjectDataTypeID", type).ExecuteReader())
+                {
+                    Assert.True(reader.Read());
+                    Assert.Equal(first, (Guid)reader["ID"]);
+                    Assert.True((bool)reader["MappingIsSystemObject"]);
+                    Assert.Equal("OBVEZA", reader["DefaultValue"] as string);
+                    Assert.True(reader.Read());
+                    Assert.True((bool)reader["Required"]);
+                    Assert.False(reader.Read());
+                }
+                using (var reader = Procedure(connection, "symbollib_ObjectData_Defaults_GetByObjectDataType", "ObjectDataTypeID", type).ExecuteReader())
+                {
+                    Assert.True(reader.Read());
+                    Assert.Equal(2019, (int)reader["Baujahr"]);
+                }
+            }
+        }
+
+        [Fact]
+        public void RegisteredServersNumberTheirMasterIndexes()
+        {
+            Assert.Equal(DBNull.Value, Exec("project_RegisteredServers_GetNextMasterIndex"));
+            DateTime before = DateTime.Now.AddSeconds(-1);
+            Exec("project_RegisteredServers_Update", "ID", Guid.NewGuid(), "MachineInstanceName", "ve4-server", "DisplayName", "Zentrale", "Port", 9080,
+                "ProjectID", Guid.NewGuid(), "Timeout", 30, "RegistrationID", null, "MasterIndex", 4, "AutoUpdate", true);
+            Assert.Equal(5, (int)Exec("project_RegisteredServers_GetNextMasterIndex"));
+            Assert.Equal(1, (int)Exec("project_RegisteredServers_ValidateMasterIndex", "MasterIndex", 4));
+            Assert.Equal(0, (int)Exec("project_RegisteredServers_ValidateMasterIndex", "MasterIndex", 5));
+            Assert.Single(Rows("project_RegisteredServers_GetChanged", "Changed", before));
+            Assert.Empty(Rows("project_RegisteredServers_GetChanged", "Changed", DateTime.Now.AddMinutes(1)));
         }
     }
 }

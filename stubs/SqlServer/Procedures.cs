@@ -169,6 +169,13 @@ namespace StandIn.SqlServer
                         rs.Column(kv.Key, kv.Value?.GetType() ?? typeof(string));
             foreach (Row r in list)
                 rs.Rows.Add(rs.Names.Select(n => r.Get(n)).ToArray());
+            for (int i = 0; i < rs.Names.Count; i++)
+            {
+                // A column whose answered rows all hold one type is sent as that type (dynamic columns of defaults).
+                var types = rs.Rows.Where(r => r[i] != null).Select(r => r[i].GetType()).Distinct().ToList();
+                if (types.Count == 1)
+                    rs.Types[i] = types[0];
+            }
             c.Results.Add(rs);
         }
 

@@ -342,7 +342,7 @@ namespace StandIn.SqlServer
             else { Byte(0xE7); UShort(0xFFFF); Bytes(Collation); }
         }
 
-        static int Size(Type t) => t == typeof(byte) ? 1 : t == typeof(short) ? 2 : t == typeof(int) || t == typeof(float) ? 4 : 8;
+        static int Size(Type t) => t == typeof(byte) || t == typeof(bool) ? 1 : t == typeof(short) ? 2 : t == typeof(int) || t == typeof(float) ? 4 : 8;
 
         void Value(Type t, int scale, object v)
         {
