@@ -135,13 +135,28 @@ namespace Obveza.Tests
                     Assert.True(reader.Read());
                     Assert.Equal("4711", reader["Zählernummer"]);
                 }
+                using (var tx = connection.BeginTransaction())
+                {
+                    var delete = Procedure(connection, "symbollib_ObjectData_Defaults_Delete", "ID", unused);
+                    delete.Transaction = tx;
+                    delete.ExecuteNonQuery();
+                    tx.Commit();
+                }
             }
+            Assert.Null(Exec("symbollib_ObjectData_Defaults_Get", "ID", unused));
         }
 
         [Fact]
         public void UnknownProcedureAndWrongLoginFailAsOnSqlServer()
         {
             Assert.Equal(2812, Assert.Throws<SqlException>(() => Exec("symbollib_Nothing_GetAll")).Number);
+            using (var connection = new SqlConnection(ConnectionString()))
+            {
+                connection.Open();
+                var text = new SqlCommand("SELECT * FROM symbollib_Folders WHERE ID = @id", connection);
+                text.Parameters.AddWithValue("id", Guid.NewGuid());
+                Assert.Equal(102, Assert.Throws<SqlException>(() => text.ExecuteReader()).Number);
+            }
             using (var connection = new SqlConnection(ConnectionString(password: "wrong")))
                 Assert.Equal(18456, Assert.Throws<SqlException>(() => connection.Open()).Number);
         }
@@ -257,12 +272,12 @@ namespace Obveza.Tests
         [Fact]
         public void DataTypeMappingsComeWithTheirPropertiesInOrdinalOrder()
         {
-            Guid type = Guid.NewGuid(), first = Guid.NewGuid(), second = Guid.NewGuid();
+            Guid type = Guid.NewGuid(), first = Guid.NewGuid(), second = Guid.NewGuid(), standard = Guid.NewGuid();
             Exec("symbollib_ObjectData_Properties_Update", "ID", first, "Name", "Hersteller", "DefaultValue", "OBVEZA", "IsSystemObject", false);
             Exec("symbollib_ObjectData_Properties_Update", "ID", second, "Name", "Baujahr", "IsSystemObject", false);
             Exec("symbollib_ObjectData_PropertyMappings_Add", "ID", Guid.NewGuid(), "ObjectDataTypeID", type, "ObjectDataPropertyID", second, "FieldName", "Baujahr", "Ordinal", 2, "Required", true, "IsSystemObject", false);
             Exec("symbollib_ObjectData_PropertyMappings_Add", "ID", Guid.NewGuid(), "ObjectDataTypeID", type, "ObjectDataPropertyID", first, "FieldName", "Hersteller", "Ordinal", 1, "Required", false, "IsSystemObject", true);
-            Exec("symbollib_ObjectData_Defaults_Update", "ID", Guid.NewGuid(), "ObjectDataTypeID", type, "IsSystemObject", false, "Hersteller", "OBVEZA", "Baujahr", 2019);
+            Exec("symbollib_ObjectData_Defaults_Update", "ID", standard, "ObjectDataTypeID", type, "IsSystemObject", false, "Hersteller", "OBVEZA", "Baujahr", 2019);
 
             using (var connection = new SqlConnection(ConnectionString()))
             {
@@ -272,6 +287,8 @@ namespace Obveza.Tests
                     Assert.True(reader.Read());
                     Assert.Equal(first, (Guid)reader["ID"]);
                     Assert.True((bool)reader["MappingIsSystemObject"]);
+                    // Another session answers while this reader is open (GetDefault reads its data type so).
+                    Assert.Equal(standard, Exec("symbollib_ObjectData_Defaults_GetByObjectDataType", "ObjectDataTypeID", type));
                     Assert.Equal("OBVEZA", reader["DefaultValue"] as string);
                     Assert.True(reader.Read());
                     Assert.True((bool)reader["Required"]);

@@ -130,13 +130,12 @@ namespace StandIn.SqlServer
         static void Write(Call c, Table t, Row row, IEnumerable<Param> values)
         {
             DateTime now = DateTime.Now;
-            if (row == null)
-            {
-                row = c.Db.Insert(t);
-                c.Db.Set(t, row, "Created", now);
-            }
+            bool created = row == null;
+            row = row ?? c.Db.Insert(t);
             foreach (Param p in values)
                 c.Db.Set(t, row, p.Name, p.Type, p.Value);
+            if (created)
+                c.Db.Set(t, row, "Created", now);
             c.Db.Set(t, row, "Changed", now);
         }
 

@@ -87,20 +87,21 @@ namespace StandIn.SqlServer
                 {
                     byte[] header = new byte[8];
                     var message = new MemoryStream();
-                    int type, status;
+                    int type, status, flags = 0;
                     do
                     {
                         if (!Fill(header))
                             return;
                         type = header[0];
                         status = header[1];
+                        flags |= status;
                         var body = new byte[((header[2] << 8) | header[3]) - 8];
                         if (!Fill(body))
                             return;
                         message.Write(body, 0, body.Length);
                     }
                     while ((status & 1) == 0);
-                    if ((status & 0x08) != 0)
+                    if ((flags & 0x08) != 0)
                         Rollback(null);
                     Handle(type, message.ToArray());
                 }
@@ -282,7 +283,7 @@ namespace StandIn.SqlServer
             }
             foreach (ResultSet rs in call.Results)
                 if (rs.Names.Count > 0)
-                    w.Result(rs);
+                    w.Result(rs, doneToken == 0xFE ? 0xFF : 0xFD);
             if (doneToken == 0xFE)
             {
                 w.Byte(0x79);

@@ -111,7 +111,11 @@ namespace StandIn.SqlServer
         void Changed(Action undo)
         {
             dirty = true;
-            Undo?.Add(undo);
+            Undo?.Add(() =>
+            {
+                undo();
+                dirty = true;
+            });
         }
 
         /// <summary>Writes the catalog to its file (through a temporary file) if anything changed.</summary>
@@ -123,8 +127,9 @@ namespace StandIn.SqlServer
             using (var s = File.Create(tmp))
                 new BinaryFormatter().Serialize(s, tables);
             if (File.Exists(file))
-                File.Delete(file);
-            File.Move(tmp, file);
+                File.Replace(tmp, file, null);
+            else
+                File.Move(tmp, file);
             dirty = false;
         }
 

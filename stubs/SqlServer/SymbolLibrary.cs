@@ -10,13 +10,9 @@ namespace StandIn.SqlServer
     {
         static void SymbolLibrary()
         {
-            Special["symbollib_General_Rename"] = c => Write(c, TypeTable(c, out _), Existing(c), new[] { new Param { Name = "Name", Type = typeof(string), Value = c["NewName"] } });
+            Special["symbollib_General_Rename"] = c => SetOfType(c, _ => "Name", typeof(string), c["NewName"]);
             Special["symbollib_General_Move"] = c =>
-            {
-                Table t = TypeTable(c, out string type);
-                string parent = type == "Region" ? "CountryID" : type == "City" ? "RegionID" : "Parent";
-                Write(c, t, Existing(c), new[] { new Param { Name = parent, Type = typeof(Guid), Value = c["NewParent"] } });
-            };
+                SetOfType(c, type => type == "Region" ? "CountryID" : type == "City" ? "RegionID" : "Parent", typeof(Guid), c["NewParent"]);
             Special["project_General_Delete"] = c =>
             {
                 Table t = TypeTable(c, out _);
@@ -72,12 +68,13 @@ namespace StandIn.SqlServer
             return c.Db.Table(table);
         }
 
-        static Row Existing(Call c)
+        /// <summary>Sets one column of the object named by @ID and @objectType, as an UPDATE does (no row, no change).</summary>
+        static void SetOfType(Call c, Func<string, string> column, Type type, object value)
         {
-            Row row = ById(c, TypeTable(c, out _).Name);
-            if (row == null)
-                throw new SqlError(50000, "No " + c["objectType"] + " with ID " + c["ID"] + ".");
-            return row;
+            Table t = TypeTable(c, out string objectType);
+            Row row = ById(c, t.Name);
+            if (row != null)
+                Write(c, t, row, new[] { new Param { Name = column(objectType), Type = type, Value = value } });
         }
 
         /// <summary>Addresses with the names of their city, region and country.</summary>

@@ -286,7 +286,8 @@ namespace StandIn.SqlServer
             EnvChange(7, Collation, new byte[0]);
         }
 
-        public void Result(ResultSet r)
+        /// <summary>Column metadata, rows and the DONEINPROC (in a procedure) or DONE (in a batch) after them.</summary>
+        public void Result(ResultSet r, int doneToken)
         {
             int n = r.Names.Count;
             var scales = new int[n];
@@ -310,7 +311,7 @@ namespace StandIn.SqlServer
                 for (int i = 0; i < n; i++)
                     Value(r.Types[i], scales[i], row[i]);
             }
-            Done(0xFF, 0x10 | 0x01, r.Rows.Count);
+            Done(doneToken, 0x10 | 0x01, r.Rows.Count);
         }
 
         public void ReturnValue(int ordinal, Param p)
