@@ -42,7 +42,12 @@ namespace StandIn.SqlServer
                     TcpClient client = listener.AcceptTcpClient();
                     lock (clients)
                         clients.Add(client);
-                    new Thread(() => new Session(this, client).Run()) { IsBackground = true }.Start();
+                    new Thread(() =>
+                    {
+                        new Session(this, client).Run();
+                        lock (clients)
+                            clients.Remove(client);
+                    }) { IsBackground = true }.Start();
                 }
             }
             catch (SocketException)
