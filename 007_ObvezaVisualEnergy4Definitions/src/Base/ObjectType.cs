@@ -149,6 +149,41 @@ namespace Obveza.VisualEnergy4.Definitions.Base
         /// <summary>
         /// This value is used by REST webservices
         /// </summary>
-        FolderItem
+        FolderItem,
+        All,
+        None,
+        Plant,
+        PlantObject,
+        Medium,
+        MediumDistribution,
+        Distribution,
+        DistributionNet,
+        Installation,
+        LinkedDistPlant,
+        ProjectSettings,
+        Report,
+        Document,
+        TemplateDocument,
+        LegalDocument,
+        DashboardItem,
+        DashboardLibrary,
+        ChartLibrary,
+        ObisCodeMapping,
+        ObisCodeMappingGroup,
+        FolderSymbol,
+        FolderPaintObject,
+        FolderDefaults,
+        FolderObisCodeMapping,
+        FolderTariffFunctions,
+        FolderReporterServiceSubscriptions,
+        LocationCollection,
+        MaintenanceCollection,
+        TimetableCollection,
+        MeteringPointCollection,
+        PaintObjectCollection,
+        DistributingPlantCollection,
+        DistributionPlanCollection,
+        ObjectDataType,
+        Connector
     }
 }

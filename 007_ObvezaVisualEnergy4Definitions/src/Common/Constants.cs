@@ -16,7 +16,16 @@ namespace Obveza.VisualEnergy4.Definitions.Common
         Feeding_Internal,
         Consumption,
         Distribution,
-        Cage
+        Cage,
+        NA,
+        Default,
+        Arrow,
+        Epds,
+        LinkOrPassage,
+        Collector,
+        Distributor,
+        TemperatureSensor,
+        PressureSensor
     }
 
     /// <summary>
@@ -35,7 +44,9 @@ namespace Obveza.VisualEnergy4.Definitions.Common
         Unknown,
         Default,
         Control,
-        Damaged
+        Damaged,
+        Active,
+        FederalBuiltIn
     }
 
     [TypeConverter(typeof(EnumStringResourceConverter))]
@@ -44,14 +55,24 @@ namespace Obveza.VisualEnergy4.Definitions.Common
     {
         Internal,
         Output,
-        Input
+        Input,
+        System,
+        Symbol,
+        Connector,
+        Ebus,
+        NET,
+        SymbolReferenceInput,
+        Collection,
+        Visualization,
+        Weather
     }
 
     public enum PaintSheetType
     {
         DistributingPlant,
         Balance,
-        Visualization
+        Visualization,
+        CircuitDiagram
     }
 
     public enum PotentialAssociation

@@ -29,6 +29,21 @@ namespace Obveza.VisualEnergy4.Definitions.Data
         /// Bei diesem Typ werden keinerlei Messwerte an den einzelnen Messstellen in der Datenbank abgelegt. Soll eine Anzeige 
         /// der Kennzahlen in VisualEnergy stattfinden, müssen die einzelne Kennzahlen mit der Schnittstelle Performance Indicator eingelesen weren.
         /// </remarks>
-        PerformanceIndicator
+        PerformanceIndicator,
+        None,
+        System,
+        Calculation,
+        Form,
+        DistributingPlant,
+        DistributionPlan,
+        DistributingPlantMeteringPoints,
+        DistributionPlanMeteringPoints,
+        DistributingPlantOutput,
+        DistributionPlanOutput,
+        SystemMeteringPoint,
+        DistributionSystemMeteringPoint,
+        externalDataSource,
+        WeatherData,
+        PlantLevelSensorData
     }
 }

@@ -7,6 +7,7 @@ namespace Obveza.VisualEnergy4.Definitions.Data
     {
         Unknown,
         Valid,
-        InvalidVersion
+        InvalidVersion,
+        NoConnection
     }
 }

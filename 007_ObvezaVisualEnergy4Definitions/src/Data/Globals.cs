@@ -37,7 +37,16 @@ namespace Obveza.VisualEnergy4.Definitions.Data
           Internal,
           Unassigned,//Output Übertragung (Strukturmessstelle)
           Balance,
-          Unknown
+          Unknown,
+          NotSupported,
+          Unterstruktur,
+          Zusatz,
+          Sammlung,
+          Verteilung,
+          Sonstige,
+          TemperaturVerlauf,
+          DruckVerlauf,
+          SensorVerlauf
     }
 
     [TypeConverter(typeof(EnumStringResourceConverter))]

@@ -51,6 +51,7 @@ namespace Obveza.VisualEnergy4.Definitions.LoadProfile
         /// <summary>
         /// Gesetzlicher Feiertag
         /// </summary>
-        GlobalHoliday = 9
+        GlobalHoliday = 9,
+        EveryDay
     }
 }

@@ -23,6 +23,24 @@ namespace Obveza.VisualEnergy4.Definitions.Logging
         private static readonly Random Random = new Random();
         #endregion Konstanten
 
+        #region Typen
+        /// <summary>
+        /// Priorities by name; an error is logged with 99, as most callers write it.
+        /// </summary>
+        public enum Level
+        {
+            Error = 99
+        }
+
+        /// <summary>
+        /// Category names of entries that have no <see cref="LogCategories"/> flag.
+        /// </summary>
+        public static class Category
+        {
+            public static readonly string[] Validator = { "Validator" };
+        }
+        #endregion Typen
+
         #region Methoden
         public static bool LogEnabled
         {
@@ -337,6 +355,16 @@ namespace Obveza.VisualEnergy4.Definitions.Logging
             catch
             {
             }
+        }
+
+        /// <summary>
+        /// Logs an information entry.
+        /// </summary>
+        public static void LogEntry(int priority,
+            string message,
+            LogCategories categories)
+        {
+            LogEntry(priority, message, categories, TraceEventType.Information);
         }
 
         public static void LogEntry(int priority,

@@ -39,7 +39,43 @@ namespace Obveza.VisualEnergy4.Definitions.Logging
         /// <summary>
         /// 16777215 sets the lower 24 bits, so it covers every category defined above.
         /// </summary>
-        All = 16777215
+        All = 16777215,
+        Database = DataAccess,
+        DATABASE = DataAccess,
+        SqlLibrary = DataAccess,
+        CriticalSqlLibrary = DataAccess,
+        SQLService = DataAccess,
+        SQLServer = DataAccess,
+        ObjectData = DataAccess,
+        ObjectPersistence = DataAccess,
+        DataExchange = DataAccess,
+        ProjectManager = DataAccess,
+        Symbol = DataAccess,
+        Exception = Troubleshooting,
+        ExceptionData = Troubleshooting,
+        Errors = Troubleshooting,
+        Error = Troubleshooting,
+        ErrorsAndWarnings = Troubleshooting,
+        DataPortalError = Troubleshooting,
+        ProjectManagerError = Troubleshooting,
+        Exeption = Troubleshooting,
+        EXCEPTION_APP = Troubleshooting,
+        ErrorsAll = Troubleshooting,
+        Application = General,
+        ApplicationLayer = General,
+        Default = General,
+        User = General,
+        Development = General,
+        VE3Application = General,
+        System = General,
+        Config = General,
+        RemoteSystemMonitoring = General,
+        Program = General,
+        Session = General,
+        UI = General,
+        UICategory = General,
+        UIServices = General,
+        WorkItem = General
     }
 
 }

@@ -61,6 +61,19 @@ namespace Obveza.VisualEnergy4.Definitions.Mobile
         /// </summary>
         ReadingPrepared,
         WebReadingRequested,
-        WebDisconnected = 13
+        WebDisconnected = 13,
+        Undefined,
+        New,
+        Processing,
+        Processed,
+        Closing,
+        Cloed,
+        Ended,
+        Finished,
+        Downloaded,
+        Imported,
+        Overwrite,
+        Validating,
+        Validated
     }
 }

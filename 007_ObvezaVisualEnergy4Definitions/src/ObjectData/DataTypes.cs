@@ -19,5 +19,8 @@ namespace Obveza.VisualEnergy4.Definitions.ObjectData
         Decimal = 5,
         Guid = 6,
         NText = 7,
+        Integer,
+        Memo,
+        MultilineString
     }
 }

@@ -126,7 +126,8 @@ namespace Obveza.VisualEnergy4.Definitions.Reporting
             /// existing data exactly.
             /// </summary>
             [XmlEnum("Ve5Heatmap")]
-            Ve5Heatmap
+            Ve5Heatmap,
+            Default
         }
     }
 }

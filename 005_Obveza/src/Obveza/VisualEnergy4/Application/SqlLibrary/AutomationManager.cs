@@ -1,6 +1,5 @@
 using System.Data.Common;
 using Obveza.VisualEnergy4.Definitions;
-using Obveza.VisualEnergy4.Definitions.Automation;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using Obveza.VisualEnergy4.Definitions.Logging;
@@ -8,18 +7,12 @@ using System;
 using System.Data.SqlTypes;
 using System.Data;
 using System.Diagnostics;
-using Obveza.VisualEnergy4.Definitions.Parameter;
 using Obveza.Utility.Obis;
-using Obveza.VisualEnergy4.Definitions.Measurement;
-using Obveza.VisualEnergy4.Definitions.Helper;
 using Obveza.VisualEnergy4.Definitions.Security;
 using System.Security.Principal;
-using Obveza.VisualEnergy4.Definitions.References;
 using Obveza.VisualEnergy4.Definitions.Base;
-using Obveza.VisualEnergy4.Definitions.Device;
 using System.Data.SqlClient;
 using System.Data.Sql;
-using Obveza.VisualEnergy4.Application.SqlLibrary.Automation;
 
 namespace Obveza.VisualEnergy4.Application.SqlLibrary
 {

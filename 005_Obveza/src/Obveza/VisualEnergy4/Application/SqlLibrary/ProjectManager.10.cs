@@ -14,13 +14,10 @@ using Obveza.VisualEnergy4.Definitions.Obis;
 using Obveza.VisualEnergy4.Definitions.LoadProfile;
 using Obveza.VisualEnergy4.Definitions.Mobile;
 using Obveza.VisualEnergy4.Web.D3Chart;
-using Obveza.VisualEnergy4.Definitions.Enviroment;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using Obveza.VisualEnergy4.Definitions.Energie2000;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using System.Diagnostics;
 using System.Collections.Concurrent;
-using Obveza.VisualEnergy4.Definitions.Caching;
 
 namespace Obveza.VisualEnergy4.Application.SqlLibrary
 {
@@ -577,7 +574,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                     // Here the database delete runs first and the cache is pruned afterwards, the
                     // opposite order from DeleteItem.
-                    var result = this.ExecuteNonQuery(db, dbCommand);
+                    var result = ExecuteNonQuery(db, dbCommand);
 
                     try
                     {

@@ -8,7 +8,6 @@ using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.Application.SqlLibrary.Properties;
 using Obveza.VisualEnergy4.Definitions.Security;
-using Obveza.VisualEnergy4.Definitions.Entsoe.SymbolLibrary;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using System.Data;
 using System.Data.SqlClient;
@@ -105,12 +104,12 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 if(!checkDatabaseVersion())
                     return DatabaseState.InvalidVersion;
 
-                return DatabaseState.OK;
+                return DatabaseState.Valid;
             }
             catch(Exception ex)
             {
                 Log.LogEntry(99, ex.ToString(), LogCategories.RemoteSystemMonitoring, System.Diagnostics.TraceEventType.Error);
-                return DatabaseState.NotConnected;
+                return DatabaseState.NoConnection;
             }
         }
 

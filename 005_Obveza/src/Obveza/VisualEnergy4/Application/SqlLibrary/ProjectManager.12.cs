@@ -10,14 +10,11 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using Obveza.VisualEnergy4.Application.SqlLibrary.Properties;
 using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.Common;
-using Obveza.VisualEnergy4.Definitions.Rdf;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.Definitions.Svg;
 using Obveza.VisualEnergy4.Definitions.OnlineData;
 using Obveza.VisualEnergy4.Definitions.LoadProfile;
 using Obveza.VisualEnergy4.Definitions.Remoting;
-using Obveza.VisualEnergy4.Definitions.Application;
-using Obveza.VisualEnergy4.Application.SqlLibrary.Exceptions;
 
 using DbType = System.Data.DbType;
 

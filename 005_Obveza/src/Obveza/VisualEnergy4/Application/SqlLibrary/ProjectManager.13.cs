@@ -10,27 +10,19 @@ using System.Linq;
 using System.Text;
 using System.Web;
 using System.Web.Configuration;
-using Jyc.Expr;
-using Obveza.DataWarehouse;
 using Obveza.Utility.DotNet;
 using Obveza.Utility.MeteringCode;
 using Obveza.Utility.Obis;
 using Obveza.VisualEnergy4.Application.SqlLibrary.Properties;
 using Obveza.VisualEnergy4.Definitions.Base;
-using Obveza.VisualEnergy4.Definitions.Calculations;
 using Obveza.VisualEnergy4.Definitions.Common;
 using Obveza.VisualEnergy4.Definitions.Data;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.Definitions.ObjectData;
 using Obveza.VisualEnergy4.Definitions.Svg;
-using Obveza.VisualEnergy4.Definitions.Svg.Wrapper;
 using Obveza.VisualEnergy4.Web.D3Chart;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using Obveza.VisualEnergy4.Definitions.Devices;
-using Obveza.VisualEnergy4.Application.SqlLibrary.Security;
-using Ve5.Web.Shared.ViewModels;
 using System.Reflection;
-using Obveza.DataWarehouse.Data.Period;
 
 namespace Obveza.VisualEnergy4.Application.SqlLibrary
 {

@@ -11,13 +11,7 @@ using Obveza.VisualEnergy4.Definitions.Data;
 using Obveza.VisualEnergy4.Definitions.Logging;
 
 using Obveza.VisualEnergy4.Application.SqlLibrary.Properties;
-using Ve5.Data;
-using Ve5.Web.Shared.Extensions;
-using Ve5.Web.Shared.Extensions.BulkInsert;
 using Ve5.Web.Shared.Security;
-using Ve5.Web.Shared.Security.UserAccountManagement;
-using Ve5.Data.Extensions;
-using EngData.Common;
 
 
 namespace Obveza.VisualEnergy4.Application.SqlLibrary

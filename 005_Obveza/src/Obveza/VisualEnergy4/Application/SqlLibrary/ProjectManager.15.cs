@@ -1,9 +1,7 @@
-using Jarte.Extensions;
 using Obveza.Utility.Obis;
 using Obveza.VisualEnergy4.Definitions;
 using Obveza.VisualEnergy4.Definitions.Common;
 using Obveza.VisualEnergy4.Definitions.Data;
-using Obveza.VisualEnergy4.Definitions.Interfaces.DataAccessLayer;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using System;
 using System.Collections.Generic;
@@ -49,7 +47,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
           db.AddInParameter(cmd, "Quantity", DbType.Decimal, costCenterAssignment.Quantity);
           // The metering point is loaded with its metadata so the procedure can be told whether it
           // is a system metering point. This adds a second database call to every update.
-          var mp = GetMeteringPointBase(costCenterAssignment.MeteringPointId, readMetaData: true);
+          var mp = GetMeteringPointBase(costCenterAssignment.MeteringPointId, true);
           db.AddInParameter(cmd, "SystemMeteringPoint", DbType.Boolean, mp.IsSytemMeteringPoint());
           ExecuteNonQuery(db, cmd);
         }

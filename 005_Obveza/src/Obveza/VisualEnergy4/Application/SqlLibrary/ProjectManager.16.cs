@@ -8,11 +8,9 @@ using System.Transactions;
 
 using Obveza.VisualEnergy4.Definitions.Data;
 using Obveza.VisualEnergy4.Definitions.Common;
-using Obveza.VisualEnergy4.Definitions.Application;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.Definitions.Base;
-using Obveza.VisualEnergy4.Definitions.Constants;
-using Obveza.VisualEnergy4.Definitions.Query;
+using static Obveza.VisualEnergy4.Definitions.Constants;
 using Obveza.VisualEnergy4.Application.SqlLibrary.Properties;
 
 using Obveza.Utility.MeteringCode;
@@ -20,18 +18,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Diagnostics;
 
 
-using Obveza.VisualEnergy4.Definitions.Generic;
 using System.Linq;
-using Obveza.VisualEnergy4.Definitions.History;
-using Obveza.VisualEnergy4.Definitions.Statistics;
-using Obveza.VisualEnergy4.Definitions.Update;
-using Obveza.VisualEnergy4.Definitions.Display;
-using Obveza.VisualEnergy4.Definitions.Billing;
-using Obveza.VisualEnergy4.Definitions.LoadProfiles;
-using Obveza.VisualEnergy4.Definitions.Statistics.Emission;
 using Obveza.Utility.Obis;
-using Obveza.DataWarehouse;
-using Obveza.VisualEnergy4.Definitions.CurveMaps;
 using Obveza.VisualEnergy4.Definitions.Export;
 
 namespace Obveza.VisualEnergy4.Application.SqlLibrary

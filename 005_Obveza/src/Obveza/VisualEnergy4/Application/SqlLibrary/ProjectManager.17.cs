@@ -16,7 +16,6 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary {
 
     using Obveza.VisualEnergy4.Definitions.Base;
     using Obveza.VisualEnergy4.Definitions.Common;
-    using Obveza.VisualEnergy4.Definitions.Feeds;
     using Obveza.VisualEnergy4.Definitions.Logging;
     using Obveza.VisualEnergy4.Definitions.Reporting;
 

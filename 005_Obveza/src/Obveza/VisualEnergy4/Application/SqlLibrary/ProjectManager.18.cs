@@ -16,7 +16,6 @@ using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.Common;
 using Obveza.VisualEnergy4.Definitions.Data;
 using Obveza.VisualEnergy4.Definitions.Logging;
-using Obveza.VisualEnergy4.Definitions.Manager;
 using Obveza.VisualEnergy4.Definitions.Mobile;
 using Obveza.VisualEnergy4.Definitions.Obis;
 

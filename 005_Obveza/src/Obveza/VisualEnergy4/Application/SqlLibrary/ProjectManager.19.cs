@@ -12,17 +12,8 @@ using System.Diagnostics;
 using System.Data.Common;
 using Obveza.Utility.Obis;
 using Obveza.VisualEnergy4.Definitions.Mobile;
-using Obveza.VisualEnergy4.Definitions.Mobile.Validation;
 using System.Security.Cryptography;
 using Obveza.VisualEnergy4.Definitions.Reporting;
-using Obveza.VisualEnergy4.WebApplication;
-using Obveza.VisualEnergy4.Definitions.EnergySupplier;
-using Obveza.VisualEnergy4.Definitions.Dashboard;
-using Obveza.EbusMaster.SwitchGroups;
-using Obveza.VisualEnergy4.Definitions.Configuration;
-using Obveza.VisualEnergy4.Definitions.App.Export;
-using Obveza.VisualEnergy4.Definitions.App.Xml;
-using Obveza.VisualEnergy4.Application.SqlLibrary.Dto;
 using Obveza.Utility.MeteringCode;
 
 namespace Obveza.VisualEnergy4.Application.SqlLibrary

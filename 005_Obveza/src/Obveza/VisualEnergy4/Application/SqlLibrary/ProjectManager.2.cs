@@ -1,23 +1,16 @@
-using Obveza.DataWarehouse.Repositories;
-using Obveza.EbusMaster.SwitchGroups;
 using Obveza.Utility.DotNet;
 using Obveza.Utility.MeteringCode;
 using Obveza.Utility.Obis;
 using Obveza.VisualEnergy4.Application.SqlLibrary;
 using Obveza.VisualEnergy4.Definitions;
-using Obveza.VisualEnergy4.Definitions.Application;
-using Obveza.VisualEnergy4.Definitions.Application.Api;
-using Obveza.VisualEnergy4.Definitions.Balance;
 using Obveza.VisualEnergy4.Definitions.Common;
 using Obveza.VisualEnergy4.Definitions.Data;
-using Obveza.VisualEnergy4.Definitions.EnergyMeterReading;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Dynamic;
 using System.Linq;
-using InformationObjectCollection = Obveza.VisualEnergy4.Definitions.Data.InformationObjectCollection;
 
 namespace Obveza.VisualEnergy4.Application.SqlLibrary
 {

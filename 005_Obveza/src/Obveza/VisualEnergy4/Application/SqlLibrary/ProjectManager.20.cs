@@ -10,8 +10,6 @@ using Obveza.VisualEnergy4.Definitions.Common;
 using System.Collections.Generic;
 using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.Tariff;
-using Obveza.VisualEnergy4.Definitions.Reading.HW;
-using Obveza.VisualEnergy4.Definitions.Reading;
 using Obveza.VisualEnergy4.Definitions;
 using Obveza.Utility.DotNet;
 using System.Linq;

@@ -12,11 +12,7 @@ using System.Configuration.Provider;
 
 using Obveza.VisualEnergy4.Definitions;
 using Obveza.VisualEnergy4.Definitions.Logging;
-using Obveza.VisualEnergy4.Definitions.Network;
-using Obveza.VisualEnergy4.Definitions.Geometric;
-using Obveza.VisualEnergy4.Definitions.Drawing;
 using Obveza.VisualEnergy4.Definitions.Base;
-using Obveza.VisualEnergy4.Definitions.Maintenance;
 using Obveza.VisualEnergy4.Definitions.Reporting;
 using Obveza.VisualEnergy4.Definitions.Common;
 using System.Resources;

@@ -9,14 +9,9 @@ using Obveza.Utility.Obis;
 
 using Obveza.VisualEnergy4.Definitions;
 using Obveza.VisualEnergy4.Definitions.Base;
-using Obveza.VisualEnergy4.Definitions.Interfaces;
-using Obveza.VisualEnergy4.Definitions.Exceptions;
 using Obveza.VisualEnergy4.Definitions.Logging;
-using Obveza.VisualEnergy4.Definitions.UserManagement;
 
 using Obveza.VisualEnergy4.Definitions.Common;
-using Obveza.VisualEnergy4.Definitions.ClickScript;
-using Obveza.VisualEnergy4.Definitions.D3_Chart;
 
 namespace Obveza.VisualEnergy4.Application.SqlLibrary
 {

@@ -5,12 +5,8 @@ using Microsoft.Practices.EnterpriseLibrary.Data;
 using System.Data;
 using Obveza.VisualEnergy4.Definitions.Common;
 using Obveza.VisualEnergy4.Definitions.Base;
-using Obveza.VisualEnergy4.Definitions.RepositoryEventArgs;
-using Obveza.VisualEnergy4.Definitions.Accounting;
-using Obveza.VisualEnergy4.Definitions.Projects;
 using Obveza.VisualEnergy4.Definitions.Reporting;
 using Obveza.VisualEnergy4.Definitions.Logging;
-using Obveza.VisualEnergy4.Definitions.Systems;
 using System.Linq;
 
 namespace Obveza.VisualEnergy4.Application.SqlLibrary
@@ -229,7 +225,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
 
                         //execute
-                        this.ExecuteNonQuery(db, cmdStoredDoc);
+                        ExecuteNonQuery(db, cmdStoredDoc);
                     }
 
                     return true;
@@ -265,7 +261,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 using (DbCommand cmdDel = db.GetStoredProcCommand("project_Documents_Delete"))
                 {
                     db.AddInParameter(cmdDel, "ID", DbType.Guid, guid);
-                    this.ExecuteNonQuery(db, cmdDel);
+                    ExecuteNonQuery(db, cmdDel);
                 }
                 return true;
             }
@@ -478,7 +474,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     using (DbCommand cmdDel = db.GetStoredProcCommand("project_Documents_DeleteByKey"))
                     {
                         db.AddInParameter(cmdDel, "Key", DbType.String, key);
-                        this.ExecuteNonQuery(db, cmdDel);
+                        ExecuteNonQuery(db, cmdDel);
 
                         return true;
                     }

@@ -3,7 +3,6 @@ using System.Data;
 using System.Data.Common;
 using System.Collections.Generic;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using Obveza.VisualEnergy4.Application.SqlLibrary.Definitions;
 using Obveza.VisualEnergy4.Definitions;
 using Obveza.VisualEnergy4.Application.SqlLibrary.Properties;
 using Obveza.VisualEnergy4.Definitions.Base;
@@ -53,7 +52,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                         this.db.AddInParameter(cmd, "ID", DbType.Guid, guid);
 
-                        this.ExecuteNonQuery(this.db, cmd);
+                        ExecuteNonQuery(this.db, cmd);
                         // The method returns true only when the procedure ran; every failure
                         // throws instead of returning false.
                         return true;
@@ -151,7 +150,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                         // The reader is disposed before the command; each row is copied into the
                         // list first, so nothing refers to the reader afterwards.
-                        using (IDataReader dataReader = this.ExecuteReader(this.db, cmd))
+                        using (IDataReader dataReader = ExecuteReader(this.db, cmd))
                         {
                             while (dataReader.Read())
                             {
@@ -235,7 +234,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     }
                     this.db.AddInParameter(cmd, "Values", DbType.String, sb.ToString());
 
-                    this.ExecuteNonQuery(this.db, cmd);
+                    ExecuteNonQuery(this.db, cmd);
                 }
                 // Success is reported only as true; failures always throw.
                 return true;
@@ -264,7 +263,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 using (DbCommand cmd = this.db.GetStoredProcCommand("project_LoadProfiles_Delete"))
                 {
                     this.db.AddInParameter(cmd, "ID", DbType.Guid, guid);
-                    this.ExecuteNonQuery(this.db, cmd);
+                    ExecuteNonQuery(this.db, cmd);
                 }
 
                 return true;
@@ -295,7 +294,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                     LoadProfile loadProfile = null;
 
-                    using (IDataReader dataReader = this.ExecuteReader(this.db, cmd))
+                    using (IDataReader dataReader = ExecuteReader(this.db, cmd))
                     {
                         // Only the first row is read; any further rows are ignored.
                         if (dataReader.Read())
@@ -378,7 +377,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 {
                     List<LoadProfile> list = new List<LoadProfile>();
 
-                    using (IDataReader dataReader = this.ExecuteReader(this.db, cmd))
+                    using (IDataReader dataReader = ExecuteReader(this.db, cmd))
                     {
                         while (dataReader.Read())
                         {
@@ -418,7 +417,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                     List<LoadProfile> list = new List<LoadProfile>();
 
-                    using (IDataReader dataReader = this.ExecuteReader(this.db, cmd))
+                    using (IDataReader dataReader = ExecuteReader(this.db, cmd))
                     {
                         while (dataReader.Read())
                         {
@@ -465,7 +464,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     // ChangedBy is the signed-in user, as in the other update methods.
                     this.db.AddInParameter(cmd, "ChangedBy", DbType.String, this.AppContext.UserName);
 
-                    this.ExecuteNonQuery(this.db, cmd);
+                    ExecuteNonQuery(this.db, cmd);
                 }
                 return true;
             }
@@ -492,7 +491,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 using (DbCommand cmd = this.db.GetStoredProcCommand("project_LoadProfileModels_Delete"))
                 {
                     this.db.AddInParameter(cmd, "ID", DbType.Guid, guid);
-                    this.ExecuteNonQuery(this.db, cmd);
+                    ExecuteNonQuery(this.db, cmd);
                 }
 
                 return true;
@@ -522,7 +521,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                     LoadProfileModel loadProfileModel = null;
 
-                    using (IDataReader dataReader = this.ExecuteReader(this.db, cmd))
+                    using (IDataReader dataReader = ExecuteReader(this.db, cmd))
                     {
                         if (dataReader.Read())
                         {
@@ -584,7 +583,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 {
                     List<LoadProfileModel> list = new List<LoadProfileModel>();
 
-                    using (IDataReader dataReader = this.ExecuteReader(this.db, cmd))
+                    using (IDataReader dataReader = ExecuteReader(this.db, cmd))
                     {
                         while (dataReader.Read())
                         {
@@ -636,7 +635,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     // ChangedBy is the signed-in user, as in the other update methods.
                     this.db.AddInParameter(cmd, "ChangedBy", DbType.String, this.AppContext.UserName);
 
-                    this.ExecuteNonQuery(this.db, cmd);
+                    ExecuteNonQuery(this.db, cmd);
                 }
                 return true;
             }
@@ -663,7 +662,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 using (DbCommand cmd = this.db.GetStoredProcCommand("project_LoadProfileAssignments_Delete"))
                 {
                     this.db.AddInParameter(cmd, "ID", DbType.Guid, guid);
-                    this.ExecuteNonQuery(this.db, cmd);
+                    ExecuteNonQuery(this.db, cmd);
                 }
 
                 return true;
@@ -693,7 +692,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                     LoadProfileAssignment loadProfileAssignment = null;
 
-                    using (IDataReader dataReader = this.ExecuteReader(this.db, cmd))
+                    using (IDataReader dataReader = ExecuteReader(this.db, cmd))
                     {
                         if (dataReader.Read())
                         {
@@ -759,7 +758,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 {
                     List<LoadProfileAssignment> list = new List<LoadProfileAssignment>();
 
-                    using (IDataReader dataReader = this.ExecuteReader(this.db, cmd))
+                    using (IDataReader dataReader = ExecuteReader(this.db, cmd))
                     {
                         while (dataReader.Read())
                         {
@@ -795,7 +794,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                     List<LoadProfileAssignment> list = new List<LoadProfileAssignment>();
 
-                    using (IDataReader dataReader = this.ExecuteReader(this.db, cmd))
+                    using (IDataReader dataReader = ExecuteReader(this.db, cmd))
                     {
                         while (dataReader.Read())
                         {
@@ -845,7 +844,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     // ChangedBy is the signed-in user, as in the other update methods.
                     this.db.AddInParameter(cmd, "ChangedBy", DbType.String, this.AppContext.UserName);
 
-                    this.ExecuteNonQuery(this.db, cmd);
+                    ExecuteNonQuery(this.db, cmd);
                 }
                 return true;
             }
@@ -872,7 +871,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 using (DbCommand cmd = this.db.GetStoredProcCommand("project_LoadProfileModelAssignments_Delete"))
                 {
                     this.db.AddInParameter(cmd, "ID", DbType.Guid, guid);
-                    this.ExecuteNonQuery(this.db, cmd);
+                    ExecuteNonQuery(this.db, cmd);
                 }
 
                 return true;
@@ -902,7 +901,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                     LoadProfileModelAssignment loadProfileListAssignment = null;
 
-                    using (IDataReader dataReader = this.ExecuteReader(this.db, cmd))
+                    using (IDataReader dataReader = ExecuteReader(this.db, cmd))
                     {
                         if (dataReader.Read())
                         {
@@ -966,7 +965,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 {
                     List<LoadProfileModelAssignment> list = new List<LoadProfileModelAssignment>();
 
-                    using (IDataReader dataReader = this.ExecuteReader(this.db, cmd))
+                    using (IDataReader dataReader = ExecuteReader(this.db, cmd))
                     {
                         while (dataReader.Read())
                         {
@@ -1004,7 +1003,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                     List<LoadProfileModelAssignment> list = new List<LoadProfileModelAssignment>();
 
-                    using (IDataReader dataReader = this.ExecuteReader(this.db, cmd))
+                    using (IDataReader dataReader = ExecuteReader(this.db, cmd))
                     {
                         while (dataReader.Read())
                         {

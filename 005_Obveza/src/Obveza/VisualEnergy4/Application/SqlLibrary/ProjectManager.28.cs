@@ -1,7 +1,7 @@
 using Obveza.Utility.Obis;
 using Obveza.VisualEnergy4.Definitions;
 using Obveza.VisualEnergy4.Definitions.Common;
-using Obveza.VisualEnergy4.Definitions.Constants;
+using static Obveza.VisualEnergy4.Definitions.Constants;
 using Obveza.VisualEnergy4.Definitions.Data;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.Web.D3Chart;
@@ -61,7 +61,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                                 // country with a non-zero length for that group differs again, so
                                 // the error is logged again for each such location.
                                 InsertLog(Guid.Empty, "Period lengths of OBIS Group A '" + Obveza.Utility.DotNet.EnumStringResourceConverter.GetString(keyValuePair.Key) + "' cannot be changed because there are different settings in used countries.",
-                                    DateTime.UtcNow, LogScopes.Fatal, LogCategories.Database, GetType().Name);
+                                    DateTime.UtcNow, (int)LogScopes.Fatal, (int)LogCategories.Database, GetType().Name);
                                 // 0 marks a conflict. The update loop below skips 0, so
                                 // conflicting groups keep their existing period length. Example:
                                 // one country gives 15 and another 60, so the group becomes 0 and
@@ -89,7 +89,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                         // so every value 1..255 passes through unchanged.
                         ObisCode.ChangePeriodLengths(obisGroupA, (short)defaultPeriods[obisGroupA]);
                         InsertLog(Guid.Empty, "Period lengths of OBIS Group A '" + Obveza.Utility.DotNet.EnumStringResourceConverter.GetString(obisGroupA) + "' changed.",
-                            DateTime.UtcNow, LogScopes.Start, LogCategories.Config, GetType().Name);
+                            DateTime.UtcNow, (int)LogScopes.Start, (int)LogCategories.Config, GetType().Name);
                     }
                     catch (System.Data.SqlClient.SqlException ex)
                     {
@@ -97,7 +97,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                         // remaining groups are still processed. Any other exception ends the whole
                         // loop.
                         InsertLog(Guid.Empty, ex.Message,
-                            DateTime.UtcNow, LogScopes.Warning, LogCategories.Database, GetType().Name);
+                            DateTime.UtcNow, (int)LogScopes.Warning, (int)LogCategories.Database, GetType().Name);
                     }
                     
                 }

@@ -40,10 +40,10 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             // are left untouched.
             var sysMeteringPoints = GetSystemMeteringPointsOfDistributionPlan(planID);
 
-            var sumOfInputs = sysMeteringPoints.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfInput);
+            var sumOfInputs = sysMeteringPoints.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfInputs);
             var sumOfExternalFeedings = sysMeteringPoints.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfExternalFeedings);
             var sumOfConsumptions = sysMeteringPoints.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfConsumptions);
-            var sumOfOutputs = sysMeteringPoints.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfOutput);
+            var sumOfOutputs = sysMeteringPoints.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfOutputs);
             var diffrence = sysMeteringPoints.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.Difference);
 
             bool hasInputs = false, hasExternalFeedings = false, hasConsumptions = false, hasOutputs = false;

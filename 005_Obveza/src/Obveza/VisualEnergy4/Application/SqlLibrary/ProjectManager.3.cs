@@ -281,7 +281,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                         ObjectInfo objectInfo = null;
 
-                        using (IDataReader dr = this.ExecuteReader(this.db, cmd))
+                        using (IDataReader dr = ExecuteReader(this.db, cmd))
                         {
                             if (dr.Read())
                             {
@@ -489,7 +489,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     this.db.AddInParameter(cmd, "objectType", System.Data.DbType.String, objectType.ToString());
                     Dictionary<Guid, ObjectInfo> objectInfos = new Dictionary<Guid, ObjectInfo>();
 
-                    using (IDataReader dataReader = this.ExecuteReader(this.db, cmd))
+                    using (IDataReader dataReader = ExecuteReader(this.db, cmd))
                     {
                         while (dataReader.Read())
                         {
@@ -641,7 +641,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     this.db.AddInParameter(cmd, "childObjectType", System.Data.DbType.String, objectType.ToString());
                     Dictionary<Guid, ObjectInfo> objectInfos = new Dictionary<Guid, ObjectInfo>();
 
-                    using (IDataReader dataReader = this.ExecuteReader(this.db, cmd))
+                    using (IDataReader dataReader = ExecuteReader(this.db, cmd))
                     {
                         while (dataReader.Read())
                         {
@@ -756,7 +756,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 
                 // The permission levels are compared as integers, so any level at or above Read
                 // grants access.
-                if ((int)permissionsContext.GetProjectPermission(userName, permission, projectGuid, Ve5.Web.Shared.Security.PermissionsContext.AuthorizingObject.User) >= (int)Obveza.VisualEnergy4.Definitions.Security.PermissionLevel.Read)
+                if ((int)permissionsContext.GetProjectPermission(userName, permission, projectGuid, Ve5.Web.Shared.Security.PermissionsContext.AuthorizingObject.User) >= (int)Ve5.Web.Shared.Security.AccessLevel.Read)
                     return true;
                 else
                     return false;

@@ -19,8 +19,8 @@ using Obveza.VisualEnergy4.Definitions.Security.SecuredObjects;
 
 namespace Obveza.VisualEnergy4.Application.SqlLibrary
 {
-    public partial class ProjectManager : ManagerBase, Definitions.Common.IEnergyMeterReadingDAL, Definitions.Common.ITariffDAL, Definitions.Common.IFileInfoDAL,
-        Definitions.Common.ILoadProfileDAL, Definitions.Common.IExportSettingsDAL
+    public partial class ProjectManager : ManagerBase, IEnergyMeterReadingDAL, ITariffDAL, IFileInfoDAL,
+        ILoadProfileDAL, IExportSettingsDAL
     {
         /// <summary>
         /// Returns if permissions for location are satisfied for the current Application.AppUserContext

@@ -6,7 +6,6 @@ using System.Data;
 using System.Drawing;
 using System.Linq;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using Obveza.VisualEnergy4.Definitions.Import;
 using System.Collections;
 using Obveza.VisualEnergy4.Definitions.Common;
 using Obveza.VisualEnergy4.Definitions.Data;
@@ -342,7 +341,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 			distributionPlan.SumOfFeedings = smps.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfFeedings);
 			distributionPlan.SumOfExternalFeedings = smps.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfExternalFeedings);
 			distributionPlan.SumOfInternalFeedings = smps.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfInternalFeedings);
-			distributionPlan.SumOfDifferences = smps.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.Difference);
+			distributionPlan.SumOfDifferences = smps.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfDifferences);
 			distributionPlan.SumOfConsumptions = smps.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfConsumptions);
 			// Renaming the summary points is best effort: any exception here is swallowed so a
 			// naming problem never stops the plan from loading.
@@ -456,9 +455,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 				distributingPlant.SumOfInternalFeedings 	= smps.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfInternalFeedings);
 				distributingPlant.SumOfOutputs 				= smps.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfOutputs);
 				distributingPlant.SumOfConsumptions 		= smps.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfConsumptions);
-				// Difference is looked up by SumOfDifferences here, while the distribution plan
-				// uses the Difference type for its SumOfDifferences property.
-				distributingPlant.Difference 				= smps.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfDifferences);
+				distributingPlant.Difference 				= smps.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.Difference);
 				// Difference is not renamed in this block, unlike the other five summary points;
 				// failures while renaming are swallowed so the switchboard still loads.
 				try

@@ -1,13 +1,8 @@
-using Obveza.EbusMaster.SwitchGroups;
-using Obveza.VisualEnergy4.Application.SqlLibrary.Ebus;
 using Obveza.VisualEnergy4.Application.SqlLibrary.Properties;
 using Obveza.VisualEnergy4.Definitions.Base;
-using Obveza.VisualEnergy4.Definitions.Base.Collections;
 using Obveza.VisualEnergy4.Definitions.Common;
-using Obveza.VisualEnergy4.Definitions.EventLog;
 using Obveza.VisualEnergy4.Definitions.ObjectData;
 using Obveza.VisualEnergy4.Definitions.OnlineData;
-using Obveza.VisualEnergy4.Definitions.Reporting.ReportingConfig;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System;
 using System.Collections.Generic;
@@ -17,7 +12,6 @@ using System.Security;
 using System.Linq;
 using System.Data.SqlClient;
 using System.Data.SqlTypes;
-using Obveza.VisualEnergy4.Definitions.Common.Wall11Export;
 
 namespace Obveza.VisualEnergy4.Application.SqlLibrary
 {

@@ -8,14 +8,9 @@ using Obveza.VisualEnergy4.Application.SqlLibrary.Properties;
 using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.Common;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using Obveza.VisualEnergy4.Definitions.Common.Reporting;
-using Obveza.VisualEnergy4.Definitions.Scaling;
-using Obveza.VisualEnergy4.Bsi.Base;
 using Obveza.VisualEnergy4.Definitions;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.Definitions.Security.SecuredObjects;
-using Obveza.VisualEnergy4.Utility.Sql;
-using Obveza.VisualEnergy4.Utility.DotNet;
 using Obveza.VisualEnergy4.Definitions.OnlineData;
 
 namespace Obveza.VisualEnergy4.Application.SqlLibrary

@@ -318,7 +318,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     // failure here is not swallowed.
                     if (distributionPlan.SumOfFeedings == null)
                     {
-                        distributionPlan.SumOfFeedings = new SystemMeteringPoint(location, distributionPlan, SystemMeteringPoint.SystemMeteringPointType.DistributionPlanFeedings);
+                        distributionPlan.SumOfFeedings = new SystemMeteringPoint(location, distributionPlan, SystemMeteringPoint.SystemMeteringPointType.SumOfFeedings);
                     }
                     else
                     {
@@ -328,7 +328,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     
                     if (distributionPlan.SumOfExternalFeedings == null)
                     {
-                        distributionPlan.SumOfExternalFeedings = new SystemMeteringPoint(location, distributionPlan, SystemMeteringPoint.SystemMeteringPointType.DistributionPlanExternalFeedings);
+                        distributionPlan.SumOfExternalFeedings = new SystemMeteringPoint(location, distributionPlan, SystemMeteringPoint.SystemMeteringPointType.SumOfExternalFeedings);
                     }
                     else
                     {
@@ -338,7 +338,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                     if (distributionPlan.SumOfInternalFeedings == null)
                     {
-                        distributionPlan.SumOfInternalFeedings = new SystemMeteringPoint(location, distributionPlan, SystemMeteringPoint.SystemMeteringPointType.DistributionPlanInternalFeedings);
+                        distributionPlan.SumOfInternalFeedings = new SystemMeteringPoint(location, distributionPlan, SystemMeteringPoint.SystemMeteringPointType.SumOfInternalFeedings);
                     }
                     else
                     {
@@ -347,7 +347,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     }
                     if (distributionPlan.SumOfDifferences == null)
                     {
-                        distributionPlan.SumOfDifferences = new SystemMeteringPoint(location, distributionPlan, SystemMeteringPoint.SystemMeteringPointType.DistributionPlanDifferences);
+                        distributionPlan.SumOfDifferences = new SystemMeteringPoint(location, distributionPlan, SystemMeteringPoint.SystemMeteringPointType.SumOfDifferences);
                     }
                     else
                     {
@@ -357,7 +357,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                     if (distributionPlan.SumOfConsumptions == null)
                     {
-                        distributionPlan.SumOfConsumptions = new SystemMeteringPoint(location, distributionPlan, SystemMeteringPoint.SystemMeteringPointType.DistributionPlanConsumptions);
+                        distributionPlan.SumOfConsumptions = new SystemMeteringPoint(location, distributionPlan, SystemMeteringPoint.SystemMeteringPointType.SumOfConsumptions);
                     }
                     else
                     {
@@ -509,7 +509,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     // aggregates ("000000").
                     if (distributingPlant.SumOfInputs == null)
                     {
-                        distributingPlant.SumOfInputs = new SystemMeteringPoint(location, distributingPlant, SystemMeteringPoint.SystemMeteringPointType.DistributingPlantInputs);
+                        distributingPlant.SumOfInputs = new SystemMeteringPoint(location, distributingPlant, SystemMeteringPoint.SystemMeteringPointType.SumOfInputs);
                     }
                     else
                     {
@@ -520,7 +520,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                     if (distributingPlant.SumOfExternalFeedings == null)
                     {
-                        distributingPlant.SumOfExternalFeedings = new SystemMeteringPoint(location, distributingPlant, SystemMeteringPoint.SystemMeteringPointType.DistributionPlanExternalFeedings);
+                        distributingPlant.SumOfExternalFeedings = new SystemMeteringPoint(location, distributingPlant, SystemMeteringPoint.SystemMeteringPointType.SumOfExternalFeedings);
                     }
                     else
                     {
@@ -530,7 +530,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     
                     if (distributingPlant.SumOfInternalFeedings == null)
                     {
-                        distributingPlant.SumOfInternalFeedings = new SystemMeteringPoint(location, distributingPlant, SystemMeteringPoint.SystemMeteringPointType.DistributionPlanInternalFeedings);
+                        distributingPlant.SumOfInternalFeedings = new SystemMeteringPoint(location, distributingPlant, SystemMeteringPoint.SystemMeteringPointType.SumOfInternalFeedings);
                     }
                     else
                     {
@@ -539,7 +539,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     }
                     if (distributingPlant.SumOfOutputs == null)
                     {
-                        distributingPlant.SumOfOutputs = new SystemMeteringPoint(location, distributingPlant, SystemMeteringPoint.SystemMeteringPointType.DistributingPlantOutputs);
+                        distributingPlant.SumOfOutputs = new SystemMeteringPoint(location, distributingPlant, SystemMeteringPoint.SystemMeteringPointType.SumOfOutputs);
                     }
                     else
                     {
@@ -550,12 +550,12 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     // neither renamed nor re-identified here.
                     if (distributingPlant.Difference == null)
                     {
-                        distributingPlant.Difference = new SystemMeteringPoint(location, distributingPlant, SystemMeteringPoint.SystemMeteringPointType.DistributingPlantDifferences);
+                        distributingPlant.Difference = new SystemMeteringPoint(location, distributingPlant, SystemMeteringPoint.SystemMeteringPointType.Difference);
                     }
 
                     if (distributingPlant.SumOfConsumptions == null)
                     {
-                        distributingPlant.SumOfConsumptions = new SystemMeteringPoint(location, distributingPlant, SystemMeteringPoint.SystemMeteringPointType.DistributionPlanConsumptions);
+                        distributingPlant.SumOfConsumptions = new SystemMeteringPoint(location, distributingPlant, SystemMeteringPoint.SystemMeteringPointType.SumOfConsumptions);
                     }
                     else
                     {

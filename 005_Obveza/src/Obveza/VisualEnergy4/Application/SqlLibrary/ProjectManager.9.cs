@@ -13,17 +13,11 @@ using System.Data;
 using System.Security.Cryptography;
 using System.Collections.ObjectModel;
 using Microsoft.Practices.EnterpriseLibrary.Data;
-using Obveza.VisualEnergy4.Definitions.Interfaces.ERPSystems;
-using Obveza.VisualEnergy4.Definitions.Value;
-using Obveza.VisualEnergy4.Definitions.Interfaces.Meters;
 using Obveza.VisualEnergy4.Definitions.Logging;
-using Obveza.VisualEnergy4.Definitions.Configuration;
 using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.Licence;
 using Obveza.VisualEnergy4.Definitions.Obis;
 using Obveza.VisualEnergy4.Application.SqlLibrary.Properties;
-using Obveza.VisualEnergy4.Definitions.Interfaces.PaintObjects;
-using Obveza.VisualEnergy4.Cache;
 
 namespace Obveza.VisualEnergy4.Application.SqlLibrary
 {
@@ -51,7 +45,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         {
             try
             {
-                ObjectInfo projectInfo = GetInfo(ObjectType.Projekt, projectGuid);
+                ObjectInfo projectInfo = GetInfo(ObjectType.Project, projectGuid);
                 CreateProceduresOfProject(projectInfo);
             }
             catch (Exception ex)
@@ -77,7 +71,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         {
             try
             {
-                ObjectInfo planInfo = GetInfo(ObjectType.Verteilungsstruktur, distributionPlanGuid);
+                ObjectInfo planInfo = GetInfo(ObjectType.DistributionPlan, distributionPlanGuid);
                 CreateProceduresOfDistributionPlan(planInfo);
             }
             catch (Exception ex)
@@ -103,7 +97,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         {
             try
             {
-                ObjectInfo plantInfo = GetInfo(ObjectType.Verteilung, distributingPlantGuid);
+                ObjectInfo plantInfo = GetInfo(ObjectType.DistributingPlant, distributingPlantGuid);
                 CreateProceduresOfDistributingPlant(plantInfo);
             }
             catch (Exception ex)
@@ -161,10 +155,10 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                         using (DbCommand cmd = this.db.GetSqlStringCommand(sbPrc.ToString()))
                         {
                             cmd.CommandTimeout = 0;
-                            this.ExecuteNonQuery(this.db, cmd);
+                            ExecuteNonQuery(this.db, cmd);
                         }
 
-                        this.ExecuteNonQuery(this.db, CommandType.Text, "GRANT EXECUTE ON [" + prcName + "] TO [project_BasicAccess];");
+                        ExecuteNonQuery(this.db, CommandType.Text, "GRANT EXECUTE ON [" + prcName + "] TO [project_BasicAccess];");
                     }
                 }
             }
@@ -189,10 +183,10 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             using (DbCommand cmd = this.db.GetSqlStringCommand(sbPrc.ToString()))
             {
                 cmd.CommandTimeout = 0;
-                this.ExecuteNonQuery(this.db, cmd);
+                ExecuteNonQuery(this.db, cmd);
             }
 
-            this.ExecuteNonQuery(this.db, CommandType.Text, "GRANT EXECUTE ON [" + prcName + "] TO [project_BasicAccess];");
+            ExecuteNonQuery(this.db, CommandType.Text, "GRANT EXECUTE ON [" + prcName + "] TO [project_BasicAccess];");
         }
 
         /// <summary>
@@ -213,10 +207,10 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             using (DbCommand cmd = this.db.GetSqlStringCommand(sbPrc.ToString()))
             {
                 cmd.CommandTimeout = 0;
-                this.ExecuteNonQuery(this.db, cmd);
+                ExecuteNonQuery(this.db, cmd);
             }
 
-            this.ExecuteNonQuery(this.db, CommandType.Text, "GRANT EXECUTE ON [" + prcName + "] TO [project_BasicAccess];");
+            ExecuteNonQuery(this.db, CommandType.Text, "GRANT EXECUTE ON [" + prcName + "] TO [project_BasicAccess];");
         }
 
         /// <summary>
@@ -233,9 +227,9 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                 SystemMeteringPoint[] symMPs = GetSystemMeteringPointsOfDistributionPlan(dPlanInfo.Guid).Where(x => x.DataSourceType == DataSourceType.externalDataSource).ToArray();
 
-                SystemMeteringPoint feedingInternal = symMPs.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.FeedingInternal);
-                SystemMeteringPoint feeding = symMPs.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.Feeding);
-                SystemMeteringPoint consumption = symMPs.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.Consumption);
+                SystemMeteringPoint feedingInternal = symMPs.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfInternalFeedings);
+                SystemMeteringPoint feeding = symMPs.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfExternalFeedings);
+                SystemMeteringPoint consumption = symMPs.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfConsumptions);
                 SystemMeteringPoint difference = symMPs.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.Difference);
 
 
@@ -269,16 +263,16 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         {
 
             StringBuilder sbMPs = new StringBuilder();
-            Dictionary<Guid, ObjectInfo> plantInfos = GetChildInfos(ObjectType.Verteilung, distributionPlan.Guid);
+            Dictionary<Guid, ObjectInfo> plantInfos = GetChildInfos(ObjectType.DistributingPlant, distributionPlan.Guid);
 
             foreach (ObjectInfo plantInfo in plantInfos.Values)
             {
 
                 SystemMeteringPoint[] symMPs = GetSystemMeteringPointsOfDistributingPlant(plantInfo.Guid);
-                SystemMeteringPoint feedingInternal = symMPs.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.FeedingInternal);
-                SystemMeteringPoint feeding = symMPs.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.Feeding);
-                SystemMeteringPoint consumption = symMPs.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.Consumption);
-                SystemMeteringPoint difference = symMPs.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.DistributingPlantDifference);
+                SystemMeteringPoint feedingInternal = symMPs.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfInternalFeedings);
+                SystemMeteringPoint feeding = symMPs.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfExternalFeedings);
+                SystemMeteringPoint consumption = symMPs.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.SumOfConsumptions);
+                SystemMeteringPoint difference = symMPs.FirstOrDefault(x => x.MeteringPointType == SystemMeteringPoint.SystemMeteringPointType.Difference);
 
                 StringBuilder sbMP = new StringBuilder(Resources.COLLECT_DATA_OF_DISTRIBUTINGPLANT_TEMPLATE);
                 sbMP = sbMP.Replace("%OBJECT_TYPE%", "Verteilung");
@@ -387,7 +381,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     this.db.AddInParameter(cmd, "TimeZone", DbType.String, location.TimeZone);
                     this.db.AddInParameter(cmd, "AssignedLicences", DbType.Int32, location.AssignedLicences);
                     result += storeAdress(location.Address);
-                    result += this.ExecuteNonQuery(this.db, cmd);
+                    result += ExecuteNonQuery(this.db, cmd);
                 }
                 createRoles(location.Officer, location.ObjectRoles);
                 if (storeChilds)
@@ -464,7 +458,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                         this.db.AddInParameter(cmd, "TimeZone", DbType.String, project.TimeZone);
                     }
                     this.db.AddInParameter(cmd, "EvaluationYears", DbType.Byte, project.EvaluationYears);
-                    result += this.ExecuteNonQuery(this.db, cmd);
+                    result += ExecuteNonQuery(this.db, cmd);
                 }
                 createRoles(project.Officer, project.ObjectRoles);
                 if (storeChilds)
@@ -509,7 +503,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     this.db.AddInParameter(cmd, "TriggerPeriod", DbType.String, maintenance.TriggerPeriod);
                     this.db.AddInParameter(cmd, "ChangedBy", DbType.String, this.AppContext.UserName);
 
-                    return this.ExecuteNonQuery(this.db, cmd);
+                    return ExecuteNonQuery(this.db, cmd);
                 }
             }
             catch (Exception)

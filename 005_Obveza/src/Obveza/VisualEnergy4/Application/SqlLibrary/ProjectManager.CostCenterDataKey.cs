@@ -10,7 +10,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         /// Builds cost center data keys. Dates are cut to minutes in yyyyMMdd-HHmm form, and
         /// ObisGroupA is written as its integer value.
         /// </summary>
-        public static class CostCenterDataKey
+        public static partial class CostCenterDataKey
         {
             private const string CostCenterDataKeyPattern = "CostCenterData;ObjectId={0};ObjectType={1};ObisGroupA={2};ObisCode={3};FirstDate={4:yyyyMMdd-HHmm};LastDate={5:yyyyMMdd-HHmm}";
 

@@ -12,16 +12,9 @@ using Obveza.VisualEnergy4.Definitions;
 using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.Definitions.Common;
-using Obveza.VisualEnergy4.Definitions.PaintObject;
 using Obveza.VisualEnergy4.Definitions.Data;
-using Obveza.VisualEnergy4.Definitions.Data.Attributes;
-using Obveza.VisualEnergy4.Definitions.Data.Datasources;
-using Obveza.VisualEnergy4.Definitions.Statistics;
-using Obveza.VisualEnergy4.Definitions.Web;
-using Obveza.VisualEnergy4.Definitions.Lightning;
 using Obveza.VisualEnergy4.Web.D3Chart;
 
-using Obveza.VisualEnergy4.ParameterTreeSettings;
 
 namespace Obveza.VisualEnergy4.Application.SqlLibrary
 {
@@ -29,12 +22,6 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         : ManagerBase,IEnergyMeterReadingDAL,ITariffDAL,IFileInfoDAL,ILoadProfileDAL
            , IExportSettingsDAL
     {
-        #region Database
-
-        private Database db;
-
-        #endregion
-
         #region Methoden
 
 

@@ -1,18 +1,10 @@
-using Obveza.DataWarehouse;
-using Obveza.EbusMaster.SwitchGroups;
-using Obveza.Utility.DotNet.DataTransferObjectExtensions;
 using Obveza.Utility.MeteringCode;
 using Obveza.Utility.Obis;
-using Obveza.VisualEnergy4.Application.SqlLibrary.SVGElements;
-using Obveza.VisualEnergy4.Common;
 using Obveza.VisualEnergy4.Definitions;
 using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.Common;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.Definitions.Remoting;
-using Obveza.VisualEnergy4.Definitions.SVGElements.Paint;
-using Obveza.VisualEnergy4.Definitions.Web;
-using Obveza.VisualEnergy4.Remoting.Definitions;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 using System;
 using System.Collections.Concurrent;
@@ -21,7 +13,6 @@ using System.Collections.ObjectModel;
 using System.Diagnostics;
 using System.Linq;
 using System.Text;
-using static Obveza.VisualEnergy4.Definitions.Common.MeteringPoint.SystemsCollection;
 
 namespace Obveza.VisualEnergy4.Application.SqlLibrary
 {

@@ -7,13 +7,10 @@ using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.Application.SqlLibrary.Properties;
 using Obveza.VisualEnergy4.Definitions.Security;
-using Obveza.VisualEnergy4.Definitions.Entsoe.SymbolLibrary;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using System.Data;
 using System.Data.SqlClient;
 using System.Data.Common;
-using Obveza.VisualEnergy4.Definitions.Common.SwitchGroups;
-using Obveza.VisualEnergy4.Definitions.Common.SwitchGroups.Base;
 
 namespace Obveza.VisualEnergy4.Application.SqlLibrary
 {
@@ -54,7 +51,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     {
                         // Only system metering points of this plan are evicted. Other metering
                         // points of the same plan stay cached.
-                        foreach(var mp in meteringPointCache.Values.Where(mp => mp.ParentDistributionPlanGuid == distributionPlanGuid && mp.IsSystemMeteringPoint))
+                        foreach(var mp in meteringPointCache.Values.Where(mp => mp.DistributionPlanID == distributionPlanGuid && mp.IsSytemMeteringPoint()))
                         {
                             MeteringPointBase tmpMP;
                             // Evicting a key that is already gone just returns false, so

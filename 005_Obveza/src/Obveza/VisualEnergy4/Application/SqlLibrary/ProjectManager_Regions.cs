@@ -6,7 +6,6 @@ using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.Application.SqlLibrary.Properties;
 using Obveza.VisualEnergy4.Definitions.Security;
-using Obveza.VisualEnergy4.Definitions.Entsoe.SymbolLibrary;
 using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using System.Collections.ObjectModel;
 using System.Data;

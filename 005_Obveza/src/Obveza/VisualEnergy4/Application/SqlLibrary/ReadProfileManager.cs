@@ -23,7 +23,7 @@ using Obveza.Utility.MeteringCode;
 
 using Obveza.VisualEnergy4.Definitions;
 using Obveza.VisualEnergy4.Definitions.Common;
-using Obveza.VisualEnergy4.Definitions.Constants;
+using static Obveza.VisualEnergy4.Definitions.Constants;
 using Obveza.VisualEnergy4.Definitions.Data;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.Definitions.Obis;

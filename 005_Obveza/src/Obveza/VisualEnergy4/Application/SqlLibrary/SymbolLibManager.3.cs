@@ -63,7 +63,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 // Each symbol slot is resolved through GetSymbol. A row can therefore hold a
                 // symbol ID that no longer resolves, and that slot is then left empty with no log
                 // entry.
-                Symbol symbolB = base.GetSymbol((Guid)dataReader["SymbolB"]);
+                Symbol symbolB = this.GetSymbol((Guid)dataReader["SymbolB"]);
                 if(symbolB != null)
                 {
                     try
@@ -81,7 +81,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
             if(!dataReader.IsDBNull(dataReader.GetOrdinal("SymbolC")))
             {
-                Symbol symbolC = base.GetSymbol((Guid)dataReader["SymbolC"]);
+                Symbol symbolC = this.GetSymbol((Guid)dataReader["SymbolC"]);
                 if(symbolC != null)
                 {
                     try
@@ -97,7 +97,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
             if(!dataReader.IsDBNull(dataReader.GetOrdinal("SymbolD")))
             {
-                Symbol symbolD = base.GetSymbol((Guid)dataReader["SymbolD"]);
+                Symbol symbolD = this.GetSymbol((Guid)dataReader["SymbolD"]);
                 if(symbolD != null)
                 {
                     try
@@ -113,7 +113,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
             if(!dataReader.IsDBNull(dataReader.GetOrdinal("SymbolE")))
             {
-                Symbol symbolE = base.GetSymbol((Guid)dataReader["SymbolE"]);
+                Symbol symbolE = this.GetSymbol((Guid)dataReader["SymbolE"]);
                 if(symbolE != null)
                 {
                     try
@@ -129,7 +129,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
             if(!dataReader.IsDBNull(dataReader.GetOrdinal("SymbolF")))
             {
-                Symbol symbolF = base.GetSymbol((Guid)dataReader["SymbolF"]);
+                Symbol symbolF = this.GetSymbol((Guid)dataReader["SymbolF"]);
                 if(symbolF != null)
                 {
                     try
@@ -145,7 +145,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
             if(!dataReader.IsDBNull(dataReader.GetOrdinal("SymbolG")))
             {
-                Symbol symbolG = base.GetSymbol((Guid)dataReader["SymbolG"]);
+                Symbol symbolG = this.GetSymbol((Guid)dataReader["SymbolG"]);
                 if(symbolG != null)
                 {
                     try

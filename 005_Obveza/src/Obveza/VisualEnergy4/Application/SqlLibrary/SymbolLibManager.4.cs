@@ -11,7 +11,6 @@ using System.Diagnostics;
 using System.Collections.ObjectModel;
 using System.Linq;
 using Obveza.Utility.Obis;
-using Obveza.VisualEnergy4.Definitions.Construction;
 
 
 namespace Obveza.VisualEnergy4.Application.SqlLibrary {

@@ -1,32 +1,18 @@
-using Obveza.VisualEnergy4.Application.Base;
-using Obveza.VisualEnergy4.Application.ErrorHandling;
-using Obveza.VisualEnergy4.Application.SqlLibrary.CodeSpezi;
 using Microsoft.Practices.EnterpriseLibrary.Data;
 
-using Obveza.VisualEnergy4.Definitions.Cases;
-using Obveza.VisualEnergy4.Definitions.Collections;
-using Obveza.VisualEnergy4.Definitions.Consumptions;
-using Obveza.VisualEnergy4.Definitions.LoadProfiles;
-using Obveza.VisualEnergy4.Definitions.LogEntries;
-using Obveza.VisualEnergy4.Definitions.Meters;
-using Obveza.VisualEnergy4.Definitions.Prices;
 using Obveza.VisualEnergy4.Definitions.Reporting;
-using Obveza.VisualEnergy4.Definitions.Tariffs;
-using Obveza.VisualEnergy4.Definitions.Users;
+using Obveza.VisualEnergy4.Definitions.Logging;
 using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
-using Obveza.VisualEnergy4.Definitions.Collections.SymbolLib;
 using Obveza.VisualEnergy4.Definitions.Data;
 using Obveza.VisualEnergy4.Application.SqlLibrary.Properties;
 using Obveza.VisualEnergy4.Definitions.Common;
 using Obveza.Utility.Obis;
-using Obveza.VisualEnergy4.Definitions.Communication;
 using System.Security;
 using Obveza.VisualEnergy4.Definitions.Base;
 
-using Obveza.VisualEnergy4.Definitions.TouchDescriptors;
 
 namespace Obveza.VisualEnergy4.Application.SqlLibrary
 {

@@ -150,11 +150,11 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 				// DatabaseIsNotSupported.
 				if ( !checkDatabaseVersion() )
 				{
-					return DatabaseState.DatabaseIsNotSupported;
+					return DatabaseState.InvalidVersion;
 				}
 				else
 				{
-					return DatabaseState.Ok;
+					return DatabaseState.Valid;
 				}
 			}
 			catch ( Exception ex )

@@ -2,7 +2,6 @@ using Obveza.Utility.DotNet;
 using Obveza.Utility.MeteringCode;
 using Obveza.Utility.Obis;
 using Obveza.VisualEnergy4.Definitions;
-using Obveza.VisualEnergy4.Definitions.Agents;
 using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.Common;
 using Obveza.VisualEnergy4.Definitions.Data;
