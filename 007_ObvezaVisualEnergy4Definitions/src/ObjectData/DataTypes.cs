@@ -18,9 +18,6 @@ namespace Obveza.VisualEnergy4.Definitions.ObjectData
         Bool = 4,
         Decimal = 5,
         Guid = 6,
-        NText = 7,
-        Integer,
-        Memo,
-        MultilineString
+        NText = 7
     }
 }

@@ -135,7 +135,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                                     db.AddInParameter(ordinalCmd, "MinimalOrdinal", DbType.Int16, ordinal + 1);
                                     db.AddInParameter(ordinalCmd, "MaximalOrdinal", DbType.Int16, newOrdinal);
                                     db.AddInParameter(ordinalCmd, "Offset", DbType.Int16, -1);
-                                    ExecuteNonQuery(db, ordinalCmd);
+                                    db.ExecuteNonQuery(ordinalCmd, transaction);
                                 }
                             }
                             else if (ordinal > newOrdinal)
@@ -149,7 +149,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                                     db.AddInParameter(ordinalCmd, "MinimalOrdinal", DbType.Int16, newOrdinal);
                                     db.AddInParameter(ordinalCmd, "MaximalOrdinal", DbType.Int16, ordinal - 1);
                                     db.AddInParameter(ordinalCmd, "Offset", DbType.Int16, 1);
-                                    ExecuteNonQuery(db, ordinalCmd);
+                                    db.ExecuteNonQuery(ordinalCmd, transaction);
                                 }
                             }
                             using (DbCommand ordinalCmd = db.GetStoredProcCommand("project_PaintObjectReferences_UpdateOrdinal"))
@@ -157,7 +157,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                                 db.AddInParameter(ordinalCmd, "PaintObjectReferenceID", DbType.Guid, paintObjectReferenceGuid);
                                 db.AddInParameter(ordinalCmd, "Ordinal", DbType.Int16, newOrdinal);
 
-                                ExecuteNonQuery(db, ordinalCmd);
+                                db.ExecuteNonQuery(ordinalCmd, transaction);
                             }
                             transaction.Commit();
                             

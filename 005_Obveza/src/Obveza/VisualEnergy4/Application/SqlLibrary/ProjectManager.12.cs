@@ -641,8 +641,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
         public bool ChangeServerOfOnlineDataSource(Guid guid, Guid registeredServerGuid)
         {
-            // This method has no authentication check and does not call initDatabase. It relies on
-            // db having been set up by an earlier call.
+            // This method has no authentication check.
+            initDatabase();
             using (var cmd = db.GetStoredProcCommand("project_OnlineDataSources_ChangeServer"))
             {
                 db.AddInParameter(cmd, "ID", DbType.Guid, guid);

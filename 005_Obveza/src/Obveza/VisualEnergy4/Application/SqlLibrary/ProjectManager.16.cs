@@ -507,7 +507,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         {
             try
             {
-                Database db = DatabaseFactory.CreateDatabase(DefaultConnectionName);
+                initDatabase();
+                Database db = this.db;
                 using (DbCommand updateCommand = db.GetStoredProcCommand(@"system_Documents_Update"))
                 {
                     db.AddInParameter(updateCommand, "ID", DbType.Guid, doc.Guid);
@@ -540,7 +541,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         {
             try
             {
-                Database db = DatabaseFactory.CreateDatabase(DefaultConnectionName);
+                initDatabase();
+                Database db = this.db;
                 using (DbCommand deleteCommand = db.GetStoredProcCommand(@"system_Documents_Delete"))
                 {
                     db.AddInParameter(deleteCommand, "ID", DbType.Guid, guid);

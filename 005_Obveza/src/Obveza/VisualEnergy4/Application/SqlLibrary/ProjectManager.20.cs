@@ -811,9 +811,9 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
     {
       try
       {
-        // A new Database is created here instead of calling initDatabase, and AppContext is not
-        // checked. Errors are swallowed and show up only as a false return value.
-        Database dataBase = DatabaseFactory.CreateDatabase(DefaultConnectionName);
+        // AppContext is not checked. Errors are swallowed and show up only as a false return value.
+        initDatabase();
+        Database dataBase = this.db;
         using (DbCommand deleteCommand = dataBase.GetStoredProcCommand("project_Infos_Delete"))
         {
           dataBase.AddInParameter(deleteCommand, "ID", DbType.Guid, guid);

@@ -31,7 +31,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         {
             try
             {
-                Database db = DatabaseFactory.CreateDatabase(DefaultConnectionName);
+                initDatabase();
+                Database db = this.db;
 
                 using (DbCommand cmd = db.GetStoredProcCommand("project_Infos_DeleteByObjectTypeAndObjectID"))
                 {
@@ -54,7 +55,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         {
             try
             {
-                Database db = DatabaseFactory.CreateDatabase(DefaultConnectionName);
+                initDatabase();
+                Database db = this.db;
 
                 using (DbCommand cmd = db.GetStoredProcCommand("project_Infos_Update"))
                 {
@@ -84,6 +86,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         {
             try
             {
+                initDatabase();
                 // Finds every zip dashboard page owned by the user whose FileName holds a JSON
                 // structure that carries the user key; only the 'custompage/zippage%' content type
                 // is matched, so plain 'custompage/page%' documents are left untouched.

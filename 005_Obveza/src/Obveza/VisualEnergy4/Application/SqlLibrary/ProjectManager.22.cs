@@ -363,8 +363,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 						db.AddInParameter(selectCommand, "ID", DbType.Guid, folder.Id);
 						db.AddInParameter(selectCommand, "Name", DbType.String, folder.Name);
 						// A null ParentFolderId is passed on as a null parameter value.
-						db.AddInParameter(selectCommand, "ParentFolderGuid", DbType.Guid, folder.ParentFolderId);
-						db.AddInParameter(selectCommand, "ProjectGuid", DbType.Guid, folder.ProjectId);
+						db.AddInParameter(selectCommand, "ParentFolderID", DbType.Guid, folder.ParentFolderId);
+						db.AddInParameter(selectCommand, "ProjectID", DbType.Guid, folder.ProjectId);
 						db.AddInParameter(selectCommand, "ReadRule", DbType.String, folder.ReadRule);
 						db.AddInParameter(selectCommand, "EditRule", DbType.String, folder.EditRule);
 						db.AddInParameter(selectCommand, "DeleteRule", DbType.String, folder.DeleteRule);

@@ -257,7 +257,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         {
             try
             {
-                Database db = DatabaseFactory.CreateDatabase(DefaultConnectionName);
+                initDatabase();
+                Database db = this.db;
                 using (DbCommand cmdDel = db.GetStoredProcCommand("project_Documents_Delete"))
                 {
                     db.AddInParameter(cmdDel, "ID", DbType.Guid, guid);

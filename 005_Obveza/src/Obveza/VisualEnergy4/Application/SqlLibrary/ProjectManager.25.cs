@@ -424,7 +424,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         {
             try
             {
-                Database db = DatabaseFactory.CreateDatabase(DefaultConnectionName);
+                initDatabase();
+                Database db = this.db;
                 using (DbCommand selectCommand = db.GetStoredProcCommand("project_WorkingDays_Delete"))
                 {
                     db.AddInParameter(selectCommand, "ID", DbType.Guid, guid);
@@ -443,7 +444,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         {
             try
             {
-                Database db = DatabaseFactory.CreateDatabase(DefaultConnectionName);
+                initDatabase();
+                Database db = this.db;
                 using (DbCommand selectCommand = db.GetStoredProcCommand("project_WorkingDays_DeleteByObjectTypeAndObjectID"))
                 {
                     db.AddInParameter(selectCommand, "ObjectID", DbType.Guid, objectGuid);
@@ -465,7 +467,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         {
             try
             {
-                Database db = DatabaseFactory.CreateDatabase(DefaultConnectionName);
+                initDatabase();
+                Database db = this.db;
                 using (DbCommand selectCommand = db.GetStoredProcCommand("project_WorkingDays_Update"))
                 {
                     db.AddInParameter(selectCommand, "ID", DbType.Guid, item.Guid);

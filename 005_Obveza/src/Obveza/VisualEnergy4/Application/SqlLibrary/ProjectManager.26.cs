@@ -873,7 +873,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                 using (DbCommand selectStoredProc = db.GetStoredProcCommand("project_Charts_GetByChartID"))
                 {
-                    db.AddInParameter(selectStoredProc, "ChartID ", DbType.String, chartID);
+                    db.AddInParameter(selectStoredProc, "ChartID", DbType.String, chartID);
                     Chart chart = null;
 
 

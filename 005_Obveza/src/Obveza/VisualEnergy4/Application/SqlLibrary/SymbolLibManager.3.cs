@@ -858,7 +858,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                                         switch(pm.DataType)
                                         {
                                             case Definitions.ObjectData.DataTypes.String:
-                                            case Definitions.ObjectData.DataTypes.Memo:
+                                            case Definitions.ObjectData.DataTypes.NText:
                                                 {
                                                     pm.DefaultTextValue = defaultValue;
                                                     break;
@@ -994,7 +994,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     db.AddInParameter(cmd, "IsSystemObject", DbType.Boolean, dataType.IsSystemObject);
                     db.AddInParameter(cmd, "ChangedBy", System.Data.DbType.String, AppContext.UserName);
 
-                    db.ExecuteNonQuery(cmd);
+                    db.ExecuteNonQuery(cmd, transaction);
 
                     // The mappings are written after the type row, because they refer to the type
                     // by its ID.

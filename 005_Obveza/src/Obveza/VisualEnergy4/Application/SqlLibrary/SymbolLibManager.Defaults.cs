@@ -141,10 +141,10 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     switch (property.DataType)
                     {
                         case DataTypes.String:
-                        case DataTypes.MultilineString:
+                        case DataTypes.NText:
                             db.AddInParameter(updateDbCommand, "DefaultValue", DbType.String, property.DefaultTextValue);
                             break;
-                        case DataTypes.Integer:
+                        case DataTypes.Int:
                             db.AddInParameter(updateDbCommand, "DefaultValue", DbType.String, property.DefaultIntValue.ToString(CultureInfo.InvariantCulture));
                             break;
                         case DataTypes.DateTime:
@@ -445,12 +445,12 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             {
                 switch (property.DataType)
                 {
-                    // String, MultilineString and any type not listed are read as text. A NULL
+                    // String, NText and any type not listed are read as text. A NULL
                     // column gives DBNull.ToString(), an empty string, not null.
                     default:
                         property.TextValue = dataReader[property.FieldName].ToString();
                         break;
-                    case DataTypes.Integer:
+                    case DataTypes.Int:
                         if (!dataReader.IsDBNull(dataReader.GetOrdinal(property.FieldName)))
                             property.IntValue = (int)dataReader[property.FieldName];
                         else
@@ -562,8 +562,6 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 }
 
                 int ordinal = 0;
-                // The update commands are executed without dbTransaction, so each runs on its own
-                // connection. Commit and Rollback of dbTransaction do not cover these writes.
                 // Ordinal restarts at 0 and follows the order of the collection, so the first
                 // default gets 0, the second 1, and so on.
                 foreach (Default defaultObject in defaults)
@@ -587,10 +585,10 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                             switch (property.DataType)
                             {
                                 case DataTypes.String:
-                                case DataTypes.MultilineString:
+                                case DataTypes.NText:
                                     db.AddInParameter(dbCommand, property.FieldName, DbType.String, property.TextValue);
                                     break;
-                                case DataTypes.Integer:
+                                case DataTypes.Int:
                                     // int.MinValue is the marker getDefault sets for a NULL
                                     // column. It is replaced by the property's default value
                                     // before saving. This also changes the in-memory property. A
@@ -630,7 +628,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                                     break;
                             }
                         }
-                        db.ExecuteNonQuery(dbCommand);
+                        db.ExecuteNonQuery(dbCommand, dbTransaction);
                     }
                 }
 
