@@ -15,6 +15,7 @@ namespace Obveza.Tests
     /// The database server stand-in, started in-process on a free port and reached through Mono's
     /// System.Data.SqlClient as the data layer reaches it.
     /// </summary>
+    [Collection("LocalSqlServer")]
     public class SqlServerTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "sqlsrv-" + Guid.NewGuid().ToString("N"));
