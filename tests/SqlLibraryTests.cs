@@ -131,5 +131,17 @@ namespace Obveza.Tests
             Assert.Equal(15, read.PeriodLengths[ObisGroupA.Electricity]);
             Assert.Equal(60, read.PeriodLengths[ObisGroupA.Other]);
         }
+
+        [Fact]
+        public void DataKeysParseBackWhatTheyBuildAndShortKeysAreRefused()
+        {
+            var guid = Guid.NewGuid();
+            Assert.Throws<ProjectManager.CostCenterDataKey.InvalidCostCenterDataKey>(() =>
+                ProjectManager.CostCenterDataKey.ParseCostCenterDataKey("CostCenterData;ObjectId=" + guid, out _, out _, out _, out _, out _, out _));
+
+            string readSectors = ProjectManager.XmlDataKey.GetReadSectorsKey(guid);
+            ProjectManager.XmlDataKey.ParseReadSectorsKey(readSectors, out var planGuid);
+            Assert.Equal(guid, planGuid);
+        }
     }
 }

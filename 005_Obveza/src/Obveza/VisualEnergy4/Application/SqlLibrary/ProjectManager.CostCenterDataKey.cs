@@ -8,7 +8,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
     {
         /// <summary>
         /// Builds cost center data keys. Dates are cut to minutes in yyyyMMdd-HHmm form, and
-        /// ObisGroupA is written as its integer value.
+        /// ObjectType and ObisGroupA are written as their integer values.
         /// </summary>
         public static partial class CostCenterDataKey
         {
@@ -16,7 +16,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
             public static string GetCostCenterDataKey(Guid objectGuid, ObjectType objectType, ObisGroupA obisGroupA, ObisCode obisCode, DateTime firstDate, DateTime lastDate)
             {
-                return string.Format(CostCenterDataKeyPattern, objectGuid, objectType, (int)obisGroupA, obisCode, firstDate, lastDate);
+                return string.Format(CostCenterDataKeyPattern, objectGuid, (int)objectType, (int)obisGroupA, obisCode, firstDate, lastDate);
             }
         }
 
