@@ -805,7 +805,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.Services
 			return pm.GetCities(region);
 		}
 
-		public ReadOnlyCollection<Region> getRegions(Guid country)
+		public ReadOnlyCollection<Definitions.Common.Region> getRegions(Guid country)
 		{
 			if(appContext == null)
 			{

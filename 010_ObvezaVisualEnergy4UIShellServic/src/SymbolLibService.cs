@@ -723,14 +723,14 @@ namespace Obveza.VisualEnergy4.UI.Shell.Services
         }
 
         /// <summary>
-        /// The only data method that does not throw without a context. It reports Unvalidated
+        /// The only data method that does not throw without a context. It reports Unknown
         /// instead, so the state can be polled before login.
         /// </summary>
         public Obveza.VisualEnergy4.Definitions.Data.DatabaseState GetState()
         {
             // Returns before a manager would be created, so polling with no context never builds a
             // SymbolLibManager.
-            if (appContext == null) return Definitions.Data.DatabaseState.Unvalidated;
+            if (appContext == null) return Definitions.Data.DatabaseState.Unknown;
             if (slm == null) slm = new SymbolLibManager(appContext);
             return slm.GetState();
         }

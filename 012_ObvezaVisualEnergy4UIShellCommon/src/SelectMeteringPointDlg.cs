@@ -7,12 +7,8 @@ using Obveza.VisualEnergy4.Definitions.Common;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.UI.Shell.Services;
-using Obveza.VisualEnergy4.Definitions.Data.Files.GDE;
 using Obveza.VisualEnergy4.Definitions.Data;
-using Obveza.VisualEnergy4.UI.Shell.Common.Forms;
-using ParameterSet = Obveza.VisualEnergy4.Definitions.Base.ParameterSet;
 using System.Diagnostics;
-using Obveza.VisualEnergy4.Definitions.Data.Database;
 using Obveza.Utility.Obis;
 using System.Data.SqlClient;
 
@@ -208,13 +204,13 @@ namespace Obveza.VisualEnergy4.UI.Shell.Common {
 			try {
 				string result = "";
 				switch (mp.DataSourceType) {
-          case DataSourceType.eBus:
+          case DataSourceType.EbusMaster:
             result = "eBus-Master";
             break;
-          case DataSourceType.CSV:
+          case DataSourceType.File:
             result = "Datei";
             break;
-          case DataSourceType.SML:
+          case DataSourceType.Mobile:
             result = "Mobil";
             break;
           case DataSourceType.Calculated:

@@ -73,7 +73,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.Common {
       try {
         Cursor = Cursors.WaitCursor;
         // Lets the wait cursor show before the list is rebuilt.
-        Application.DoEvents();
+        System.Windows.Forms.Application.DoEvents();
         // Case-sensitive substring match on name or number. An empty filter matches every entry,
         // since IndexOf of an empty string is 0.
         var list = networkOperators.Where(n => (n.Name.IndexOf(filterTextBox.Text) >= 0) || ((n.Number.IndexOf(filterTextBox.Text) >= 0)));

@@ -75,7 +75,8 @@ namespace Obveza.VisualEnergy4.Definitions.Logging
         UI = General,
         UICategory = General,
         UIServices = General,
-        WorkItem = General
+        WorkItem = General,
+        Data = DataAccess
     }
 
 }

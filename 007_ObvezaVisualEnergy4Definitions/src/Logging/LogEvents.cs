@@ -38,6 +38,11 @@ namespace Obveza.VisualEnergy4.Definitions.Logging
         StorageManager = 99
     }
 
+    public enum LogEvents
+    {
+        Information = 1
+    }
+
     public static class OandlEvents
     {
         public const int App_Exception = 99;
