@@ -398,18 +398,18 @@ namespace Obveza.VisualEnergy4.UI.Shell.Services
 		}
 
 		/// <summary>
-		/// The null check applies to the parameter, while the manager is created from the field
-		/// context.
+		/// The check and the manager go by the service's own context, as in every other read; the
+		/// parameter, which shadowed that field, is not used.
 		/// </summary>
 		public ReadOnlyCollection<Project> getProjects(IAppContext appContext)
 		{
-			if(appContext == null)
+			if(this.appContext == null)
 			{
 				throw new ArgumentNullException("appContext");
 			}
 			if(pm == null)
 			{
-				pm = new ProjectManager(appContext);
+				pm = new ProjectManager(this.appContext);
 			}
 			Log.LogEntry((int) LogEvents.Information, "Projects read", LogCategories.UIServices);
 			return pm.GetProjects();

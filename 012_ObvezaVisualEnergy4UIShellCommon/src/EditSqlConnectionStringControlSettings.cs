@@ -10,15 +10,15 @@ namespace Obveza.VisualEnergy4.UI.Shell.Common
         /// text and converted to the property's type, so "true" becomes a bool.
         /// </summary>
         [UserScopedSetting, DefaultSettingValue(@".\VEDB")]
-        public string SqlServer { get; set; }
+        public string SqlServer { get { return (string)this["SqlServer"]; } set { this["SqlServer"] = value; } }
 
         [UserScopedSetting, DefaultSettingValue("Energiedaten")]
-        public string Database { get; set; }
+        public string Database { get { return (string)this["Database"]; } set { this["Database"] = value; } }
 
         [UserScopedSetting, DefaultSettingValue("true")]
-        public bool IntegratedSecurity { get; set; }
+        public bool IntegratedSecurity { get { return (bool)this["IntegratedSecurity"]; } set { this["IntegratedSecurity"] = value; } }
 
         [UserScopedSetting, DefaultSettingValue("sa")]
-        public string UserName { get; set; }
+        public string UserName { get { return (string)this["UserName"]; } set { this["UserName"] = value; } }
     }
 }
