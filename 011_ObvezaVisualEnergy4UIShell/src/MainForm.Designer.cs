@@ -126,7 +126,6 @@ namespace Obveza.VisualEnergy4.UI.Shell {
             this.toolStripMenuItem7 = new System.Windows.Forms.ToolStripSeparator();
             this.helpInfoAboutToolStripMenuItem = new System.Windows.Forms.ToolStripMenuItem();
             this.closeActvieTabLinkLabel = new System.Windows.Forms.LinkLabel();
-            this.loadProfileDataSet1 = new Kbr.DataWarehouse.LoadProfiles.LoadProfileDataSet();
             this.toolStripContainer1.ContentPanel.SuspendLayout();
             this.toolStripContainer1.TopToolStripPanel.SuspendLayout();
             this.toolStripContainer1.SuspendLayout();
@@ -146,7 +145,6 @@ namespace Obveza.VisualEnergy4.UI.Shell {
             this.modulesToolStrip.SuspendLayout();
             this.mainStatusStrip.SuspendLayout();
             this.mainMenuStrip.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.loadProfileDataSet1)).BeginInit();
             this.SuspendLayout();
             // 
             // toolStripContainer1
@@ -892,12 +890,6 @@ namespace Obveza.VisualEnergy4.UI.Shell {
             this.closeActvieTabLinkLabel.TabStop = true;
             this.closeActvieTabLinkLabel.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.closeActvieTabLinkLabel_LinkClicked);
             // 
-            // loadProfileDataSet1
-            // 
-            this.loadProfileDataSet1.DataSetName = "LoadProfileDataSet";
-            this.loadProfileDataSet1.LastUpdate = new System.DateTime(((long)(0)));
-            this.loadProfileDataSet1.SchemaSerializationMode = System.Data.SchemaSerializationMode.IncludeSchema;
-            // 
             // MainForm
             // 
             resources.ApplyResources(this, "$this");
@@ -938,7 +930,6 @@ namespace Obveza.VisualEnergy4.UI.Shell {
             this.mainStatusStrip.PerformLayout();
             this.mainMenuStrip.ResumeLayout(false);
             this.mainMenuStrip.PerformLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.loadProfileDataSet1)).EndInit();
             this.ResumeLayout(false);
             this.PerformLayout();
 
@@ -1045,7 +1036,6 @@ namespace Obveza.VisualEnergy4.UI.Shell {
         private System.Windows.Forms.ToolStripMenuItem sqlServicesExportProjectDataMenuItem;
         private System.Windows.Forms.ToolStripMenuItem sqlServicesExportFullDataMenuItem;
         private System.Windows.Forms.ToolStripSeparator toolStripMenuItem9;
-        private Kbr.DataWarehouse.LoadProfiles.LoadProfileDataSet loadProfileDataSet1;
         private System.Windows.Forms.ToolStripButton toolStripButton1;
     }
 }

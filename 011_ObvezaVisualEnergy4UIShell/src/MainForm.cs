@@ -17,7 +17,6 @@ using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.Definitions.Remoting;
 using Obveza.VisualEnergy4.Application.SqlManagement;
 using Obveza.VisualEnergy4.Definitions.Security;
-using Obveza.VisualEnergy4.UI.Services;
 using Obveza.VisualEnergy4.UI.Shell.Services;
 using Obveza.VisualEnergy4.UI.Shell.Properties;
 using Obveza.VisualEnergy4.Application.SqlLibrary;
@@ -247,9 +246,13 @@ namespace Obveza.VisualEnergy4.UI.Shell
 
                 try
                 {
-                    // Any failure while storing the flag is ignored. The field set above stays the
-                    // value that updateVisibleViews uses.
-                    System.Configuration.ConfigurationManager.AppSettings.Set("showRegisteredServers", (showRegisteredServers) ? "1" : "0");
+                    // The flag is stored in the program's config file. Any failure while storing it
+                    // is ignored. The field set above stays the value that updateVisibleViews uses.
+                    System.Configuration.Configuration config = System.Configuration.ConfigurationManager.OpenExeConfiguration(System.Configuration.ConfigurationUserLevel.None);
+                    config.AppSettings.Settings.Remove("showRegisteredServers");
+                    config.AppSettings.Settings.Add("showRegisteredServers", (showRegisteredServers) ? "1" : "0");
+                    config.Save(System.Configuration.ConfigurationSaveMode.Modified);
+                    System.Configuration.ConfigurationManager.RefreshSection("appSettings");
                 }
                 catch
                 {
@@ -481,9 +484,11 @@ namespace Obveza.VisualEnergy4.UI.Shell
 
                     if (MessageBox.Show(this, message, Settings.Default.MainForm_Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {
-                        // After the upgrade is triggered, execution continues into the login below
-                        // rather than returning.
+                        // The login goes on only once the upgrade brought the database to the
+                        // required version.
                         this.sqlServicesUpgradeDatabaseMenuItem.PerformClick();
+                        if (!DatabaseVersion.DoVersionControl("VE4", ref major, ref minor))
+                            return;
                     }
                     else
                     {
@@ -538,6 +543,13 @@ namespace Obveza.VisualEnergy4.UI.Shell
 
                     workItem.State["UserName"] = "";
                     workItem.State["Password"] = "";
+
+                    workItem.RootWorkItem.Services.Get<AutomationService>().ChangeLogin(null);
+                    workItem.RootWorkItem.Services.Get<CommunicationService>().ChangeLogin(null);
+                    workItem.RootWorkItem.Services.Get<LicenseService>().ChangeLogin(null);
+                    workItem.RootWorkItem.Services.Get<ProjectService>().ChangeLogin(null);
+                    workItem.RootWorkItem.Services.Get<SymbolLibService>().ChangeLogin(null);
+                    workItem.RootWorkItem.Services.Get<UserService>().ChangeLogin(null);
                 }
 
                 // The view receives the new context on login and null on logout, so it always

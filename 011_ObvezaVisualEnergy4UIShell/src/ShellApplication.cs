@@ -111,6 +111,9 @@ namespace Obveza.VisualEnergy4.UI.Shell
             //// Create commands
             CreateCommands();
 
+            //// Menu items of the "shellitems" config section, now that their sites exist
+            UIElementBuilder.LoadFromConfig(RootWorkItem, Shell.mainMenuStrip);
+
         }
 
         /// <summary>
@@ -338,12 +341,19 @@ namespace Obveza.VisualEnergy4.UI.Shell
             switch (shellWorkspaceType)
             {
                 case Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.SideWorkspace:
+                case Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.Side:
+                case Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.Toolbox:
                     RootWorkItem.Workspaces[Obveza.VisualEnergy4.UI.Library.WorkspaceNames.SIDEWORKSPACE].Show(smartPart);
                     break;
                 case Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.ContentWorkspace:
                     RootWorkItem.Workspaces[Obveza.VisualEnergy4.UI.Library.WorkspaceNames.CONTENTWORKSPACE].Show(smartPart);
                     break;
                 case Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.WindowWorkspace:
+                case Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.Window:
+                case Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.Modal:
+                case Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.Dialog:
+                case Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.Floating:
+                case Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.Page:
                     RootWorkItem.Workspaces[Obveza.VisualEnergy4.UI.Library.WorkspaceNames.WINDOWWORKSPACE].Show(smartPart);
                     break;
                 default:
@@ -356,12 +366,19 @@ namespace Obveza.VisualEnergy4.UI.Shell
             switch (shellWorkspaceType)
             {
                 case Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.SideWorkspace:
+                case Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.Side:
+                case Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.Toolbox:
                     RootWorkItem.Workspaces[Obveza.VisualEnergy4.UI.Library.WorkspaceNames.SIDEWORKSPACE].Show(smartPart, smartPartInfo);
                     break;
                 case Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.ContentWorkspace:
                     RootWorkItem.Workspaces[Obveza.VisualEnergy4.UI.Library.WorkspaceNames.CONTENTWORKSPACE].Show(smartPart, smartPartInfo);
                     break;
                 case Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.WindowWorkspace:
+                case Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.Window:
+                case Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.Modal:
+                case Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.Dialog:
+                case Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.Floating:
+                case Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.Page:
                     RootWorkItem.Workspaces[Obveza.VisualEnergy4.UI.Library.WorkspaceNames.WINDOWWORKSPACE].Show(smartPart, smartPartInfo);
                     break;
                 default:
@@ -413,9 +430,9 @@ namespace Obveza.VisualEnergy4.UI.Shell
                     page.ImageKey = imageKey;
                 }
             }
-            else if (shellWorkspaceType == Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.SideWorkspace)
+            else if (shellWorkspaceType == Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.SideWorkspace || shellWorkspaceType == Obveza.VisualEnergy4.UI.Library.Interfaces.ShellWorkspaceType.Side)
             {
-                ObvezaTabWorkspace tabWorkspace = RootWorkItem.Workspaces[Obveza.VisualEnergy4.UI.Library.WorkspaceNames.SIDEWORKSPACE] as ObvezaTabWorkspace;
+                KbrTabWorkspace tabWorkspace = RootWorkItem.Workspaces[Obveza.VisualEnergy4.UI.Library.WorkspaceNames.SIDEWORKSPACE] as KbrTabWorkspace;
                 if (tabWorkspace != null)
                 {
                     ObvezaTabPage page = tabWorkspace.Pages[smartPart];
