@@ -1,19 +1,29 @@
 using System;
 using System.Collections.Generic;
+using System.Configuration;
 using System.Diagnostics;
 using System.IO;
+using System.Data;
+using System.Data.Common;
+using System.Data.SqlClient;
+using System.Linq;
+using System.Reflection;
 using System.Security.Principal;
-using System.Xml;
-using Microsoft.Practices.EnterpriseLibrary.Logging;
+using Microsoft.Practices.EnterpriseLibrary.Data;
+using Microsoft.Practices.EnterpriseLibrary.Data.Sql;
 using Microsoft.Practices.EnterpriseLibrary.Security;
+using Obveza.VisualEnergy4.Definitions.Logging;
+using StandIn.SqlServer;
 using Xunit;
 
 namespace Obveza.Tests
 {
     /// <summary>
     /// The Enterprise Library stand-in (stubs/EnterpriseLibrary): rules as SecurityManager writes
-    /// them, and log entries in the layout that 007's Log.ReadFromFile reads.
+    /// them, log entries written by 007's Log and read back by its ReadFromFile, and the data calls
+    /// in 005's forms against the database server stand-in.
     /// </summary>
+    [Collection("Log")]
     public class EnterpriseLibraryTests
     {
         #region Security
@@ -53,65 +63,173 @@ namespace Obveza.Tests
         // tests/App.config names the file, the categories General and Trace, and minimum priority 1.
         private static readonly string LogFile = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EnterpriseLibraryTests.log");
 
-        private static LogEntry Entry(int priority, string category, string message)
+        /// <summary>
+        /// Under the test host, System.Web's first use (the membership tests) puts in a config system
+        /// that reads machine.config only, no longer this assembly's App.config (a program of its own
+        /// keeps its config). Makes that happen now, then puts the client config system back.
+        /// </summary>
+        internal static void UseAppConfig()
         {
-            var entry = new LogEntry { Priority = priority, Message = message, EventId = 4711, Severity = TraceEventType.Warning, Title = "Import" };
-            entry.Categories.Add(category);
-            return entry;
+            System.Web.Configuration.WebConfigurationManager.GetSection("system.web/machineKey");
+            if (ConfigurationManager.GetSection("loggingConfiguration") != null)
+                return;
+            Type manager = typeof(ConfigurationManager);
+            object client = Activator.CreateInstance(manager.Assembly.GetType("System.Configuration.ClientConfigurationSystem"), true);
+            manager.GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, client);
         }
+
+        private static List<LogDataSet.MessagesRow> ReadLog()
+        {
+            return Log.ReadFromFile(LogFile).Messages.Rows.Cast<LogDataSet.MessagesRow>().ToList();
+        }
+
+        [Fact]
+        public void EntriesOfLogAreReadBackByReadFromFile()
+        {
+            UseAppConfig();
+            File.Delete(LogFile);
+            var properties = new Dictionary<string, object> { { "Project", 7 } };
+            Log.LogEntry(2, "Zähler <3> & mehr", LogCategories.General | LogCategories.Trace | LogCategories.DataAccess, TraceEventType.Warning, "Import", 4711, properties);
+            Log.LogEntry(1, "zweite", new[] { "Trace" }, TraceEventType.Critical, "Export", 4712);
+
+            List<LogDataSet.MessagesRow> messages = ReadLog();
+            Assert.Equal(2, messages.Count);
+            LogDataSet.MessagesRow row = messages[0];
+            Assert.Equal(1, row.ID);
+            Assert.Equal("Zähler <3> & mehr", row.Message);
+            Assert.Equal("DataAccess, General, Trace", row.Category);
+            Assert.Equal("2", row.Priority);
+            Assert.Equal(4711, row.EventId);
+            Assert.Equal("Warning", row.Severity);
+            Assert.Equal("Images/warning.bmp", row.SeverityImageUrl);
+            Assert.Equal("Import", row.Title);
+            Assert.Equal("Project - 7", row.ExtendedProperties);
+            Assert.Equal(Process.GetCurrentProcess().Id, row.ProcessId);
+            Assert.InRange(row.TimeStamp, DateTime.Now.AddMinutes(-1), DateTime.Now);
+            Assert.Equal(new object[] { 2, "Trace", "Images/error.bmp" }, new object[] { messages[1].ID, messages[1].Category, messages[1].SeverityImageUrl });
+        }
+
+        [Fact]
+        public void FilterTurnsAwayLowPrioritiesAndUnnamedOrNoCategories()
+        {
+            UseAppConfig();
+            File.Delete(LogFile);
+            Assert.True(Log.LogEnabled);
+            Assert.Equal(1, Log.MinimumPriority);
+            Assert.False(Log.IsPriorityLogged(0));
+
+            Log.LogEntry(0, "too low", LogCategories.General, TraceEventType.Information);
+            Log.LogEntry(5, "not named", new[] { "Database" }, TraceEventType.Information);
+            Log.LogEntry(5, "no category", new string[0], TraceEventType.Information);
+            Log.LogEntry(5, "null categories", (string[])null, TraceEventType.Information);
+            Log.LogEntry(5, "none", LogCategories.None, TraceEventType.Information);
+            Log.LogEntry(1, "kept", LogCategories.Trace, TraceEventType.Information);
+
+            Assert.Equal(new[] { "kept" }, ReadLog().Select(m => m.Message));
+        }
+
+        #endregion
+
+        #region Data
 
         /// <summary>
-        /// The file wrapped and parsed as Log.ReadFromFile does (007 is not in the build yet).
+        /// Runs the test against a stand-in started for it, given the connection string.
         /// </summary>
-        private static XmlNodeList ReadLogEntries()
+        private static void WithStandIn(Action<string> test)
         {
-            var document = new XmlDocument();
-            document.LoadXml("<?xml version='1.0' encoding='utf-8'?><LogBook>" + File.ReadAllText(LogFile) + "</LogBook>");
-            return document.DocumentElement.SelectNodes("//LogEntry");
-        }
-
-        [Fact]
-        public void EntryIsWrittenInTheLayoutLogReadFromFileReads()
-        {
-            File.Delete(LogFile);
-            var entry = Entry(2, "General", "Zähler <3> & mehr");
-            entry.Categories.Add("Trace");
-            entry.ExtendedProperties = new Dictionary<string, object> { { "Project", 7 } };
-            Logger.Write(entry);
-            Logger.Write(entry);
-
-            var entries = ReadLogEntries();
-            Assert.Equal(2, entries.Count);
-            var node = entries[1];
-            Assert.Equal("Zähler <3> & mehr", node.SelectSingleNode("Message").InnerText);
-            Assert.Equal("General, Trace", node.SelectSingleNode("Category").InnerText);
-            Assert.Equal("2", node.SelectSingleNode("Priority").InnerText);
-            Assert.Equal(4711, int.Parse(node.SelectSingleNode("EventID").InnerText));
-            Assert.Equal("Warning", node.SelectSingleNode("Severity").InnerText);
-            Assert.Equal("Import", node.SelectSingleNode("Title").InnerText);
-            Assert.Equal("Project - 7", node.SelectSingleNode("ExtendedProperties").InnerText);
-            Assert.Equal(Process.GetCurrentProcess().Id, int.Parse(node.SelectSingleNode("ProcessID").InnerText));
-            int.Parse(node.SelectSingleNode("Win32ThreadID").InnerText);
-            Assert.InRange(DateTime.Parse(node.SelectSingleNode("Timestamp").InnerText), DateTime.Now.AddMinutes(-1), DateTime.Now);
-        }
-
-        [Fact]
-        public void FilterTurnsAwayLowPrioritiesAndUnnamedCategories()
-        {
-            File.Delete(LogFile);
-            Assert.True(Logger.IsLoggingEnabled());
-            Assert.Equal(1, Logger.GetFilter("Priority").MinimumPriority);
-            Assert.Null(Logger.GetFilter("Category"));
-
-            var entries = new[] { Entry(0, "General", "too low"), Entry(5, "Database", "not named"), Entry(1, "Trace", "kept") };
-            foreach (var entry in entries)
+            string folder = Path.Combine(Path.GetTempPath(), "entlib-" + Guid.NewGuid().ToString("N"));
+            try
             {
-                Logger.Write(entry);
+                using (var server = new SqlServerStandIn(0, folder, "ve4", "secret"))
+                    test("Data Source=127.0.0.1," + server.Port + ";Initial Catalog=VE4;User ID=ve4;Password=secret");
             }
+            finally
+            {
+                SqlConnection.ClearAllPools();
+                Directory.Delete(folder, true);
+            }
+        }
 
-            Assert.Equal(new[] { false, false, true }, Array.ConvertAll(entries, Logger.ShouldLog));
-            Assert.Equal("kept", ReadLogEntries()[0].SelectSingleNode("Message").InnerText);
-            Assert.Single(ReadLogEntries());
+        [Fact]
+        public void ProcedureTakesInAndOutParametersAndItsReaderLetsOtherCommandsRun()
+        {
+            WithStandIn(connectionString =>
+            {
+                UseAppConfig();
+                SqlServerTests.PointAt("VE4", connectionString);
+                Database db = DatabaseFactory.CreateDatabase("VE4");
+                var id = Guid.NewGuid();
+                using (DbCommand command = db.GetStoredProcCommand("symbollib_PaintObjects_Update"))
+                {
+                    db.AddInParameter(command, "ID", DbType.Guid, id);
+                    db.AddInParameter(command, "Name", DbType.String, "Zähler");
+                    db.AddInParameter(command, "Parent", DbType.Guid);
+                    db.AddInParameter(command, "@ObisGroupA", DbType.Byte, (byte)1);
+                    db.ExecuteNonQuery(command);
+                }
+                foreach (var probe in new[] { id, Guid.NewGuid() })
+                    using (DbCommand command = db.GetStoredProcCommand("symbollib_PaintObjects_Exists"))
+                    {
+                        db.AddInParameter(command, "ID", DbType.Guid, probe);
+                        db.AddOutParameter(command, "paintObjectExists", DbType.Boolean, 0);
+                        db.ExecuteNonQuery(command);
+                        Assert.Equal(probe == id, (bool)db.GetParameterValue(command, "paintObjectExists"));
+                    }
+                using (DbCommand command = db.GetStoredProcCommand("symbollib_PaintObjects_Get"))
+                {
+                    db.AddInParameter(command, "ID", DbType.Guid, id);
+                    using (IDataReader reader = db.ExecuteReader(command))
+                    {
+                        Assert.True(reader.Read());
+                        Assert.Equal(id, db.ExecuteScalar(db.GetStoredProcCommand("symbollib_PaintObjects_GetAll")));
+                        Assert.Equal("Zähler", reader["Name"]);
+                        Assert.True(reader.IsDBNull(reader.GetOrdinal("Parent")));
+                        Assert.False(reader.Read());
+                    }
+                }
+            });
+        }
+
+        [Fact]
+        public void TransactionRolledBackKeepsTheRowsAndCommittedDeletesThem()
+        {
+            WithStandIn(connectionString =>
+            {
+                var db = new SqlDatabase(connectionString);
+                var type = Guid.NewGuid();
+                using (DbCommand command = db.GetStoredProcCommand("symbollib_ObjectData_Defaults_Update"))
+                {
+                    db.AddInParameter(command, "ID", DbType.Guid, Guid.NewGuid());
+                    db.AddInParameter(command, "ObjectDataTypeID", DbType.Guid, type);
+                    db.AddInParameter(command, "Hersteller", DbType.String, "OBVEZA");
+                    db.ExecuteNonQuery(command);
+                }
+                foreach (bool commit in new[] { false, true })
+                {
+                    using (DbConnection connection = db.CreateConnection())
+                    {
+                        connection.Open();
+                        DbTransaction transaction = connection.BeginTransaction();
+                        using (DbCommand command = db.GetStoredProcCommand("symbollib_ObjectData_Defaults_DeleteByObjectDataTypeID"))
+                        {
+                            db.AddInParameter(command, "ObjectDataTypeID", DbType.Guid, type);
+                            db.ExecuteNonQuery(command, transaction);
+                        }
+                        if (commit)
+                            transaction.Commit();
+                        else
+                            transaction.Rollback();
+                    }
+                    using (DbCommand command = db.GetStoredProcCommand("symbollib_ObjectData_Defaults_GetByObjectDataType"))
+                    {
+                        db.AddInParameter(command, "ObjectDataTypeID", DbType.Guid, type);
+                        DataRowCollection rows = db.ExecuteDataSet(command).Tables["Table"].Rows;
+                        Assert.Equal(commit ? 0 : 1, rows.Count);
+                        if (!commit)
+                            Assert.Equal("OBVEZA", rows[0]["Hersteller"]);
+                    }
+                }
+            });
         }
 
         #endregion

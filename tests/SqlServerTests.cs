@@ -162,14 +162,22 @@ namespace Obveza.Tests
         }
     
         /// <summary>
+        /// Sets a connection string of the config (read-only once loaded) to the given one.
+        /// </summary>
+        internal static void PointAt(string name, string connectionString)
+        {
+            ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings[name];
+            typeof(ConfigurationElement).GetField("readOnly", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(settings, false);
+            settings.ConnectionString = connectionString;
+        }
+
+        /// <summary>
         /// A provider as the program's config names it, on the LocalSqlServer connection string (which
         /// Mono's machine.config defines read-only) pointed at this test's stand-in.
         /// </summary>
         private T Provider<T>(T provider) where T : System.Configuration.Provider.ProviderBase
         {
-            ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings["LocalSqlServer"];
-            typeof(ConfigurationElement).GetField("readOnly", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance).SetValue(settings, false);
-            settings.ConnectionString = ConnectionString("LocalSqlServer");
+            PointAt("LocalSqlServer", ConnectionString("LocalSqlServer"));
             provider.Initialize("SqlProvider", new NameValueCollection
             {
                 { "connectionStringName", "LocalSqlServer" }, { "applicationName", "Obveza.VisualEnergy4.Application" },
