@@ -32,6 +32,8 @@ namespace Obveza.Utility.DotNet
                 return name;
             ResourceManager manager = (ResourceManager)attribute.ResourceType.InvokeMember("ResourceManager",
                 BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.GetProperty, null, null, new object[] { });
+            // Keys match the member names but for case (ResizeNE for ResizeNe).
+            manager.IgnoreCase = true;
             string text = manager.GetString((attribute.EnumName ?? enumType.Name) + "_" + name, ci);
             return text ?? name;
         }

@@ -1393,7 +1393,7 @@ namespace Obveza.VisualEnergy4.Definitions.Svg
 			svgCode.AppendFormat("<rect x='{0}' y='{1}' width='{2}' height='{3}' stroke='gray' fill='white' />",
 				0, 0, width.ToString("F2", ci), height.ToString("F2", ci));
 
-			svgCode.AppendFormat("<text id='infoLabel' x='{0}' y='{1}' text-anchor='middle'></text>",
+			svgCode.AppendFormat(ci, "<text id='infoLabel' x='{0}' y='{1}' text-anchor='middle'></text>",
 				width / 2, 30);
 
 			// Every other row band gets a translucent gray background to make the rows easy to
@@ -2476,7 +2476,7 @@ namespace Obveza.VisualEnergy4.Definitions.Svg
 			{
 				symXml.Append(@"<!-- Symbol -->");
 			}
-			symXml.AppendFormat(@"<g id=""Symbol_{0}"" transform=""translate({1},{2})"">", symbol.Guid.ToString("N"), symbol.X, symbol.Y);
+			symXml.AppendFormat(CultureInfo.InvariantCulture, @"<g id=""Symbol_{0}"" transform=""translate({1},{2})"">", symbol.Guid.ToString("N"), symbol.X, symbol.Y);
 
 			#region Markierung
 
