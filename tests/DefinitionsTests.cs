@@ -489,6 +489,11 @@ namespace Obveza.Tests
             Assert.Contains("Strom", plan.SumOfConsumptions.Name);
             Assert.StartsWith("DE00000079822VIRT04", plan.SumOfConsumptions.Identification);
 
+            var longer = new SystemMeteringPoint { MeteringPointType = SystemMeteringPoint.SystemMeteringPointType.SumOfOutputs };
+            longer.UpdateIdentification("1234567", "DEU", "D-79822");
+            Assert.StartsWith("DE123456D-798VIRT08", longer.Identification);
+            Assert.Equal(33, longer.Identification.Length);
+
             string kept = plant.Difference.Identification;
             plant.Difference.UpdateIdentification("1", "AT", "1010");
             Assert.Equal(kept, plant.Difference.Identification);
@@ -563,6 +568,17 @@ namespace Obveza.Tests
             Assert.Contains("\"name\":\"Neu\"", back.JsonPageData);
             Assert.Contains("\"id\":\"" + project + "\"", back.JsonPageData);
             Assert.False(back.IsStartPage);
+        }
+
+        [Fact]
+        public void StoredDocumentTextFindsItsEncodingByTheMark()
+        {
+            foreach (string text in new[] { "<?xml version=\"1.0\" encoding=\"utf-8\"?><a>Zähler</a>", "Zähler ∑" })
+            {
+                byte[] data = StoredDocument.GetBytes(text, true);
+                Assert.Equal(text, StoredDocument.GetString(data, StoredDocument.GetPreferredEncoding(data)));
+            }
+            Assert.Equal("utf-8;bom", StoredDocument.GetPreferredEncoding(StoredDocument.GetBytes("<?xml version=\"1.0\" encoding=\"UTF-8\" ?><a/>", true)));
         }
 
         #endregion

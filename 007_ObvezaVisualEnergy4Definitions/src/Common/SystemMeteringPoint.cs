@@ -104,7 +104,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
 
             if (networkOperatorId.Length > 6)
             {
-                networkOperatorId = networkOperatorId.Substring(6);
+                networkOperatorId = networkOperatorId.Substring(0, 6);
             }
             else
             {
@@ -117,7 +117,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
 
             if (countryShortName.Length > 2)
             {
-                countryShortName = countryShortName.Substring(2);
+                countryShortName = countryShortName.Substring(0, 2);
             }
             else
             {
@@ -132,7 +132,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
             zip = zip.Trim();
             if (zip.Length > 5)
             {
-                zip = zip.Substring(5);
+                zip = zip.Substring(0, 5);
             }
             else
             {
