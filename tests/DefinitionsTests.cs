@@ -106,6 +106,13 @@ namespace Obveza.Tests
             Assert.Contains("Projekt, Werk", texts);
             Assert.Contains("NSHV <1>", texts);
             Assert.Contains("anna", texts);
+
+            // Page 2 of ten fields a page holds the eleventh field only.
+            for (int i = 1; i < 11; i++)
+                plant.PaintObjectReferences.Add(paintObject.CreateReference());
+            string page2 = SvgManager.CreateSvg(plant, plant.PaintObjectReferences, false, 2);
+            Assert.Equal(new[] { plant.PaintObjectReferences[10].Guid.ToString("N") },
+                plant.PaintObjectReferences.Select(r => r.Guid.ToString("N")).Where(id => page2.Contains("PaintObjectReference_" + id)));
         }
 
         [Fact]
@@ -300,7 +307,7 @@ namespace Obveza.Tests
         #region Demo projects
 
         [Fact]
-        public void SimpleDemoProjectNumbersItsFieldsMeteringPointsAndLabels()
+        public void DemoProjectsNumberTheirFieldsMeteringPointsAndLabels()
         {
             var library = new PaintObjectCollection();
             foreach (var guid in new[] { "1FF97A68-7035-4328-B809-52B7E4CD5FD1", "981d395d-3df2-4158-ab64-6719f25871cd", "b862673f-6cd2-4077-a779-1faf21553be5", "8c9d16b3-d0a0-4991-9800-f5ec7b44a0fb", "4ed1ff9d-09a6-4cbc-9db1-353cacfaea06" })
@@ -317,6 +324,13 @@ namespace Obveza.Tests
             Assert.Equal(new[] { "Feld 1", "Feld 2", "Feld 3", "Feld 4", "Feld 5", "Feld 6" }, plant.PaintObjectReferences.Select(r => r.FieldNumber));
             Assert.Equal(new[] { "DE001001", "DE001002", "DE001003", "DE001004", "DE001005", "DE001006" }, plant.PaintObjectReferences.Select(r => r.MeteringPoint.Identification));
             Assert.Equal(new[] { "1P1", "2P1", "3P1", "4P1", "5P1", "6P1" }, plant.PaintObjectReferences.Select(r => r.SymbolB.Bmk));
+            // The complex project numbers on across its twelve plants.
+            Project complex = ProjectTemplates.Create(ProjectTemplates.AvailableTemplates.ComplexTemplate, library, new DataTypeCollection(), new DefaultCollection(Guid.NewGuid()));
+            DistributingPlant[] plants = complex.Locations.Single().DistributionPlans.Single().DistributingPlants.ToArray();
+            Assert.Equal(12, plants.Length);
+            PaintObjectReference[] fields = plants.SelectMany(p => p.PaintObjectReferences).ToArray();
+            Assert.Equal(Enumerable.Range(1, fields.Length).Select(i => "DE002" + i.ToString("000")), fields.Select(r => r.MeteringPoint.Identification).OrderBy(i => i));
+            Assert.Equal(fields.Length, fields.Select(r => r.SymbolB.Bmk).Distinct().Count());
             Assert.Throws<ArgumentOutOfRangeException>(() => ProjectTemplates.Create((ProjectTemplates.AvailableTemplates)7, library, null, null));
         }
 
