@@ -38,18 +38,25 @@ namespace Obveza.Tests
 
         /// <summary>
         /// In the test runner's AppDomain, which has no entry assembly, Mono's web configuration
-        /// reads the machine config only, and once System.Web's configuration starts it hides the
-        /// test config from ConfigurationManager. The test config is put back, its connection
-        /// strings get the stand-in's port, and Membership and Roles get the providers of its
-        /// sections, as the program gets them from its App.config.
+        /// reads the machine config only, and the first use of System.Web's configuration hides the
+        /// test config from ConfigurationManager for good. That use is made here, as the test
+        /// assembly loads, and the test config put back, before any test reads it.
         /// </summary>
-        private static void UseTestConfig(int port)
+        [ModuleInitializer]
+        internal static void KeepTestConfig()
         {
-            const BindingFlags field = BindingFlags.NonPublic | BindingFlags.Static;
             RuntimeHelpers.RunClassConstructor(typeof(Membership).TypeHandle);
             RuntimeHelpers.RunClassConstructor(typeof(Roles).TypeHandle);
             Type client = typeof(ConfigurationManager).Assembly.GetType("System.Configuration.ClientConfigurationSystem");
-            typeof(ConfigurationManager).GetField("configSystem", field).SetValue(null, Activator.CreateInstance(client, true));
+            typeof(ConfigurationManager).GetField("configSystem", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, Activator.CreateInstance(client, true));
+        }
+
+        /// <summary>
+        /// The test config's connection strings get the stand-in's port, and Membership and Roles
+        /// the providers of its sections, as the program gets them from its App.config.
+        /// </summary>
+        private static void UseTestConfig(int port)
+        {
             foreach (string name in new[] { "VE4", "ProgramUsers" })
             {
                 ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings[name];
@@ -57,6 +64,7 @@ namespace Obveza.Tests
                 settings.ConnectionString = settings.ConnectionString.Replace("127.0.0.1,1;", "127.0.0.1," + port + ";");
             }
 
+            const BindingFlags field = BindingFlags.NonPublic | BindingFlags.Static;
             var membership = (MembershipSection)ConfigurationManager.GetSection("system.web/membership");
             var providers = new MembershipProviderCollection();
             ProvidersHelper.InstantiateProviders(membership.Providers, providers, typeof(MembershipProvider));
@@ -83,7 +91,17 @@ namespace Obveza.Tests
         }
     }
 
+    /// <summary>
+    /// Tests on the program's database run apart from the others: they change the process's
+    /// configuration once and write to the log file that the logging tests read.
+    /// </summary>
+    [CollectionDefinition("Program database", DisableParallelization = true)]
+    public class ProgramDatabaseCollection
+    {
+    }
+
     /// <summary>The shell services (010) over the database stand-in, as the shell registers them and hands them the login.</summary>
+    [Collection("Program database")]
     public class ShellServicesTests
     {
         [Fact]
@@ -138,5 +156,14 @@ namespace Obveza.Tests
             ProjectService service = new WorkItem().Services.AddNew<ProjectService>();
             Assert.Throws<ArgumentNullException>(() => service.getProjects(ProgramDatabase.Login()));
         }
+    }
+}
+
+namespace System.Runtime.CompilerServices
+{
+    /// <summary>The attribute C# 9 looks for to run a method as the assembly loads (net48 lacks it).</summary>
+    [AttributeUsage(AttributeTargets.Method)]
+    internal sealed class ModuleInitializerAttribute : Attribute
+    {
     }
 }

@@ -120,7 +120,7 @@ namespace StandIn.SqlServer
 
         static string HolidayLinks(string table) => "project_Localization_HolidaysOf" + table.Substring("project_Localization_".Length);
 
-        /// <summary>Insert or update by ID; keeps Created, sets Changed (server local time).</summary>
+        /// <summary>Insert or update by ID; keeps Created, sets Changed (server local time). Writes and deletes count as rows affected.</summary>
         static void Upsert(Call c, string table, IEnumerable<Param> values)
         {
             Row row = ById(c, table);
@@ -137,13 +137,16 @@ namespace StandIn.SqlServer
             if (created)
                 c.Db.Set(t, row, "Created", now);
             c.Db.Set(t, row, "Changed", now);
+            c.RowCount = Math.Max(c.RowCount, 0) + 1;
         }
 
         static void Delete(Call c, string table, IEnumerable<Row> rows)
         {
             Table t = c.Db.Find(table);
+            c.RowCount = Math.Max(c.RowCount, 0);
             foreach (Row row in rows.ToList())
             {
+                c.RowCount++;
                 foreach (string[] reference in References.Where(x => x[0] == t.Name))
                     if (c.Db.Rows(reference[1]).Any(r => Catalog.Equal(r.Get(reference[2]), row.Get("ID"))))
                         throw new SqlError(547, "The DELETE statement conflicted with the REFERENCE constraint \"FK_" + reference[1] + "_" + table

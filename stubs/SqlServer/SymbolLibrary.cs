@@ -1,6 +1,6 @@
 // Stands in for the stored procedures of the symbol library, localisation and registered servers that
 // don't follow the naming convention: general rename/move/delete by object type, link-table joins,
-// prefix search and the master-index scalars.
+// prefix search, the master-index scalars and the check for a metering-point number taken by another point.
 using System;
 using System.Linq;
 
@@ -55,6 +55,8 @@ namespace StandIn.SqlServer
             };
             Special["project_RegisteredServers_ValidateMasterIndex"] = c =>
                 c.Scalar(typeof(int), Where(c.Db, "project_RegisteredServers", c.Inputs).Count());
+            Special["project_MeteringPoints_Exists"] = c => c.Params.First(p => p.Output).Value = c.Db.Rows("project_MeteringPoints")
+                .Any(r => string.Equals(r.Get("Identification") as string, (string)c["Identification"], StringComparison.OrdinalIgnoreCase) && !Catalog.Equal(r.Get("ID"), c["MeteringPointID"]));
         }
 
         /// <summary>The table of the object type named in @objectType (folder kinds all live in the folder table).</summary>
