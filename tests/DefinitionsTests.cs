@@ -31,7 +31,7 @@ namespace Obveza.Tests
     /// log through the Enterprise Library stand-in, so this class shares EnterpriseLibraryTests'
     /// collection and log file.
     /// </summary>
-    [Collection("Log")]
+    [Collection("Program database")]
     public class DefinitionsTests
     {
         static DefinitionsTests()

@@ -23,7 +23,7 @@ namespace Obveza.Tests
     /// them, log entries written by 007's Log and read back by its ReadFromFile, and the data calls
     /// in 005's forms against the database server stand-in.
     /// </summary>
-    [Collection("Log")]
+    [Collection("Program database")]
     public class EnterpriseLibraryTests
     {
         #region Security
@@ -156,8 +156,10 @@ namespace Obveza.Tests
             WithStandIn(connectionString =>
             {
                 UseAppConfig();
+                string program = ConfigurationManager.ConnectionStrings["VE4"].ConnectionString;
                 SqlServerTests.PointAt("VE4", connectionString);
                 Database db = DatabaseFactory.CreateDatabase("VE4");
+                SqlServerTests.PointAt("VE4", program);
                 var id = Guid.NewGuid();
                 using (DbCommand command = db.GetStoredProcCommand("symbollib_PaintObjects_Update"))
                 {

@@ -1,13 +1,7 @@
 using System;
-using System.Collections.Specialized;
-using System.Configuration;
-using System.IO;
 using System.Linq;
-using System.Reflection;
-using System.Web.Configuration;
 using System.Web.Security;
 using Obveza.VisualEnergy4.Definitions.Security;
-using StandIn.SqlServer;
 using Xunit;
 
 namespace Obveza.Tests
@@ -24,48 +18,12 @@ namespace Obveza.Tests
     /// 007: users and roles through SecurityManager, on Mono's membership and role providers as
     /// the program's config names them, against the database stand-in.
     /// </summary>
-    [Collection("LocalSqlServer")]
+    [Collection("Program database")]
     public class SecurityTests
     {
-        // Mono's Membership and Roles read system.web from the entry program's config, and the test
-        // host is not ours: the providers are set up as the shell's App.config names them, on one
-        // stand-in for the whole process.
-        private static readonly Lazy<SqlServerStandIn> Server = new Lazy<SqlServerStandIn>(() =>
-        {
-            var folder = Path.Combine(Path.GetTempPath(), "security-" + Guid.NewGuid().ToString("N"));
-            var server = new SqlServerStandIn(0, folder, "ve4", "secret");
-            AppDomain.CurrentDomain.ProcessExit += (sender, e) => { server.Dispose(); Directory.Delete(folder, true); };
-            ConnectionStringSettings settings = ConfigurationManager.ConnectionStrings["LocalSqlServer"];
-            typeof(ConfigurationElement).GetField("readOnly", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(settings, false);
-            settings.ConnectionString = "Data Source=127.0.0.1," + server.Port + ";Initial Catalog=LocalSqlServer;User ID=ve4;Password=secret";
-
-            var config = new NameValueCollection
-            {
-                { "connectionStringName", "LocalSqlServer" }, { "applicationName", "Obveza.VisualEnergy4.Application" },
-                { "passwordFormat", "Hashed" }, { "minRequiredPasswordLength", "3" }, { "minRequiredNonalphanumericCharacters", "0" },
-                { "requiresQuestionAndAnswer", "false" }, { "requiresUniqueEmail", "false" }, { "enablePasswordReset", "true" },
-            };
-            var membership = new SqlMembershipProvider();
-            membership.Initialize("SqlProvider", new NameValueCollection(config));
-            var membershipProviders = new MembershipProviderCollection { membership };
-            SetStatic(typeof(Membership), "providers", membershipProviders);
-            SetStatic(typeof(Membership), "provider", membership);
-            var roles = new SqlRoleProvider();
-            roles.Initialize("SqlProvider", new NameValueCollection(config));
-            var roleProviders = new RoleProviderCollection { roles };
-            SetStatic(typeof(Roles), "providersCollection", roleProviders);
-            SetStatic(typeof(Roles), "config", new RoleManagerSection { Enabled = true, DefaultProvider = "SqlProvider" });
-            return server;
-        });
-
-        private static void SetStatic(Type type, string field, object value)
-        {
-            type.GetField(field, BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, value);
-        }
-
         public SecurityTests()
         {
-            Assert.NotNull(Server.Value);
+            Assert.NotNull(ProgramDatabase.Login());
         }
 
         [Fact]
