@@ -30,7 +30,7 @@ namespace Obveza.Tests
         // Mono's Membership and Roles read system.web from the entry program's config, and the test
         // host is not ours: the providers are set up as the shell's App.config names them, on one
         // stand-in for the whole process.
-        private static readonly Lazy<SqlServerStandIn> Server = new Lazy<SqlServerStandIn>(() =>
+        internal static readonly Lazy<SqlServerStandIn> Server = new Lazy<SqlServerStandIn>(() =>
         {
             var folder = Path.Combine(Path.GetTempPath(), "security-" + Guid.NewGuid().ToString("N"));
             var server = new SqlServerStandIn(0, folder, "ve4", "secret");

@@ -41,13 +41,27 @@ namespace StandIn.SqlServer
         /// <summary>Parameters whose name differs from the column they filter.</summary>
         static readonly Dictionary<string, string> Aliases = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
-            { "ParentGuid", "Parent" }, { "FolderType", "ObjectType" },
+            { "ParentGuid", "Parent" }, { "FolderType", "ObjectType" }, { "LinkedItemGuid", "LinkedItem" }, { "SymbolIGuid", "SymbolI" },
+            { "project_CustomFolders.Row", "TinyInt1" }, { "project_CustomFolders.Column", "TinyInt2" },
+            { "project_CustomFolders.ProjectGuid", "ParentObjectGuid" }, { "project_Folders.ParentFolderGuid", "ParentFolderID" },
+            { "project_CostCenters.CostCenterID", "ParentID" }, { "project_EnergyBenefits.EnergyBenefitID", "ParentID" },
+            { "project_LoadProfileAssignments.ModelID", "LoadProfileModelID" }, { "project_WorkingDays.Location", "LocationID" },
         };
+
+        /// <summary>Parameters that choose what to answer rather than filter rows.</summary>
+        static readonly HashSet<string> Options = new HashSet<string>(StringComparer.OrdinalIgnoreCase) { "LoadData", "LoadChilds" };
 
         /// <summary>Rows that other tables still point at: deleting them fails with error 547.</summary>
         static readonly string[][] References =
         {
             new[] { "symbollib_ObjectData_Defaults", "project_ObjectData", "ObjectDataDefaultID" },
+            new[] { "project_CostCenters", "project_CostCenters_Of_MeteringPoint", "CostCenterID" },
+            new[] { "project_EnergyBenefits", "project_EnergyBenefits_Of_MeteringPoint", "EnergyBenefitID" },
+            new[] { "project_Contracts", "project_ContractAssignments", "ContractID" },
+            new[] { "project_TariffModels", "project_Tariffs", "TariffModelID" },
+            new[] { "project_LoadProfileModels", "project_LoadProfileModelAssignments", "LoadProfileModelID" },
+            new[] { "project_Projects", "project_Locations", "ProjectID" },
+            new[] { "project_Locations", "project_DistributionPlans", "LocationID" },
         };
 
         /// <summary>The table behind each object type name that the general procedures receive.</summary>
@@ -70,6 +84,7 @@ namespace StandIn.SqlServer
                         Conventional.Add(line.Trim());
             SymbolLibrary();
             AspNet();
+            Projects();
         }
 
         public static void Run(Call c)
@@ -80,6 +95,8 @@ namespace StandIn.SqlServer
             name = name.Trim('[', ']');
             if (Special.TryGetValue(name, out Action<Call> run))
                 run(c);
+            else if (c.Db.Find("sys_procedures")?.Rows.Find(r => Catalog.Equal(r.Get("Name"), name)) is Row created)
+                RunCreated(c, (string)created.Get("Text"));
             else if (Conventional.Contains(name))
                 Convention(c, name);
             else
@@ -100,21 +117,38 @@ namespace StandIn.SqlServer
                 Delete(c, HolidayLinks(table), Where(c.Db, HolidayLinks(table), c.Inputs));
             else if (verb == "Move")
                 Write(c, c.Db.Table(table), ById(c, table), c.Inputs.Where(p => p.Name != "ID"));
+            else if (verb.StartsWith("Update"))
+            {
+                // Update<Column>: the first parameter names the row (ID or <Entity>ID), the others are set.
+                Row row = c.Db.Rows(table).FirstOrDefault(r => Catalog.Equal(r.Get("ID"), c.Params[0].Value));
+                if (row != null)
+                    Write(c, c.Db.Table(table), row, c.Inputs.Skip(1));
+            }
             else if (verb == "Exists")
                 c.Params.First(p => p.Output).Value = Where(c.Db, table, c.Inputs).Any();
             else if (verb.StartsWith("Delete"))
                 Delete(c, table, Where(c.Db, table, c.Inputs));
             else if (verb == "GetRootFolders")
-                Answer(c, Where(c.Db, table, c.Inputs).Where(r => r.Get("Parent") == null), c.Db.Find(table));
+                Answer(c, Where(c.Db, table, c.Inputs).Where(r => new[] { "Parent", "ParentFolderGuid", "ParentFolderID" }.All(p => r.Get(p) == null)), c.Db.Find(table));
             else if (verb.StartsWith("Get"))
-                Answer(c, Where(c.Db, table, c.Inputs), c.Db.Find(table));
+                Answer(c, Filter(Derived(c.Db, table, c.Db.Rows(table)), table, c.Inputs), c.Db.Find(table));
             else
                 throw new SqlError(2812, "Could not find stored procedure '" + name + "'.");
         }
 
         /// <summary>Rows whose columns equal every given parameter (NULL matches NULL).</summary>
-        static IEnumerable<Row> Where(Catalog db, string table, IEnumerable<Param> filter) =>
-            db.Rows(table).Where(r => filter.All(p => Catalog.Equal(r.Get(Aliases.TryGetValue(p.Name, out string col) ? col : p.Name), p.Value)));
+        static IEnumerable<Row> Where(Catalog db, string table, IEnumerable<Param> filter) => Filter(db.Rows(table), table, filter);
+
+        /// <summary>Options and a NULL @Condition filter nothing.</summary>
+        static IEnumerable<Row> Filter(IEnumerable<Row> rows, string table, IEnumerable<Param> filter)
+        {
+            var used = filter.Where(p => !Options.Contains(p.Name) && !(p.Name == "Condition" && p.Value == null)).ToList();
+            return rows.Where(r => used.All(p => Catalog.Equal(r.Get(Column(table, p.Name)), p.Value)));
+        }
+
+        /// <summary>The column a parameter names: a table's own alias, then a general one, then the name itself.</summary>
+        static string Column(string table, string parameter) =>
+            Aliases.TryGetValue(table + "." + parameter, out string col) || Aliases.TryGetValue(parameter, out col) ? col : parameter;
 
         static Row ById(Call c, string table) => c.Db.Rows(table).FirstOrDefault(r => Catalog.Equal(r.Get("ID"), c["ID"]));
 
@@ -133,10 +167,12 @@ namespace StandIn.SqlServer
             bool created = row == null;
             row = row ?? c.Db.Insert(t);
             foreach (Param p in values)
-                c.Db.Set(t, row, p.Name, p.Type, p.Value);
+                c.Db.Set(t, row, Column(t.Name, p.Name), p.Type, p.Value);
             if (created)
                 c.Db.Set(t, row, "Created", now);
             c.Db.Set(t, row, "Changed", now);
+            Stamp(c, t, row, created);
+            c.RowCount = Math.Max(0, c.RowCount) + 1;
         }
 
         static void Delete(Call c, string table, IEnumerable<Row> rows)

@@ -1,0 +1,178 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Security.Principal;
+using Obveza.Utility.Obis;
+using Obveza.VisualEnergy4.Application.SqlLibrary;
+using Obveza.VisualEnergy4.Definitions.Base;
+using Obveza.VisualEnergy4.Definitions.Common;
+using Obveza.VisualEnergy4.Definitions.Data;
+using Obveza.VisualEnergy4.Definitions.ObjectData;
+using Obveza.VisualEnergy4.Definitions.Svg;
+using Obveza.VisualEnergy4.Definitions.Obis;
+using Obveza.VisualEnergy4.Definitions.Security;
+using StandIn.SqlServer;
+using Xunit;
+using AppContext = Obveza.VisualEnergy4.Application.SqlLibrary.AppContext;
+
+namespace Obveza.Tests
+{
+    /// <summary>
+    /// 005: the project jobs of ProjectManager against the database stand-in, started in-process
+    /// (a fresh VE4 catalog per test; roles go to the shared LocalSqlServer stand-in).
+    /// </summary>
+    [Collection("LocalSqlServer")]
+    public class ProjectManagerTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "projects-" + Guid.NewGuid().ToString("N"));
+        private readonly SqlServerStandIn server;
+        private readonly ProjectManager projects;
+
+        public ProjectManagerTests()
+        {
+            // The plants' drawing objects are looked up in the symbol library's lists, which the program loads at start.
+            var paintObject = new PaintObject { Name = "Abgang" };
+            SvgManager.SymbolLibPaintObjects = new[] { paintObject };
+            SvgManager.SymbolLibSymbols = new[] { new Symbol("S-01") { Name = "Zähler" } };
+            SvgManager.SymbolLibDefaults = new[] { new Default() };
+            Assert.NotNull(SecurityTests.Server.Value);
+            if (SecurityManager.GetUser("anna") == null)
+            {
+                SecurityManager.CreateDefaultRoles();
+                SecurityManager.CreateUser("anna", "anna@example.org", "eins");
+                SecurityManager.AddUserToSysAdminRole("anna");
+            }
+            server = new SqlServerStandIn(0, folder, "ve4", "secret");
+            var user = AppContext.InitializeForUser(new GenericPrincipal(new GenericIdentity("anna"), new string[0]), null);
+            projects = new ProjectManager(user, ConnectionString);
+        }
+
+        private string ConnectionString
+        {
+            get { return "Data Source=127.0.0.1," + server.Port + ";Initial Catalog=VE4;User ID=ve4;Password=secret"; }
+        }
+
+        public void Dispose()
+        {
+            server.Dispose();
+            System.Data.SqlClient.SqlConnection.ClearAllPools();
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>A project with one location in a stored city, one electricity plan of its medium and one plant.</summary>
+        private Project NewProject()
+        {
+            var symbolLib = new SymbolLibManager(projects.AppContext, ConnectionString);
+            var country = new Country("Deutschland", "DE");
+            country.PeriodLengths.Clear();
+            foreach (var group in new[] { ObisGroupA.AbstractObject, ObisGroupA.ColdWater, ObisGroupA.Cooling, ObisGroupA.Electricity, ObisGroupA.Gas,
+                         ObisGroupA.Heat, ObisGroupA.HeatCost, ObisGroupA.HotWater, ObisGroupA.Oil, ObisGroupA.AirPressure, ObisGroupA.Nitrogen })
+                country.PeriodLengths.Add(group, 15);
+            var region = new Region("Hamburg", "HH", country);
+            var city = new City("Hamburg", region) { Zip = "20095" };
+            Assert.True(symbolLib.UpdateCountry(country) && symbolLib.UpdateRegion(region) && symbolLib.UpdateCity(city));
+
+            var project = new Project { Name = "Werk Nord", Culture = "de-DE", WorkingDaysPerWeek = 5, EvaluationYears = 3 };
+            Assert.True(projects.AddProject(project));
+            var medium = new UserMedium { Name = "Strom", ObisGroupA = ObisGroupA.Electricity, ProjectGuid = project.Guid };
+            Assert.True(projects.UpdateUserMedium(medium));
+            var location = new Location { Name = "Halle 1", Address = new Address("Hafenstraße 1", city) };
+            var plan = new DistributionPlan { ObisGroupA = ObisGroupA.Electricity, UserMediumId = medium.Guid };
+            var plant = new DistributingPlant { Name = "Hauptverteilung" };
+            plan.AddDistributingPlant(plant);
+            location.AddDistributionPlan(plan);
+            project.AddLocation(location);
+            projects.UpdateProject(project, true);
+            return project;
+        }
+
+        [Fact]
+        public void AProjectIsStoredWithItsTreeAndReadBack()
+        {
+            var project = NewProject();
+            var read = projects.GetProject(project.Guid, true);
+            Assert.Equal("Werk Nord", read.Name);
+            var location = read.Locations.Single();
+            Assert.Equal("Halle 1", location.Name);
+            var plan = location.DistributionPlans.Single();
+            Assert.Equal(ObisGroupA.Electricity, plan.ObisGroupA);
+            // The plan's reader runs the plants' query but attaches nothing (so commented in 005).
+            Assert.Equal("Hauptverteilung", projects.GetDistributingPlants(plan.Guid, false).Single().Name);
+            Assert.Single(projects.GetProjects());
+        }
+
+        [Fact]
+        public void TheSecondProjectIsRefusedWithoutTheCloudFeature()
+        {
+            NewProject();
+            Assert.Throws<InvalidOperationException>(() => projects.AddProject(new Project { Name = "Werk Süd", Culture = "de-DE" }));
+            Assert.Single(projects.GetProjects());
+        }
+
+        [Fact]
+        public void ObjectsAreFoundRenamedAndTouchedByType()
+        {
+            var project = NewProject();
+            var location = project.Locations.Single();
+            var info = projects.GetInfo(ObjectType.Location, location.Guid);
+            Assert.Equal("Halle 1", info.Name);
+            Assert.Equal(new[] { "Strom" }, projects.GetChildInfos(ObjectType.DistributionPlan, location.Guid).Values.Select(i => i.Name));
+
+            Assert.True(projects.RenameItem(location.Guid, ObjectType.Location, "Halle 2"));
+            Assert.Equal("Halle 2", projects.GetLocation(location.Guid).Name);
+            Assert.True(projects.ItemExists(ObjectType.Location, location.Guid));
+            Assert.False(projects.ItemExists(ObjectType.Location, Guid.NewGuid()));
+            var plant = location.DistributionPlans.Single().DistributingPlants.Single();
+            Assert.False(projects.NameIsValid(new DistributingPlant { ParentGuid = plant.ParentGuid }, "Hauptverteilung"));
+            Assert.True(projects.NameIsValid(plant, "Hauptverteilung"));
+        }
+
+        [Fact]
+        public void APlanMovesToAnotherLocation()
+        {
+            var project = NewProject();
+            var first = project.Locations.Single();
+            var second = new Location { Name = "Halle 2", Address = first.Address, ParentGuid = project.Guid };
+            // AddLocation counts the address as a second write and so answers false after storing both (005 as given).
+            projects.AddLocation(second);
+            var plan = first.DistributionPlans.Single();
+
+            Assert.True(projects.MoveItem(plan, second));
+            Assert.Empty(projects.GetLocation(first.Guid, false).DistributionPlans);
+            Assert.Equal(plan.Guid, projects.GetDistributionPlans(false).Single(p => p.ParentGuid == second.Guid).Guid);
+        }
+
+        [Fact]
+        public void CostCentersAreAssignedAndNotDeletedWhileAssigned()
+        {
+            var project = NewProject();
+            var plan = project.Locations.Single().DistributionPlans.Single();
+            var meteringPoint = new MeteringPoint { Name = "Zähler 1", Identification = "DE0001", ObisGroupA = ObisGroupA.Electricity,
+                ProjectID = project.Guid, LocationID = plan.ParentGuid, DistributionPlanID = plan.Guid, DistributingPlantID = plan.DistributingPlants.Single().Guid };
+            projects.StoreItem(meteringPoint, false);
+            var costCenter = new CostCenter { Name = "Fertigung", Number = "4711", ProjectGuid = project.Guid };
+            Assert.True(projects.UpdateCostCenter(costCenter));
+            var assignment = new CostCenterAssignment { Guid = Guid.NewGuid(), CostCenterId = costCenter.Guid, MeteringPointId = meteringPoint.Guid, Quantity = 0.5m };
+            Assert.True(projects.UpdateCostCenterAssignment(assignment));
+
+            Assert.Equal("Fertigung", projects.GetCostCenterAssignments(meteringPoint.Guid).Single().Name);
+            Assert.Equal("Zähler 1", projects.GetCostCenterUsage(costCenter.Guid).Single().MeteringPointName);
+            Assert.Throws<System.Data.SqlClient.SqlException>(() => projects.DeleteCostCenter(costCenter.Guid));
+            Assert.True(projects.DeleteCostCenterAssignment(assignment.Guid));
+            Assert.True(projects.DeleteCostCenter(costCenter.Guid));
+            Assert.Empty(projects.GetCostCenters(project.Guid));
+        }
+
+        [Fact]
+        public void XmlDataLogAndLoginAttemptsAreKept()
+        {
+            Assert.True(projects.UpdateXmlData("Namespace;Type=DeviceList", "Geräte", "<devices />"));
+            Assert.Equal("<devices />", projects.GetXmlData("Namespace;Type=DeviceList"));
+            Assert.True(projects.UpdateXmlDataObjectType("Namespace;Type=DeviceList", "Namespace;Type=Devices", "Geräte"));
+            Assert.Equal("<devices />", projects.GetXmlData("Namespace;Type=Devices"));
+
+            Assert.True(projects.InsertLog(Guid.NewGuid(), "Projekt angelegt", DateTime.UtcNow, (int)System.Diagnostics.TraceEventType.Information, 1, "Test"));
+            Assert.Equal("Projekt angelegt", projects.GetLog(10).Rows[0]["Message"]);
+        }
+    }
+}
