@@ -174,5 +174,37 @@ namespace Obveza.Tests
             Assert.True(projects.InsertLog(Guid.NewGuid(), "Projekt angelegt", DateTime.UtcNow, (int)System.Diagnostics.TraceEventType.Information, 1, "Test"));
             Assert.Equal("Projekt angelegt", projects.GetLog(10).Rows[0]["Message"]);
         }
+
+        [Fact]
+        public void ObisRulesOfUserMediumsGoThroughTextStatements()
+        {
+            var project = NewProject();
+            var plan = project.Locations.Single().DistributionPlans.Single();
+            var rule = new ProjectObisOfUserMediumRules { Id = Guid.NewGuid(), ObisCode = "1-1:1.8.0*255", UserMediumId = plan.UserMediumId, CostCenterAssignment = true, Ordinal = 1 };
+            Assert.True(projects.UpdateProjectObisOfUserMediumRule(rule));
+            rule.EnergyBenefitAssignment = true;
+            Assert.True(projects.UpdateProjectObisOfUserMediumRule(rule));
+
+            var read = projects.GetProjectObisOfUserMediumRules(project.Guid, plan.UserMediumId).Single();
+            Assert.True(read.CostCenterAssignment && read.EnergyBenefitAssignment);
+            Assert.Single(projects.GetProjectObisOfUserMediumRules(ObisGroupA.Electricity, project.Guid));
+        }
+
+        [Fact]
+        public void CreatedProceduresAreRecordedDroppedAndCallable()
+        {
+            var plant = NewProject().Locations.Single().DistributionPlans.Single().DistributingPlants.Single();
+            var info = projects.GetInfo(ObjectType.Plant, plant.Guid);
+            projects.CreateProceduresOfDistributingPlant(info);
+            projects.CreateProceduresOfDistributingPlant(info);
+
+            using (var connection = new System.Data.SqlClient.SqlConnection(ConnectionString))
+            using (var command = new System.Data.SqlClient.SqlCommand("project_DistributingPlants_" + plant.Guid + "_QueryData", connection) { CommandType = System.Data.CommandType.StoredProcedure })
+            {
+                connection.Open();
+                using (var reader = command.ExecuteReader())
+                    Assert.False(reader.Read());
+            }
+        }
     }
 }

@@ -167,7 +167,13 @@ namespace StandIn.SqlServer
             bool created = row == null;
             row = row ?? c.Db.Insert(t);
             foreach (Param p in values)
-                c.Db.Set(t, row, Column(t.Name, p.Name), p.Type, p.Value);
+            {
+                string column = Column(t.Name, p.Name);
+                if (Declared.TryGetValue(t.Name + "." + column, out Type type))
+                    c.Db.Set(t, row, column, type, Store.Convert(p.Value, type));
+                else
+                    c.Db.Set(t, row, column, p.Type, p.Value);
+            }
             if (created)
                 c.Db.Set(t, row, "Created", now);
             c.Db.Set(t, row, "Changed", now);

@@ -39,6 +39,20 @@ namespace StandIn.SqlServer
             { "project_EnergyBenefits", new[] { "ReadRule", "EditRule", "DeleteRule" } },
         };
 
+        /// <summary>Columns whose type differs from what some writer sends.</summary>
+        static readonly Dictionary<string, Type> Declared = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase)
+        {
+            { "project_PaintObjectReferences.Ordinal", typeof(short) }, { "project_ObisOfUserMediumRules.Ordinal", typeof(int) },
+            { "project_AreaMarks.V1", typeof(decimal) }, { "project_AreaMarks.V2", typeof(decimal) },
+        };
+
+        /// <summary>The tables that the text statements of the data layer read and write.</summary>
+        static readonly HashSet<string> TextTables = new HashSet<string>(StringComparer.OrdinalIgnoreCase)
+        {
+            "project_Documents", "project_FolderItems", "project_Folders", "project_ObisOfUserMediumRules", "project_ObisCodes_Of_MeteringPoint",
+            "project_PaintObjectReferences",
+        };
+
         static void Projects()
         {
             foreach (var type in new[] { "Project", "Location", "DistributionPlan", "DistributingPlant", "PaintObjectReference", "SymbolReference",
@@ -46,6 +60,7 @@ namespace StandIn.SqlServer
                          "Contract", "TariffModel", "LoadProfile", "LoadProfileModel", "Link", "Info", "Timetable" })
                 if (!TypeTables.ContainsKey(type))
                     TypeTables[type] = "project_" + type + "s";
+            TypeTables["Plant"] = "project_DistributingPlants";
 
             Special["project_General_GetInfo"] = c => Answer(c, Derived(c.Db, TypeTable(c, out _).Name, Rows(c, "ID")));
             Special["project_General_GetInfos"] = c => Answer(c, Derived(c.Db, TypeTable(c, out _).Name, TypeTable(c, out _).Rows));

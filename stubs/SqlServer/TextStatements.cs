@@ -17,9 +17,9 @@ namespace StandIn.SqlServer
 
         public static void Run(Call c)
         {
-            if (!Statements.TryGetValue(c.Name, out Action<Call> run))
+            if (!Statements.TryGetValue(c.Name, out Action<Call> run) && !Procedures.Statement(c))
                 throw new SqlError(102, "Incorrect syntax near '" + (c.Name.Length > 40 ? c.Name.Substring(0, 40) : c.Name) + "'.");
-            run(c);
+            run?.Invoke(c);
         }
     }
 }
