@@ -206,5 +206,124 @@ namespace Obveza.Tests
                     Assert.False(reader.Read());
             }
         }
+
+        [Fact]
+        public void OrdinalsShiftWhenAPaintObjectReferenceMoves()
+        {
+            var plant = NewProject().Locations.Single().DistributionPlans.Single().DistributingPlants.Single();
+            Assert.True(new SymbolLibManager(projects.AppContext, ConnectionString).UpdatePaintobject(SvgManager.SymbolLibPaintObjects[0]));
+            var references = Enumerable.Range(0, 3).Select(i =>
+            {
+                var reference = SvgManager.SymbolLibPaintObjects[0].CreateReference();
+                reference.Name = "Abgang " + i;
+                reference.Ordinal = i;
+                reference.DistributingPlantGuid = plant.Guid;
+                projects.StoreItem(reference, false);
+                return reference;
+            }).ToList();
+
+            Assert.True(projects.UpdateOrdinal(references[2].Guid, 0));
+            Assert.Equal(new[] { "Abgang 2", "Abgang 0", "Abgang 1" },
+                projects.GetPaintObjectReferences(plant.Guid, false).OrderBy(r => r.Ordinal).Select(r => r.Name));
+        }
+
+        [Fact]
+        public void MeteringPointsAreFoundInTheTreeAndByNumber()
+        {
+            var project = NewProject();
+            var plan = project.Locations.Single().DistributionPlans.Single();
+            var meteringPoint = new MeteringPoint { Name = "Zähler 1", Identification = "DE0001", ObisGroupA = ObisGroupA.Electricity,
+                ProjectID = project.Guid, LocationID = plan.ParentGuid, DistributionPlanID = plan.Guid, DistributingPlantID = plan.DistributingPlants.Single().Guid };
+            projects.StoreItem(meteringPoint, false);
+
+            Assert.Equal("Zähler 1", projects.GetMeteringPointsOfDistributionPlan(plan.Guid, meteringPoint.Condition).Single().Name);
+            Assert.True(projects.MeteringPointNumberExists("DE0001", Guid.NewGuid()));
+            Assert.False(projects.MeteringPointNumberExists("DE0001", meteringPoint.Guid));
+            Assert.Contains("Zähler 1", projects.FindMeteringPoints(project.Guid, "Zähler%", false).Select(m => m.MeteringPoint.Name));
+            // Storing the plan and its plant made their aggregate points: five of the plan, six of the plant.
+            Assert.Equal(11, projects.GetSystemMeteringPointsOfDistributionPlan(plan.Guid).Length);
+        }
+
+        [Fact]
+        public void ADeletedProjectTakesItsTreeAlong()
+        {
+            var project = NewProject();
+            Assert.Equal(547, Assert.Throws<System.Data.SqlClient.SqlException>(() => DeleteRow(project)).Number);
+            projects.DeleteItem(projects.GetProject(project.Guid, true));
+            Assert.Empty(projects.GetProjects());
+            Assert.Empty(projects.GetLocations(false));
+        }
+
+        /// <summary>Deletes the project row alone, as a caller that skips the cascade would.</summary>
+        private bool DeleteRow(Project project)
+        {
+            using (var connection = new System.Data.SqlClient.SqlConnection(ConnectionString))
+            using (var command = new System.Data.SqlClient.SqlCommand("project_General_Delete", connection) { CommandType = System.Data.CommandType.StoredProcedure })
+            {
+                command.Parameters.AddWithValue("objectType", "Project");
+                command.Parameters.AddWithValue("ID", project.Guid);
+                connection.Open();
+                return command.ExecuteNonQuery() > 0;
+            }
+        }
+
+        [Fact]
+        public void LicencesAreAssignedToTheProjectTree()
+        {
+            var project = NewProject();
+            var licences = projects.GetLicenceManager();
+            Assert.False(licences.CloudFeature);
+            Assert.Equal("Werk Nord", licences.Projects.Single().Name);
+            Assert.Equal(ObisGroupA.Electricity, licences.Mediums.Single().ObisGroupA);
+
+            licences.Projects[0].AssignedLicences = 20;
+            Assert.True(projects.SaveLicenceAssignments(licences.Projects));
+            Assert.Equal(20, projects.GetLicenceManager().Projects.Single().AssignedLicences);
+        }
+
+        [Fact]
+        public void TariffModelsAreNotDeletedWhileContractsUseThem()
+        {
+            var model = new Obveza.VisualEnergy4.Definitions.Tariff.TariffModel { Guid = Guid.NewGuid(), Name = "HT/NT", ObisGroupA = ObisGroupA.Electricity };
+            Assert.True(projects.UpdateTariffModel(model));
+            var contract = new Obveza.VisualEnergy4.Definitions.Tariff.Contract { Guid = Guid.NewGuid(), Name = "Grundversorgung", ObisGroupA = ObisGroupA.Electricity,
+                TariffModelId = model.Guid, MeasurementPrice = 12.5m };
+            Assert.True(projects.UpdateContract(contract));
+
+            Assert.Equal(12.5m, projects.GetContractsOfObisGroupA(ObisGroupA.Electricity).Single().MeasurementPrice);
+            Assert.Throws<System.Data.SqlClient.SqlException>(() => projects.DeleteTariffModel(model.Guid));
+            Assert.True(projects.DeleteContract(contract.Guid));
+            Assert.True(projects.DeleteTariffModel(model.Guid));
+            Assert.Empty(projects.GetTariffModels());
+        }
+
+        [Fact]
+        public void MessagesAreNumberedAndLinksFound()
+        {
+            var project = NewProject();
+            var message = new Obveza.VisualEnergy4.Definitions.Messaging.Message { Guid = Guid.NewGuid(), MessageText = "Grenzwert überschritten", Source = "Test",
+                ProjectGuid = project.Guid, Priority = 2 };
+            Assert.True(projects.UpdateMessage(message));
+            var read = projects.GetMessages(project.Guid).Single();
+            Assert.Equal(1, read.Number);
+
+            var link = new Link { Guid = Guid.NewGuid(), SourceGuid = project.Guid, SourceType = ObjectType.Project, TargetGuid = message.Guid,
+                TargetType = ObjectType.Unknown, Comment = "Meldung" };
+            Assert.True(projects.UpdateLink(link));
+            Assert.Equal("Meldung", projects.FindLink(project.Guid, ObjectType.Project, message.Guid, ObjectType.Unknown).Comment);
+        }
+
+        [Fact]
+        public void WorkingDaysAreKeptPerYear()
+        {
+            var project = NewProject();
+            var day = new Obveza.VisualEnergy4.Definitions.Reporting.WorkingDay { Guid = Guid.NewGuid(), ProjectGuid = project.Guid, Year = 2026, Month = 12,
+                Day = 24, IsHoliday = true, Description = "Heiligabend" };
+            Assert.True(projects.UpdateWorkingDay(day));
+            Assert.Equal("Heiligabend", projects.GetWorkingDaysByProject(project.Guid, 2026).Single().Description);
+            Assert.Empty(projects.GetWorkingDaysByProject(project.Guid, 2025));
+            Assert.True(projects.DeleteWorkingDays(project.Guid, ObjectType.Project));
+            Assert.Empty(projects.GetWorkingDaysByProject(project.Guid, 2026));
+        }
     }
 }

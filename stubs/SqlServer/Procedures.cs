@@ -59,6 +59,7 @@ namespace StandIn.SqlServer
             new[] { "project_EnergyBenefits", "project_EnergyBenefits_Of_MeteringPoint", "EnergyBenefitID" },
             new[] { "project_Contracts", "project_ContractAssignments", "ContractID" },
             new[] { "project_TariffModels", "project_Tariffs", "TariffModelID" },
+            new[] { "project_TariffModels", "project_Contracts", "TariffModelID" },
             new[] { "project_LoadProfileModels", "project_LoadProfileModelAssignments", "LoadProfileModelID" },
             new[] { "project_Projects", "project_Locations", "ProjectID" },
             new[] { "project_Locations", "project_DistributionPlans", "LocationID" },
@@ -130,7 +131,7 @@ namespace StandIn.SqlServer
                 Delete(c, table, Where(c.Db, table, c.Inputs));
             else if (verb == "GetRootFolders")
                 Answer(c, Where(c.Db, table, c.Inputs).Where(r => new[] { "Parent", "ParentFolderGuid", "ParentFolderID" }.All(p => r.Get(p) == null)), c.Db.Find(table));
-            else if (verb.StartsWith("Get"))
+            else if (verb.StartsWith("Get") || verb.StartsWith("Find"))
                 Answer(c, Filter(Derived(c.Db, table, c.Db.Rows(table)), table, c.Inputs), c.Db.Find(table));
             else
                 throw new SqlError(2812, "Could not find stored procedure '" + name + "'.");

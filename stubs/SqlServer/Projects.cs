@@ -32,11 +32,16 @@ namespace StandIn.SqlServer
             "system_MeteringPoints_Of_DistributionPlans",
         };
 
-        /// <summary>Columns read back that no writer sends, with their type (NULL until written).</summary>
-        static readonly Dictionary<string, string[]> Nullable = new Dictionary<string, string[]>(StringComparer.OrdinalIgnoreCase)
+        /// <summary>Columns read back that not every writer sends (NULL until written), by type.</summary>
+        static readonly Dictionary<string, (Type, string[])[]> Nullable = new Dictionary<string, (Type, string[])[]>(StringComparer.OrdinalIgnoreCase)
         {
-            { "project_CostCenters", new[] { "ReadRule", "EditRule", "DeleteRule" } },
-            { "project_EnergyBenefits", new[] { "ReadRule", "EditRule", "DeleteRule" } },
+            { "project_CostCenters", new[] { (typeof(string), new[] { "ReadRule", "EditRule", "DeleteRule" }) } },
+            { "project_EnergyBenefits", new[] { (typeof(string), new[] { "ReadRule", "EditRule", "DeleteRule" }) } },
+            { "project_Messaging_Messages", new[] { (typeof(DateTime), new[] { "FirstDateUtc", "LastDateUtc", "AcknowledgedDateUtc" }),
+                (typeof(string), new[] { "AcknowledgedBy" }), (typeof(Guid), new[] { "LocationID", "DistributionPlanID" }) } },
+            { "project_Messaging_Actions", new[] { (typeof(DateTime), new[] { "StartDateUtc", "TargetDateUtc" }),
+                (typeof(string), new[] { "Description", "AssignedTo", "PerformanceReview", "ChancesAndRisks" }),
+                (typeof(Guid), new[] { "LocationID", "DistributionPlanID", "AuditID", "TargetID", "ChanceID", "RiskID" }) } },
         };
 
         /// <summary>Columns whose type differs from what some writer sends.</summary>
@@ -302,14 +307,15 @@ namespace StandIn.SqlServer
                 {
                     c.Db.Set(t, row, "Number", (long)t.Rows.Count);
                     c.Db.Set(t, row, "CreatedDateUtc", DateTime.UtcNow);
-                    c.Db.Set(t, row, "CreatedBy", row.Get("CreatedOrChangedBy"));
+                    c.Db.Set(t, row, "CreatedBy", typeof(string), row.Get("CreatedOrChangedBy"));
                 }
                 c.Db.Set(t, row, "ChangedDateUtc", DateTime.UtcNow);
-                c.Db.Set(t, row, "ChangedBy", row.Get("CreatedOrChangedBy"));
+                c.Db.Set(t, row, "ChangedBy", typeof(string), row.Get("CreatedOrChangedBy"));
             }
-            if (created && Nullable.TryGetValue(t.Name, out string[] columns))
-                foreach (string column in columns.Where(col => !row.ContainsKey(col)))
-                    c.Db.Set(t, row, column, typeof(string), null);
+            if (created && Nullable.TryGetValue(t.Name, out var columns))
+                foreach (var (type, names) in columns)
+                    foreach (string column in names.Where(col => !row.ContainsKey(col)))
+                        c.Db.Set(t, row, column, type, null);
         }
 
         /// <summary>The rows of the called type's table whose column equals the parameter.</summary>

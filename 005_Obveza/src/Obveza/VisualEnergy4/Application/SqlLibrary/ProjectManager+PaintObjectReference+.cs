@@ -110,7 +110,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                         short ordinal = (short)obj;
                         // The parent's GUID limits the renumbering to the symbol instances that
                         // share this parent.
-                        Guid parentID = this.GetInfo(Definitions.Base.ObjectType.PaintObject, paintObjectReferenceGuid).ParentGuid;
+                        Guid parentID = this.GetInfo(Definitions.Base.ObjectType.PaintObjectReference, paintObjectReferenceGuid).ParentGuid;
                         
                         DbConnection connection = null;
                         DbTransaction transaction = null;

@@ -173,6 +173,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                         break;
 
                     case ObjectType.TimetableCollection:
+                    case ObjectType.Timetables:
                         var timetables = iObject as TimetableCollection;
 
                         // Collection cases recurse into the single-item case for each element, so
@@ -205,6 +206,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                         break;
 
                     case ObjectType.MaintenanceCollection:
+                    case ObjectType.Maintenances:
                         var maintenances = iObject as MaintenanceCollection;
 
                         foreach (Maintenance item in maintenances)
@@ -284,6 +286,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                         break;
 
                     case ObjectType.LocationCollection:
+                    case ObjectType.Locations:
                         locations = iObject as LocationCollection;
 
                         foreach (Location item in locations)
@@ -359,6 +362,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                         break;
 
                     case ObjectType.DistributingPlantCollection:
+                    case ObjectType.DistributingPlants:
                         var distributingPlants = iObject as DistributingPlantCollection;
 
                         foreach (DistributingPlant item in distributingPlants)
@@ -433,6 +437,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                         break;
 
                     case ObjectType.DistributionPlanCollection:
+                    case ObjectType.DistributionPlans:
                         distributionPlans = iObject as DistributionPlanCollection;
 
                         foreach (DistributionPlan item in distributionPlans)
@@ -483,6 +488,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                         break;
 
                     case ObjectType.MeteringPointCollection:
+                    case ObjectType.MeteringPoints:
                         var meteringPoints = iObject as MeteringPointCollection;
 
                         foreach (MeteringPoint item in meteringPoints)
