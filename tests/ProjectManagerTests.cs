@@ -72,7 +72,7 @@ namespace Obveza.Tests
             var city = new City("Hamburg", region) { Zip = "20095" };
             Assert.True(symbolLib.UpdateCountry(country) && symbolLib.UpdateRegion(region) && symbolLib.UpdateCity(city));
 
-            var project = new Project { Name = "Werk Nord", Culture = "de-DE", WorkingDaysPerWeek = 5, EvaluationYears = 3 };
+            var project = new Project { Name = "Werk Nord", Culture = "de-DE", WorkingDaysPerWeek = 5, EvaluationYears = 3, Officer = SecurityManager.GetUser("anna") };
             Assert.True(projects.AddProject(project));
             var medium = new UserMedium { Name = "Strom", ObisGroupA = ObisGroupA.Electricity, ProjectGuid = project.Guid };
             Assert.True(projects.UpdateUserMedium(medium));
@@ -324,6 +324,65 @@ namespace Obveza.Tests
             Assert.Empty(projects.GetWorkingDaysByProject(project.Guid, 2025));
             Assert.True(projects.DeleteWorkingDays(project.Guid, ObjectType.Project));
             Assert.Empty(projects.GetWorkingDaysByProject(project.Guid, 2026));
+        }
+
+        [Fact]
+        public void DocumentsAndFoldersAreStoredByProject()
+        {
+            var project = NewProject();
+            var folder = new ProjectFolders { Id = Guid.NewGuid(), Name = "Berichte", ProjectId = project.Guid };
+            Assert.True(projects.UpdateProjectFolder(folder));
+            Assert.True(projects.UpdateProjectFolder(new ProjectFolders { Id = Guid.NewGuid(), Name = "2026", ProjectId = project.Guid, ParentFolderId = folder.Id }));
+            Assert.Equal(new[] { "2026" }, projects.GetProjectFolderChilds(folder.Id).Select(f => f.Name));
+            Assert.Equal(2, projects.GetAllProjectFolders(project.Guid).Length);
+
+            var document = new Obveza.VisualEnergy4.Definitions.Reporting.StoredDocument { Name = "Jahresbericht", FileName = "bericht.pdf",
+                ContentType = "application/pdf", Data = new byte[] { 1, 2, 3 }, ProjectGuid = project.Guid, TargetObjectType = ObjectType.Project, Key = "bericht-2026" };
+            Assert.True(projects.UpdateStoredDocument(document));
+            Assert.Equal(new byte[] { 1, 2, 3 }, projects.GetStoredDocument("bericht-2026").Data);
+            Assert.Equal("Jahresbericht", projects.GetStoredDocuments(ObjectType.Project, project.Guid, true, false).Single().Name);
+            Assert.True(projects.DeleteStoredDocument(document.Guid));
+            Assert.Empty(projects.GetStoredDocuments(ObjectType.Project, project.Guid, false, false));
+
+            var planFolder = new DistributionPlanFolder { Name = "Netze", ParentObjectGuid = project.Guid, ParentObjectType = ObjectType.Project,
+                ChildObjectType = ObjectType.DistributionPlan, Row = 2, Column = 3 };
+            Assert.True(projects.UpdateDistributionPlanFolder(planFolder));
+            var readFolder = projects.GetDistributionPlanRootFolders(project.Guid).Single();
+            Assert.Equal(3, readFolder.Column);
+        }
+
+        [Fact]
+        public void TimeListsReadSectorsAndStyleSheetsAreKept()
+        {
+            var project = NewProject();
+            var timeList = new Obveza.VisualEnergy4.Definitions.Tariff.TimeList { Guid = Guid.NewGuid(), Name = "Hochtarif" };
+            Assert.True(projects.UpdateTimeList(timeList));
+            var item = new Obveza.VisualEnergy4.Definitions.Tariff.TimeListItem { Guid = Guid.NewGuid(), Name = "Werktags", TimeListId = timeList.Guid,
+                StartTime = TimeSpan.FromHours(6), EndTime = TimeSpan.FromHours(22) };
+            Assert.True(projects.UpdateTimeListItem(item));
+            Assert.Equal(TimeSpan.FromHours(22), projects.GetTimeListItemsOfTimeList(timeList.Guid).Single().EndTime);
+
+            var plan = project.Locations.Single().DistributionPlans.Single();
+            Assert.True(projects.UpdateReadSector(new Obveza.VisualEnergy4.Definitions.Mobile.ReadSector { Guid = Guid.NewGuid(), Name = "Nord", DistributionPlanGuid = plan.Guid }));
+            Assert.Equal("Nord", projects.GetReadSectors(plan.Guid).Single().Name);
+
+            var styleSheet = new Obveza.VisualEnergy4.Definitions.Reporting.StyleSheet { Guid = Guid.NewGuid(), Name = "Standard", ProjectGuid = project.Guid,
+                Xml = "<xsl:stylesheet xmlns:xsl=\"http://www.w3.org/1999/XSL/Transform\" version=\"1.0\" />", TargetReports = new[] { 1 } };
+            Assert.True(projects.UpdateStyleSheet(styleSheet));
+            Assert.Equal("Standard", projects.GetStyleSheetsOfProject(project.Guid).Single().Name);
+        }
+
+        [Fact]
+        public void OwnershipAndLoginAttemptsAreCounted()
+        {
+            NewProject();
+            projects.CheckOwnershipOfUser("anna", out long projectCount, out long locationCount, out long plantCount, out long balanceCount,
+                out long costCenterCount, out long energyBenefitCount);
+            Assert.Equal(new[] { 1L, 0L }, new[] { projectCount, locationCount });
+
+            Assert.True(projects.AddLoginAttempt("anna", "Test", false, DateTime.UtcNow));
+            Assert.True(projects.AddLoginAttempt("anna", "Test", true, DateTime.UtcNow));
+            Assert.Equal(new[] { false, true }, projects.GetLoginAttempts().Select(a => a.Success));
         }
     }
 }

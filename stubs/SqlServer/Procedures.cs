@@ -43,7 +43,7 @@ namespace StandIn.SqlServer
         {
             { "ParentGuid", "Parent" }, { "FolderType", "ObjectType" }, { "LinkedItemGuid", "LinkedItem" }, { "SymbolIGuid", "SymbolI" },
             { "project_CustomFolders.Row", "TinyInt1" }, { "project_CustomFolders.Column", "TinyInt2" },
-            { "project_CustomFolders.ProjectGuid", "ParentObjectGuid" }, { "project_Folders.ParentFolderGuid", "ParentFolderID" },
+            { "project_CustomFolders.ProjectGuid", "ParentObjectGuid" }, { "project_CustomFolders.UserName", "ChangedBy" }, { "project_Folders.ParentFolderGuid", "ParentFolderID" },
             { "project_CostCenters.CostCenterID", "ParentID" }, { "project_EnergyBenefits.EnergyBenefitID", "ParentID" },
             { "project_LoadProfileAssignments.ModelID", "LoadProfileModelID" }, { "project_WorkingDays.Location", "LocationID" },
         };
