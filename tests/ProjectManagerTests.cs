@@ -384,5 +384,57 @@ namespace Obveza.Tests
             Assert.True(projects.AddLoginAttempt("anna", "Test", true, DateTime.UtcNow));
             Assert.Equal(new[] { false, true }, projects.GetLoginAttempts().Select(a => a.Success));
         }
+
+        [Fact]
+        public void DrawingObjectsKeepTheirSymbolsPotentialsAndDataSources()
+        {
+            var plant = NewProject().Locations.Single().DistributionPlans.Single().DistributingPlants.Single();
+            var symbolLib = new SymbolLibManager(projects.AppContext, ConnectionString);
+            Assert.True(symbolLib.UpdatePaintobject(SvgManager.SymbolLibPaintObjects[0]) && symbolLib.UpdateSymbol(SvgManager.SymbolLibSymbols[0]));
+            var reference = SvgManager.SymbolLibPaintObjects[0].CreateReference();
+            reference.DistributingPlantGuid = plant.Guid;
+            reference.PotentialA = new Potential("L1", 230m);
+            reference.SymbolI = SvgManager.SymbolLibSymbols[0].CreateReference();
+            reference.SymbolI.Bmk = "-Q1";
+            reference.SymbolI.OnlineDataSources = new Obveza.VisualEnergy4.Definitions.OnlineData.OnlineDataSourceCollection
+            {
+                new Obveza.VisualEnergy4.Definitions.OnlineData.DatabaseOnlineDataSource { Guid = Guid.NewGuid(), SymbolReferenceID = reference.SymbolI.Guid,
+                    TargetID = plant.Guid, TargetType = ObjectType.DistributingPlant, CommandText = "SELECT 1" },
+            };
+            projects.StoreItem(reference, true);
+            Assert.Equal(6, projects.GetOnlineDataSources(plant.Guid, 0, 10).Single().SymbolPosition);
+            Assert.True(projects.UpdateBmk(reference.SymbolI.Guid, "-Q2"));
+
+            var read = projects.GetPaintObjectReference(reference.Guid, true);
+            Assert.Equal("L1", read.PotentialA.Name);
+            Assert.Equal("-Q2", read.SymbolI.Bmk);
+        }
+
+        [Fact]
+        public void ChartsLoadProfilesActionsAndMarketLocationsAreKept()
+        {
+            var project = NewProject();
+            var collection = new Obveza.VisualEnergy4.Definitions.Reporting.ChartCollection { Guid = Guid.NewGuid(), Name = "Übersicht", ProjectGuid = project.Guid,
+                ObjectGuid = project.Guid, ObjectType = ObjectType.Project };
+            Assert.True(projects.UpdateChartCollection(collection));
+            Assert.True(projects.UpdateChart(new Obveza.VisualEnergy4.Definitions.Reporting.Chart { Guid = Guid.NewGuid(), ChartId = "c-1", Title = "Verbrauch",
+                Json = "{}", ChartCollectionsGuid = collection.Guid }));
+            Assert.Equal("Übersicht", projects.GetChartCollectionForObject(ObjectType.Project, project.Guid).Name);
+            Assert.Equal("Verbrauch", projects.GetChart("c-1").Title);
+
+            var profile = new Obveza.VisualEnergy4.Definitions.LoadProfile.LoadProfile { Guid = Guid.NewGuid(), Name = "H0", ObisGroupA = ObisGroupA.Electricity,
+                PeriodLength = 15, Values = new[] { 1.5m, 2.5m } };
+            Assert.True(projects.UpdateLoadProfile(profile));
+            Assert.Equal(new[] { 1.5m, 2.5m }, projects.GetLoadProfilesOfObisGroupA(ObisGroupA.Electricity).Single().Values);
+
+            Assert.True(projects.UpdateAction(new Obveza.VisualEnergy4.Definitions.Messaging.Action { Guid = Guid.NewGuid(), Title = "Zähler tauschen", ProjectGuid = project.Guid }));
+            Assert.Equal(1, projects.GetActions(project.Guid).Single().Number);
+
+            var plan = project.Locations.Single().DistributionPlans.Single();
+            var market = new MarketLocation { Name = "Halle 1", Identification = "51238696781", DistributionPlanID = plan.Guid };
+            projects.UpdateMarketLocation(market);
+            Assert.True(projects.MarketLocationIdentificationIsUnique(market.Guid, project.Guid, "51238696781"));
+            Assert.False(projects.MarketLocationIdentificationIsUnique(Guid.NewGuid(), project.Guid, "51238696781"));
+        }
     }
 }

@@ -249,9 +249,13 @@ namespace StandIn.SqlServer
             foreach (var (kind, column) in new[] { ("Real", "MeteringPointID"), ("Medium", "PlanMeteringPointID"), ("Plant", "PlantMeteringPointID") })
                 Special["project_GetAllObisCodesOf" + kind + "MeteringPoints"] = c =>
                     Answer(c, c.Db.Rows("project_ObisCodes_Of_MeteringPoint").Where(r => r.Get(column) != null), c.Db.Find("project_ObisCodes_Of_MeteringPoint"));
-            Special["project_MarketLocations_IdentificationIsUnique"] = c => c.Status = c.Db.Rows("project_MarketLocations")
-                .Any(r => Catalog.Equal(r.Get("ProjectID"), c["ProjectID"]) && Catalog.Equal(r.Get("Identification"), c["Identification"])
-                    && !Catalog.Equal(r.Get("ID"), c["ID"])) ? 0 : 1;
+            Special["project_MarketLocations_IdentificationIsUnique"] = c =>
+            {
+                var plans = Derived(c.Db, "project_DistributionPlans", c.Db.Rows("project_DistributionPlans"))
+                    .Where(p => Catalog.Equal(p.Get("ProjectID"), c["ProjectID"])).Select(p => p.Get("ID")).ToList();
+                c.Status = c.Db.Rows("project_MarketLocations").Any(r => plans.Any(p => Catalog.Equal(p, r.Get("DistributionPlanID")))
+                    && Catalog.Equal(r.Get("Identification"), c["Identification"]) && !Catalog.Equal(r.Get("ID"), c["ID"])) ? 0 : 1;
+            };
 
             Special["project_Log_ReadData"] = c => Log(c, int.MaxValue, _ => true);
             Special["project_Log_ReadDataPart"] = c => Log(c, Convert.ToInt32(c["rowCount"]), _ => true);
