@@ -86,6 +86,16 @@ namespace Obveza.Tests
             return project;
         }
 
+        /// <summary>A metering point stored in the project's plant.</summary>
+        private MeteringPoint NewMeteringPoint(Project project)
+        {
+            var plan = project.Locations.Single().DistributionPlans.Single();
+            var meteringPoint = new MeteringPoint { Name = "Zähler 1", Identification = "DE0001", ObisGroupA = ObisGroupA.Electricity,
+                ProjectID = project.Guid, LocationID = plan.ParentGuid, DistributionPlanID = plan.Guid, DistributingPlantID = plan.DistributingPlants.Single().Guid };
+            projects.StoreItem(meteringPoint, false);
+            return meteringPoint;
+        }
+
         [Fact]
         public void AProjectIsStoredWithItsTreeAndReadBack()
         {
@@ -120,6 +130,9 @@ namespace Obveza.Tests
 
             Assert.True(projects.RenameItem(location.Guid, ObjectType.Location, "Halle 2"));
             Assert.Equal("Halle 2", projects.GetLocation(location.Guid).Name);
+            var changed = new DateTime(2026, 1, 2, 3, 4, 5);
+            Assert.True(projects.TouchItem(location.Guid, ObjectType.Location, false, changed));
+            Assert.Equal(changed, projects.GetLocation(location.Guid).DateChanged);
             Assert.True(projects.ItemExists(ObjectType.Location, location.Guid));
             Assert.False(projects.ItemExists(ObjectType.Location, Guid.NewGuid()));
             var plant = location.DistributionPlans.Single().DistributingPlants.Single();
@@ -146,10 +159,7 @@ namespace Obveza.Tests
         public void CostCentersAreAssignedAndNotDeletedWhileAssigned()
         {
             var project = NewProject();
-            var plan = project.Locations.Single().DistributionPlans.Single();
-            var meteringPoint = new MeteringPoint { Name = "Zähler 1", Identification = "DE0001", ObisGroupA = ObisGroupA.Electricity,
-                ProjectID = project.Guid, LocationID = plan.ParentGuid, DistributionPlanID = plan.Guid, DistributingPlantID = plan.DistributingPlants.Single().Guid };
-            projects.StoreItem(meteringPoint, false);
+            var meteringPoint = NewMeteringPoint(project);
             var costCenter = new CostCenter { Name = "Fertigung", Number = "4711", ProjectGuid = project.Guid };
             Assert.True(projects.UpdateCostCenter(costCenter));
             var assignment = new CostCenterAssignment { Guid = Guid.NewGuid(), CostCenterId = costCenter.Guid, MeteringPointId = meteringPoint.Guid, Quantity = 0.5m };
@@ -164,7 +174,7 @@ namespace Obveza.Tests
         }
 
         [Fact]
-        public void XmlDataLogAndLoginAttemptsAreKept()
+        public void XmlDataAndTheLogAreKept()
         {
             Assert.True(projects.UpdateXmlData("Namespace;Type=DeviceList", "Geräte", "<devices />"));
             Assert.Equal("<devices />", projects.GetXmlData("Namespace;Type=DeviceList"));
@@ -232,9 +242,7 @@ namespace Obveza.Tests
         {
             var project = NewProject();
             var plan = project.Locations.Single().DistributionPlans.Single();
-            var meteringPoint = new MeteringPoint { Name = "Zähler 1", Identification = "DE0001", ObisGroupA = ObisGroupA.Electricity,
-                ProjectID = project.Guid, LocationID = plan.ParentGuid, DistributionPlanID = plan.Guid, DistributingPlantID = plan.DistributingPlants.Single().Guid };
-            projects.StoreItem(meteringPoint, false);
+            var meteringPoint = NewMeteringPoint(project);
 
             Assert.Equal("Zähler 1", projects.GetMeteringPointsOfDistributionPlan(plan.Guid, meteringPoint.Condition).Single().Name);
             Assert.True(projects.MeteringPointNumberExists("DE0001", Guid.NewGuid()));
@@ -435,6 +443,24 @@ namespace Obveza.Tests
             projects.UpdateMarketLocation(market);
             Assert.True(projects.MarketLocationIdentificationIsUnique(market.Guid, project.Guid, "51238696781"));
             Assert.False(projects.MarketLocationIdentificationIsUnique(Guid.NewGuid(), project.Guid, "51238696781"));
+        }
+
+        [Fact]
+        public void DashboardsSessionsExportSettingsAndItemsOfUserAreKept()
+        {
+            var project = NewProject();
+            var page = new Obveza.VisualEnergy4.Definitions.Reporting.DashboardPage { Name = "Start", FileName = "start.zip", Data = new byte[] { 7 },
+                ProjectGuid = project.Guid, TargetObjectType = ObjectType.Project, Owner = "anna" };
+            Assert.True(projects.UpdateStoredDocument(page));
+            Assert.Equal("Start", projects.GetDashboardPages(project.Guid, false).Single().Name);
+
+            Assert.True(projects.StoreSessionDataStatus("anna", Obveza.VisualEnergy4.Definitions.Mobile.DeviceStatus.Active));
+            Assert.Equal(Obveza.VisualEnergy4.Definitions.Mobile.DeviceStatus.Active, projects.ReadSessionDataStatus("anna"));
+
+            projects.UpdateCostCenterExportSettings(new Obveza.VisualEnergy4.Definitions.Export.CostCenterExportSettings { ProjectGuid = project.Guid });
+            Assert.Equal(project.Guid, projects.GetCostCenterExportSettings(project.Guid).ProjectGuid);
+
+            Assert.Contains(projects.GetItemsOfUser("anna"), item => item.Guid == project.Guid && item.Name == "Werk Nord");
         }
     }
 }
