@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Security.Principal;
@@ -183,6 +184,9 @@ namespace Obveza.Tests
 
             Assert.True(projects.InsertLog(Guid.NewGuid(), "Projekt angelegt", DateTime.UtcNow, (int)System.Diagnostics.TraceEventType.Information, 1, "Test"));
             Assert.Equal("Projekt angelegt", projects.GetLog(10).Rows[0]["Message"]);
+            Assert.Equal(1, projects.GetLog(System.Diagnostics.TraceEventType.Information | System.Diagnostics.TraceEventType.Error, 0, 5,
+                DateTime.UtcNow.AddHours(-1), DateTime.UtcNow.AddHours(1)).Rows.Count);
+            Assert.Equal(0, projects.GetLog(System.Diagnostics.TraceEventType.Error, 0, 5, DateTime.UtcNow.AddHours(-1), DateTime.UtcNow.AddHours(1)).Rows.Count);
         }
 
         [Fact]
@@ -453,6 +457,7 @@ namespace Obveza.Tests
                 ProjectGuid = project.Guid, TargetObjectType = ObjectType.Project, Owner = "anna" };
             Assert.True(projects.UpdateStoredDocument(page));
             Assert.Equal("Start", projects.GetDashboardPages(project.Guid, false).Single().Name);
+            Assert.Equal(new KeyValuePair<Guid, string>(page.Guid, "de-DE"), projects.GetDashboardsWithOutdatedThumbnails().Single());
 
             Assert.True(projects.StoreSessionDataStatus("anna", Obveza.VisualEnergy4.Definitions.Mobile.DeviceStatus.Active));
             Assert.Equal(Obveza.VisualEnergy4.Definitions.Mobile.DeviceStatus.Active, projects.ReadSessionDataStatus("anna"));

@@ -38,14 +38,13 @@ namespace StandIn.SqlServer
         static readonly HashSet<string> Conventional = new HashSet<string>(StringComparer.OrdinalIgnoreCase);
         static readonly Dictionary<string, Action<Call>> Special = new Dictionary<string, Action<Call>>(StringComparer.OrdinalIgnoreCase);
 
-        /// <summary>Parameters whose name differs from the column they filter.</summary>
+        /// <summary>Parameters whose name differs from the column they filter or write ("table.parameter" for one table only).</summary>
         static readonly Dictionary<string, string> Aliases = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase)
         {
             { "ParentGuid", "Parent" }, { "FolderType", "ObjectType" }, { "LinkedItemGuid", "LinkedItem" }, { "SymbolIGuid", "SymbolI" },
             { "project_CustomFolders.Row", "TinyInt1" }, { "project_CustomFolders.Column", "TinyInt2" },
             { "project_CustomFolders.ProjectGuid", "ParentObjectGuid" }, { "project_CustomFolders.UserName", "ChangedBy" }, { "project_Folders.ParentFolderGuid", "ParentFolderID" },
             { "project_CostCenters.CostCenterID", "ParentID" }, { "project_EnergyBenefits.EnergyBenefitID", "ParentID" },
-            { "project_LoadProfileAssignments.ModelID", "LoadProfileModelID" }, { "project_WorkingDays.Location", "LocationID" },
         };
 
         /// <summary>Parameters that choose what to answer rather than filter rows.</summary>

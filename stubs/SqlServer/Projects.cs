@@ -207,7 +207,7 @@ namespace StandIn.SqlServer
                 from d in c.Db.Rows("project_Documents")
                 where d.Get("PreviewImageProcessed") == null || Catalog.Compare(d.Get("PreviewImageProcessed"), d.Get("Changed")) < 0
                 let project = c.Db.Rows("project_Projects").FirstOrDefault(p => Catalog.Equal(p.Get("ID"), d.Get("ProjectID")))
-                where project != null && (d.Get("ContentType") as string ?? "").StartsWith("dashboard", StringComparison.OrdinalIgnoreCase)
+                where project != null && (d.Get("ContentType") as string ?? "").StartsWith("custompage", StringComparison.OrdinalIgnoreCase)
                 select Join(new Row(), "ID", d.Get("ID"), "Culture", project.Get("Culture") ?? ""));
             Special["project_WorkingDays_DeleteByObjectTypeAndObjectID"] = c =>
                 Delete(c, "project_WorkingDays", c.Db.Rows("project_WorkingDays").Where(r => Catalog.Equal(r.Get(c["ObjectType"] + "ID"), c["ObjectID"])));

@@ -8,8 +8,8 @@ namespace StandIn.SqlServer
 {
     static class TextStatements
     {
-        /// <summary>Normalised statement text -> what it does. The symbol library, the login and the version
-        /// check send no text statements; the parts that do add theirs here.</summary>
+        /// <summary>Normalised statement text -> what it does, for statements that fit none of the shapes that
+        /// Procedures.Statement runs (the project data's statements all do).</summary>
         static readonly Dictionary<string, Action<Call>> Statements = new Dictionary<string, Action<Call>>(StringComparer.OrdinalIgnoreCase);
 
         /// <summary>One blank for every run of white space, none at either end, no trailing semicolon.</summary>
