@@ -60,7 +60,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.Properties {
         
         [global::System.Configuration.UserScopedSettingAttribute()]
         [global::System.Diagnostics.DebuggerNonUserCodeAttribute()]
-        [global::System.Configuration.DefaultSettingValueAttribute("3, 25")]
+        [global::System.Configuration.DefaultSettingValueAttribute("395, 0")]
         public global::System.Drawing.Point ModulesToolStrip_Location {
             get {
                 return ((global::System.Drawing.Point)(this["ModulesToolStrip_Location"]));

@@ -1,0 +1,195 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Obveza.VisualEnergy4.Definitions.Security;
+using Xunit;
+
+namespace Obveza.Tests
+{
+    /// <summary>
+    /// 011: the shell as ShellApplication.Main builds it, on the program database, driven through
+    /// its dialogs and menus by steps that a timer runs inside its message loops.
+    /// </summary>
+    [Collection("Program database")]
+    public class ShellTests
+    {
+        private static readonly Assembly Shell = Assembly.Load("Obveza.VisualEnergy4.UI.Shell");
+        private const string Support = "OBVEZA Support";
+        private const string SupportPassword = "<DEFAULT_USER_PASSWORD>";
+
+        public ShellTests()
+        {
+            Assert.NotNull(ProgramDatabase.Login());
+        }
+
+        /// <summary>
+        /// Runs Main; each step is tried on every tick until it says it is done. A step that
+        /// throws ends the run and fails the test.
+        /// </summary>
+        private static void RunShell(params Func<bool>[] steps)
+        {
+            var queue = new Queue<Func<bool>>(steps);
+            Exception failure = null;
+            var timer = new Timer { Interval = 100 };
+            DateTime progress = DateTime.Now;
+            timer.Tick += (sender, e) =>
+            {
+                try
+                {
+                    if (queue.Count > 0 && queue.Peek()())
+                    {
+                        queue.Dequeue();
+                        progress = DateTime.Now;
+                    }
+                    else if (DateTime.Now - progress > TimeSpan.FromSeconds(30))
+                        throw new TimeoutException(steps.Length - queue.Count + ". step not done; open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " " + f.Text)));
+                }
+                catch (Exception ex)
+                {
+                    failure = failure ?? ex;
+                    queue.Clear();
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
+                        form.Close();
+                }
+            };
+            timer.Start();
+            Shell.EntryPoint.Invoke(null, null);
+            timer.Dispose();
+            if (failure != null)
+                throw new Exception("Shell step failed", failure);
+            Assert.Empty(queue);
+        }
+
+        private static Form Open(string typeName)
+        {
+            return Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == typeName && f.Visible);
+        }
+
+        private static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>Answers the open dialog of that type, after filling its text boxes by name.</summary>
+        private static Func<bool> Answer(string typeName, DialogResult result, params string[] nameValues)
+        {
+            return () =>
+            {
+                Form form = Open(typeName);
+                if (form == null)
+                    return false;
+                for (int i = 0; i < nameValues.Length; i += 2)
+                    form.Controls.Find(nameValues[i], true).Single().Text = nameValues[i + 1];
+                form.DialogResult = result;
+                return true;
+            };
+        }
+
+        private static Func<bool> MessageBoxAnswered(DialogResult result, Action<string> text = null)
+        {
+            return () =>
+            {
+                Form box = Open("MessageBoxForm");
+                if (box == null)
+                    return false;
+                text?.Invoke(Field<string>(box, "msgbox_text"));
+                box.DialogResult = result;
+                return true;
+            };
+        }
+
+        private static Func<bool> OnMainForm(Action<Form> action)
+        {
+            return () =>
+            {
+                Form main = Open("MainForm");
+                if (main == null)
+                    return false;
+                action(main);
+                return true;
+            };
+        }
+
+        private static Action<Form> Click(string menuItem)
+        {
+            return main => main.BeginInvoke((Action)(() => Field<ToolStripItem>(main, menuItem).PerformClick()));
+        }
+
+        private static string UserStatus(Form main)
+        {
+            return Field<ToolStripStatusLabel>(main, "userStatusLabel").Text;
+        }
+
+        [Fact]
+        public void DefaultUsersLogInWithTheirRolesAndLogOut()
+        {
+            string status = null, refusal = null;
+            RunShell(
+                Answer("LoginForm", DialogResult.Cancel),
+                OnMainForm(Click("sqlServicesCreateDefaultUsersMenuItem")),
+                () => SecurityManager.IsUserSysAdmin(Support),
+                OnMainForm(Click("fileDoLoginMenuItem")),
+                Answer("LoginForm", DialogResult.OK, "userNameTextBox", Support, "passwordTextBox", "falsch"),
+                MessageBoxAnswered(DialogResult.OK, text => refusal = text),
+                OnMainForm(Click("fileDoLoginMenuItem")),
+                Answer("LoginForm", DialogResult.OK, "userNameTextBox", Support, "passwordTextBox", SupportPassword),
+                OnMainForm(main => status = UserStatus(main)),
+                OnMainForm(Click("fileDoLoginMenuItem")),
+                OnMainForm(main => Assert.Equal("nicht angemeldet", UserStatus(main))),
+                OnMainForm(Click("fileExitMenuItem")));
+
+            Assert.Equal("Der Benutzer 'OBVEZA Support' konnte nicht validiert werden!", refusal);
+            Assert.StartsWith(Support + " (", status);
+            Assert.Contains("Systemadministrator", status);
+        }
+        private static Func<bool> OnServers(Action<UserControl, TreeNode> action)
+        {
+            return OnMainForm(main =>
+            {
+                var view = Field<UserControl>(main, "registeredServersView");
+                action(view, Field<TreeNode>(view, "commServersNode"));
+            });
+        }
+
+        private static Action<UserControl, TreeNode> Call(string method)
+        {
+            return (view, servers) => view.BeginInvoke((Action)(() => view.GetType().GetMethod(method, BindingFlags.NonPublic | BindingFlags.Instance, null, Type.EmptyTypes, null).Invoke(view, null)));
+        }
+
+        [Fact]
+        public void CommunicationServersAreRegisteredAndRemovedInThePanel()
+        {
+            string machine = "ve4-" + Guid.NewGuid().ToString("N").Substring(0, 8);
+            var listed = new List<string>();
+            RunShell(
+                Answer("LoginForm", DialogResult.OK, "userNameTextBox", Support, "passwordTextBox", SupportPassword),
+                OnServers(Call("addCommunicationServer")),
+                Answer("RegisterServerForm", DialogResult.OK, "machineNameTextBox", machine, "displayNameTextBox", "Zentrale " + machine),
+                OnServers((view, servers) => listed.AddRange(servers.Nodes.Cast<TreeNode>().Select(n => n.Text))),
+                OnServers((view, servers) => servers.TreeView.SelectedNode = servers.Nodes.Cast<TreeNode>().Single(n => n.Text == "Zentrale " + machine)),
+                OnServers(Call("removeServer")),
+                MessageBoxAnswered(DialogResult.Yes),
+                OnServers((view, servers) => Assert.DoesNotContain(servers.Nodes.Cast<TreeNode>(), n => n.Text == "Zentrale " + machine)),
+                OnMainForm(Click("fileExitMenuItem")));
+
+            Assert.Contains("Zentrale " + machine, listed);
+        }
+
+        [Fact]
+        public void AShellClosingSubscriberMayVetoTheClose()
+        {
+            int closings = 0;
+            RunShell(
+                Answer("LoginForm", DialogResult.Cancel),
+                OnMainForm(main => main.GetType().GetEvent("ShellClosingEvent").AddEventHandler(main,
+                    new EventHandler<FormClosingEventArgs>((sender, e) => e.Cancel = ++closings == 1))),
+                OnMainForm(Click("fileExitMenuItem")),
+                () => closings == 1 && Open("MainForm") != null,
+                OnMainForm(Click("fileExitMenuItem")));
+
+            Assert.Equal(2, closings);
+        }
+    }
+}
