@@ -208,7 +208,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.CountryWorkIte
                 this.workspace = workspace;
                 this.workspace.SmartPartClosing += new EventHandler<WorkspaceCancelEventArgs>(workspace_SmartPartClosing);
 
-                mainWorkItem = Parent as MainWorkItem;
+                mainWorkItem = Parent as MainWorkItem.MainWorkItem;
 
                 model = State["Country"] as Country;
                 // Without a Country in State["Country"] nothing is shown, though the closing
@@ -338,7 +338,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.CountryWorkIte
         /// Read through Dirty and IsDirty(); both return this same flag.
         /// </summary>
         private bool dirty = false;
-        private MainWorkItem mainWorkItem;
+        private MainWorkItem.MainWorkItem mainWorkItem;
         private Country model;
         private CountryView view;
         IWorkspace workspace;

@@ -10,8 +10,6 @@ using Microsoft.Practices.CompositeUI.WinForms;
 using Obveza.VisualEnergy4.Definitions;
 using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.Common;
-using Obveza.VisualEnergy4.Definitions.Images;
-using Obveza.VisualEnergy4.Definitions.Operator;
 using Obveza.VisualEnergy4.UI.Library.Interfaces;
 using Obveza.VisualEnergy4.UI.Shell.Services;
 using Obveza.VisualEnergy4.UI.Shell.Common;

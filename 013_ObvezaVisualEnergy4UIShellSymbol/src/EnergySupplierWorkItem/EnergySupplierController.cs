@@ -6,8 +6,6 @@ using Obveza.VisualEnergy4.UI.Shell.Common;
 using Obveza.VisualEnergy4.UI.Shell.Services;                  // services
 
 using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.MainWorkItem;
-using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.AddressWorkItem;
-using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.ContactWorkItem;
 
 namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.EnergySupplierWorkItem
 {

@@ -19,10 +19,6 @@ using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.ObjectDataTypeWork
 using Obveza.VisualEnergy4.UI.Shell.Services;
 using Obveza.VisualEnergy4.UI.Shell.Common;
 using Obveza.VisualEnergy4.UI.Library.Interfaces;
-using Obveza.VisualEnergy4.Definitions.Address;
-using Obveza.VisualEnergy4.Definitions.Contact;
-using Obveza.VisualEnergy4.Definitions.TagElements;
-using Obveza.VisualEnergy4.Definitions.TagPaint;
 #endregion
 
 namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.NetworkOperatorWorkItem

@@ -17,7 +17,6 @@ using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.Definitions.ObjectData;
 using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.MainWorkItem;
-using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.ObjectDataWorkItem;
 using Obveza.VisualEnergy4.UI.Shell.Services;
 using Obveza.VisualEnergy4.UI.Shell.Common;
 using Obveza.VisualEnergy4.UI.Library.Interfaces;

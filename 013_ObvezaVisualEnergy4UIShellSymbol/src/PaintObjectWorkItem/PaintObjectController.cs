@@ -5,7 +5,6 @@ using Microsoft.Practices.CompositeUI.EventBroker;
 using Microsoft.Practices.CompositeUI.SmartParts;
 using Microsoft.Practices.CompositeUI.Services;
 using Microsoft.Practices.CompositeUI.Utility;
-using Obveza.VisualEnergy4.Definitions.Events;
 using Obveza.VisualEnergy4.Definitions.Common;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.UI.Library.Interfaces;

@@ -20,7 +20,6 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
     using Obveza.VisualEnergy4.Definitions.Security;
     using Obveza.VisualEnergy4.UI.Library.Interfaces;
     using Obveza.VisualEnergy4.UI.Shell.Common;
-    using Obveza.VisualEnergy4.UI.Shell.Resources.VisualEnergy4.UI.Shell.SymbolLib;
     using Obveza.VisualEnergy4.UI.Shell.Services;
     using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.MainWorkItem;
 

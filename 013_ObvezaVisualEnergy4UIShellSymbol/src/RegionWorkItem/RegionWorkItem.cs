@@ -13,11 +13,9 @@ using Microsoft.Practices.CompositeUI.WinForms;
 using Obveza.VisualEnergy4.Definitions;
 using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.Common;
-using Obveza.VisualEnergy4.Definitions.Interfaces.Repositories;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.UI.Library.Interfaces;
 using Obveza.VisualEnergy4.UI.Shell.Common;
-using Obveza.VisualEnergy4.UI.Shell.ExtWorkspace;
 using Obveza.VisualEnergy4.UI.Shell.Services;
 using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.MainWorkItem;
 

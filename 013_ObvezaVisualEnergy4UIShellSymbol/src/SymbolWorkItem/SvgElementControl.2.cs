@@ -6,15 +6,7 @@ using System.Windows.Forms;
 using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.Obis;
 using Obveza.VisualEnergy4.Definitions.Svg;
-using Obveza.VisualEnergy4.Definitions.Svg.Charts;
-using Obveza.VisualEnergy4.Definitions.Svg.Lists;
-using Obveza.VisualEnergy4.Definitions.Svg.Report;
-using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Services;
 using Obveza.VisualEnergy4.Definitions;
-using Obveza.VisualEnergy4.UI.Library.Renderers;
-using Obveza.VisualEnergy4.UI.Shell.Common.UI.Controls;
-using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.UI.Controls.SymbolWidget;
-using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.UI.Designer;
 using Obveza.VisualEnergy4.Definitions.Logging;
 
 namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem

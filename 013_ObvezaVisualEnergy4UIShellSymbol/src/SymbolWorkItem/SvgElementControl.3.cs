@@ -8,20 +8,10 @@ using Microsoft.Practices.CompositeUI.WinForms;
 using Obveza.Utility.Obis;
 using Obveza.VisualEnergy4.Definitions;
 using Obveza.VisualEnergy4.Definitions.Base;
-using Obveza.VisualEnergy4.Definitions.Base.Events;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.Definitions.ObjectData;
-using Obveza.VisualEnergy4.Definitions.Session;
 using Obveza.VisualEnergy4.Definitions.Svg;
-using Obveza.VisualEnergy4.UI.Services.Base;
-using Obveza.VisualEnergy4.UI.Services.Controls.ContextMenus;
-using Obveza.VisualEnergy4.UI.Services.Symbol.Events;
-using Obveza.VisualEnergy4.UI.Services.Symbol.Interfaces;
-using Obveza.VisualEnergy4.UI.Shell.Common.Base;
 using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Properties;
-using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Services;
-using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Types.Symbol;
-using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Types.Symbol.Svg;
 
 namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 {

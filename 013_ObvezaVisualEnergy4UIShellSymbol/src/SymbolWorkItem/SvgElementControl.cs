@@ -12,7 +12,6 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 	{
 		#region Class and Delegate Definitions
 
-		public delegate void PropertiesChangedHandler(SvgElement element);
 		public event PropertiesChangedHandler PropertiesChanged;
 
 		#endregion

@@ -1,14 +1,8 @@
 using Obveza.VisualEnergy4.Definitions.Common;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.Definitions.ObjectData;
-using Obveza.VisualEnergy4.Definitions.Querying;
 using Obveza.VisualEnergy4.Definitions.Svg;
-using Obveza.VisualEnergy4.UI.Library.Enums;
-using Obveza.VisualEnergy4.UI.Library.Extensions;
 using Obveza.VisualEnergy4.UI.Library.Interfaces;
-using Obveza.VisualEnergy4.UI.Shell.Common.Managers;
-using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Extensions;
-using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.ApplicationWorkItem;
 using Obveza.VisualEnergy4.UI.Shell.Services;
 using Microsoft.Practices.CompositeUI;
 using System;

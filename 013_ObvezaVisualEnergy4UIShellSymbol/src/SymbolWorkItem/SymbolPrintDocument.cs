@@ -1,7 +1,4 @@
 using Obveza.VisualEnergy4.Definitions.Common;
-using Obveza.VisualEnergy4.Definitions.Measurement;
-using Obveza.VisualEnergy4.Definitions.ObisAbstract;
-using Obveza.VisualEnergy4.UI.Shell.Common.Common;
 using System;
 using System.Drawing;
 using System.Drawing.Printing;

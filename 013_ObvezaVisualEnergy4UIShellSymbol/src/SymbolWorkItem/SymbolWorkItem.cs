@@ -15,7 +15,6 @@ using Microsoft.Practices.CompositeUI.WinForms;
 using Obveza.Utility.DotNet;
 using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.Common;
-using Obveza.VisualEnergy4.Definitions.Events;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.Definitions.Svg;
 using Obveza.VisualEnergy4.UI.Library;
