@@ -98,7 +98,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.CountryWorkIte
             }
 
             switch (MessageBox.Show(view, string.Format("Sollen Ihre Änderungen am Land '{0}' gespeichert werden?",
-                model.Name), Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
+                model.Name), System.Windows.Forms.Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
             {
                 case DialogResult.Cancel:
                     return true;

@@ -154,7 +154,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.EnergySupplier
 
 			switch (MessageBox.Show(view, string.Format(
 				"Sollen Ihre Änderungen am Energieversorger '{0}' gespeichert werden?", model.Name),
-				Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
+				System.Windows.Forms.Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
 			{
 				case DialogResult.Cancel:
 					// The user cancelled, so termination is aborted and the work item stays alive.

@@ -787,7 +787,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.MainWorkItem
 
         PaintObject paintObject = new PaintObject ();
         // New paint objects start in the Summary OBIS group A.
-        paintObject.ObisGroupA = ObisGroupA.Summary;
+        paintObject.ObisGroupA = ObisGroupA.AbstractObject;
         paintObject.Name = renameForm.ObjectName;
         paintObject.Parent = view.getParentGuid ();
 

@@ -152,7 +152,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.NetworkOperato
          return false;
       }
 
-       switch (MessageBox.Show(view, string.Format("Sollen Ihre Änderungen am Netzbetreiber '{0}' gespeichert werden?", model.Name), Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
+       switch (MessageBox.Show(view, string.Format("Sollen Ihre Änderungen am Netzbetreiber '{0}' gespeichert werden?", model.Name), System.Windows.Forms.Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
        {
          case DialogResult.Yes:
             // If SaveItem returns false, the close stays cancelled and the editor remains open

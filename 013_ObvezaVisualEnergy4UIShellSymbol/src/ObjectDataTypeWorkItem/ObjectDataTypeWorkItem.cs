@@ -106,7 +106,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.ObjectDataType
             // Only reached when the model is dirty. The return value is the Cancel flag for shell
             // closing and logout: true keeps the application open and the work item alive, false
             // means this work item has already been terminated.
-            switch (MessageBox.Show(view, String.Format("Sollen Ihre Änderungen am Datentyp '{0}' gespeichert werden?", model.Name), Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
+            switch (MessageBox.Show(view, String.Format("Sollen Ihre Änderungen am Datentyp '{0}' gespeichert werden?", model.Name), System.Windows.Forms.Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
             {
                 case DialogResult.Cancel:
                     return true;

@@ -126,7 +126,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
             }
 
             // Only Cancel and No are handled here; Yes falls through to the save below.
-            switch (MessageBox.Show(view, String.Format("Sollen Ihre Änderungen am Zeichenobjekt '{0}' gespeichert werden?", model.Name), Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
+            switch (MessageBox.Show(view, String.Format("Sollen Ihre Änderungen am Zeichenobjekt '{0}' gespeichert werden?", model.Name), System.Windows.Forms.Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
             {
                 case DialogResult.Cancel:
                     return true;

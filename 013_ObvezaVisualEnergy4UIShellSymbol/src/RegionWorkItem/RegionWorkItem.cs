@@ -135,7 +135,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.RegionWorkItem
                 this.Terminate();
                 return false;
             }
-            switch (MessageBox.Show(view, string.Format("Sollen Ihre Änderungen an der Region '{0}' gespeichert werden?", model.Name), Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
+            switch (MessageBox.Show(view, string.Format("Sollen Ihre Änderungen an der Region '{0}' gespeichert werden?", model.Name), System.Windows.Forms.Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
             {
                 case DialogResult.Cancel:
                     return true;

@@ -27,7 +27,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				return;
 			switch (svgElement.ObjectType)
 			{
-				case ObjectType.Text:
+				case ObjectType.SvgText:
 					(svgElement as SvgText).Text = textComboBox.Text;
 					break;
 				// Only text elements carry text, so other types return before the change
@@ -53,7 +53,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				return;
 			switch (svgElement.ObjectType)
 			{
-				case ObjectType.Text:
+				case ObjectType.SvgText:
 					(svgElement as SvgText).Text = textComboBox.Text;
 					break;
 				default:
@@ -71,7 +71,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				return;
 			switch (svgElement.ObjectType)
 			{
-				case ObjectType.Text:
+				case ObjectType.SvgText:
 					(svgElement as SvgText).FontStyle = (SvgFontStyle)fontStyleComboBox.SelectedItem;
 					break;
 				default:
@@ -87,7 +87,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				return;
 			switch (svgElement.ObjectType)
 			{
-				case ObjectType.Text:
+				case ObjectType.SvgText:
 					// The current stroke colour seeds the picker. An empty result means nothing
 					// was chosen, and the method returns without a change or a report.
 					SvgText item = (svgElement as SvgText);
@@ -115,7 +115,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				return;
 			switch (svgElement.ObjectType)
 			{
-				case ObjectType.Text:
+				case ObjectType.SvgText:
 					(svgElement as SvgText).FontSize = (double)fontSizeUpDown.Value;
 					break;
 				default:
@@ -133,7 +133,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				return;
 			switch (svgElement.ObjectType)
 			{
-				case ObjectType.Text:
+				case ObjectType.SvgText:
 					(svgElement as SvgText).FontWeight = (SvgFontWeight)fontWeightComboBox.SelectedItem;
 					break;
 				default:
@@ -151,7 +151,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				return;
 			switch (svgElement.ObjectType)
 			{
-				case ObjectType.Text:
+				case ObjectType.SvgText:
 					(svgElement as SvgText).TextAnchor = (SvgTextAnchor)textAnchorComboBox.SelectedItem;
 					break;
 				default:
@@ -169,7 +169,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				return;
 			switch (svgElement.ObjectType)
 			{
-				case ObjectType.Text:
+				case ObjectType.SvgText:
 					(svgElement as SvgText).TextDecoration = (SvgTextDecoration)textDecorationComboBox.SelectedItem;
 					break;
 				default:
@@ -324,7 +324,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				return;
 			switch (svgElement.ObjectType)
 			{
-				case ObjectType.Analog:
+				case ObjectType.SvgAnalog:
 					SvgAnalog analog = (svgElement as SvgAnalog);
 					// Moving up lowers Y because Y grows downwards on the drawing. For example, Y
 					// 40 with a step of 5 becomes 35.
@@ -337,7 +337,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 					positionYUpDown.Value = (decimal)analog.Y;
 					isLoading = false;
 					break;
-				case ObjectType.Line:
+				case ObjectType.SvgLine:
 					// Both end points move by the same step, so the line keeps its length and
 					// direction and only shifts.
 					SvgLine line = (svgElement as SvgLine);
@@ -348,28 +348,28 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 					destinationPointYUpDown.Value = (decimal)line.Y2;
 					isLoading = false;
 					break;
-				case ObjectType.Rectangle:
+				case ObjectType.SvgRectangle:
 					SvgRectangle rect = (svgElement as SvgRectangle);
 					rect.PositionY = rect.PositionY - (double)moveValueUpDown.Value;
 					isLoading = true;
 					positionYUpDown.Value = (decimal)rect.PositionY;
 					isLoading = false;
 					break;
-				case ObjectType.Text:
+				case ObjectType.SvgText:
 					SvgText text = (svgElement as SvgText);
 					text.PositionY = text.PositionY - (double)moveValueUpDown.Value;
 					isLoading = true;
 					positionYUpDown.Value = (decimal)text.PositionY;
 					isLoading = false;
 					break;
-				case ObjectType.Circle:
+				case ObjectType.SvgCircle:
 					SvgCircle cir = (svgElement as SvgCircle);
 					cir.CenterY = cir.CenterY - (double)moveValueUpDown.Value;
 					isLoading = true;
 					centrePointYUpDown.Value = (decimal)cir.CenterY;
 					isLoading = false;
 					break;
-				case ObjectType.Scale:
+				case ObjectType.SvgScale:
 					SvgScale scale = (svgElement as SvgScale);
 					scale.Y = scale.Y - (double)moveValueUpDown.Value;
 					isLoading = true;
@@ -393,7 +393,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				return;
 			switch (svgElement.ObjectType)
 			{
-				case ObjectType.Analog:
+				case ObjectType.SvgAnalog:
 					SvgAnalog analog = (svgElement as SvgAnalog);
 					// Moving down raises Y. For example, Y 40 with a step of 5 becomes 45. The
 					// same isLoading guard keeps the box updates from feeding back into the
@@ -403,7 +403,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 					positionYUpDown.Value = (decimal)analog.Y;
 					isLoading = false;
 					break;
-				case ObjectType.Line:
+				case ObjectType.SvgLine:
 					SvgLine line = (svgElement as SvgLine);
 					line.Y1 = line.Y1 + (double)moveValueUpDown.Value;
 					line.Y2 = line.Y2 + (double)moveValueUpDown.Value;
@@ -412,28 +412,28 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 					destinationPointYUpDown.Value = (decimal)line.Y2;
 					isLoading = false;
 					break;
-				case ObjectType.Rectangle:
+				case ObjectType.SvgRectangle:
 					SvgRectangle rect = (svgElement as SvgRectangle);
 					rect.PositionY = rect.PositionY + (double)moveValueUpDown.Value;
 					isLoading = true;
 					positionYUpDown.Value = (decimal)rect.PositionY;
 					isLoading = false;
 					break;
-				case ObjectType.Text:
+				case ObjectType.SvgText:
 					SvgText text = (svgElement as SvgText);
 					text.PositionY = text.PositionY + (double)moveValueUpDown.Value;
 					isLoading = true;
 					positionYUpDown.Value = (decimal)text.PositionY;
 					isLoading = false;
 					break;
-				case ObjectType.Circle:
+				case ObjectType.SvgCircle:
 					SvgCircle cir = (svgElement as SvgCircle);
 					cir.CenterY = cir.CenterY + (double)moveValueUpDown.Value;
 					isLoading = true;
 					centrePointYUpDown.Value = (decimal)cir.CenterY;
 					isLoading = false;
 					break;
-				case ObjectType.Scale:
+				case ObjectType.SvgScale:
 					SvgScale scale = (svgElement as SvgScale);
 					scale.Y = scale.Y + (double)moveValueUpDown.Value;
 					isLoading = true;
@@ -455,7 +455,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				return;
 			switch (svgElement.ObjectType)
 			{
-				case ObjectType.Analog:
+				case ObjectType.SvgAnalog:
 					SvgAnalog analog = (svgElement as SvgAnalog);
 					// Moving right adds the step to X, and moving left subtracts it. Each type
 					// keeps its anchor in its own properties, so the matching boxes are refreshed
@@ -465,7 +465,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 					positionXUpDown.Value = (decimal)analog.X;
 					isLoading = false;
 					break;
-				case ObjectType.Line:
+				case ObjectType.SvgLine:
 					SvgLine line = (svgElement as SvgLine);
 					line.X1 = line.X1 + (double)moveValueUpDown.Value;
 					line.X2 = line.X2 + (double)moveValueUpDown.Value;
@@ -474,28 +474,28 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 					destinationPointXUpDown.Value = (decimal)line.X2;
 					isLoading = false;
 					break;
-				case ObjectType.Rectangle:
+				case ObjectType.SvgRectangle:
 					SvgRectangle rect = (svgElement as SvgRectangle);
 					rect.PositionX = rect.PositionX + (double)moveValueUpDown.Value;
 					isLoading = true;
 					positionXUpDown.Value = (decimal)rect.PositionX;
 					isLoading = false;
 					break;
-				case ObjectType.Text:
+				case ObjectType.SvgText:
 					SvgText text = (svgElement as SvgText);
 					text.PositionX = text.PositionX + (double)moveValueUpDown.Value;
 					isLoading = true;
 					positionXUpDown.Value = (decimal)text.PositionX;
 					isLoading = false;
 					break;
-				case ObjectType.Circle:
+				case ObjectType.SvgCircle:
 					SvgCircle cir = (svgElement as SvgCircle);
 					cir.CenterX = cir.CenterX + (double)moveValueUpDown.Value;
 					isLoading = true;
 					centrePointXUpDown.Value = (decimal)cir.CenterX;
 					isLoading = false;
 					break;
-				case ObjectType.Scale:
+				case ObjectType.SvgScale:
 					SvgScale scale = (svgElement as SvgScale);
 					scale.X = scale.X + (double)moveValueUpDown.Value;
 					isLoading = true;
@@ -517,14 +517,14 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				return;
 			switch (svgElement.ObjectType)
 			{
-				case ObjectType.Analog:
+				case ObjectType.SvgAnalog:
 					SvgAnalog analog = (svgElement as SvgAnalog);
 					analog.X = analog.X - (double)moveValueUpDown.Value;
 					isLoading = true;
 					positionXUpDown.Value = (decimal)analog.X;
 					isLoading = false;
 					break;
-				case ObjectType.Line:
+				case ObjectType.SvgLine:
 					SvgLine line = (svgElement as SvgLine);
 					line.X1 = line.X1 - (double)moveValueUpDown.Value;
 					line.X2 = line.X2 - (double)moveValueUpDown.Value;
@@ -533,28 +533,28 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 					destinationPointXUpDown.Value = (decimal)line.X2;
 					isLoading = false;
 					break;
-				case ObjectType.Rectangle:
+				case ObjectType.SvgRectangle:
 					SvgRectangle rect = (svgElement as SvgRectangle);
 					rect.PositionX = rect.PositionX - (double)moveValueUpDown.Value;
 					isLoading = true;
 					positionXUpDown.Value = (decimal)rect.PositionX;
 					isLoading = false;
 					break;
-				case ObjectType.Text:
+				case ObjectType.SvgText:
 					SvgText text = (svgElement as SvgText);
 					text.PositionX = text.PositionX - (double)moveValueUpDown.Value;
 					isLoading = true;
 					positionXUpDown.Value = (decimal)text.PositionX;
 					isLoading = false;
 					break;
-				case ObjectType.Circle:
+				case ObjectType.SvgCircle:
 					SvgCircle cir = (svgElement as SvgCircle);
 					cir.CenterX = cir.CenterX - (double)moveValueUpDown.Value;
 					isLoading = true;
 					centrePointXUpDown.Value = (decimal)cir.CenterX;
 					isLoading = false;
 					break;
-				case ObjectType.Scale:
+				case ObjectType.SvgScale:
 					SvgScale scale = (svgElement as SvgScale);
 					scale.X = scale.X - (double)moveValueUpDown.Value;
 					isLoading = true;

@@ -38,7 +38,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
       // does not match its type, the handler returns without writing or reporting anything.
       switch (svgElement.ObjectType)
       {
-        case ObjectType.Analog:
+        case ObjectType.SvgAnalog:
           {
             var analog = svgElement as SvgAnalog;
             if (analog == null)
@@ -51,7 +51,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
             analog.Unit = unitTextBox.Text;
             break;
           }
-        case ObjectType.Scale:
+        case ObjectType.SvgScale:
           {
             var scale = svgElement as SvgScale;
             if (scale == null)
@@ -89,7 +89,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 
       switch (svgElement.ObjectType)
       {
-        case ObjectType.Analog:
+        case ObjectType.SvgAnalog:
           {
             var analog = svgElement as SvgAnalog;
             if (analog == null)
@@ -104,7 +104,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
             analog.Value = (double)valueUpDown.Value;
             break;
           }
-        case ObjectType.Scale:
+        case ObjectType.SvgScale:
           {
             var scale = svgElement as SvgScale;
             if (scale == null)
@@ -140,7 +140,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 
       switch (svgElement.ObjectType)
       {
-        case ObjectType.Analog:
+        case ObjectType.SvgAnalog:
           {
             var analog = svgElement as SvgAnalog;
             if (analog == null)
@@ -152,7 +152,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
             analog.ScaleMax = (double)scaleMaxUpDown.Value;
             break;
           }
-        case ObjectType.Scale:
+        case ObjectType.SvgScale:
           {
             var scale = svgElement as SvgScale;
             if (scale == null)
@@ -189,7 +189,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 
       switch (svgElement.ObjectType)
       {
-        case ObjectType.Analog:
+        case ObjectType.SvgAnalog:
           {
             var analog = svgElement as SvgAnalog;
             if (analog == null)
@@ -203,7 +203,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
             analog.MinorTicks = (int)minorScaleUpDown.Value;
             break;
           }
-        case ObjectType.Scale:
+        case ObjectType.SvgScale:
           {
             var scale = svgElement as SvgScale;
             if (scale == null)
@@ -238,7 +238,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 
       switch (svgElement.ObjectType)
       {
-        case ObjectType.Analog:
+        case ObjectType.SvgAnalog:
           {
             var analog = svgElement as SvgAnalog;
             if (analog == null)
@@ -252,7 +252,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
             analog.MajorTicks = (int)majorScaleUpDown.Value;
             break;
           }
-        case ObjectType.Scale:
+        case ObjectType.SvgScale:
           {
             var scale = svgElement as SvgScale;
             if (scale == null)
@@ -748,7 +748,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
       {
         // Only text elements carry IsDynamic. For any other type, a checkbox change is ignored and
         // not reported.
-        case ObjectType.Text:
+        case ObjectType.SvgText:
           {
             var text = svgElement as SvgText;
             if (text == null)
@@ -827,7 +827,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
       if (svgElement == null )
         return false;
 
-      return svgElement.ObjectType == ObjectType.Circle;
+      return svgElement.ObjectType == ObjectType.SvgCircle;
     }
 
     /// <summary>
@@ -838,7 +838,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
       if (svgElement == null)
         return false;
 
-      return svgElement.ObjectType == ObjectType.Text;
+      return svgElement.ObjectType == ObjectType.SvgText;
     }
 
     /// <summary>
@@ -849,7 +849,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
       if (svgElement == null)
         return false;
 
-      return svgElement.ObjectType == ObjectType.Rect;
+      return svgElement.ObjectType == ObjectType.SvgRectangle;
     }
 
     /// <summary>
@@ -860,7 +860,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
       if (svgElement == null)
         return false;
 
-      return svgElement.ObjectType == ObjectType.Polygon;
+      return svgElement.ObjectType == ObjectType.SvgPolygon;
     }
 
     /// <summary>
@@ -871,7 +871,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
       if (svgElement == null)
         return false;
 
-      return svgElement.ObjectType == ObjectType.Line;
+      return svgElement.ObjectType == ObjectType.SvgLine;
     }
 
     /// <summary>
@@ -882,7 +882,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
       if (svgElement == null)
         return false;
 
-      return svgElement.ObjectType == ObjectType.Analog;
+      return svgElement.ObjectType == ObjectType.SvgAnalog;
     }
 
     /// <summary>
@@ -893,7 +893,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
       if (svgElement == null)
         return false;
 
-      return svgElement.ObjectType == ObjectType.Scale;
+      return svgElement.ObjectType == ObjectType.SvgScale;
     }
 
     /// <summary>

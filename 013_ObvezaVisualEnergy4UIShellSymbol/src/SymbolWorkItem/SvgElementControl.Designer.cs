@@ -108,13 +108,8 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 					scale.X = (Double) positionXUpDown.Value;
 					break;
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgCircle:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgEllipse:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgLine:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPath:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolygon:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolyline:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgActualSize:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgHousingPatterns:
 				default:
 					return;
 			}
@@ -152,13 +147,8 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 					scale.Y = (Double) positionYUpDown.Value;
 					break;
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgCircle:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgEllipse:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgLine:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPath:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolygon:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolyline:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgActualSize:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgHousingPatterns:
                 default:
 					return;
 			}
@@ -183,10 +173,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgRectangle:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgText:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgCircle:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgEllipse:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPath:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolygon:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolyline:
                 default:
                     return;
 			}
@@ -211,10 +198,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgRectangle:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgText:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgCircle:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgEllipse:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPath:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolygon:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolyline:
                 default:
                     return;
 			}
@@ -239,10 +223,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgRectangle:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgText:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgCircle:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgEllipse:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPath:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolygon:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolyline:
                 default:
                     return;
             }
@@ -267,10 +248,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgRectangle:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgText:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgCircle:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgEllipse:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPath:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolygon:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolyline:
                 default:
                     return;
 			}
@@ -306,11 +284,8 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 					break;
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgText:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgCircle:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgEllipse:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgLine:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPath:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolygon:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolyline:
                 default:
                     return;
 			}
@@ -341,11 +316,8 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 		
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgText:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgCircle:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgEllipse:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgLine:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPath:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolygon:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolyline:
                 default:
                     return;
             }
@@ -369,11 +341,8 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 					break;
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgRectangle:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgText:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgEllipse:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgLine:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPath:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolygon:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolyline:
                 default:
                     return;
 			}
@@ -397,11 +366,8 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 					break;
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgRectangle:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgText:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgEllipse:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgLine:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPath:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolygon:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolyline:
                 default:
                     return;
 			}
@@ -426,11 +392,8 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 					break;
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgRectangle:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgText:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgEllipse:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgLine:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPath:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolygon:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolyline:
                 default:
                     return;
 			}
@@ -454,11 +417,8 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 					break;
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgRectangle:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgText:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgEllipse:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgLine:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPath:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolygon:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolyline:
                 default:
                     return;
 			}
@@ -483,10 +443,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgRectangle:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgText:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgCircle:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgEllipse:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgLine:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPath:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolyline:
                 default:
                     return;
 			}
@@ -594,10 +551,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgRectangle:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgText:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgCircle:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgEllipse:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPath:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolygon:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolyline:
                 default:
                     return;
 			}
@@ -622,10 +576,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgRectangle:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgText:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgCircle:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgEllipse:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPath:
 				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolygon:
-				case Obveza.VisualEnergy4.Definitions.Base.ObjectType.SvgPolyline:
                 default:
                     return;
 			}
@@ -657,7 +608,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 			if (svgElement == null)
 				return;
 
-			svgElement.FillStyle = Obveza.VisualEnergy4.Definitions.Svg.SvgFillStyles.NoneStyle;
+			svgElement.FillStyle = Obveza.VisualEnergy4.Definitions.Svg.SvgFillStyles.None;
 
 			if (PropertiesChanged != null)
 				PropertiesChanged(this);
@@ -674,7 +625,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 			if (svgElement == null)
 				return;
 
-			svgElement.FillStyle = Obveza.VisualEnergy4.Definitions.Svg.SvgFillStyles.ColorStyle;
+			svgElement.FillStyle = Obveza.VisualEnergy4.Definitions.Svg.SvgFillStyles.Color;
 
 			if (PropertiesChanged != null)
 				PropertiesChanged(this);
@@ -715,7 +666,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 			if (svgElement == null)
 				return;
 
-			svgElement.FillStyle = Obveza.VisualEnergy4.Definitions.Svg.SvgFillStyles.GradientStyle;
+			svgElement.FillStyle = Obveza.VisualEnergy4.Definitions.Svg.SvgFillStyles.Gradient;
 
 			if (PropertiesChanged != null)
 				PropertiesChanged(this);
@@ -749,7 +700,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 			if (svgElement == null)
 				return;
 
-			svgElement.FillStyle = Obveza.VisualEnergy4.Definitions.Svg.SvgFillStyles.PatternStyle;
+			svgElement.FillStyle = Obveza.VisualEnergy4.Definitions.Svg.SvgFillStyles.Pattern;
 
 			if (PropertiesChanged != null)
 				PropertiesChanged(this);

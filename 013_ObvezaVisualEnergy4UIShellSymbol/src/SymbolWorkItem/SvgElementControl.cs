@@ -655,7 +655,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 			// Kinds not listed leave the position controls unchanged from the previous element.
 			switch (svgElement.ObjectType)
 			{
-				case Definitions.Base.ObjectType.Analog:
+				case Definitions.Base.ObjectType.SvgAnalog:
 
 					SvgAnalog svgAnalog = svgElement as SvgAnalog;
 					positionXUpDown.Value = Convert.ToDecimal(svgAnalog.X);
@@ -664,7 +664,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 					widthUpDown.Value = Convert.ToDecimal(svgAnalog.Size);
 
 					break;
-				case Definitions.Base.ObjectType.Rectangle:
+				case Definitions.Base.ObjectType.SvgRectangle:
 
 					SvgRectangle svgRectangle = svgElement as SvgRectangle;
 					positionXUpDown.Value = Convert.ToDecimal(svgRectangle.PositionX);
@@ -673,14 +673,14 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 					heightUpDown.Value = Convert.ToDecimal(svgRectangle.Height);
 
 					break;
-				case Definitions.Base.ObjectType.Text:
+				case Definitions.Base.ObjectType.SvgText:
 
 					SvgText svgText = svgElement as SvgText;
 					positionXUpDown.Value = Convert.ToDecimal(svgText.PositionX);
 					positionYUpDown.Value = Convert.ToDecimal(svgText.PositionY);
 
 					break;
-				case Definitions.Base.ObjectType.Circle:
+				case Definitions.Base.ObjectType.SvgCircle:
 
 					SvgCircle svgCircle = svgElement as SvgCircle;
 					centrePointXUpDown.Value = Convert.ToDecimal(svgCircle.CenterX);
@@ -689,14 +689,14 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 					radiusYUpDown.Value = Convert.ToDecimal(svgCircle.RadiusY);
 
 					break;
-				case Definitions.Base.ObjectType.Polygon:
+				case Definitions.Base.ObjectType.SvgPolygon:
 
 					SvgPolygon svgPolygon = svgElement as SvgPolygon;
 					// A polygon is shown as its path text instead of numeric position controls.
 					pathTextBox.Text = svgPolygon.Path;
 
 					break;
-				case Definitions.Base.ObjectType.Line:
+				case Definitions.Base.ObjectType.SvgLine:
 
 					SvgLine svgLine = svgElement as SvgLine;
 					sourcePointXUpDown.Value = Convert.ToDecimal(svgLine.X1);
@@ -705,7 +705,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 					destinationPointYUpDown.Value = Convert.ToDecimal(svgLine.Y2);
 
 					break;
-				case Definitions.Base.ObjectType.Scale:
+				case Definitions.Base.ObjectType.SvgScale:
 
 					SvgScale svgScale = svgElement as SvgScale;
 					positionXUpDown.Value = Convert.ToDecimal(svgScale.X);

@@ -110,7 +110,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
             }
 
             // Existence is checked by the symbol's Guid, not by its name or indicator.
-            string id = symbol.Guid;
+            Guid id = symbol.Guid;
 
             return symbolLibService.SymbolExists(id);
         }

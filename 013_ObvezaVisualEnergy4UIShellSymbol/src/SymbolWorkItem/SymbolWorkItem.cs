@@ -174,7 +174,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
                 view,
                 String.Format("Sollen Ihre Änderungen am Symbol '{0}' gespeichert werden?",
                 model.Name),
-                Application.ProductName,
+                System.Windows.Forms.Application.ProductName,
                 MessageBoxButtons.YesNoCancel,
                 MessageBoxIcon.Question))
             {
