@@ -20,7 +20,6 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
     using Obveza.VisualEnergy4.Definitions.Security;
     using Obveza.VisualEnergy4.UI.Library.Interfaces;
     using Obveza.VisualEnergy4.UI.Shell.Common;
-    using Obveza.VisualEnergy4.UI.Shell.Resources.VisualEnergy4.UI.Shell.SymbolLib;
     using Obveza.VisualEnergy4.UI.Shell.Services;
     using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.MainWorkItem;
 
@@ -127,7 +126,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
             }
 
             // Only Cancel and No are handled here; Yes falls through to the save below.
-            switch (MessageBox.Show(view, String.Format("Sollen Ihre Änderungen am Zeichenobjekt '{0}' gespeichert werden?", model.Name), Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
+            switch (MessageBox.Show(view, String.Format("Sollen Ihre Änderungen am Zeichenobjekt '{0}' gespeichert werden?", model.Name), System.Windows.Forms.Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
             {
                 case DialogResult.Cancel:
                     return true;

@@ -13,11 +13,9 @@ using Microsoft.Practices.CompositeUI.WinForms;
 using Obveza.VisualEnergy4.Definitions;
 using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.Common;
-using Obveza.VisualEnergy4.Definitions.Interfaces.Repositories;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.UI.Library.Interfaces;
 using Obveza.VisualEnergy4.UI.Shell.Common;
-using Obveza.VisualEnergy4.UI.Shell.ExtWorkspace;
 using Obveza.VisualEnergy4.UI.Shell.Services;
 using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.MainWorkItem;
 
@@ -137,7 +135,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.RegionWorkItem
                 this.Terminate();
                 return false;
             }
-            switch (MessageBox.Show(view, string.Format("Sollen Ihre Änderungen an der Region '{0}' gespeichert werden?", model.Name), Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
+            switch (MessageBox.Show(view, string.Format("Sollen Ihre Änderungen an der Region '{0}' gespeichert werden?", model.Name), System.Windows.Forms.Application.ProductName, MessageBoxButtons.YesNoCancel, MessageBoxIcon.Question))
             {
                 case DialogResult.Cancel:
                     return true;

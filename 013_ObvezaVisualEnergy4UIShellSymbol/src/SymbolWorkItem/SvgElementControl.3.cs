@@ -8,20 +8,10 @@ using Microsoft.Practices.CompositeUI.WinForms;
 using Obveza.Utility.Obis;
 using Obveza.VisualEnergy4.Definitions;
 using Obveza.VisualEnergy4.Definitions.Base;
-using Obveza.VisualEnergy4.Definitions.Base.Events;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.Definitions.ObjectData;
-using Obveza.VisualEnergy4.Definitions.Session;
 using Obveza.VisualEnergy4.Definitions.Svg;
-using Obveza.VisualEnergy4.UI.Services.Base;
-using Obveza.VisualEnergy4.UI.Services.Controls.ContextMenus;
-using Obveza.VisualEnergy4.UI.Services.Symbol.Events;
-using Obveza.VisualEnergy4.UI.Services.Symbol.Interfaces;
-using Obveza.VisualEnergy4.UI.Shell.Common.Base;
 using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Properties;
-using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Services;
-using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Types.Symbol;
-using Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Types.Symbol.Svg;
 
 namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 {
@@ -48,7 +38,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
       // does not match its type, the handler returns without writing or reporting anything.
       switch (svgElement.ObjectType)
       {
-        case ObjectType.Analog:
+        case ObjectType.SvgAnalog:
           {
             var analog = svgElement as SvgAnalog;
             if (analog == null)
@@ -61,7 +51,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
             analog.Unit = unitTextBox.Text;
             break;
           }
-        case ObjectType.Scale:
+        case ObjectType.SvgScale:
           {
             var scale = svgElement as SvgScale;
             if (scale == null)
@@ -99,7 +89,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 
       switch (svgElement.ObjectType)
       {
-        case ObjectType.Analog:
+        case ObjectType.SvgAnalog:
           {
             var analog = svgElement as SvgAnalog;
             if (analog == null)
@@ -114,7 +104,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
             analog.Value = (double)valueUpDown.Value;
             break;
           }
-        case ObjectType.Scale:
+        case ObjectType.SvgScale:
           {
             var scale = svgElement as SvgScale;
             if (scale == null)
@@ -150,7 +140,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 
       switch (svgElement.ObjectType)
       {
-        case ObjectType.Analog:
+        case ObjectType.SvgAnalog:
           {
             var analog = svgElement as SvgAnalog;
             if (analog == null)
@@ -162,7 +152,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
             analog.ScaleMax = (double)scaleMaxUpDown.Value;
             break;
           }
-        case ObjectType.Scale:
+        case ObjectType.SvgScale:
           {
             var scale = svgElement as SvgScale;
             if (scale == null)
@@ -199,7 +189,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 
       switch (svgElement.ObjectType)
       {
-        case ObjectType.Analog:
+        case ObjectType.SvgAnalog:
           {
             var analog = svgElement as SvgAnalog;
             if (analog == null)
@@ -213,7 +203,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
             analog.MinorTicks = (int)minorScaleUpDown.Value;
             break;
           }
-        case ObjectType.Scale:
+        case ObjectType.SvgScale:
           {
             var scale = svgElement as SvgScale;
             if (scale == null)
@@ -248,7 +238,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 
       switch (svgElement.ObjectType)
       {
-        case ObjectType.Analog:
+        case ObjectType.SvgAnalog:
           {
             var analog = svgElement as SvgAnalog;
             if (analog == null)
@@ -262,7 +252,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
             analog.MajorTicks = (int)majorScaleUpDown.Value;
             break;
           }
-        case ObjectType.Scale:
+        case ObjectType.SvgScale:
           {
             var scale = svgElement as SvgScale;
             if (scale == null)
@@ -758,7 +748,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
       {
         // Only text elements carry IsDynamic. For any other type, a checkbox change is ignored and
         // not reported.
-        case ObjectType.Text:
+        case ObjectType.SvgText:
           {
             var text = svgElement as SvgText;
             if (text == null)
@@ -837,7 +827,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
       if (svgElement == null )
         return false;
 
-      return svgElement.ObjectType == ObjectType.Circle;
+      return svgElement.ObjectType == ObjectType.SvgCircle;
     }
 
     /// <summary>
@@ -848,7 +838,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
       if (svgElement == null)
         return false;
 
-      return svgElement.ObjectType == ObjectType.Text;
+      return svgElement.ObjectType == ObjectType.SvgText;
     }
 
     /// <summary>
@@ -859,7 +849,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
       if (svgElement == null)
         return false;
 
-      return svgElement.ObjectType == ObjectType.Rect;
+      return svgElement.ObjectType == ObjectType.SvgRectangle;
     }
 
     /// <summary>
@@ -870,7 +860,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
       if (svgElement == null)
         return false;
 
-      return svgElement.ObjectType == ObjectType.Polygon;
+      return svgElement.ObjectType == ObjectType.SvgPolygon;
     }
 
     /// <summary>
@@ -881,7 +871,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
       if (svgElement == null)
         return false;
 
-      return svgElement.ObjectType == ObjectType.Line;
+      return svgElement.ObjectType == ObjectType.SvgLine;
     }
 
     /// <summary>
@@ -892,7 +882,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
       if (svgElement == null)
         return false;
 
-      return svgElement.ObjectType == ObjectType.Analog;
+      return svgElement.ObjectType == ObjectType.SvgAnalog;
     }
 
     /// <summary>
@@ -903,7 +893,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
       if (svgElement == null)
         return false;
 
-      return svgElement.ObjectType == ObjectType.Scale;
+      return svgElement.ObjectType == ObjectType.SvgScale;
     }
 
     /// <summary>

@@ -15,7 +15,6 @@ using Microsoft.Practices.CompositeUI.WinForms;
 using Obveza.Utility.DotNet;
 using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.Definitions.Common;
-using Obveza.VisualEnergy4.Definitions.Events;
 using Obveza.VisualEnergy4.Definitions.Logging;
 using Obveza.VisualEnergy4.Definitions.Svg;
 using Obveza.VisualEnergy4.UI.Library;
@@ -175,7 +174,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
                 view,
                 String.Format("Sollen Ihre Änderungen am Symbol '{0}' gespeichert werden?",
                 model.Name),
-                Application.ProductName,
+                System.Windows.Forms.Application.ProductName,
                 MessageBoxButtons.YesNoCancel,
                 MessageBoxIcon.Question))
             {
