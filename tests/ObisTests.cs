@@ -13,6 +13,7 @@ namespace Obveza.Tests
     /// <summary>
     /// 004: OBIS codes, their text forms, defaults, enum texts and the seed catalogue.
     /// </summary>
+    [Collection("Console")]
     public class ObisTests
     {
         static ObisTests()

@@ -13,6 +13,8 @@ namespace StandIn.SqlServer
         public readonly string Name;
         public readonly List<Param> Params;
         public Catalog Db;
+        public string User;
+        public Catalog Master;
         public bool IsText;
         public readonly List<ResultSet> Results = new List<ResultSet>();
         public int Status;
@@ -85,6 +87,7 @@ namespace StandIn.SqlServer
             SymbolLibrary();
             AspNet();
             Projects();
+            Obis();
         }
 
         public static void Run(Call c)
@@ -96,7 +99,14 @@ namespace StandIn.SqlServer
             if (Special.TryGetValue(name, out Action<Call> run))
                 run(c);
             else if (c.Db.Find("sys_procedures")?.Rows.Find(r => Catalog.Equal(r.Get("Name"), name)) is Row created)
-                RunCreated(c, (string)created.Get("Text"));
+            {
+                if (Scripted.TryGetValue(name, out run))
+                    run(c);
+                else if (name.StartsWith("obis_", StringComparison.OrdinalIgnoreCase))
+                    ObisConvention(c, name);
+                else
+                    RunCreated(c, (string)created.Get("Text"));
+            }
             else if (Conventional.Contains(name))
                 Convention(c, name);
             else
@@ -165,18 +175,28 @@ namespace StandIn.SqlServer
         {
             DateTime now = DateTime.Now;
             bool created = row == null;
+            values = values.ToList();
+            foreach (Param p in values.Where(p => t.Unique?.Contains(Column(t.Name, p.Name), StringComparer.OrdinalIgnoreCase) == true))
+                if (t.Rows.Any(r => r != row && Catalog.Equal(r.Get(Column(t.Name, p.Name)), p.Value)))
+                    throw new SqlError(2627, "Violation of UNIQUE KEY constraint. Cannot insert duplicate key in object 'dbo." + t.Name + "'. The duplicate key value is (" + p.Value + ").");
             row = row ?? c.Db.Insert(t);
             foreach (Param p in values)
             {
                 string column = Column(t.Name, p.Name);
-                if (Declared.TryGetValue(t.Name + "." + column, out Type type))
+                if (Declared.TryGetValue(t.Name + "." + column, out Type type) || t.Defaults != null && t.Types.TryGetValue(column, out type))
                     c.Db.Set(t, row, column, type, Store.Convert(p.Value, type));
                 else
                     c.Db.Set(t, row, column, p.Type, p.Value);
             }
-            if (created)
+            if (created && t.Defaults != null)
+                foreach (var d in t.Defaults.Where(d => !row.ContainsKey(d.Key)))
+                    c.Db.Set(t, row, d.Key, t.Types[d.Key], d.Value == "GETDATE()" ? now : Store.Convert(d.Value, t.Types[d.Key]));
+            // A table declared by CREATE TABLE gets only its own columns.
+            bool stamped = t.Defaults == null;
+            if (created && stamped)
                 c.Db.Set(t, row, "Created", now);
-            c.Db.Set(t, row, "Changed", now);
+            if (stamped)
+                c.Db.Set(t, row, "Changed", now);
             Stamp(c, t, row, created);
             c.RowCount = Math.Max(0, c.RowCount) + 1;
         }

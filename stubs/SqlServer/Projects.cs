@@ -298,8 +298,8 @@ namespace StandIn.SqlServer
         /// <summary>After a write: identities, numbers and UTC dates that the real tables fill themselves.</summary>
         static void Stamp(Call c, Table t, Row row, bool created)
         {
-            if (created && row.Get("ID") == null)
-                c.Db.Set(t, row, "ID", (long)t.Rows.Count(r => r.Get("ID") is long) + 1);
+            if (created && row.Get("ID") == null && (t.Defaults == null || t.Types.ContainsKey("ID")))
+                c.Db.Set(t, row, "ID", t.Rows.Select(r => r.Get("ID")).OfType<long>().DefaultIfEmpty().Max() + 1);
             if (created && t.Name == "project_Projects")
             {
                 c.Db.Set(t, row, "Index", (long)t.Rows.Count);

@@ -4,6 +4,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -61,6 +62,7 @@ namespace StandIn.SqlServer
         public void Dispose()
         {
             listener.Stop();
+            Store.Dispose();
             lock (clients)
                 foreach (TcpClient c in clients)
                     c.Close();
@@ -74,6 +76,7 @@ namespace StandIn.SqlServer
         readonly Stream stream;
         int packetSize = 4096;
         Catalog db;
+        string login;
         List<Action> transaction;
         byte packetId;
 
@@ -218,12 +221,14 @@ namespace StandIn.SqlServer
                 return Encoding.Unicode.GetString(b);
             }
             string user = Field(40), password = Field(44, true), database = Field(68);
-            if (user.Length == 0 || server.User != null && (user != server.User || password != server.Password))
+            if (user.Length == 0 || server.User != null && (user != server.User || password != server.Password)
+                && !server.Store.Find("master").Rows("sys_server_principals").Any(l => Equals(l.Get("Name"), user) && Equals(l.Get("Password"), password)))
             {
                 w.Error(18456, "Login failed for user '" + user + "'.");
                 w.Done(0xFD, 2, 0);
                 return;
             }
+            login = user;
             db = server.Store.Find(database.Length == 0 ? "VE4" : database);
             if (db == null)
             {
@@ -259,6 +264,8 @@ namespace StandIn.SqlServer
         void Execute(TdsWriter w, Call call, int doneToken)
         {
             call.Db = db;
+            call.User = login;
+            call.Master = server.Store.Find("master");
             lock (server.Store)
             {
                 db.Undo = transaction;
@@ -275,16 +282,12 @@ namespace StandIn.SqlServer
                     before.Error(e.Number, e.Message);
                     before.Done(doneToken, 2, 0);
                     w.Bytes(before.S.ToArray());
-                    if (transaction == null)
-                        db.Save();
                     return;
                 }
                 finally
                 {
                     db.Undo = null;
                 }
-                if (transaction == null)
-                    db.Save();
             }
             foreach (ResultSet rs in call.Results)
                 if (rs.Names.Count > 0)

@@ -18,7 +18,10 @@ namespace StandIn.SqlServer
         {
             Match m;
             string text = c.Name;
-            if ((m = Regex.Match(text, @"^CREATE PROCEDURE \[?([^\]\s]+)\]?", IgnoreCase)).Success)
+            if (ServerStatement(c))
+            {
+            }
+            else if ((m = Regex.Match(text, @"^CREATE PROCEDURE (?:\[?dbo\]?\.)?\[?([^\]\s]+)\]?", IgnoreCase)).Success)
             {
                 Table t = c.Db.Table("sys_procedures");
                 Delete(c, t.Name, t.Rows.Where(r => Catalog.Equal(r.Get("Name"), m.Groups[1].Value)));
@@ -36,6 +39,27 @@ namespace StandIn.SqlServer
             else if (Regex.IsMatch(text, @"^GRANT EXECUTE ON ", IgnoreCase))
             {
             }
+            else if ((m = Regex.Match(text, "^CREATE TABLE " + TableName + @" ?\((.+)\)(?: ON \[PRIMARY\])?$", IgnoreCase)).Success)
+                CreateTable(c, m.Groups[1].Value, m.Groups[2].Value);
+            else if ((m = Regex.Match(text, "^DROP TABLE " + TableName + "$", IgnoreCase)).Success)
+            {
+                if (c.Db.Find(m.Groups[1].Value) == null)
+                    throw new SqlError(3701, "Cannot drop the table '" + m.Groups[1].Value + "', because it does not exist or you do not have permission.");
+                c.Db.Drop(m.Groups[1].Value);
+            }
+            else if ((m = Regex.Match(text, @"^IF EXISTS\(SELECT type FROM sys\.tables WHERE name='(\w+)' AND type='U'\) BEGIN DROP TABLE \[\w+\]; END$", IgnoreCase)).Success)
+            {
+                if (c.Db.Find(m.Groups[1].Value) != null)
+                    c.Db.Drop(m.Groups[1].Value);
+            }
+            else if (Regex.IsMatch(text, @"^(?:IF OBJECT_ID\('dbo\.\w+', '[PU]'\) IS NOT NULL DROP (?:PROCEDURE|TABLE) \[dbo\]\.\[\w+\];? ?)+$", IgnoreCase))
+                foreach (Match d in Regex.Matches(text, @"OBJECT_ID\('dbo\.(\w+)', '([PU])'\)"))
+                {
+                    if (d.Groups[2].Value == "P")
+                        Delete(c, "sys_procedures", c.Db.Rows("sys_procedures").Where(r => Catalog.Equal(r.Get("Name"), d.Groups[1].Value)));
+                    else if (c.Db.Find(d.Groups[1].Value) != null)
+                        c.Db.Drop(d.Groups[1].Value);
+                }
             else if (!Regex.Match(text, @"^(?:SELECT .+? FROM|UPDATE|INSERT INTO) " + TableName, IgnoreCase).Groups.Cast<Group>().Skip(1).Any(g => TextTables.Contains(g.Value)))
                 return false;
             else if ((m = Regex.Match(text, "^SELECT (.+?) FROM " + TableName + @"(?: (\w+) INNER JOIN " + TableName + @" (\w+) ON \w+\.(\w+) = \w+\.(\w+))? WHERE (.+)$", IgnoreCase)).Success)
@@ -81,6 +105,28 @@ namespace StandIn.SqlServer
             else
                 return false;
             return true;
+        }
+
+        /// <summary>A table with the columns, types and defaults its definition declares.</summary>
+        static void CreateTable(Call c, string name, string body)
+        {
+            if (c.Db.Find(name) != null)
+                throw new SqlError(2714, "There is already an object named '" + name + "' in the database.");
+            Table t = c.Db.Table(name);
+            t.Defaults = new Dictionary<string, string>(StringComparer.OrdinalIgnoreCase);
+            t.Unique = new List<string>();
+            foreach (Match col in Regex.Matches(body, @"(?:^|,)\s*\[(\w+)\] \[?(\w+)\]?(?:\([^)]*\))?([^,]*)"))
+            {
+                string type = col.Groups[2].Value.ToLowerInvariant();
+                t.Declare(col.Groups[1].Value, type == "tinyint" ? typeof(byte) : type == "smallint" ? typeof(short) : type == "int" ? typeof(int)
+                    : type == "bigint" ? typeof(long) : type == "bit" ? typeof(bool) : type == "decimal" ? typeof(decimal) : type == "float" ? typeof(double)
+                    : type.StartsWith("date") ? typeof(DateTime) : type == "uniqueidentifier" ? typeof(Guid) : type == "varbinary" ? typeof(byte[]) : typeof(string));
+                if (Regex.IsMatch(col.Groups[3].Value, @"\b(?:PRIMARY KEY|UNIQUE)\b", IgnoreCase))
+                    t.Unique.Add(col.Groups[1].Value);
+                Match d = Regex.Match(col.Groups[3].Value, @"DEFAULT (?:N?'([^']*)'|(\S+))", IgnoreCase);
+                if (d.Success)
+                    t.Defaults[col.Groups[1].Value] = d.Groups[1].Success ? d.Groups[1].Value : d.Groups[2].Value.ToUpperInvariant();
+            }
         }
 
         /// <summary>The conditions joined by AND: [alias.]column = or LIKE a parameter, a literal or a one-value sub-select.</summary>

@@ -33,6 +33,12 @@ namespace StandIn.SqlServer
         public readonly Dictionary<string, Type> Types = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
         public readonly List<Row> Rows = new List<Row>();
 
+        /// <summary>Declared by CREATE TABLE: values take the columns' types, and the defaults fill what an insert leaves out.</summary>
+        [OptionalField] public Dictionary<string, string> Defaults;
+
+        /// <summary>The columns declared PRIMARY KEY or UNIQUE by CREATE TABLE.</summary>
+        [OptionalField] public List<string> Unique;
+
         public Table(string name)
         {
             Name = name;
@@ -79,6 +85,13 @@ namespace StandIn.SqlServer
                 Undo?.Add(() => tables.Remove(name));
             }
             return t;
+        }
+
+        public void Drop(string name)
+        {
+            Table t = Find(name);
+            tables.Remove(name);
+            Changed(() => tables[name] = t);
         }
 
         public IEnumerable<Row> Rows(string table) => Find(table)?.Rows ?? Enumerable.Empty<Row>();
@@ -185,10 +198,12 @@ namespace StandIn.SqlServer
         }
     }
 
-    /// <summary>The catalogs a login may choose, kept in the data folder.</summary>
-    public sealed class Store
+    /// <summary>The catalogs a login may choose, kept in the data folder: written once a second when changed, and at the end.</summary>
+    public sealed class Store : IDisposable
     {
-        public static readonly string[] Names = { "VE4", "OBIS", "LocalSqlServer" };
+        readonly System.Threading.Timer timer;
+
+        public static readonly string[] Names = { "master", "VE4", "OBIS", "LocalSqlServer" };
         readonly Dictionary<string, Catalog> catalogs = new Dictionary<string, Catalog>(StringComparer.OrdinalIgnoreCase);
 
         public Store(string folder)
@@ -196,6 +211,20 @@ namespace StandIn.SqlServer
             Directory.CreateDirectory(folder);
             foreach (string name in Names)
                 catalogs[name] = new Catalog(name, folder);
+            timer = new System.Threading.Timer(_ => Flush(), null, 1000, 1000);
+        }
+
+        void Flush()
+        {
+            lock (this)
+                foreach (Catalog c in catalogs.Values)
+                    c.Save();
+        }
+
+        public void Dispose()
+        {
+            timer.Dispose();
+            Flush();
         }
 
         public Catalog Find(string name) => catalogs.TryGetValue(name ?? "", out Catalog c) ? c : null;
@@ -207,6 +236,8 @@ namespace StandIn.SqlServer
                 return v;
             if (t == typeof(Guid))
                 return v is byte[] b ? new Guid(b) : new Guid(v.ToString());
+            if (t == typeof(bool) && v is string s)
+                return s == "1" || s.Equals("true", StringComparison.OrdinalIgnoreCase);
             return System.Convert.ChangeType(v, t, CultureInfo.InvariantCulture);
         }
     }
