@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace StandIn.SqlServer
 {
@@ -15,6 +16,9 @@ namespace StandIn.SqlServer
         public Catalog Db;
         public string User;
         public Catalog Master;
+
+        /// <summary>The table that an insert bulk statement names for the session's bulk load.</summary>
+        public string Bulk;
         public bool IsText;
         public readonly List<ResultSet> Results = new List<ResultSet>();
         public int Status;
@@ -88,6 +92,7 @@ namespace StandIn.SqlServer
             AspNet();
             Projects();
             Obis();
+            Warehouse();
         }
 
         public static void Run(Call c)
@@ -107,6 +112,8 @@ namespace StandIn.SqlServer
                 else
                     RunCreated(c, (string)created.Get("Text"));
             }
+            else if (Regex.Match(name, "^datawarehouse_MeasureData_([0-9a-fA-F-]{36})_GetMetaData$", RegexOptions.IgnoreCase) is Match m && m.Success)
+                MetaData(c, m.Groups[1].Value);
             else if (Conventional.Contains(name))
                 Convention(c, name);
             else

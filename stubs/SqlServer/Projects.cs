@@ -237,10 +237,11 @@ namespace StandIn.SqlServer
 
             Special["project_ObisCodes_Of_MeteringPoint_GetByMeteringPointIDAndObisGroups"] = c =>
             {
+                // The code is stored as text, with or without leading zeros.
                 var groups = "ABCDEF".Select(g => Convert.ToInt32(c["group" + g])).ToArray();
-                string code = string.Format("{0}-{1}:{2}.{3}.{4}*{5}", groups.Cast<object>().ToArray());
                 Answer(c, c.Db.Rows("project_ObisCodes_Of_MeteringPoint").Where(r => Catalog.Equal(r.Get("MeteringPointID"), c["MeteringPointID"])
-                    && Catalog.Equal(r.Get("ObisCode"), code)), c.Db.Find("project_ObisCodes_Of_MeteringPoint"));
+                    && Regex.Matches((string)r.Get("ObisCode") ?? "", @"\d+").Cast<Match>().Select(m => int.Parse(m.Value)).SequenceEqual(groups)),
+                    c.Db.Find("project_ObisCodes_Of_MeteringPoint"));
             };
             Special["project_ObisCodes_Of_MeteringPoint_GetExportObisCodes"] = c => Answer(c, ObisCodesOfProject(c)
                 .Where(r => Equals(r.Get("CsvExport"), true) || Equals(r.Get("MsconsExport"), true)), c.Db.Find("project_ObisCodes_Of_MeteringPoint"));
@@ -268,6 +269,10 @@ namespace StandIn.SqlServer
             Special["project_Log_DeleteByTimeStamp"] = c =>
                 Delete(c, "project_Log", c.Db.Rows("project_Log").Where(r => Catalog.Compare(r.Get("TimeStamp"), c["minimalDate"]) < 0));
             Special["project_Log_LimitLog"] = c => c.Scalar(typeof(long), 0L);
+            // The event's ID is always sent as 0; the table numbers its rows.
+            Special["project_EventStorage_Insert"] = c => Write(c, c.Db.Table("project_EventStorage"), null, c.Inputs.Where(p => p.Name != "ID"));
+            Special["project_EventStorage_DeleteByTimeStamp"] = c =>
+                Delete(c, "project_EventStorage", c.Db.Rows("project_EventStorage").Where(r => Catalog.Compare(r.Get("TimeStamp"), c["minimalDate"]) < 0));
             Special["system_LoginAttempts_Limit"] = c => { };
 
             Special["system_GetLicenceAssignments"] = c =>

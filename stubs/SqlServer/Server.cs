@@ -76,7 +76,7 @@ namespace StandIn.SqlServer
         readonly Stream stream;
         int packetSize = 4096;
         Catalog db;
-        string login;
+        string login, bulk;
         List<Action> transaction;
         byte packetId;
 
@@ -195,6 +195,9 @@ namespace StandIn.SqlServer
                     r.SkipAllHeaders();
                     Rpc(r, w);
                     break;
+                case 0x07:
+                    BulkLoad(r, w);
+                    break;
                 case 0x0E:
                     r.SkipAllHeaders();
                     TransactionRequest(r, w);
@@ -261,7 +264,30 @@ namespace StandIn.SqlServer
                 Execute(w, new Call(name, parameters), 0xFE);
         }
 
-        void Execute(TdsWriter w, Call call, int doneToken)
+        /// <summary>A bulk load: the column metadata and rows of the insert bulk statement before it.</summary>
+        void BulkLoad(TdsReader r, TdsWriter w)
+        {
+            var columns = new List<(string Name, Type Type, Func<object> Read)>();
+            var rows = new List<List<Param>>();
+            for (int token = r.Byte(); token != 0xFD; token = r.Byte())
+            {
+                if (token == 0x81)
+                    for (int n = r.UShort(); n > 0; n--)
+                    {
+                        r.Int();
+                        r.UShort();
+                        Func<object> read = r.TypeInfo(r.Byte(), out Type type);
+                        columns.Add((r.BVarChar(), type, read));
+                    }
+                else if (token == 0xD1)
+                    rows.Add(columns.Select(col => new Param { Name = col.Name, Type = col.Type, Value = col.Read() }).ToList());
+                else
+                    throw new NotSupportedException("Bulk load token 0x" + token.ToString("X2"));
+            }
+            Execute(w, new Call(bulk, null), 0xFD, call => Procedures.BulkInsert(call, rows));
+        }
+
+        void Execute(TdsWriter w, Call call, int doneToken, Action<Call> run = null)
         {
             call.Db = db;
             call.User = login;
@@ -271,7 +297,9 @@ namespace StandIn.SqlServer
                 db.Undo = transaction;
                 try
                 {
-                    if (call.Params == null || call.IsText)
+                    if (run != null)
+                        run(call);
+                    else if (call.Params == null || call.IsText)
                         TextStatements.Run(call);
                     else
                         Procedures.Run(call);
@@ -288,6 +316,7 @@ namespace StandIn.SqlServer
                 {
                     db.Undo = null;
                 }
+                bulk = call.Bulk ?? bulk;
             }
             foreach (ResultSet rs in call.Results)
                 if (rs.Names.Count > 0)

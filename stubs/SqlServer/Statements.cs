@@ -11,14 +11,14 @@ namespace StandIn.SqlServer
     static partial class Procedures
     {
         const RegexOptions IgnoreCase = RegexOptions.IgnoreCase | RegexOptions.Singleline;
-        const string TableName = @"(?:\[?dbo\]?\.)?\[?(\w+)\]?";
+        const string TableName = @"(?:\[?dbo\]?\.)?\[?([\w-]+)\]?";
 
         /// <summary>Runs a recognised statement; false if its shape is none of these.</summary>
         public static bool Statement(Call c)
         {
             Match m;
             string text = c.Name;
-            if (ServerStatement(c))
+            if (ServerStatement(c) || BulkStatement(c))
             {
             }
             else if ((m = Regex.Match(text, @"^CREATE PROCEDURE (?:\[?dbo\]?\.)?\[?([^\]\s]+)\]?", IgnoreCase)).Success)
@@ -47,7 +47,7 @@ namespace StandIn.SqlServer
                     throw new SqlError(3701, "Cannot drop the table '" + m.Groups[1].Value + "', because it does not exist or you do not have permission.");
                 c.Db.Drop(m.Groups[1].Value);
             }
-            else if ((m = Regex.Match(text, @"^IF EXISTS\(SELECT type FROM sys\.tables WHERE name='(\w+)' AND type='U'\) BEGIN DROP TABLE \[\w+\]; END$", IgnoreCase)).Success)
+            else if ((m = Regex.Match(text, @"^IF EXISTS\(SELECT type FROM sys\.tables WHERE name='([\w-]+)' AND type='U'\) BEGIN DROP TABLE \[[\w-]+\]; END$", IgnoreCase)).Success)
             {
                 if (c.Db.Find(m.Groups[1].Value) != null)
                     c.Db.Drop(m.Groups[1].Value);
@@ -108,7 +108,7 @@ namespace StandIn.SqlServer
         }
 
         /// <summary>A table with the columns, types and defaults its definition declares.</summary>
-        static void CreateTable(Call c, string name, string body)
+        static Table CreateTable(Call c, string name, string body)
         {
             if (c.Db.Find(name) != null)
                 throw new SqlError(2714, "There is already an object named '" + name + "' in the database.");
@@ -127,6 +127,7 @@ namespace StandIn.SqlServer
                 if (d.Success)
                     t.Defaults[col.Groups[1].Value] = d.Groups[1].Success ? d.Groups[1].Value : d.Groups[2].Value.ToUpperInvariant();
             }
+            return t;
         }
 
         /// <summary>The conditions joined by AND: [alias.]column = or LIKE a parameter, a literal or a one-value sub-select.</summary>

@@ -94,6 +94,8 @@ namespace StandIn.SqlServer
             Changed(() => tables[name] = t);
         }
 
+        public IEnumerable<Table> Tables => tables.Values;
+
         public IEnumerable<Row> Rows(string table) => Find(table)?.Rows ?? Enumerable.Empty<Row>();
 
         public Row Insert(Table t)

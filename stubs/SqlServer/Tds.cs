@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Numerics;
 using System.Text;
 
@@ -23,6 +24,9 @@ namespace StandIn.SqlServer
         public readonly List<string> Names = new List<string>();
         public readonly List<Type> Types = new List<Type>();
         public readonly List<object[]> Rows = new List<object[]>();
+
+        /// <summary>The least scale of the decimal columns (that of their column declaration).</summary>
+        public int Scale;
 
         public ResultSet Column(string name, Type type)
         {
@@ -83,38 +87,42 @@ namespace StandIn.SqlServer
         {
             var p = new Param { Name = BVarChar().TrimStart('@').Trim() };
             p.Output = (Byte() & 1) != 0;
-            byte t = Byte();
+            p.Value = TypeInfo(Byte(), out p.Type)();
+            return p;
+        }
+
+        /// <summary>Reads a TYPE_INFO; the function returned reads one value of that type.</summary>
+        public Func<object> TypeInfo(byte t, out Type type)
+        {
             switch (t)
             {
-                case 0x30: p.Type = typeof(byte); p.Value = Byte(); break;
-                case 0x32: p.Type = typeof(bool); p.Value = Byte() != 0; break;
-                case 0x34: p.Type = typeof(short); p.Value = (short)UShort(); break;
-                case 0x38: p.Type = typeof(int); p.Value = Int(); break;
-                case 0x7F: p.Type = typeof(long); p.Value = Long(); break;
-                case 0x3E: p.Type = typeof(double); p.Value = BitConverter.Int64BitsToDouble(Long()); break;
-                case 0x3D: p.Type = typeof(DateTime); p.Value = DateTimeValue(8); break;
-                case 0x26: p.Type = IntType(Byte()); p.Value = Sized(n => IntValue(n)); break;
-                case 0x68: Byte(); p.Type = typeof(bool); p.Value = Sized(n => Byte() != 0); break;
-                case 0x6D: p.Type = Byte() == 4 ? typeof(float) : typeof(double); p.Value = Sized(n => n == 4 ? (object)BitConverter.ToSingle(Bytes(4), 0) : BitConverter.Int64BitsToDouble(Long())); break;
-                case 0x6E: Byte(); p.Type = typeof(decimal); p.Value = Sized(n => n == 4 ? Int() / 10000m : (((long)Int() << 32) | (uint)Int()) / 10000m); break;
-                case 0x6F: Byte(); p.Type = typeof(DateTime); p.Value = Sized(DateTimeValue); break;
-                case 0x24: Byte(); p.Type = typeof(Guid); p.Value = Sized(n => new Guid(Bytes(16))); break;
+                case 0x30: type = typeof(byte); return () => Byte();
+                case 0x32: type = typeof(bool); return () => Byte() != 0;
+                case 0x34: type = typeof(short); return () => (short)UShort();
+                case 0x38: type = typeof(int); return () => Int();
+                case 0x7F: type = typeof(long); return () => Long();
+                case 0x3E: type = typeof(double); return () => BitConverter.Int64BitsToDouble(Long());
+                case 0x3D: type = typeof(DateTime); return () => DateTimeValue(8);
+                case 0x26: type = IntType(Byte()); return () => Sized(n => IntValue(n));
+                case 0x68: Byte(); type = typeof(bool); return () => Sized(n => Byte() != 0);
+                case 0x6D: type = Byte() == 4 ? typeof(float) : typeof(double); return () => Sized(n => n == 4 ? (object)BitConverter.ToSingle(Bytes(4), 0) : BitConverter.Int64BitsToDouble(Long()));
+                case 0x6E: Byte(); type = typeof(decimal); return () => Sized(n => n == 4 ? Int() / 10000m : (((long)Int() << 32) | (uint)Int()) / 10000m);
+                case 0x6F: Byte(); type = typeof(DateTime); return () => Sized(DateTimeValue);
+                case 0x24: Byte(); type = typeof(Guid); return () => Sized(n => new Guid(Bytes(16)));
                 case 0x6A:
                 case 0x6C:
                     {
                         Byte(); Byte();
                         int scale = Byte();
-                        p.Type = typeof(decimal);
-                        p.Value = Sized(n => { bool positive = Byte() == 1; return Decimal(Bytes(n - 1), positive, scale); });
-                        break;
+                        type = typeof(decimal);
+                        return () => Sized(n => { bool positive = Byte() == 1; return Decimal(Bytes(n - 1), positive, scale); });
                     }
-                case 0x28: p.Type = typeof(DateTime); p.Value = Sized(n => new DateTime(1, 1, 1).AddDays(Date3())); break;
+                case 0x28: type = typeof(DateTime); return () => Sized(n => new DateTime(1, 1, 1).AddDays(Date3()));
                 case 0x2A:
                     {
                         int scale = Byte();
-                        p.Type = typeof(DateTime);
-                        p.Value = Sized(n => { long time = Time(n - 3, scale); return new DateTime(1, 1, 1).AddDays(Date3()).AddTicks(time); });
-                        break;
+                        type = typeof(DateTime);
+                        return () => Sized(n => { long time = Time(n - 3, scale); return new DateTime(1, 1, 1).AddDays(Date3()).AddTicks(time); });
                     }
                 case 0xE7:
                 case 0xEF:
@@ -124,30 +132,29 @@ namespace StandIn.SqlServer
                         bool unicode = t == 0xE7 || t == 0xEF;
                         int max = UShort();
                         Pos += 5;
-                        p.Type = typeof(string);
-                        byte[] data = max == 0xFFFF ? Plp() : UShortBytes();
-                        if (data != null)
-                            p.Value = unicode ? Encoding.Unicode.GetString(data) : Encoding.GetEncoding(28591).GetString(data);
-                        break;
+                        type = typeof(string);
+                        return () =>
+                        {
+                            byte[] data = max == 0xFFFF ? Plp() : UShortBytes();
+                            return data == null ? null : unicode ? Encoding.Unicode.GetString(data) : Encoding.GetEncoding(28591).GetString(data);
+                        };
                     }
                 case 0xA5:
                 case 0xAD:
-                    p.Type = typeof(byte[]);
-                    p.Value = UShort() == 0xFFFF ? Plp() : UShortBytes();
-                    break;
+                    {
+                        type = typeof(byte[]);
+                        bool plp = UShort() == 0xFFFF;
+                        return () => plp ? Plp() : UShortBytes();
+                    }
                 case 0xF1:
                     {
                         if (Byte() != 0) { BVarChar(); BVarChar(); Unicode(UShort()); }
-                        p.Type = typeof(string);
-                        byte[] data = Plp();
-                        if (data != null)
-                            p.Value = Encoding.Unicode.GetString(data).TrimStart('\uFEFF');
-                        break;
+                        type = typeof(string);
+                        return () => Plp() is byte[] data ? Encoding.Unicode.GetString(data).TrimStart('\uFEFF') : null;
                     }
                 default:
                     throw new NotSupportedException("TDS type 0x" + t.ToString("X2"));
             }
-            return p;
         }
 
         object Sized(Func<int, object> read)
@@ -290,7 +297,7 @@ namespace StandIn.SqlServer
         public void Result(ResultSet r, int doneToken)
         {
             int n = r.Names.Count;
-            var scales = new int[n];
+            var scales = Enumerable.Repeat(r.Scale, n).ToArray();
             for (int i = 0; i < n; i++)
                 if (r.Types[i] == typeof(decimal))
                     foreach (var row in r.Rows)
