@@ -36,7 +36,7 @@ namespace StandIn.SqlServer
 
         public IEnumerable<Param> Inputs => Params.Where(p => !p.Output);
 
-        public void Scalar(Type type, object value) => Results.Add(new ResultSet { Rows = { new[] { value } } }.Column("", type));
+        public void Scalar(Type type, object value, string name = "") => Results.Add(new ResultSet { Rows = { new[] { value } } }.Column(name, type));
     }
 
     static partial class Procedures

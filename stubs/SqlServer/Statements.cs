@@ -18,7 +18,7 @@ namespace StandIn.SqlServer
         {
             Match m;
             string text = c.Name;
-            if (ServerStatement(c) || BulkStatement(c))
+            if (ServerStatement(c) || BulkStatement(c) || EntityStatement(c))
             {
             }
             else if ((m = Regex.Match(text, @"^CREATE PROCEDURE (?:\[?dbo\]?\.)?\[?([^\]\s]+)\]?", IgnoreCase)).Success)

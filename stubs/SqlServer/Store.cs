@@ -157,6 +157,8 @@ namespace StandIn.SqlServer
             Row v = Insert(version);
             Set(version, v, "Version", 2);
             Set(version, v, "Revision", 153);
+            foreach (string table in Procedures.SecurityTables.Split('\n'))
+                Procedures.Statement(new Call(table, null) { Db = this });
             var currencies = Table("symbollib_Currencies");
             foreach (var c in new[] { "EUR|Euro|Deutschland|€", "CHF|Schweizer Franken|Schweiz|Fr.", "USD|US-Dollar|USA|$" })
             {
