@@ -14,8 +14,9 @@ using Xunit;
 namespace Obveza.Tests
 {
     /// <summary>
-    /// 005: the measured data of ReadProfileManager and the events of EventDataManager against the
-    /// database stand-in (a fresh VE4 catalog per test; the login comes from the program database).
+    /// 005: the measured data of ReadProfileManager, the events of EventDataManager and the start of
+    /// DatabaseWatcher against the database stand-in (a fresh VE4 catalog per test; the login and the
+    /// config's VE4 come from the program database).
     /// </summary>
     [Collection("Program database")]
     public class ReadProfileManagerTests : IDisposable
@@ -125,6 +126,15 @@ namespace Obveza.Tests
             Assert.Equal(new[] { "10.000 V", "15.500 E", "16.000 V" }, read.Rows.Cast<DataRow>().Select(r => r["Value"] + " " + r["Status"]));
             // The scratch table is gone, so the next update starts afresh.
             Assert.Equal(1, profiles.UpdateData(meteringPoint, Read(meteringPoint).AsEnumerable().Take(1).CopyToDataTable(), Counter));
+        }
+
+        [Fact]
+        public void TheDatabaseWatcherFindsNoServiceBroker()
+        {
+            // The watcher reads the config's VE4 database; the stand-in has no query notifications.
+            DatabaseWatcher.Start();
+            Assert.False(DatabaseWatcher.IsListening);
+            Assert.Contains("Service Broker", DatabaseWatcher.LastError);
         }
 
         [Fact]

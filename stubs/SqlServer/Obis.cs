@@ -1,6 +1,7 @@
 // Stands in for the OBIS catalogue's stored procedures, which 004's install script creates (they answer
 // once created), over the tables that its CreateTables script declares; and for the server-level
-// statements of that install: database and procedure lookups, logins, users and role memberships.
+// statements of that install: database and procedure lookups, logins, users and role memberships; and
+// the Service Broker probe of query notifications (no broker here).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -162,6 +163,8 @@ namespace StandIn.SqlServer
                     || c.Db.Rows("sys_role_members").Any(r => Catalog.Equal(r.Get("Role"), role) && Catalog.Equal(r.Get("Member"), c.User));
                 c.Scalar(typeof(byte), (byte)(member ? 1 : 2));
             }
+            else if (Regex.IsMatch(text, @"^select is_broker_enabled from sys\.databases where database_id=db_id\(\)$", IgnoreCase))
+                c.Scalar(typeof(bool), false, "is_broker_enabled");
             else if ((m = Regex.Match(text, @"^IF EXISTS\(SELECT \* FROM sys\.objects WHERE type = 'P' AND OBJECT_ID = OBJECT_ID\('(?:dbo\.)?(\w+)'\)\) SELECT 1; ELSE SELECT 0$", IgnoreCase)).Success)
             {
                 string name = m.Groups[1].Value;
