@@ -160,6 +160,25 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void UninstallDropsTheProceduresAndTables()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "obis-" + Guid.NewGuid().ToString("N"));
+            using (var server = new SqlServerStandIn(0, folder, "sa", "admin"))
+            {
+                string at = "Data Source=127.0.0.1," + server.Port + ";User ID=sa;Password=admin;Initial Catalog=";
+                Assert.True(Database.Install(at + "master", at + "OBIS", false));
+                Assert.Empty(ObisCode.All());
+                Assert.True(Database.Uninstall(at + "OBIS"));
+                Assert.ThrowsAny<SqlException>(() => ObisCode.All());
+                // A new install finds version 0 and creates the tables again.
+                Assert.True(Database.Install(at + "master", at + "OBIS", false));
+                Assert.Empty(ObisCode.All());
+            }
+            SqlConnection.ClearAllPools();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
         public void ObsoleteCodesAreMappedFromTheFirstParse()
         {
             Assert.Contains(ObsoleteObisCode.Find(), o => o.OldCode == "1-1:1.29.0*255" && o.NewCode == "1-1:1.5.0*255");

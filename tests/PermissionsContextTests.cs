@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
-using StandIn.SqlServer;
 using Ve5.Web.Shared.Security;
 using Xunit;
 
@@ -15,31 +13,18 @@ namespace Obveza.Tests
     /// </summary>
     public class PermissionsContextTests : IDisposable
     {
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "ve5-" + Guid.NewGuid().ToString("N"));
-        private readonly SqlServerStandIn server;
+        private readonly OwnDatabase database = new OwnDatabase();
         private readonly Guid project = Guid.NewGuid(), location = Guid.NewGuid(), medium = Guid.NewGuid();
-
-        public PermissionsContextTests()
-        {
-            server = new SqlServerStandIn(0, folder, "ve4", "secret");
-        }
-
-        private string ConnectionString
-        {
-            get { return "Data Source=127.0.0.1," + server.Port + ";Initial Catalog=VE4;User ID=ve4;Password=secret"; }
-        }
 
         public void Dispose()
         {
-            server.Dispose();
-            System.Data.SqlClient.SqlConnection.ClearAllPools();
-            Directory.Delete(folder, true);
+            database.Dispose();
         }
 
         /// <summary>Roles admin (global administration), pm and em (the project templates); anna in admin and pm, ben in em.</summary>
         private void StoreUsersAndRoles()
         {
-            using (var context = new PermissionsContext(ConnectionString))
+            using (var context = new PermissionsContext(database.ConnectionString))
             {
                 foreach (string role in new[] { "admin", "pm", "em" })
                     context.AspNetRoles.Add(new AspNetRole { Id = role, Name = role.ToUpperInvariant(), NormalizedName = role.ToUpperInvariant() });
@@ -60,7 +45,7 @@ namespace Obveza.Tests
         public void AUserGetsTheGrantsOfItsRoles()
         {
             StoreUsersAndRoles();
-            var permissions = new PermissionsContext(ConnectionString);
+            var permissions = new PermissionsContext(database.ConnectionString);
 
             Assert.True(permissions.CheckAuthentification("u-anna", "stamp-a"));
             Assert.False(permissions.CheckAuthentification("u-anna", "stamp-b"));
@@ -82,7 +67,7 @@ namespace Obveza.Tests
         public void RulesOfAnObjectAddToTheProjectGrants()
         {
             StoreUsersAndRoles();
-            var permissions = new PermissionsContext(ConnectionString);
+            var permissions = new PermissionsContext(database.ConnectionString);
             string onlyAnna = AccessRule.Combine(new[] { "u-anna" }, new string[0]), pmRole = AccessRule.Combine(new string[0], new[] { "pm" });
 
             Assert.True(permissions.CheckProjectFolderPermission("u-anna", pmRole));

@@ -1,6 +1,5 @@
 using System;
 using System.Data;
-using System.IO;
 using System.Linq;
 using Obveza.DataWarehouse.Events;
 using Obveza.Utility.MeteringCode;
@@ -8,7 +7,6 @@ using Obveza.Utility.Obis;
 using Obveza.VisualEnergy4.Application.SqlLibrary;
 using Obveza.VisualEnergy4.Definitions.Data;
 using Obveza.VisualEnergy4.Definitions;
-using StandIn.SqlServer;
 using Xunit;
 
 namespace Obveza.Tests
@@ -23,8 +21,7 @@ namespace Obveza.Tests
     {
         private static readonly ObisCode Counter = new ObisCode { GroupA = 1, GroupB = 1, GroupC = 1, GroupD = 8, GroupE = 0, GroupF = 255, Type = ObisCodeType.EnergyCounter };
         private static readonly DateTime Day = new DateTime(2026, 3, 1);
-        private readonly string folder = Path.Combine(Path.GetTempPath(), "measures-" + Guid.NewGuid().ToString("N"));
-        private readonly SqlServerStandIn server;
+        private readonly OwnDatabase database = new OwnDatabase();
         private readonly IAppContext login;
         private readonly ProjectManager projects;
         private readonly ReadProfileManager profiles;
@@ -39,21 +36,13 @@ namespace Obveza.Tests
         public ReadProfileManagerTests()
         {
             login = ProgramDatabase.Login();
-            server = new SqlServerStandIn(0, folder, "ve4", "secret");
-            projects = new ProjectManager(login, ConnectionString);
-            profiles = new ReadProfileManager(login, ConnectionString, projects);
-        }
-
-        private string ConnectionString
-        {
-            get { return "Data Source=127.0.0.1," + server.Port + ";Initial Catalog=VE4;User ID=ve4;Password=secret"; }
+            projects = new ProjectManager(login, database.ConnectionString);
+            profiles = new ReadProfileManager(login, database.ConnectionString, projects);
         }
 
         public void Dispose()
         {
-            server.Dispose();
-            System.Data.SqlClient.SqlConnection.ClearAllPools();
-            Directory.Delete(folder, true);
+            database.Dispose();
         }
 
         /// <summary>A metering point with the counter's code registered, as the program's dialogs register it.</summary>
@@ -140,7 +129,7 @@ namespace Obveza.Tests
         [Fact]
         public void EventsAreStoredReadAndPurged()
         {
-            var events = new EventDataManager(login, ConnectionString, false);
+            var events = new EventDataManager(login, database.ConnectionString, false);
             var rows = new EventDataRowCollection
             {
                 new EventDataRow { TimeStamp = Day, DeviceEventID = 7, Source = "Zähler 1", ItemID = "DE0001", Hints = "", Value = "Stromausfall" },

@@ -148,7 +148,8 @@ namespace StandIn.SqlServer
             {
                 string name = m.Groups[2].Value.Replace("''", "'");
                 Table t = c.Db.Table("sys_" + m.Groups[1].Value.ToLowerInvariant() + "_principals");
-                if (!t.Rows.Any(r => Catalog.Equal(r.Get("Name"), name)))
+                // The login that runs the statement exists already.
+                if (!t.Rows.Any(r => Catalog.Equal(r.Get("Name"), name)) && !(m.Groups[1].Value == "server" && Catalog.Equal(name, c.User)))
                     Write(c, t, null, new[] { new Param { Name = "Name", Type = typeof(string), Value = name },
                         new Param { Name = "Password", Type = typeof(string), Value = m.Groups[3].Success ? m.Groups[3].Value.Replace("''", "'") : null } });
             }

@@ -1,6 +1,6 @@
 // Stands in for Microsoft SQL Server as System.Data.SqlClient reaches it over TCP: PRELOGIN without
-// encryption, LOGIN7 with a SQL login and a catalog, SQL batches, RPC calls, transaction requests and
-// attention, one thread per session.
+// encryption, LOGIN7 with a SQL login and a catalog, SQL batches, RPC calls, transaction requests, bulk
+// loads and attention, one thread per session.
 using System;
 using System.Collections.Generic;
 using System.IO;

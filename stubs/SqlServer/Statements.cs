@@ -1,6 +1,7 @@
 // Stands in for SQL Server's parser for the few shapes of text statement the data layer sends: SELECT of
 // one table or two joined ones with =/LIKE conditions (and a scalar sub-select), UPDATE ... SET ... WHERE,
-// INSERT ... VALUES, and CREATE/DROP/GRANT of the procedures the program creates at run time.
+// INSERT ... VALUES, CREATE/DROP/GRANT of the procedures the program creates at run time, and CREATE/DROP
+// TABLE (columns, types, defaults and unique keys of a table declared so).
 using System;
 using System.Collections.Generic;
 using System.Linq;

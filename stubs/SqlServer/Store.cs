@@ -1,6 +1,6 @@
 // Stands in for SQL Server's storage: one catalog per database name, tables of schemaless rows (each
-// column keeps the CLR type of its last write), an undo log per open transaction, and a file per catalog
-// in the data folder so that the rows outlive a restart.
+// column keeps the CLR type of its last write, unless CREATE TABLE declared it), an undo log per open
+// transaction, and a file per catalog in the data folder so that the rows outlive a restart.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
