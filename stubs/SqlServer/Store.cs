@@ -206,6 +206,7 @@ namespace StandIn.SqlServer
     public sealed class Store : IDisposable
     {
         readonly System.Threading.Timer timer;
+        bool disposed;
 
         public static readonly string[] Names = { "master", "VE4", "OBIS", "LocalSqlServer" };
         readonly Dictionary<string, Catalog> catalogs = new Dictionary<string, Catalog>(StringComparer.OrdinalIgnoreCase);
@@ -221,14 +222,20 @@ namespace StandIn.SqlServer
         void Flush()
         {
             lock (this)
-                foreach (Catalog c in catalogs.Values)
-                    c.Save();
+                if (!disposed)
+                    foreach (Catalog c in catalogs.Values)
+                        c.Save();
         }
 
+        /// <summary>Writes what changed; a write the timer starts later finds the store closed.</summary>
         public void Dispose()
         {
+            lock (this)
+            {
+                Flush();
+                disposed = true;
+            }
             timer.Dispose();
-            Flush();
         }
 
         public Catalog Find(string name) => catalogs.TryGetValue(name ?? "", out Catalog c) ? c : null;
