@@ -4,6 +4,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 
 namespace StandIn.SqlServer
 {
@@ -13,6 +14,11 @@ namespace StandIn.SqlServer
         public readonly string Name;
         public readonly List<Param> Params;
         public Catalog Db;
+        public string User;
+        public Catalog Master;
+
+        /// <summary>The table that an insert bulk statement names for the session's bulk load.</summary>
+        public string Bulk;
         public bool IsText;
         public readonly List<ResultSet> Results = new List<ResultSet>();
         public int Status;
@@ -30,7 +36,7 @@ namespace StandIn.SqlServer
 
         public IEnumerable<Param> Inputs => Params.Where(p => !p.Output);
 
-        public void Scalar(Type type, object value) => Results.Add(new ResultSet { Rows = { new[] { value } } }.Column("", type));
+        public void Scalar(Type type, object value, string name = "") => Results.Add(new ResultSet { Rows = { new[] { value } } }.Column(name, type));
     }
 
     static partial class Procedures
@@ -85,6 +91,8 @@ namespace StandIn.SqlServer
             SymbolLibrary();
             AspNet();
             Projects();
+            Obis();
+            Warehouse();
         }
 
         public static void Run(Call c)
@@ -96,7 +104,16 @@ namespace StandIn.SqlServer
             if (Special.TryGetValue(name, out Action<Call> run))
                 run(c);
             else if (c.Db.Find("sys_procedures")?.Rows.Find(r => Catalog.Equal(r.Get("Name"), name)) is Row created)
-                RunCreated(c, (string)created.Get("Text"));
+            {
+                if (Scripted.TryGetValue(name, out run))
+                    run(c);
+                else if (name.StartsWith("obis_", StringComparison.OrdinalIgnoreCase))
+                    ObisConvention(c, name);
+                else
+                    RunCreated(c, (string)created.Get("Text"));
+            }
+            else if (Regex.Match(name, "^datawarehouse_MeasureData_([0-9a-fA-F-]{36})_GetMetaData$", RegexOptions.IgnoreCase) is Match m && m.Success)
+                MetaData(c, m.Groups[1].Value);
             else if (Conventional.Contains(name))
                 Convention(c, name);
             else
@@ -165,18 +182,28 @@ namespace StandIn.SqlServer
         {
             DateTime now = DateTime.Now;
             bool created = row == null;
+            values = values.ToList();
+            foreach (Param p in values.Where(p => t.Unique?.Contains(Column(t.Name, p.Name), StringComparer.OrdinalIgnoreCase) == true))
+                if (t.Rows.Any(r => r != row && Catalog.Equal(r.Get(Column(t.Name, p.Name)), p.Value)))
+                    throw new SqlError(2627, "Violation of UNIQUE KEY constraint. Cannot insert duplicate key in object 'dbo." + t.Name + "'. The duplicate key value is (" + p.Value + ").");
             row = row ?? c.Db.Insert(t);
             foreach (Param p in values)
             {
                 string column = Column(t.Name, p.Name);
-                if (Declared.TryGetValue(t.Name + "." + column, out Type type))
+                if (Declared.TryGetValue(t.Name + "." + column, out Type type) || t.Defaults != null && t.Types.TryGetValue(column, out type))
                     c.Db.Set(t, row, column, type, Store.Convert(p.Value, type));
                 else
                     c.Db.Set(t, row, column, p.Type, p.Value);
             }
-            if (created)
+            if (created && t.Defaults != null)
+                foreach (var d in t.Defaults.Where(d => !row.ContainsKey(d.Key)))
+                    c.Db.Set(t, row, d.Key, t.Types[d.Key], d.Value == "GETDATE()" ? now : Store.Convert(d.Value, t.Types[d.Key]));
+            // A table declared by CREATE TABLE gets only its own columns.
+            bool stamped = t.Defaults == null;
+            if (created && stamped)
                 c.Db.Set(t, row, "Created", now);
-            c.Db.Set(t, row, "Changed", now);
+            if (stamped)
+                c.Db.Set(t, row, "Changed", now);
             Stamp(c, t, row, created);
             c.RowCount = Math.Max(0, c.RowCount) + 1;
         }

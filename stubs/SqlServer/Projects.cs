@@ -237,10 +237,11 @@ namespace StandIn.SqlServer
 
             Special["project_ObisCodes_Of_MeteringPoint_GetByMeteringPointIDAndObisGroups"] = c =>
             {
+                // The code is stored as text, with or without leading zeros.
                 var groups = "ABCDEF".Select(g => Convert.ToInt32(c["group" + g])).ToArray();
-                string code = string.Format("{0}-{1}:{2}.{3}.{4}*{5}", groups.Cast<object>().ToArray());
                 Answer(c, c.Db.Rows("project_ObisCodes_Of_MeteringPoint").Where(r => Catalog.Equal(r.Get("MeteringPointID"), c["MeteringPointID"])
-                    && Catalog.Equal(r.Get("ObisCode"), code)), c.Db.Find("project_ObisCodes_Of_MeteringPoint"));
+                    && Regex.Matches((string)r.Get("ObisCode") ?? "", @"\d+").Cast<Match>().Select(m => int.Parse(m.Value)).SequenceEqual(groups)),
+                    c.Db.Find("project_ObisCodes_Of_MeteringPoint"));
             };
             Special["project_ObisCodes_Of_MeteringPoint_GetExportObisCodes"] = c => Answer(c, ObisCodesOfProject(c)
                 .Where(r => Equals(r.Get("CsvExport"), true) || Equals(r.Get("MsconsExport"), true)), c.Db.Find("project_ObisCodes_Of_MeteringPoint"));
@@ -268,6 +269,10 @@ namespace StandIn.SqlServer
             Special["project_Log_DeleteByTimeStamp"] = c =>
                 Delete(c, "project_Log", c.Db.Rows("project_Log").Where(r => Catalog.Compare(r.Get("TimeStamp"), c["minimalDate"]) < 0));
             Special["project_Log_LimitLog"] = c => c.Scalar(typeof(long), 0L);
+            // The event's ID is always sent as 0; the table numbers its rows.
+            Special["project_EventStorage_Insert"] = c => Write(c, c.Db.Table("project_EventStorage"), null, c.Inputs.Where(p => p.Name != "ID"));
+            Special["project_EventStorage_DeleteByTimeStamp"] = c =>
+                Delete(c, "project_EventStorage", c.Db.Rows("project_EventStorage").Where(r => Catalog.Compare(r.Get("TimeStamp"), c["minimalDate"]) < 0));
             Special["system_LoginAttempts_Limit"] = c => { };
 
             Special["system_GetLicenceAssignments"] = c =>
@@ -298,8 +303,8 @@ namespace StandIn.SqlServer
         /// <summary>After a write: identities, numbers and UTC dates that the real tables fill themselves.</summary>
         static void Stamp(Call c, Table t, Row row, bool created)
         {
-            if (created && row.Get("ID") == null)
-                c.Db.Set(t, row, "ID", (long)t.Rows.Count(r => r.Get("ID") is long) + 1);
+            if (created && row.Get("ID") == null && (t.Defaults == null || t.Types.ContainsKey("ID")))
+                c.Db.Set(t, row, "ID", t.Rows.Select(r => r.Get("ID")).OfType<long>().DefaultIfEmpty().Max() + 1);
             if (created && t.Name == "project_Projects")
             {
                 c.Db.Set(t, row, "Index", (long)t.Rows.Count);

@@ -1,9 +1,10 @@
 // Stands in for Microsoft SQL Server as System.Data.SqlClient reaches it over TCP: PRELOGIN without
-// encryption, LOGIN7 with a SQL login and a catalog, SQL batches, RPC calls, transaction requests and
-// attention, one thread per session.
+// encryption, LOGIN7 with a SQL login and a catalog, SQL batches, RPC calls, transaction requests, bulk
+// loads and attention, one thread per session.
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
@@ -61,6 +62,7 @@ namespace StandIn.SqlServer
         public void Dispose()
         {
             listener.Stop();
+            Store.Dispose();
             lock (clients)
                 foreach (TcpClient c in clients)
                     c.Close();
@@ -74,6 +76,7 @@ namespace StandIn.SqlServer
         readonly Stream stream;
         int packetSize = 4096;
         Catalog db;
+        string login, bulk;
         List<Action> transaction;
         byte packetId;
 
@@ -192,6 +195,9 @@ namespace StandIn.SqlServer
                     r.SkipAllHeaders();
                     Rpc(r, w);
                     break;
+                case 0x07:
+                    BulkLoad(r, w);
+                    break;
                 case 0x0E:
                     r.SkipAllHeaders();
                     TransactionRequest(r, w);
@@ -218,12 +224,14 @@ namespace StandIn.SqlServer
                 return Encoding.Unicode.GetString(b);
             }
             string user = Field(40), password = Field(44, true), database = Field(68);
-            if (user.Length == 0 || server.User != null && (user != server.User || password != server.Password))
+            if (user.Length == 0 || server.User != null && (user != server.User || password != server.Password)
+                && !server.Store.Find("master").Rows("sys_server_principals").Any(l => Equals(l.Get("Name"), user) && Equals(l.Get("Password"), password)))
             {
                 w.Error(18456, "Login failed for user '" + user + "'.");
                 w.Done(0xFD, 2, 0);
                 return;
             }
+            login = user;
             db = server.Store.Find(database.Length == 0 ? "VE4" : database);
             if (db == null)
             {
@@ -256,15 +264,42 @@ namespace StandIn.SqlServer
                 Execute(w, new Call(name, parameters), 0xFE);
         }
 
-        void Execute(TdsWriter w, Call call, int doneToken)
+        /// <summary>A bulk load: the column metadata and rows of the insert bulk statement before it.</summary>
+        void BulkLoad(TdsReader r, TdsWriter w)
+        {
+            var columns = new List<(string Name, Type Type, Func<object> Read)>();
+            var rows = new List<List<Param>>();
+            for (int token = r.Byte(); token != 0xFD; token = r.Byte())
+            {
+                if (token == 0x81)
+                    for (int n = r.UShort(); n > 0; n--)
+                    {
+                        r.Int();
+                        r.UShort();
+                        Func<object> read = r.TypeInfo(r.Byte(), out Type type);
+                        columns.Add((r.BVarChar(), type, read));
+                    }
+                else if (token == 0xD1)
+                    rows.Add(columns.Select(col => new Param { Name = col.Name, Type = col.Type, Value = col.Read() }).ToList());
+                else
+                    throw new NotSupportedException("Bulk load token 0x" + token.ToString("X2"));
+            }
+            Execute(w, new Call(bulk, null), 0xFD, call => Procedures.BulkInsert(call, rows));
+        }
+
+        void Execute(TdsWriter w, Call call, int doneToken, Action<Call> run = null)
         {
             call.Db = db;
+            call.User = login;
+            call.Master = server.Store.Find("master");
             lock (server.Store)
             {
                 db.Undo = transaction;
                 try
                 {
-                    if (call.Params == null || call.IsText)
+                    if (run != null)
+                        run(call);
+                    else if (call.Params == null || call.IsText)
                         TextStatements.Run(call);
                     else
                         Procedures.Run(call);
@@ -275,16 +310,13 @@ namespace StandIn.SqlServer
                     before.Error(e.Number, e.Message);
                     before.Done(doneToken, 2, 0);
                     w.Bytes(before.S.ToArray());
-                    if (transaction == null)
-                        db.Save();
                     return;
                 }
                 finally
                 {
                     db.Undo = null;
                 }
-                if (transaction == null)
-                    db.Save();
+                bulk = call.Bulk ?? bulk;
             }
             foreach (ResultSet rs in call.Results)
                 if (rs.Names.Count > 0)

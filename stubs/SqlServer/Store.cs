@@ -1,6 +1,6 @@
 // Stands in for SQL Server's storage: one catalog per database name, tables of schemaless rows (each
-// column keeps the CLR type of its last write), an undo log per open transaction, and a file per catalog
-// in the data folder so that the rows outlive a restart.
+// column keeps the CLR type of its last write, unless CREATE TABLE declared it), an undo log per open
+// transaction, and a file per catalog in the data folder so that the rows outlive a restart.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -32,6 +32,12 @@ namespace StandIn.SqlServer
         public readonly List<string> Columns = new List<string>();
         public readonly Dictionary<string, Type> Types = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase);
         public readonly List<Row> Rows = new List<Row>();
+
+        /// <summary>Declared by CREATE TABLE: values take the columns' types, and the defaults fill what an insert leaves out.</summary>
+        [OptionalField] public Dictionary<string, string> Defaults;
+
+        /// <summary>The columns declared PRIMARY KEY or UNIQUE by CREATE TABLE.</summary>
+        [OptionalField] public List<string> Unique;
 
         public Table(string name)
         {
@@ -80,6 +86,15 @@ namespace StandIn.SqlServer
             }
             return t;
         }
+
+        public void Drop(string name)
+        {
+            Table t = Find(name);
+            tables.Remove(name);
+            Changed(() => tables[name] = t);
+        }
+
+        public IEnumerable<Table> Tables => tables.Values;
 
         public IEnumerable<Row> Rows(string table) => Find(table)?.Rows ?? Enumerable.Empty<Row>();
 
@@ -142,6 +157,8 @@ namespace StandIn.SqlServer
             Row v = Insert(version);
             Set(version, v, "Version", 2);
             Set(version, v, "Revision", 153);
+            foreach (string table in Procedures.SecurityTables.Split('\n'))
+                Procedures.Statement(new Call(table, null) { Db = this });
             var currencies = Table("symbollib_Currencies");
             foreach (var c in new[] { "EUR|Euro|Deutschland|€", "CHF|Schweizer Franken|Schweiz|Fr.", "USD|US-Dollar|USA|$" })
             {
@@ -185,10 +202,13 @@ namespace StandIn.SqlServer
         }
     }
 
-    /// <summary>The catalogs a login may choose, kept in the data folder.</summary>
-    public sealed class Store
+    /// <summary>The catalogs a login may choose, kept in the data folder: written once a second when changed, and at the end.</summary>
+    public sealed class Store : IDisposable
     {
-        public static readonly string[] Names = { "VE4", "OBIS", "LocalSqlServer" };
+        readonly System.Threading.Timer timer;
+        bool disposed;
+
+        public static readonly string[] Names = { "master", "VE4", "OBIS", "LocalSqlServer" };
         readonly Dictionary<string, Catalog> catalogs = new Dictionary<string, Catalog>(StringComparer.OrdinalIgnoreCase);
 
         public Store(string folder)
@@ -196,6 +216,26 @@ namespace StandIn.SqlServer
             Directory.CreateDirectory(folder);
             foreach (string name in Names)
                 catalogs[name] = new Catalog(name, folder);
+            timer = new System.Threading.Timer(_ => Flush(), null, 1000, 1000);
+        }
+
+        void Flush()
+        {
+            lock (this)
+                if (!disposed)
+                    foreach (Catalog c in catalogs.Values)
+                        c.Save();
+        }
+
+        /// <summary>Writes what changed; a write the timer starts later finds the store closed.</summary>
+        public void Dispose()
+        {
+            lock (this)
+            {
+                Flush();
+                disposed = true;
+            }
+            timer.Dispose();
         }
 
         public Catalog Find(string name) => catalogs.TryGetValue(name ?? "", out Catalog c) ? c : null;
@@ -207,6 +247,8 @@ namespace StandIn.SqlServer
                 return v;
             if (t == typeof(Guid))
                 return v is byte[] b ? new Guid(b) : new Guid(v.ToString());
+            if (t == typeof(bool) && v is string s)
+                return s == "1" || s.Equals("true", StringComparison.OrdinalIgnoreCase);
             return System.Convert.ChangeType(v, t, CultureInfo.InvariantCulture);
         }
     }
