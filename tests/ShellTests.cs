@@ -191,5 +191,35 @@ namespace Obveza.Tests
 
             Assert.Equal(2, closings);
         }
+        private static object OnCatalog(string catalog, string procedure, params object[] parameters)
+        {
+            var builder = new System.Data.SqlClient.SqlConnectionStringBuilder(System.Configuration.ConfigurationManager.ConnectionStrings["VE4"].ConnectionString) { InitialCatalog = catalog };
+            using (var connection = new System.Data.SqlClient.SqlConnection(builder.ConnectionString))
+            using (var command = new System.Data.SqlClient.SqlCommand(procedure, connection) { CommandType = System.Data.CommandType.StoredProcedure })
+            {
+                connection.Open();
+                for (int i = 0; i < parameters.Length; i += 2)
+                    command.Parameters.AddWithValue((string)parameters[i], parameters[i + 1]);
+                return command.ExecuteScalar();
+            }
+        }
+
+        [Fact]
+        public void TheNamedDatabaseIsDroppedThroughTheSqlServices()
+        {
+            var folder = Guid.NewGuid();
+            OnCatalog("OBIS", "symbollib_Folders_Update", "ID", folder, "Name", "Zähler", "ObjectType", "Symbol");
+            Assert.Equal(folder, OnCatalog("OBIS", "symbollib_Folders_GetAll"));
+            string message = null;
+            RunShell(
+                Answer("LoginForm", DialogResult.Cancel),
+                OnMainForm(Click("sqlServicesKillDatabaseMenuItem")),
+                Answer("QueryConnectionForm", DialogResult.OK, "databaseTextBox", "OBIS"),
+                MessageBoxAnswered(DialogResult.OK, text => message = text),
+                OnMainForm(Click("fileExitMenuItem")));
+
+            Assert.Equal("Die Datenbank wurde gelöscht!", message);
+            Assert.Null(OnCatalog("OBIS", "symbollib_Folders_GetAll"));
+        }
     }
 }

@@ -164,6 +164,15 @@ namespace StandIn.SqlServer
                     || c.Db.Rows("sys_role_members").Any(r => Catalog.Equal(r.Get("Role"), role) && Catalog.Equal(r.Get("Member"), c.User));
                 c.Scalar(typeof(byte), (byte)(member ? 1 : 2));
             }
+            else if ((m = Regex.Match(text, @"^DECLARE @sql nvarchar\(max\) = N'ALTER DATABASE ' \+ QUOTENAME\(@(\w+)\) \+ N' SET SINGLE_USER WITH ROLLBACK IMMEDIATE; DROP DATABASE ' \+ QUOTENAME\(@\1\); EXEC \(@sql\);?$", IgnoreCase)).Success)
+            {
+                // 006's SqlServices.KillDatabase: the named catalog loses all its tables.
+                Catalog db = c.Store.Find(c[m.Groups[1].Value] as string);
+                if (db == null || db == c.Master)
+                    throw new SqlError(3701, "Cannot drop the database '" + c[m.Groups[1].Value] + "', because it does not exist or you do not have permission.");
+                foreach (string table in db.Tables.Select(t => t.Name).ToList())
+                    db.Drop(table);
+            }
             else if (Regex.IsMatch(text, @"^select is_broker_enabled from sys\.databases where database_id=db_id\(\)$", IgnoreCase))
                 c.Scalar(typeof(bool), false, "is_broker_enabled");
             else if ((m = Regex.Match(text, @"^IF EXISTS\(SELECT \* FROM sys\.objects WHERE type = 'P' AND OBJECT_ID = OBJECT_ID\('(?:dbo\.)?(\w+)'\)\) SELECT 1; ELSE SELECT 0$", IgnoreCase)).Success)

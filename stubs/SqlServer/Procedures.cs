@@ -16,6 +16,7 @@ namespace StandIn.SqlServer
         public Catalog Db;
         public string User;
         public Catalog Master;
+        public Store Store;
 
         /// <summary>The table that an insert bulk statement names for the session's bulk load.</summary>
         public string Bulk;

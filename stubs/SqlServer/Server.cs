@@ -292,6 +292,7 @@ namespace StandIn.SqlServer
             call.Db = db;
             call.User = login;
             call.Master = server.Store.Find("master");
+            call.Store = server.Store;
             lock (server.Store)
             {
                 db.Undo = transaction;
