@@ -1,0 +1,118 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Xunit;
+
+namespace Obveza.Tests
+{
+    /// <summary>
+    /// Drives the shell as ShellApplication.Main builds it: steps that a timer runs inside its
+    /// message loops, answering its dialogs and clicking its menus.
+    /// </summary>
+    internal static class ShellDriver
+    {
+        internal static readonly Assembly Shell = Assembly.Load("Obveza.VisualEnergy4.UI.Shell");
+        internal const string Support = "OBVEZA Support";
+        internal const string SupportPassword = "<DEFAULT_USER_PASSWORD>";
+
+        /// <summary>
+        /// Runs Main; each step is tried on every tick until it says it is done. A step that
+        /// throws ends the run and fails the test.
+        /// </summary>
+        internal static void RunShell(params Func<bool>[] steps)
+        {
+            var queue = new Queue<Func<bool>>(steps);
+            Exception failure = null;
+            var timer = new Timer { Interval = 100 };
+            DateTime progress = DateTime.Now;
+            timer.Tick += (sender, e) =>
+            {
+                try
+                {
+                    if (queue.Count > 0 && queue.Peek()())
+                    {
+                        queue.Dequeue();
+                        progress = DateTime.Now;
+                    }
+                    else if (DateTime.Now - progress > TimeSpan.FromSeconds(30))
+                        throw new TimeoutException(steps.Length - queue.Count + ". step not done; open: " + string.Join(", ", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + " " + f.Text)));
+                }
+                catch (Exception ex)
+                {
+                    failure = failure ?? ex;
+                    queue.Clear();
+                    foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
+                        form.Close();
+                }
+            };
+            timer.Start();
+            Shell.EntryPoint.Invoke(null, null);
+            timer.Dispose();
+            if (failure != null)
+                throw new Exception("Shell step failed", failure);
+            Assert.Empty(queue);
+        }
+
+        internal static Form Open(string typeName)
+        {
+            return Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == typeName && f.Visible);
+        }
+
+        internal static T Field<T>(object owner, string name)
+        {
+            return (T)owner.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(owner);
+        }
+
+        /// <summary>Answers the open dialog of that type, after filling its text boxes by name.</summary>
+        internal static Func<bool> Answer(string typeName, DialogResult result, params string[] nameValues)
+        {
+            return () =>
+            {
+                Form form = Open(typeName);
+                if (form == null)
+                    return false;
+                for (int i = 0; i < nameValues.Length; i += 2)
+                    form.Controls.Find(nameValues[i], true).Single().Text = nameValues[i + 1];
+                form.DialogResult = result;
+                return true;
+            };
+        }
+
+        internal static Func<bool> MessageBoxAnswered(DialogResult result, Action<string> text = null)
+        {
+            return () =>
+            {
+                Form box = Open("MessageBoxForm");
+                if (box == null)
+                    return false;
+                text?.Invoke(Field<string>(box, "msgbox_text"));
+                box.DialogResult = result;
+                return true;
+            };
+        }
+
+        internal static Func<bool> OnMainForm(Action<Form> action)
+        {
+            return () =>
+            {
+                Form main = Open("MainForm");
+                if (main == null)
+                    return false;
+                action(main);
+                return true;
+            };
+        }
+
+        internal static Action<Form> Click(string menuItem)
+        {
+            return main => main.BeginInvoke((Action)(() => Field<ToolStripItem>(main, menuItem).PerformClick()));
+        }
+
+        internal static string UserStatus(Form main)
+        {
+            return Field<ToolStripStatusLabel>(main, "userStatusLabel").Text;
+        }
+    }
+}
