@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
+using Obveza.VisualEnergy4.Definitions.Security;
 using Xunit;
 
 namespace Obveza.Tests
@@ -16,6 +17,16 @@ namespace Obveza.Tests
         internal static readonly Assembly Shell = Assembly.Load("Obveza.VisualEnergy4.UI.Shell");
         internal const string Support = "OBVEZA Support";
         internal const string SupportPassword = "<DEFAULT_USER_PASSWORD>";
+
+        /// <summary>The default users and roles, as Extras > SQL-Dienste > Standardbenutzer anlegen makes them.</summary>
+        internal static void EnsureDefaultUsers()
+        {
+            if (SecurityManager.IsUserSysAdmin(Support))
+                return;
+            SecurityManager.CreateDefaultUsers();
+            SecurityManager.CreateDefaultRoles();
+            SecurityManager.CreateDefaultRoleMembership();
+        }
 
         /// <summary>
         /// Runs Main; each step is tried on every tick until it says it is done. A step that
@@ -58,6 +69,25 @@ namespace Obveza.Tests
         internal static Form Open(string typeName)
         {
             return Application.OpenForms.Cast<Form>().LastOrDefault(f => f.GetType().Name == typeName && f.Visible);
+        }
+
+        /// <summary>Runs the action on the visible control of that type inside the main window, once there is one.</summary>
+        internal static Func<bool> OnView(string typeName, Action<Control> action)
+        {
+            return () =>
+            {
+                Form main = Open("MainForm");
+                Control view = main == null ? null : Descendants(main).FirstOrDefault(c => c.GetType().Name == typeName && c.Visible);
+                if (view == null)
+                    return false;
+                action(view);
+                return true;
+            };
+        }
+
+        internal static IEnumerable<Control> Descendants(Control parent)
+        {
+            return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
         }
 
         internal static T Field<T>(object owner, string name)
