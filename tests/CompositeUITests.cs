@@ -19,8 +19,10 @@ namespace Obveza.Tests
 {
     /// <summary>
     /// The Composite UI replacement (stubs/CompositeUI) as the shell (011) and the master-data
-    /// module (013) use it: work items, commands, events, injection, modules and workspaces.
+    /// module (013) use it: work items, commands, events, injection, modules and workspaces. The
+    /// program's own ProfileCatalog.xml is replaced for one test, so they run apart from the shell's.
     /// </summary>
+    [Collection("Program database")]
     public class CompositeUITests
     {
         #region work items in the shape of the module's
@@ -250,6 +252,7 @@ namespace Obveza.Tests
         public void TheShellLoadsTheCatalogueModulesAfterItsSetUpAndShowsTheirWorkItems()
         {
             string catalog = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "ProfileCatalog.xml");
+            string program = File.ReadAllText(catalog);
             File.WriteAllText(catalog, "<SolutionProfile><Modules><ModuleInfo AssemblyFile=\"" + typeof(Module).Assembly.Location + "\" /></Modules></SolutionProfile>");
             ShellApplication application = new ShellApplication();
             try
@@ -258,7 +261,7 @@ namespace Obveza.Tests
             }
             finally
             {
-                File.Delete(catalog);
+                File.WriteAllText(catalog, program);
             }
 
             Shell shell = application.TheShell;

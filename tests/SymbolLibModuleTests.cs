@@ -1,7 +1,9 @@
 using System;
 using System.Linq;
 using System.Windows.Forms;
+using Obveza.VisualEnergy4.Definitions.Common;
 using Obveza.VisualEnergy4.Definitions.Security;
+using Obveza.Utility.Obis;
 using Obveza.VisualEnergy4.UI.Shell.Services;
 using Xunit;
 using static Obveza.Tests.ShellDriver;
@@ -37,6 +39,24 @@ namespace Obveza.Tests
             return All(Field<TreeView>(view, "treeView").Nodes).FirstOrDefault(n => n.Text == text);
         }
 
+        /// <summary>Selects the node with that text, opens the tree's menu and clicks the item.</summary>
+        private static Func<bool> OnNode(string text, string menuItem)
+        {
+            return OnPanel(view =>
+            {
+                var tree = Field<TreeView>(view, "treeView");
+                tree.Focus();
+                tree.SelectedNode = Node(view, text);
+                tree.ContextMenuStrip.Show(tree, System.Drawing.Point.Empty);
+                ClickPanel(menuItem)(view);
+            });
+        }
+
+        private static Func<bool> LogIn(string user, string password)
+        {
+            return Answer("LoginForm", DialogResult.OK, "userNameTextBox", user, "passwordTextBox", password);
+        }
+
         private static System.Collections.Generic.IEnumerable<TreeNode> All(TreeNodeCollection nodes)
         {
             return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
@@ -48,14 +68,94 @@ namespace Obveza.Tests
             string name = "Land " + Guid.NewGuid().ToString("N").Substring(0, 6);
             bool listed = false;
             RunShell(
-                Answer("LoginForm", DialogResult.OK, "userNameTextBox", Support, "passwordTextBox", SupportPassword),
+                LogIn(Support, SupportPassword),
                 OnPanel(ClickPanel("newCountryMenuItem")),
                 Answer("RenameForm", DialogResult.OK, "nameTextBox", name),
-                OnView("CountryView", view => listed = Node(Open("MainForm").Controls.Find("treeView", true).First().Parent, name) != null),
+                OnView("CountryView", editor => { }),
+                OnPanel(view => listed = Node(view, name) != null),
                 OnMainForm(Click("fileExitMenuItem")));
 
             Assert.True(listed);
             Assert.Contains(symbolLib.GetCountries(), c => c.Name == name);
+        }
+
+        [Fact]
+        public void SymbolsAreFiledCopiedMovedAndRenamedInTheirFolders()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
+            string folder = "Ordner " + tag, symbol = "Symbol " + tag;
+            RunShell(
+                LogIn(Support, SupportPassword),
+                OnNode("Symbole", "newFolderMenuItem"),
+                Answer("RenameForm", DialogResult.OK, "nameTextBox", folder),
+                OnNode("Symbole", "newSymbolMenuItem"),
+                Answer("RenameForm", DialogResult.OK, "nameTextBox", symbol),
+                Answer("RenameForm", DialogResult.OK, "nameTextBox", "1-1-01-" + tag),
+                OnView("SymbolView", editor => { }),
+                OnNode(symbol, "copyMenuItem"),
+                OnNode(folder, "pasteMenuItem"),
+                OnNode(symbol, "cutMenuItem"),
+                OnNode(folder, "pasteMenuItem"),
+                OnNode(symbol, "renameMenuItem"),
+                Answer("RenameForm", DialogResult.OK, "nameTextBox", symbol + " neu"),
+                OnPanel(view => Assert.Equal(folder, Node(view, symbol + " neu").Parent.Text)),
+                OnMainForm(Click("fileExitMenuItem")));
+
+            var stored = symbolLib.GetAllSymbols().Cast<Symbol>().Where(s => s.Name.Contains(tag)).ToList();
+            Guid folderGuid = symbolLib.GetAllFolders().Cast<Folder>().Single(f => f.Name == folder).Guid;
+            Assert.Equal(new[] { "Kopie von " + symbol, symbol + " neu" }, stored.Select(s => s.Name).OrderBy(n => n));
+            Assert.All(stored, s => Assert.Equal(folderGuid, s.Parent));
+            Assert.NotEqual(stored[0].SymbolLibId, stored[1].SymbolLibId);
+        }
+
+        [Fact]
+        public void ACountryIsDeletedOnlyWithoutItsRegions()
+        {
+            string country = "Land " + Guid.NewGuid().ToString("N").Substring(0, 6), region = "Region von " + country;
+            string refusal = null;
+            RunShell(
+                LogIn(Support, SupportPassword),
+                OnPanel(ClickPanel("newCountryMenuItem")),
+                Answer("RenameForm", DialogResult.OK, "nameTextBox", country),
+                OnNode(country, "newRegionMenuItem"),
+                Answer("RenameForm", DialogResult.OK, "nameTextBox", region),
+                OnNode(country, "deleteMenuItem"),
+                MessageBoxAnswered(DialogResult.Yes),
+                MessageBoxAnswered(DialogResult.OK, text => refusal = text),
+                OnNode(region, "deleteMenuItem"),
+                MessageBoxAnswered(DialogResult.Yes),
+                OnPanel(view => Assert.Null(Node(view, region))),
+                OnMainForm(Click("fileExitMenuItem")));
+
+            Guid countryGuid = symbolLib.GetCountries().Single(c => c.Name == country).Guid;
+            Assert.StartsWith("Das Objekt '" + country + "' konnte nicht gelöscht werden.", refusal);
+            Assert.Empty(symbolLib.GetRegions(countryGuid));
+        }
+
+        [Fact]
+        public void WithoutTheSysAdminRoleThePanelOnlyShows()
+        {
+            string user = "betrachter-" + Guid.NewGuid().ToString("N").Substring(0, 6), country = "Land von " + user;
+            SecurityManager.CreateUser(user, user + "@example.org", "geheim", null);
+            var land = new Country(country, country);
+            foreach (ObisGroupA group in Enum.GetValues(typeof(ObisGroupA)))
+                land.PeriodLengths[group] = 60;
+            symbolLib.UpdateCountry(land);
+            bool mayAdd = true, mayDelete = true;
+            RunShell(
+                LogIn(user, "geheim"),
+                OnNode(country, "copyMenuItem"),
+                OnPanel(view =>
+                {
+                    mayAdd = Field<ToolStripMenuItem>(view, "newCountryMenuItem").Enabled;
+                    mayDelete = Field<ToolStripMenuItem>(view, "deleteMenuItem").Enabled;
+                }),
+                OnNode(country, "editMenuItem"),
+                OnView("CountryView", editor => { }),
+                OnMainForm(Click("fileExitMenuItem")));
+
+            Assert.False(mayAdd);
+            Assert.False(mayDelete);
         }
     }
 }

@@ -69,6 +69,7 @@ namespace StandIn.SqlServer
             new[] { "project_LoadProfileModels", "project_LoadProfileModelAssignments", "LoadProfileModelID" },
             new[] { "project_Projects", "project_Locations", "ProjectID" },
             new[] { "project_Locations", "project_DistributionPlans", "LocationID" },
+            new[] { "project_Localization_Countries", "project_Localization_Regions", "CountryID" },
         };
 
         /// <summary>The table behind each object type name that the general procedures receive.</summary>

@@ -68,7 +68,11 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.MainWorkItem
                 treeView.ImageList.Images.Add(image);
             Controls.AddRange(new Control[] { treeView, toolStrip, titleLabel, statusStrip });
 
+            // An editor sets the shared commands when it is active; the panel takes them back when
+            // it gets the focus or opens its menu.
             treeView.AfterSelect += delegate { SetMenuStates(); };
+            treeView.Enter += delegate { SetMenuStates(); };
+            treeView.ContextMenuStrip.Opening += delegate { SetMenuStates(); };
             treeView.NodeMouseClick += delegate(object sender, TreeNodeMouseClickEventArgs e) { if (e.Button == MouseButtons.Right) treeView.SelectedNode = e.Node; };
             treeView.NodeMouseDoubleClick += delegate(object sender, TreeNodeMouseClickEventArgs e) { treeView.SelectedNode = e.Node; EditItem(); };
             treeView.ItemDrag += delegate(object sender, ItemDragEventArgs e)
