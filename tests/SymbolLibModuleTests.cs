@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Windows.Forms;
 using Obveza.VisualEnergy4.Definitions.Common;
+using Obveza.VisualEnergy4.Definitions.ObjectData;
 using Obveza.VisualEnergy4.Definitions.Security;
 using Obveza.Utility.Obis;
 using Obveza.VisualEnergy4.UI.Shell.Services;
@@ -44,12 +45,42 @@ namespace Obveza.Tests
         {
             return OnPanel(view =>
             {
+                Select(text)();
                 var tree = Field<TreeView>(view, "treeView");
-                tree.Focus();
-                tree.SelectedNode = Node(view, text);
                 tree.ContextMenuStrip.Show(tree, System.Drawing.Point.Empty);
                 ClickPanel(menuItem)(view);
             });
+        }
+
+        /// <summary>Clicks Stammdateneditor > item in the shell's Datei > Neu menu or its New button.</summary>
+        private static Func<bool> ShellNew(string site, string item)
+        {
+            return OnMainForm(main => main.BeginInvoke((Action)(() => Module(main, site, item).PerformClick())));
+        }
+
+        private static ToolStripItem Module(Form main, string site, string item)
+        {
+            var editor = (ToolStripMenuItem)Field<ToolStripDropDownItem>(main, site).DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == "Stammdateneditor");
+            return editor.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == item);
+        }
+
+        /// <summary>Gives the tree the focus, as a click into it does, and selects the node.</summary>
+        private static Func<bool> Select(string text)
+        {
+            return OnPanel(view =>
+            {
+                var tree = Field<TreeView>(view, "treeView");
+                tree.Focus();
+                tree.SelectedNode = Node(view, text) ?? throw new InvalidOperationException(text + " not in the tree");
+            });
+        }
+
+        private void StoreCountry(string name)
+        {
+            var country = new Country(name, name);
+            foreach (ObisGroupA group in Enum.GetValues(typeof(ObisGroupA)))
+                country.PeriodLengths[group] = 60;
+            symbolLib.UpdateCountry(country);
         }
 
         private static Func<bool> LogIn(string user, string password)
@@ -133,17 +164,60 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void TheShellsNewMenusCreateEachKindAskingItsNameFirst()
+        {
+            string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
+            bool emptyRefused = false, regionOutsideACountry = true;
+            RunShell(
+                LogIn(Support, SupportPassword),
+                Select("Zeichenobjekte"),
+                ShellNew("fileNewMenuItem", "Zeichenobjekt"),
+                Answer("RenameForm", DialogResult.OK, "nameTextBox", "Zeichenobjekt " + tag),
+                OnView("PaintObjectView", editor => { }),
+                Select("Datentypen"),
+                ShellNew("newButton", "Datentyp"),
+                Answer("RenameForm", DialogResult.OK, "nameTextBox", "Datentyp " + tag),
+                OnView("ObjectDataTypeView", editor => { }),
+                Select("Energieversorger"),
+                ShellNew("fileNewMenuItem", "Energieversorger"),
+                () =>
+                {
+                    Form form = Open("RenameForm");
+                    if (form == null)
+                        return false;
+                    form.Controls.Find("nameTextBox", true).Single().Text = " ";
+                    emptyRefused = !form.Controls.Find("okButton", true).Single().Enabled;
+                    return true;
+                },
+                Answer("RenameForm", DialogResult.OK, "nameTextBox", "Energieversorger " + tag),
+                OnView("EnergySupplierView", editor => { }),
+                Select("Netzbetreiber"),
+                OnMainForm(main => regionOutsideACountry = Module(main, "newButton", "Region").Enabled),
+                ShellNew("newButton", "Netzbetreiber"),
+                Answer("RenameForm", DialogResult.OK, "nameTextBox", "Netzbetreiber " + tag),
+                OnView("NetworkOperatorView", editor => { }),
+                OnMainForm(Click("fileExitMenuItem")));
+
+            Assert.True(emptyRefused);
+            Assert.False(regionOutsideACountry);
+            Assert.Contains(symbolLib.GetAllPaintObjects().Cast<PaintObject>(), o => o.Name == "Zeichenobjekt " + tag);
+            Assert.Contains(symbolLib.GetObjectDataTypes().Cast<DataType>(), t => t.Name == "Datentyp " + tag);
+            Assert.Contains(symbolLib.GetEnergySuppliers(), e => e.Name == "Energieversorger " + tag);
+            Assert.Contains(symbolLib.GetNetworkOperators(), n => n.Name == "Netzbetreiber " + tag);
+        }
+
+        [Fact]
         public void WithoutTheSysAdminRoleThePanelOnlyShows()
         {
             string user = "betrachter-" + Guid.NewGuid().ToString("N").Substring(0, 6), country = "Land von " + user;
             SecurityManager.CreateUser(user, user + "@example.org", "geheim", null);
-            var land = new Country(country, country);
-            foreach (ObisGroupA group in Enum.GetValues(typeof(ObisGroupA)))
-                land.PeriodLengths[group] = 60;
-            symbolLib.UpdateCountry(land);
+            StoreCountry(country);
             bool mayAdd = true, mayDelete = true;
             RunShell(
                 LogIn(user, "geheim"),
+                () => { StoreCountry(country + " neu"); return true; },
+                OnPanel(view => view.BeginInvoke((Action)(() => Field<ToolStripButton>(view, "reloadButton").PerformClick()))),
+                Select(country + " neu"),
                 OnNode(country, "copyMenuItem"),
                 OnPanel(view =>
                 {
