@@ -175,9 +175,9 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
                 xPos = offsetX;
                 // This leaves a larger gap of 1/3 inch before the picture section.
                 yPos = yPos + 100;
-                // The caption and frame are drawn only when image bytes exist. An empty array
-                // prints no picture section at all.
-                if (itemToPrint.ImageData.Length > 0)
+                // The caption and frame are drawn only when image bytes exist. No image (null, as
+                // a paint object without symbols has) or an empty array prints no picture section.
+                if (itemToPrint.ImageData != null && itemToPrint.ImageData.Length > 0)
                 {
                     this.drawCaption("Bild:", pageWidth, sf, g);
 

@@ -102,7 +102,9 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
         public void OnShellClosing(Object sender, FormClosingEventArgs args)
         {
 
-            if (Status == WorkItemStatus.Terminated)
+            // An editor before this one may have cancelled already: then this one neither asks
+            // nor closes.
+            if (Status == WorkItemStatus.Terminated || args.Cancel)
                 return;
 
             // True cancels the shell close; false lets it go on, and by then this work item has
@@ -150,7 +152,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
         public void OnLogout(Object sender, System.ComponentModel.CancelEventArgs args)
         {
 
-            if (Status == WorkItemStatus.Terminated)
+            if (Status == WorkItemStatus.Terminated || args.Cancel)
                 return;
 
             // Same prompt as on shell close; setting Cancel keeps the user logged in while unsaved
@@ -216,9 +218,8 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
 
             switch (args.Data.ObjectType)
             {
-                // Although the model is a paint object, only a deletion with the Connector type
-                // and the model's guid closes this editor.
-                case ObjectType.Connector:
+                // The deletion of this editor's paint object closes it.
+                case ObjectType.PaintObject:
                 {
                     if (args.Data.Guid.Equals(model.Guid))
                     {
@@ -240,15 +241,16 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
         public void ObjectRenamed(Object sender, DataEventArgs<NamedObjectBase> args)
         {
 
-            // The tab name is only updated for a Connector rename carrying the model's guid;
-            // renames of other types are ignored.
-            if (args.Data.ObjectType == ObjectType.Connector)
+            // The renaming of this editor's paint object shows the new name, in the tab too.
+            if (args.Data.ObjectType == ObjectType.PaintObject)
             {
 
                 if (args.Data.Guid.Equals(model.Guid))
                 {
 
                     view.SetNewName(args.Data.Name);
+
+                    SetTabTitle();
                 }
             }
         }
@@ -382,12 +384,6 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
                         e.Cancel = true;
                         return;
                     }
-
-                    // SaveModel has already published the saved event, so on this path it is
-                    // published twice.
-                    FireOnNamedObjectBaseSaved();
-
-                    Dirty = false;
                 }
 
                 FireOnNamedObjectBaseClosed();
@@ -505,14 +501,14 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
         }
 
         /// <summary>
-        /// Save and the print commands act only while the status is Inactive, while SaveAs and
-        /// SaveAll accept any status except Terminated.
+        /// Save, SaveAs, the print commands and Help act only on the active editor, while SaveAll
+        /// accepts any status except Terminated.
         /// </summary>
         [CommandHandler("Save")]
         public void Save(Object sender, EventArgs e)
         {
 
-            if (Status != WorkItemStatus.Inactive)
+            if (Status != WorkItemStatus.Active)
                 return;
 
             if (!IsDirty())
@@ -525,7 +521,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
         public void SaveAs(Object sender, EventArgs e)
         {
 
-            if (Status == WorkItemStatus.Terminated)
+            if (Status != WorkItemStatus.Active)
                 return;
 
             SaveModelAs();
@@ -548,7 +544,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
         public void Print(Object sender, EventArgs e)
         {
 
-            if (Status != WorkItemStatus.Inactive)
+            if (Status != WorkItemStatus.Active)
                 return;
 
             view.Print();
@@ -559,7 +555,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
         public void PrintPreview(Object sender, EventArgs e)
         {
 
-            if (Status != WorkItemStatus.Inactive)
+            if (Status != WorkItemStatus.Active)
                 return;
 
             view.PrintPreview();
@@ -569,7 +565,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
         public void PageSetup(Object sender, EventArgs e)
         {
 
-            if (Status != WorkItemStatus.Inactive)
+            if (Status != WorkItemStatus.Active)
                 return;
 
             view.PageSetup();
@@ -580,7 +576,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
         public void Help(Object sender, EventArgs e)
         {
 
-            if (Status != WorkItemStatus.Inactive)
+            if (Status != WorkItemStatus.Active)
                 return;
 
             // The help dialog is modal, so the control can be disposed as soon as ShowInWorkspace
@@ -644,9 +640,9 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
         }
 
         /// <summary>
-        /// Returns false when validation fails or an exception is thrown, which is logged but not
-        /// shown to the user. True means no exception occurred, even if SavePaintObject returned
-        /// false and the object stays dirty.
+        /// Returns false when validation fails, SavePaintObject returns false or an exception is
+        /// thrown, which is logged but not shown to the user; the object then stays dirty and
+        /// nothing is published.
         /// </summary>
         bool SaveModel()
         {
@@ -662,10 +658,10 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
                 // The preview image is made before saving so it is stored with the object.
                 view.CreateImage();
 
-                if (symbolLibService.SavePaintObject(model))
-                {
-                    Dirty = false;
-                }
+                if (!symbolLibService.SavePaintObject(model))
+                    return false;
+
+                Dirty = false;
 
                 SetShellMenuState();
 
@@ -687,7 +683,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
         }
         /// <summary>
         /// Saves a copy under a new name and a new guid and opens it in its own editor. The current
-        /// model keeps its dirty state, and the result of SavePaintObject is not checked.
+        /// model keeps its dirty state. A copy that SavePaintObject did not store is not opened.
         /// </summary>
         bool SaveModelAs()
         {
@@ -718,7 +714,8 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
                 po.Name = name;
                 po.Guid = Guid.NewGuid();
 
-                symbolLibService.SavePaintObject(po);
+                if (!symbolLibService.SavePaintObject(po))
+                    return false;
 
                 mainWorkItem.FireOnObjectBaseAdded(po);
 
