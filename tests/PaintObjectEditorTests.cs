@@ -45,12 +45,13 @@ namespace Obveza.Tests
             return view => view.BeginInvoke((Action)(() => Field<ToolStripMenuItem>(view, menuItem).PerformClick()));
         }
 
-        /// <summary>Selects the object's node in the panel's tree and clicks the menu item, as its context menu does.</summary>
+        /// <summary>Clicks the object's node in the panel's tree and then the menu item, as its context menu does.</summary>
         private static Func<bool> OnNode(string name, string menuItem)
         {
             return OnPanel(view =>
             {
                 TreeView tree = Field<TreeView>(view, "treeView");
+                tree.Focus();
                 tree.SelectedNode = All(tree.Nodes).First(n => n.Text == name);
                 ClickPanel(menuItem)(view);
             });
@@ -61,14 +62,16 @@ namespace Obveza.Tests
             return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
         }
 
-        /// <summary>Runs the action on the shown paint object editor once it shows that object.</summary>
+        /// <summary>Clicks into the shown paint object editor once it shows that object, and runs the action on it.</summary>
         private static Func<bool> OnEditor(string name, Action<Control> action)
         {
             bool done = false;
             Func<bool> step = OnView("PaintObjectView", view =>
             {
-                if (view.Controls.Find("nameTextBox", true).Single().Text != name)
+                Control nameTextBox = view.Controls.Find("nameTextBox", true).Single();
+                if (nameTextBox.Text != name)
                     return;
+                nameTextBox.Focus();
                 action(view);
                 done = true;
             });
@@ -173,6 +176,120 @@ namespace Obveza.Tests
             Assert.NotEqual(original.Guid, copy.Guid);
             Assert.False(original.HasMeteringPoint);
             Assert.True(copy.HasMeteringPoint);
+        }
+        [Fact]
+        public void SaveAndSaveAsActOnTheActiveEditorOnly()
+        {
+            string first = StoredPaintObject(Unique("Zuleitung")).Name, second = StoredPaintObject(Unique("Abzweig")).Name;
+            string[] tabs = null;
+            var askedFor = new List<string>();
+            RunShell(
+                LogIn(),
+                OnNode(first, "editMenuItem"),
+                OnEditor(first, view => Control<CheckBox>(view, "meteringPointCheckBox").Checked = true),
+                OnNode(second, "editMenuItem"),
+                OnEditor(second, view => Control<CheckBox>(view, "meteringPointCheckBox").Checked = true),
+                OnMainForm(Click("fileSaveMenuItem")),
+                OnTabs(t => tabs = t),
+                OnMainForm(Click("fileSaveAsMenuItem")),
+                CancelRenameForms(askedFor),
+                OnMainForm(Click("fileExitMenuItem")),
+                MessageBoxAnswered(DialogResult.No, text => Assert.Contains(first, text)));
+
+            Assert.Equal(new[] { first + "*", second }, tabs);
+            Assert.Equal(new[] { second }, askedFor);
+            Assert.False(Stored(first).HasMeteringPoint);
+            Assert.True(Stored(second).HasMeteringPoint);
+        }
+
+        /// <summary>Cancels every RenameForm that opens within a second; records the names they offered.</summary>
+        private static Func<bool> CancelRenameForms(List<string> names)
+        {
+            DateTime start = DateTime.MaxValue;
+            return () =>
+            {
+                if (start == DateTime.MaxValue)
+                    start = DateTime.Now;
+                Form form = Open("RenameForm");
+                if (form != null && form.DialogResult == DialogResult.None)
+                {
+                    names.Add(form.Controls.Find("nameTextBox", true).Single().Text);
+                    form.DialogResult = DialogResult.Cancel;
+                }
+                return DateTime.Now - start > TimeSpan.FromSeconds(1);
+            };
+        }
+
+        [Fact]
+        public void ACancelledLogoutOrExitKeepsEveryEditorOpen()
+        {
+            string changed = StoredPaintObject(Unique("Trafo")).Name, clean = StoredPaintObject(Unique("Kupplung")).Name;
+            string user = null;
+            var tabs = new List<string[]>();
+            RunShell(
+                LogIn(),
+                OnNode(changed, "editMenuItem"),
+                OnEditor(changed, view => Control<CheckBox>(view, "meteringPointCheckBox").Checked = true),
+                OnNode(clean, "editMenuItem"),
+                OnEditor(clean, view => { }),
+                OnMainForm(main => user = UserStatus(main)),
+                OnMainForm(Click("fileDoLoginMenuItem")),
+                MessageBoxAnswered(DialogResult.Cancel, text => Assert.Contains(changed, text)),
+                OnMainForm(main => { Assert.Equal(user, UserStatus(main)); }),
+                OnTabs(t => tabs.Add(t)),
+                OnMainForm(Click("fileExitMenuItem")),
+                MessageBoxAnswered(DialogResult.Cancel),
+                OnTabs(t => tabs.Add(t)),
+                OnMainForm(Click("fileExitMenuItem")),
+                MessageBoxAnswered(DialogResult.No));
+
+            Assert.All(tabs, t => Assert.Equal(new[] { changed + "*", clean }, t));
+        }
+
+        [Fact]
+        public void RenamingOrDeletingThePaintObjectInThePanelUpdatesOrClosesItsEditor()
+        {
+            string name = StoredPaintObject(Unique("Messfeld")).Name, newName = Unique("Messfeld neu");
+            string[] renamedTabs = null, deletedTabs = null;
+            RunShell(
+                LogIn(),
+                OnNode(name, "editMenuItem"),
+                OnEditor(name, view => { }),
+                OnNode(name, "renameMenuItem"),
+                Answer("RenameForm", DialogResult.OK, "nameTextBox", newName),
+                OnEditor(newName, view => Control<CheckBox>(view, "meteringPointCheckBox").Checked = true),
+                OnMainForm(Click("fileSaveMenuItem")),
+                OnTabs(t => renamedTabs = t),
+                OnNode(newName, "deleteMenuItem"),
+                MessageBoxAnswered(DialogResult.Yes),
+                OnTabs(t => deletedTabs = t),
+                OnMainForm(Click("fileExitMenuItem")));
+
+            Assert.Equal(new[] { newName }, renamedTabs);
+            Assert.Empty(deletedTabs);
+            Assert.Null(Stored(name));
+            Assert.Null(Stored(newName));
+        }
+
+        [Fact]
+        public void APaintObjectWithoutNameIsNotSavedAndItsEditorStaysOpen()
+        {
+            string name = StoredPaintObject(Unique("Reserve")).Name;
+            var tabs = new List<string[]>();
+            RunShell(
+                LogIn(),
+                OnNode(name, "editMenuItem"),
+                OnEditor(name, view => Control<TextBox>(view, "nameTextBox").Text = ""),
+                OnMainForm(Click("fileSaveMenuItem")),
+                OnTabs(t => tabs.Add(t)),
+                OnMainForm(Click("fileExitMenuItem")),
+                MessageBoxAnswered(DialogResult.Yes),
+                OnTabs(t => tabs.Add(t)),
+                OnMainForm(Click("fileExitMenuItem")),
+                MessageBoxAnswered(DialogResult.No));
+
+            Assert.All(tabs, t => Assert.Equal(new[] { "*" }, t));
+            Assert.NotNull(Stored(name));
         }
     }
 }
