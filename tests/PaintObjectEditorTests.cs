@@ -291,5 +291,24 @@ namespace Obveza.Tests
             Assert.All(tabs, t => Assert.Equal(new[] { "*" }, t));
             Assert.NotNull(Stored(name));
         }
+        [Fact]
+        public void ReopeningAnOpenPaintObjectKeepsItsChanges()
+        {
+            string name = StoredPaintObject(Unique("Kuppelfeld")).Name;
+            var tabs = new List<string[]>();
+            RunShell(
+                LogIn(),
+                OnNode(name, "editMenuItem"),
+                OnEditor(name, view => Control<CheckBox>(view, "meteringPointCheckBox").Checked = true),
+                OnNode(name + " *", "editMenuItem"),
+                OnEditor(name, view => Assert.True(Control<CheckBox>(view, "meteringPointCheckBox").Checked)),
+                OnTabs(t => tabs.Add(t)),
+                OnMainForm(Click("fileSaveMenuItem")),
+                OnTabs(t => tabs.Add(t)),
+                OnMainForm(Click("fileExitMenuItem")));
+
+            Assert.Equal(new[] { new[] { name + "*" }, new[] { name } }, tabs);
+            Assert.True(Stored(name).HasMeteringPoint);
+        }
     }
 }

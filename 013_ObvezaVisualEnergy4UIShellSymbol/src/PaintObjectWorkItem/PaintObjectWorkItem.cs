@@ -280,17 +280,23 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
 
         /// <summary>
         /// Shows the editor as a tab in the given workspace. When State holds no PaintObject it
-        /// returns after hooking the workspace closing event, without creating a view.
+        /// returns after hooking the workspace closing event, without creating a view. An editor
+        /// that is open already is only brought to the front: it keeps its object with its changes
+        /// (the fresh copy the main work item put into State is not taken) and its handlers.
         /// </summary>
         public void Show(IWorkspace workspace)
         {
 
             try
             {
+                if (view != null)
+                {
+                    this.workspace.Show(view, tspi);
+                    return;
+                }
+
                 // Steuerelement anzeigen
                 this.workspace = workspace;
-                // The handler is added on every call, so calling Show more than once makes the
-                // closing prompt appear more than once.
                 this.workspace.SmartPartClosing += new System.EventHandler<WorkspaceCancelEventArgs>(workspace_SmartPartClosing);
 
                 mainWorkItem = Parent as MainWorkItem;
