@@ -85,7 +85,9 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.DefaultCollect
     [EventSubscription("topic://ShellClosing")]
     public void OnShellClosing(object sender, System.Windows.Forms.FormClosingEventArgs args)
     {
-      if (Status == WorkItemStatus.Terminated)
+      // Once a subscriber has cancelled, the shell stays open, so this editor neither asks nor
+      // closes.
+      if (Status == WorkItemStatus.Terminated || args.Cancel)
         return;
       // Setting Cancel to true stops the whole shell from closing. A clean or already saved work
       // item terminates itself here instead.
@@ -128,7 +130,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.DefaultCollect
     [EventSubscription("topic://BeforeLogout")]
     public void OnLogout(object sender, System.ComponentModel.CancelEventArgs args)
     {
-      if (Status == WorkItemStatus.Terminated)
+      if (Status == WorkItemStatus.Terminated || args.Cancel)
         return;
       // Uses the same prompt as shell closing. Cancelling here keeps the user logged in.
       args.Cancel = querySaveModel();
@@ -185,7 +187,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.DefaultCollect
     {
       // Only deletions of a data type are relevant. Deleting that same type closes the tab without
       // asking to save, since there is nothing left to save to.
-      if (args.Data.ObjectType == ObjectType.ObjectDataType)
+      if (args.Data.ObjectType == ObjectType.DataType)
       {
         if (args.Data.Guid.Equals(dataType.Guid))
         {
@@ -555,8 +557,10 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.DefaultCollect
     {
       try
       {
-        if (view.SaveItem())
-          Dirty = false;
+        // A save that fails keeps Dirty and is not published.
+        if (!view.SaveItem())
+          return false;
+        Dirty = false;
         SetShellMenuState();
         this.FireOnDefaultCollectionSaved(defaults);
         return true;

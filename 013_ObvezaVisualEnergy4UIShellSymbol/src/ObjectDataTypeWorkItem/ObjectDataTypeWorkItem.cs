@@ -89,8 +89,9 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.ObjectDataType
         public void OnShellClosing(object sender, FormClosingEventArgs args)
         {
             // A work item that is already terminated still receives the broadcast, but it must not
-            // touch its model or view or overwrite another subscriber's Cancel.
-            if (Status == WorkItemStatus.Terminated)
+            // touch its model or view. Once a subscriber has cancelled, the shell stays open, so
+            // this editor neither asks nor closes.
+            if (Status == WorkItemStatus.Terminated || args.Cancel)
                 return;
             // Runs once per open data type, so each dirty editor asks its own question. Any one
             // Cancel keeps the whole shell open.
@@ -134,7 +135,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.ObjectDataType
         [EventSubscription("topic://BeforeLogout")]
         public void OnLogout(object sender, CancelEventArgs args)
         {
-            if (Status == WorkItemStatus.Terminated)
+            if (Status == WorkItemStatus.Terminated || args.Cancel)
                 return;
             args.Cancel = querySaveModel();
         }
@@ -463,9 +464,9 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.ObjectDataType
         public void Save(object sender, EventArgs e)
         {
             // Save, Print and the other single-view commands are broadcast to every editor. Only
-            // the one in the Inactive state acts on them. SaveAll, in contrast, acts in every
-            // editor that is not terminated.
-            if (Status != WorkItemStatus.Inactive)
+            // the active one acts on them. SaveAll, in contrast, acts in every editor that is not
+            // terminated.
+            if (Status != WorkItemStatus.Active)
                 return;
             if (!IsDirty())
                 return;
@@ -486,7 +487,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.ObjectDataType
         [CommandHandler("Print")]
         public void Print(object sender, EventArgs e)
         {
-            if (Status != WorkItemStatus.Inactive)
+            if (Status != WorkItemStatus.Active)
                 return;
             view.Print();
         }
@@ -494,7 +495,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.ObjectDataType
         [CommandHandler("PrintPreview")]
         public void PrintPreview(object sender, EventArgs e)
         {
-            if (Status != WorkItemStatus.Inactive)
+            if (Status != WorkItemStatus.Active)
                 return;
             view.PrintPreview();
         }
@@ -502,7 +503,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.ObjectDataType
         [CommandHandler("PageSetup")]
         public void PageSetup(object sender, EventArgs e)
         {
-            if (Status != WorkItemStatus.Inactive)
+            if (Status != WorkItemStatus.Active)
                 return;
             view.PageSetup();
         }
@@ -510,7 +511,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.ObjectDataType
         [CommandHandler("Help")]
         public void Help(object sender, EventArgs e)
         {
-            if (Status != WorkItemStatus.Inactive)
+            if (Status != WorkItemStatus.Active)
                 return;
 
             ContextHelp c = new ContextHelp();
@@ -580,9 +581,11 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.ObjectDataType
                 if (!view.ValidateObjects(false))
                     return false;
 
-                // store object data type and defaults
-                if (symbolLibService.StoreDataType(model, false))
-                    Dirty = false;
+                // store object data type and defaults; a store that fails keeps Dirty and is not
+                // published
+                if (!symbolLibService.StoreDataType(model, false))
+                    return false;
+                Dirty = false;
 
                 SetShellMenuState();
 
