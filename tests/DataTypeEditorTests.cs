@@ -125,6 +125,25 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void ACancelledBatchWriteLeavesTheDataTypeUnsaved()
+        {
+            DataType dataType = StoredDataType(false);
+            Run(
+                Login(),
+                OpenInPanel(dataType.Name),
+                ClickIn("ObjectDataTypeView", "newPropertyButton"),
+                Answer("DataPropertyForm", DialogResult.OK, "nameTextBox", "Spannung"),
+                OnMainForm(Click("fileSaveMenuItem")),
+                Answer("DoChangesForm", DialogResult.Cancel),
+                () => TabTitle("ObjectDataTypeView").EndsWith("*"),
+                OnMainForm(Click("fileExitMenuItem")),
+                MessageBoxAnswered(DialogResult.No));
+
+            Assert.Equal("Farbe", symbolLib.GetObjectDataType(dataType.Guid).Properties.Single().Name);
+            Assert.DoesNotContain(symbolLib.GetObjectDataProperties(), p => p.Name == "Spannung");
+        }
+
+        [Fact]
         public void ADefaultAddedInTheDefaultsEditorIsStoredWhenTheShellSavesIt()
         {
             DataType dataType = StoredDataType(false);
@@ -146,11 +165,13 @@ namespace Obveza.Tests
             Assert.Equal("rot", symbolLib.GetDefaults(dataType.Guid).Single().DefaultProperties.Single().TextValue);
         }
 
-        /// <summary>
-        /// The mended slips of the two work items: a save that the view refuses keeps the tab
-        /// dirty (and is asked about on exit); the first Cancel on closing keeps the shell and the
-        /// other editors open; deleting the data type closes its defaults editor.
-        /// </summary>
+        #region mended slips of the work items
+
+        // A save that the view refuses keeps the tab dirty (and is asked about on exit); the first
+        // Cancel on closing keeps the shell and the other editors open; deleting the data type
+        // closes its defaults editor. (That Save acts in the shown data type editor, not in the
+        // ones behind, the first test shows.)
+
         [Fact]
         public void ARefusedSaveKeepsTheDefaultsEditorDirty()
         {
@@ -227,5 +248,7 @@ namespace Obveza.Tests
 
             Assert.False(defaultsEditorOpen);
         }
+
+        #endregion
     }
 }
