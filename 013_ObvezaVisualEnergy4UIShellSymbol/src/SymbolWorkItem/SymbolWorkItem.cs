@@ -151,6 +151,12 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
                 return;
             }
 
+            // An earlier editor cancelled the close: this one stays as it is.
+            if (args.Cancel)
+            {
+                return;
+            }
+
             // Setting Cancel to true stops the shell from closing. querySaveModel returns true
             // only when the user cancels or the save fails, so in every other case this work item
             // is already terminated.
@@ -184,8 +190,6 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
                     Terminate();
                     return false;
                 case DialogResult.Yes:
-                    // SaveModel also returns true when SaveSymbol reports false without throwing.
-                    // In that case the work item still terminates.
                     if (SaveModel())
                     {
                         Terminate();
@@ -203,6 +207,12 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
         {
             // Arbeitsbereich schon abgeschlossen?
             if (Status == WorkItemStatus.Terminated)
+            {
+                return;
+            }
+
+            // An earlier editor cancelled the logout: this one stays as it is.
+            if (args.Cancel)
             {
                 return;
             }
@@ -773,9 +783,8 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
         }
 
         /// <summary>
-        /// Returns false if validation fails or an exception is logged. It returns true even when
-        /// SaveSymbol reports false; in that case the symbol stays dirty. The wait cursor is always
-        /// reset.
+        /// Returns false if validation fails, SaveSymbol reports false or an exception is logged;
+        /// then the symbol stays dirty and nothing is published. The wait cursor is always reset.
         /// </summary>
         bool SaveModel()
         {
@@ -794,13 +803,17 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
                 view.CreateImage();
 
                 // Symbol in Datenbank speichern
-                if (symbolLibService.SaveSymbol(model))
+                bool saved = symbolLibService.SaveSymbol(model);
+                if (saved)
                 {
                     Dirty = false;
                 }
                 SetShellMenuState();
-                FireOnNamedObjectBaseSaved();
-                return true;
+                if (saved)
+                {
+                    FireOnNamedObjectBaseSaved();
+                }
+                return saved;
             }
             catch (System.Exception e)
             {

@@ -1,0 +1,260 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Obveza.VisualEnergy4.Definitions.Common;
+using Obveza.VisualEnergy4.Definitions.Svg;
+using Obveza.VisualEnergy4.UI.Shell.Services;
+using Xunit;
+using static Obveza.Tests.ShellDriver;
+
+namespace Obveza.Tests
+{
+    /// <summary>
+    /// 013: the symbol editor (SymbolView in SymbolWorkItem), opened from the side panel, driven
+    /// through its controls and the shell's menus on the program database.
+    /// </summary>
+    [Collection("Program database")]
+    public class SymbolEditorTests
+    {
+        // Read after the shell's run only: its cache holds nothing of the symbols stored there.
+        private readonly SymbolLibService symbolLib = ProgramDatabase.Service<SymbolLibService>(ProgramDatabase.Login());
+
+        public SymbolEditorTests()
+        {
+            EnsureDefaultUsers();
+        }
+
+        private static string Unique(string prefix)
+        {
+            return prefix + Guid.NewGuid().ToString("N").Substring(0, 6);
+        }
+
+        private static Func<bool> Login()
+        {
+            return Answer("LoginForm", DialogResult.OK, "userNameTextBox", Support, "passwordTextBox", SupportPassword);
+        }
+
+        /// <summary>
+        /// Side panel: the folder "Symbole" selected (which makes the panel's commands the shell's
+        /// again), then Neu > Symbol, answering name and Symbol-ID; the editor opens.
+        /// </summary>
+        private static Func<bool>[] NewSymbol(string name, string symbolId)
+        {
+            return new[]
+            {
+                OnView("MainView", view =>
+                {
+                    TreeView tree = Field<TreeView>(view, "treeView");
+                    tree.SelectedNode = null;
+                    tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Symbole");
+                    view.BeginInvoke((Action)(() => Field<ToolStripMenuItem>(view, "newSymbolMenuItem").PerformClick()));
+                }),
+                Answer("RenameForm", DialogResult.OK, "nameTextBox", name),
+                Answer("RenameForm", DialogResult.OK, "nameTextBox", symbolId),
+            };
+        }
+
+        private static TabControl Tabs()
+        {
+            return Field<TabControl>(Open("MainForm"), "tabWorkspace");
+        }
+
+        private static IEnumerable<Control> SymbolViews()
+        {
+            return Tabs().TabPages.Cast<TabPage>().SelectMany(p => p.Controls.Cast<Control>()).Where(c => c.GetType().Name == "SymbolView");
+        }
+
+        /// <summary>Runs the action on the shown symbol editor of that symbol, once it is there.</summary>
+        private static Func<bool> OnSymbolView(string name, Action<Control> action)
+        {
+            return OnView("SymbolView", view =>
+            {
+                if (Model(view).Name != name)
+                    throw new InvalidOperationException("shown editor: " + Model(view).Name);
+                action(view);
+            });
+        }
+
+        private static Symbol Model(Control view)
+        {
+            return Field<Symbol>(view, "model");
+        }
+
+        private static T Find<T>(Control view, string name) where T : Control
+        {
+            return (T)view.Controls.Find(name, true).Single();
+        }
+
+        private static void AddElement(Control view, string kind)
+        {
+            Find<ComboBox>(view, "elementKindComboBox").SelectedItem = kind;
+            Find<Button>(view, "addElementButton").PerformClick();
+        }
+
+        private static string TabTitle(Control view)
+        {
+            return ((TabPage)view.Parent).Text;
+        }
+
+        private static Func<bool> ShowTab(Func<Control> view)
+        {
+            return () =>
+            {
+                Tabs().SelectedTab = (TabPage)view().Parent;
+                return true;
+            };
+        }
+
+        [Fact]
+        public void ANewSymbolGetsAnElementAndIsStoredWithItsPicture()
+        {
+            string name = Unique("Symbol "), symbolId = Unique("T-");
+            Guid guid = Guid.Empty;
+            string titleDirty = null, titleSaved = null;
+            RunShell(new[] { Login() }
+                .Concat(NewSymbol(name, symbolId))
+                .Concat(new[]
+                {
+                    OnSymbolView(name, view =>
+                    {
+                        guid = Model(view).Guid;
+                        AddElement(view, "Rechteck");
+                        titleDirty = TabTitle(view);
+                    }),
+                    OnMainForm(Click("fileSaveMenuItem")),
+                    OnSymbolView(name, view => titleSaved = TabTitle(view)),
+                    OnMainForm(Click("fileExitMenuItem")),
+                }).ToArray());
+
+            Assert.Equal(name + "*", titleDirty);
+            Assert.Equal(name, titleSaved);
+            Symbol stored = symbolLib.GetSymbol(guid);
+            Assert.Equal(symbolId, stored.SymbolLibId);
+            SvgRectangle rectangle = Assert.IsType<SvgRectangle>(Assert.Single(Assert.Single(stored.SymbolLayers).SvgElements));
+            Assert.Equal(40, rectangle.Width);
+            using (Bitmap image = new Bitmap(new MemoryStream(stored.ImageData)))
+            {
+                Assert.Equal(new Size(60, 60), image.Size);
+                // The rectangle's outline (black) is drawn at x = 10.
+                Assert.Equal(255, image.GetPixel(10, 30).A);
+                Assert.Equal(0, image.GetPixel(30, 30).A);
+            }
+        }
+
+        [Fact]
+        public void AnElementCopiedInOneSymbolEditorIsPastedIntoAnother()
+        {
+            string first = Unique("Quelle "), second = Unique("Ziel ");
+            Control source = null, target = null;
+            SvgElement copied = null;
+            SvgElement pasted = null;
+            RunShell(new[] { Login() }
+                .Concat(NewSymbol(first, Unique("T-")))
+                .Concat(new[]
+                {
+                    OnSymbolView(first, view =>
+                    {
+                        source = view;
+                        AddElement(view, "Ellipse");
+                        copied = Model(view).SymbolLayers[0].SvgElements.Single();
+                    }),
+                })
+                .Concat(NewSymbol(second, Unique("T-")))
+                .Concat(new[]
+                {
+                    OnSymbolView(second, view => target = view),
+                    ShowTab(() => source),
+                    OnSymbolView(first, view => Find<Button>(view, "copyElementButton").PerformClick()),
+                    ShowTab(() => target),
+                    OnSymbolView(second, view =>
+                    {
+                        Find<Button>(view, "pasteElementButton").PerformClick();
+                        pasted = Model(view).SymbolLayers[0].SvgElements.SingleOrDefault();
+                    }),
+                    OnMainForm(Click("fileExitMenuItem")),
+                    MessageBoxAnswered(DialogResult.No),
+                    MessageBoxAnswered(DialogResult.No),
+                }).ToArray());
+
+            SvgCircle circle = Assert.IsType<SvgCircle>(pasted);
+            Assert.Equal(((SvgCircle)copied).RadiusX, circle.RadiusX);
+            Assert.NotEqual(copied.Guid, circle.Guid);
+            Assert.NotSame(copied, circle);
+        }
+
+        /// <summary>
+        /// A changed editor whose "speichern?" is cancelled keeps the shell open and logged in, and
+        /// a clean editor asked after it stays open too.
+        /// </summary>
+        [Fact]
+        public void ACancelledCloseOrLogoutKeepsTheShellAndEveryEditor()
+        {
+            string changed = Unique("Geändert "), clean = Unique("Sauber ");
+            int editorsAfterClose = 0, editorsAfterLogout = 0;
+            string userAfterLogout = null;
+            RunShell(new[] { Login() }
+                .Concat(NewSymbol(changed, Unique("T-")))
+                .Concat(new[] { OnSymbolView(changed, view => AddElement(view, "Linie")) })
+                .Concat(NewSymbol(clean, Unique("T-")))
+                .Concat(new[]
+                {
+                    OnSymbolView(clean, view => { }),
+                    OnMainForm(Click("fileExitMenuItem")),
+                    MessageBoxAnswered(DialogResult.Cancel),
+                    OnMainForm(main => editorsAfterClose = SymbolViews().Count()),
+                    OnMainForm(Click("fileDoLoginMenuItem")),
+                    MessageBoxAnswered(DialogResult.Cancel),
+                    OnMainForm(main =>
+                    {
+                        editorsAfterLogout = SymbolViews().Count();
+                        userAfterLogout = UserStatus(main);
+                    }),
+                    OnMainForm(Click("fileExitMenuItem")),
+                    MessageBoxAnswered(DialogResult.No),
+                }).ToArray());
+
+            Assert.Equal(2, editorsAfterClose);
+            Assert.Equal(2, editorsAfterLogout);
+            Assert.NotEqual("nicht angemeldet", userAfterLogout);
+        }
+
+        /// <summary>
+        /// A save that fails (here: no Symbol-ID) stores nothing and keeps the tab marked; closing
+        /// the tab with "Ja" then keeps the editor open.
+        /// </summary>
+        [Fact]
+        public void AFailedSaveKeepsTheEditorChangedAndOpen()
+        {
+            string name = Unique("Ohne ID "), symbolId = Unique("T-");
+            Guid guid = Guid.Empty;
+            string titleAfterSave = null, titleAfterClose = null;
+            RunShell(new[] { Login() }
+                .Concat(NewSymbol(name, symbolId))
+                .Concat(new[]
+                {
+                    OnSymbolView(name, view =>
+                    {
+                        guid = Model(view).Guid;
+                        AddElement(view, "Text");
+                        Find<TextBox>(view, "symbolIdTextBox").Text = "";
+                    }),
+                    OnMainForm(Click("fileSaveMenuItem")),
+                    OnSymbolView(name, view => titleAfterSave = TabTitle(view)),
+                    OnMainForm(Click("closeMenuItem")),
+                    MessageBoxAnswered(DialogResult.Yes),
+                    OnSymbolView(name, view => titleAfterClose = TabTitle(view)),
+                    OnMainForm(Click("fileExitMenuItem")),
+                    MessageBoxAnswered(DialogResult.No),
+                }).ToArray());
+
+            Assert.Equal(name + "*", titleAfterSave);
+            Assert.Equal(name + "*", titleAfterClose);
+            Symbol stored = symbolLib.GetSymbol(guid);
+            Assert.Equal(symbolId, stored.SymbolLibId);
+            Assert.Empty(stored.SymbolLayers[0].SvgElements);
+        }
+    }
+}
