@@ -10,6 +10,7 @@ using System.Windows.Forms;
 using System.Xml.Serialization;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.ObjectBuilder;
+using Obveza.Utility.DotNet;
 using Obveza.Utility.Obis;
 using Obveza.VisualEnergy4.Definitions.Common;
 using Obveza.VisualEnergy4.Definitions.ObjectData;
@@ -37,7 +38,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 
         private readonly TextBox symbolIdTextBox = new TextBox { Location = new Point(470, 12), Width = 120, Name = "symbolIdTextBox" };
         private readonly ComboBox mediumComboBox = new ComboBox { Location = new Point(110, 40), Width = 160, DropDownStyle = ComboBoxStyle.DropDownList, Name = "mediumComboBox" };
-        private readonly ComboBox groupComboBox = new ComboBox { Location = new Point(470, 40), Width = 120, DropDownStyle = ComboBoxStyle.DropDownList, FormattingEnabled = true, Name = "groupComboBox" };
+        private readonly ComboBox groupComboBox = new ComboBox { Location = new Point(470, 40), Width = 120, DropDownStyle = ComboBoxStyle.DropDownList, Name = "groupComboBox" };
         private readonly CheckBox[] fieldCheckBoxes = new CheckBox[7];
         private readonly CheckBox bmkCheckBox = new CheckBox { Text = "BMK", Location = new Point(430, 68), Width = 55, Name = "bmkCheckBox" };
         private readonly CheckBox maintenanceCheckBox = new CheckBox { Text = "Instandhaltung", Location = new Point(490, 68), Width = 110, Name = "maintenanceCheckBox" };
@@ -91,8 +92,14 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
             Controls.Add(previewPictureBox);
             Controls.Add(svgElementControl);
 
-            mediumComboBox.DataSource = Enum.GetValues(typeof(ObisGroupA));
-            groupComboBox.DataSource = Enum.GetValues(typeof(SymbolLibGroup));
+            foreach (Enum value in Enum.GetValues(typeof(ObisGroupA)))
+            {
+                mediumComboBox.Items.Add(new EnumItem(value));
+            }
+            foreach (Enum value in Enum.GetValues(typeof(SymbolLibGroup)))
+            {
+                groupComboBox.Items.Add(new EnumItem(value));
+            }
             elementKindComboBox.Items.AddRange(ElementKinds);
             elementKindComboBox.SelectedIndex = 0;
 
@@ -196,8 +203,8 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
             try
             {
                 symbolIdTextBox.Text = model.SymbolLibId;
-                mediumComboBox.SelectedItem = model.ObisGroupA;
-                groupComboBox.SelectedItem = model.SymbolLibGroup;
+                EnumItem.Select(mediumComboBox, model.ObisGroupA);
+                EnumItem.Select(groupComboBox, model.SymbolLibGroup);
                 bool[] valid = { model.FieldBIsValid, model.FieldCIsValid, model.FieldDIsValid, model.FieldEIsValid, model.FieldFIsValid, model.FieldGIsValid, model.FieldIIsValid };
                 for (int i = 0; i < valid.Length; i++)
                 {
@@ -315,11 +322,11 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
             model.SymbolLibId = symbolIdTextBox.Text.Trim();
             if (mediumComboBox.SelectedItem != null)
             {
-                model.ObisGroupA = (ObisGroupA)mediumComboBox.SelectedItem;
+                model.ObisGroupA = (ObisGroupA)((EnumItem)mediumComboBox.SelectedItem).Value;
             }
             if (groupComboBox.SelectedItem != null)
             {
-                model.SymbolLibGroup = (SymbolLibGroup)groupComboBox.SelectedItem;
+                model.SymbolLibGroup = (SymbolLibGroup)((EnumItem)groupComboBox.SelectedItem).Value;
             }
             model.FieldBIsValid = fieldCheckBoxes[0].Checked;
             model.FieldCIsValid = fieldCheckBoxes[1].Checked;
@@ -741,6 +748,33 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
                 if (Element is SvgText t) return "Text '" + t.Text + "'";
                 if (Element is SvgContainer) return "Gruppe";
                 return Element.ObjectType.ToString();
+            }
+        }
+
+        /// <summary>An enum value, shown by its text from the enum's resources.</summary>
+        private class EnumItem
+        {
+            public EnumItem(Enum value)
+            {
+                Value = value;
+            }
+
+            public Enum Value { get; private set; }
+
+            public static void Select(ComboBox comboBox, Enum value)
+            {
+                foreach (EnumItem item in comboBox.Items)
+                {
+                    if (item.Value.Equals(value))
+                    {
+                        comboBox.SelectedItem = item;
+                    }
+                }
+            }
+
+            public override string ToString()
+            {
+                return EnumStringResourceConverter.GetString(Value);
             }
         }
 
