@@ -22,32 +22,6 @@ namespace Obveza.Tests
             EnsureDefaultUsers();
         }
 
-        /// <summary>
-        /// RunShell, and after a minute (a run here takes seconds) every question of the shell
-        /// answered No: after a failed step the dirty editors ask on each close, and no step is left
-        /// to answer them, so the run would not end.
-        /// </summary>
-        private static void Run(params Func<bool>[] steps)
-        {
-            DateTime start = DateTime.Now;
-            using (var timer = new Timer { Interval = 500 })
-            {
-                timer.Tick += delegate
-                {
-                    Form box = Open("MessageBoxForm");
-                    if (box != null && DateTime.Now - start > TimeSpan.FromMinutes(1))
-                        box.DialogResult = DialogResult.No;
-                };
-                timer.Start();
-                RunShell(steps);
-            }
-        }
-
-        private static Func<bool> Login()
-        {
-            return Answer("LoginForm", DialogResult.OK, "userNameTextBox", Support, "passwordTextBox", SupportPassword);
-        }
-
         /// <summary>Clicks the button of the shown view (or form) of that type once it is there.</summary>
         private static Func<bool> ClickIn(string typeName, string button)
         {
@@ -65,27 +39,6 @@ namespace Obveza.Tests
         private static Control AnyView(string typeName)
         {
             return Descendants(Open("MainForm")).First(c => c.GetType().Name == typeName);
-        }
-
-        /// <summary>Opens the data type's editor as a double click on its node in the panel does.</summary>
-        private static Func<bool> OpenInPanel(string name)
-        {
-            return OnView("MainView", view =>
-            {
-                var tree = Field<TreeView>(view, "treeView");
-                tree.SelectedNode = All(tree.Nodes).First(n => n.Text == name);
-                view.BeginInvoke((Action)(() => view.GetType().GetMethod("EditItem").Invoke(view, null)));
-            });
-        }
-
-        private static System.Collections.Generic.IEnumerable<TreeNode> All(TreeNodeCollection nodes)
-        {
-            return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
-        }
-
-        private static string TabTitle(string typeName)
-        {
-            return AnyView(typeName).Parent.Text;
         }
 
         /// <summary>A data type with one text property, stored through the service.</summary>
@@ -107,16 +60,16 @@ namespace Obveza.Tests
         {
             string name = "Typ " + Guid.NewGuid().ToString("N").Substring(0, 6);
             Func<DataType> stored = () => symbolLib.GetObjectDataTypes().FirstOrDefault(t => t.Name == name);
-            Run(
-                Login(),
-                OnView("MainView", view => view.BeginInvoke((Action)(() => Field<ToolStripMenuItem>(view, "newObjectDataTypeMenuItem").PerformClick()))),
+            RunShell(
+                LogIn(),
+                OnPanel(ClickPanel("newObjectDataTypeMenuItem")),
                 Answer("RenameForm", DialogResult.OK, "nameTextBox", name),
                 ClickIn("ObjectDataTypeView", "newPropertyButton"),
                 Answer("DataPropertyForm", DialogResult.OK, "nameTextBox", "Leistung", "unitTextBox", "kW", "defaultValueTextBox", "Nennwert"),
                 OnMainForm(Click("fileSaveMenuItem")),
                 ClickIn("DoChangesForm", "okButton"),
                 () => symbolLib.GetObjectDataType(stored().Guid).Properties.Count == 1,
-                () => !TabTitle("ObjectDataTypeView").EndsWith("*"),
+                () => !TabTitle(AnyView("ObjectDataTypeView")).EndsWith("*"),
                 OnMainForm(Click("fileExitMenuItem")));
 
             PropertyMapping mapping = symbolLib.GetObjectDataType(stored().Guid).Properties.Single();
@@ -128,14 +81,14 @@ namespace Obveza.Tests
         public void ACancelledBatchWriteLeavesTheDataTypeUnsaved()
         {
             DataType dataType = StoredDataType(false);
-            Run(
-                Login(),
-                OpenInPanel(dataType.Name),
+            RunShell(
+                LogIn(),
+                OnNode(dataType.Name, "editMenuItem"),
                 ClickIn("ObjectDataTypeView", "newPropertyButton"),
                 Answer("DataPropertyForm", DialogResult.OK, "nameTextBox", "Spannung"),
                 OnMainForm(Click("fileSaveMenuItem")),
                 Answer("DoChangesForm", DialogResult.Cancel),
-                () => TabTitle("ObjectDataTypeView").EndsWith("*"),
+                () => TabTitle(AnyView("ObjectDataTypeView")).EndsWith("*"),
                 OnMainForm(Click("fileExitMenuItem")),
                 MessageBoxAnswered(DialogResult.No));
 
@@ -147,9 +100,9 @@ namespace Obveza.Tests
         public void ADefaultAddedInTheDefaultsEditorIsStoredWhenTheShellSavesIt()
         {
             DataType dataType = StoredDataType(false);
-            Run(
-                Login(),
-                OpenInPanel(dataType.Name),
+            RunShell(
+                LogIn(),
+                OnNode(dataType.Name, "editMenuItem"),
                 ClickIn("ObjectDataTypeView", "editDefaultsButton"),
                 OnView("DefaultCollectionView", view =>
                 {
@@ -159,7 +112,7 @@ namespace Obveza.Tests
                 }),
                 OnMainForm(Click("fileSaveMenuItem")),
                 () => symbolLib.GetDefaults(dataType.Guid).Count == 1,
-                () => !TabTitle("DefaultCollectionView").EndsWith("*"),
+                () => !TabTitle(AnyView("DefaultCollectionView")).EndsWith("*"),
                 OnMainForm(Click("fileExitMenuItem")));
 
             Assert.Equal("rot", symbolLib.GetDefaults(dataType.Guid).Single().DefaultProperties.Single().TextValue);
@@ -177,15 +130,15 @@ namespace Obveza.Tests
         {
             DataType dataType = StoredDataType(true);
             string refusal = null, question = null;
-            Run(
-                Login(),
-                OpenInPanel(dataType.Name),
+            RunShell(
+                LogIn(),
+                OnNode(dataType.Name, "editMenuItem"),
                 ClickIn("ObjectDataTypeView", "editDefaultsButton"),
                 ClickIn("DefaultCollectionView", "addDefaultButton"),
-                () => TabTitle("DefaultCollectionView").EndsWith("*"),
+                () => TabTitle(AnyView("DefaultCollectionView")).EndsWith("*"),
                 OnMainForm(Click("fileSaveMenuItem")),
                 MessageBoxAnswered(DialogResult.OK, text => refusal = text),
-                () => TabTitle("DefaultCollectionView").EndsWith("*"),
+                () => TabTitle(AnyView("DefaultCollectionView")).EndsWith("*"),
                 OnMainForm(Click("fileExitMenuItem")),
                 MessageBoxAnswered(DialogResult.No, text => question = text));
 
@@ -199,9 +152,9 @@ namespace Obveza.Tests
         {
             DataType dataType = StoredDataType(false);
             DateTime cancelled = DateTime.MaxValue;
-            Run(
-                Login(),
-                OpenInPanel(dataType.Name),
+            RunShell(
+                LogIn(),
+                OnNode(dataType.Name, "editMenuItem"),
                 ClickIn("ObjectDataTypeView", "editDefaultsButton"),
                 ClickIn("DefaultCollectionView", "addDefaultButton"),
                 () => { AnyView("ObjectDataTypeView").Controls.Find("descriptionTextBox", true).Single().Text = "geändert"; return true; },
@@ -217,7 +170,7 @@ namespace Obveza.Tests
                         box.DialogResult = DialogResult.No;
                     return box != null || DateTime.Now - cancelled > TimeSpan.FromSeconds(0.5);
                 },
-                () => TabTitle("ObjectDataTypeView").EndsWith("*") && TabTitle("DefaultCollectionView").EndsWith("*"),
+                () => TabTitle(AnyView("ObjectDataTypeView")).EndsWith("*") && TabTitle(AnyView("DefaultCollectionView")).EndsWith("*"),
                 OnMainForm(Click("fileExitMenuItem")),
                 MessageBoxAnswered(DialogResult.No),
                 MessageBoxAnswered(DialogResult.No));
@@ -230,17 +183,12 @@ namespace Obveza.Tests
         {
             DataType dataType = StoredDataType(false);
             bool defaultsEditorOpen = true;
-            Run(
-                Login(),
-                OpenInPanel(dataType.Name),
+            RunShell(
+                LogIn(),
+                OnNode(dataType.Name, "editMenuItem"),
                 ClickIn("ObjectDataTypeView", "editDefaultsButton"),
                 OnView("DefaultCollectionView", view => { }),
-                OnView("MainView", view =>
-                {
-                    var tree = Field<TreeView>(view, "treeView");
-                    tree.SelectedNode = All(tree.Nodes).First(n => n.Text == dataType.Name);
-                    view.BeginInvoke((Action)(() => view.GetType().GetMethod("DeleteItem").Invoke(view, null)));
-                }),
+                OnNode(dataType.Name, "deleteMenuItem"),
                 MessageBoxAnswered(DialogResult.Yes),
                 () => !symbolLib.DataTypeExists(dataType.Guid),
                 () => { defaultsEditorOpen = Descendants(Open("MainForm")).Any(c => c.GetType().Name == "DefaultCollectionView"); return true; },

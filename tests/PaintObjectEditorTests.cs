@@ -25,43 +25,6 @@ namespace Obveza.Tests
             EnsureDefaultUsers();
         }
 
-        private static string Unique(string name)
-        {
-            return name + " " + Guid.NewGuid().ToString("N").Substring(0, 6);
-        }
-
-        private static Func<bool> LogIn()
-        {
-            return Answer("LoginForm", DialogResult.OK, "userNameTextBox", Support, "passwordTextBox", SupportPassword);
-        }
-
-        private static Func<bool> OnPanel(Action<Control> action)
-        {
-            return OnView("MainView", action);
-        }
-
-        private static Action<Control> ClickPanel(string menuItem)
-        {
-            return view => view.BeginInvoke((Action)(() => Field<ToolStripMenuItem>(view, menuItem).PerformClick()));
-        }
-
-        /// <summary>Clicks the object's node in the panel's tree and then the menu item, as its context menu does.</summary>
-        private static Func<bool> OnNode(string name, string menuItem)
-        {
-            return OnPanel(view =>
-            {
-                TreeView tree = Field<TreeView>(view, "treeView");
-                tree.Focus();
-                tree.SelectedNode = All(tree.Nodes).First(n => n.Text == name);
-                ClickPanel(menuItem)(view);
-            });
-        }
-
-        private static IEnumerable<TreeNode> All(TreeNodeCollection nodes)
-        {
-            return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
-        }
-
         /// <summary>Clicks into the shown paint object editor once it shows that object, and runs the action on it.</summary>
         private static Func<bool> OnEditor(string name, Action<Control> action)
         {
@@ -78,14 +41,9 @@ namespace Obveza.Tests
             return () => step() && done;
         }
 
-        private static T Control<T>(Control view, string name) where T : Control
-        {
-            return (T)view.Controls.Find(name, true).Single();
-        }
-
         private static void Choose(Control view, string comboBox, string item)
         {
-            ComboBox box = Control<ComboBox>(view, comboBox);
+            ComboBox box = Find<ComboBox>(view, comboBox);
             box.SelectedItem = box.Items.Cast<object>().Single(i => i.ToString() == item);
         }
 
@@ -133,7 +91,7 @@ namespace Obveza.Tests
                 {
                     Choose(view, "mediumComboBox", "Electricity");
                     Choose(view, "symbolBComboBox", symbol.SymbolIndicator);
-                    Control<CheckBox>(view, "meteringPointCheckBox").Checked = true;
+                    Find<CheckBox>(view, "meteringPointCheckBox").Checked = true;
                 }),
                 OnTabs(t => Assert.Contains(name + "*", t)),
                 OnMainForm(Click("fileSaveMenuItem")),
@@ -163,10 +121,10 @@ namespace Obveza.Tests
                 LogIn(),
                 OnPanel(ClickPanel("newPaintObjectMenuItem")),
                 Answer("RenameForm", DialogResult.OK, "nameTextBox", name),
-                OnEditor(name, view => Control<CheckBox>(view, "meteringPointCheckBox").Checked = true),
+                OnEditor(name, view => Find<CheckBox>(view, "meteringPointCheckBox").Checked = true),
                 OnMainForm(Click("fileSaveAsMenuItem")),
                 Answer("RenameForm", DialogResult.OK, "nameTextBox", copyName),
-                OnEditor(copyName, view => Assert.True(Control<CheckBox>(view, "meteringPointCheckBox").Checked)),
+                OnEditor(copyName, view => Assert.True(Find<CheckBox>(view, "meteringPointCheckBox").Checked)),
                 OnTabs(t => tabs = t),
                 OnMainForm(Click("fileExitMenuItem")),
                 MessageBoxAnswered(DialogResult.No, text => Assert.Contains(name, text)));
@@ -186,9 +144,9 @@ namespace Obveza.Tests
             RunShell(
                 LogIn(),
                 OnNode(first, "editMenuItem"),
-                OnEditor(first, view => Control<CheckBox>(view, "meteringPointCheckBox").Checked = true),
+                OnEditor(first, view => Find<CheckBox>(view, "meteringPointCheckBox").Checked = true),
                 OnNode(second, "editMenuItem"),
-                OnEditor(second, view => Control<CheckBox>(view, "meteringPointCheckBox").Checked = true),
+                OnEditor(second, view => Find<CheckBox>(view, "meteringPointCheckBox").Checked = true),
                 OnMainForm(Click("fileSaveMenuItem")),
                 OnTabs(t => tabs = t),
                 OnMainForm(Click("fileSaveAsMenuItem")),
@@ -229,7 +187,7 @@ namespace Obveza.Tests
             RunShell(
                 LogIn(),
                 OnNode(changed, "editMenuItem"),
-                OnEditor(changed, view => Control<CheckBox>(view, "meteringPointCheckBox").Checked = true),
+                OnEditor(changed, view => Find<CheckBox>(view, "meteringPointCheckBox").Checked = true),
                 OnNode(clean, "editMenuItem"),
                 OnEditor(clean, view => { }),
                 OnMainForm(main => user = UserStatus(main)),
@@ -257,7 +215,7 @@ namespace Obveza.Tests
                 OnEditor(name, view => { }),
                 OnNode(name, "renameMenuItem"),
                 Answer("RenameForm", DialogResult.OK, "nameTextBox", newName),
-                OnEditor(newName, view => Control<CheckBox>(view, "meteringPointCheckBox").Checked = true),
+                OnEditor(newName, view => Find<CheckBox>(view, "meteringPointCheckBox").Checked = true),
                 OnMainForm(Click("fileSaveMenuItem")),
                 OnTabs(t => renamedTabs = t),
                 OnNode(newName, "deleteMenuItem"),
@@ -279,7 +237,7 @@ namespace Obveza.Tests
             RunShell(
                 LogIn(),
                 OnNode(name, "editMenuItem"),
-                OnEditor(name, view => Control<TextBox>(view, "nameTextBox").Text = ""),
+                OnEditor(name, view => Find<TextBox>(view, "nameTextBox").Text = ""),
                 OnMainForm(Click("fileSaveMenuItem")),
                 OnTabs(t => tabs.Add(t)),
                 OnMainForm(Click("fileExitMenuItem")),
@@ -299,9 +257,9 @@ namespace Obveza.Tests
             RunShell(
                 LogIn(),
                 OnNode(name, "editMenuItem"),
-                OnEditor(name, view => Control<CheckBox>(view, "meteringPointCheckBox").Checked = true),
+                OnEditor(name, view => Find<CheckBox>(view, "meteringPointCheckBox").Checked = true),
                 OnNode(name + " *", "editMenuItem"),
-                OnEditor(name, view => Assert.True(Control<CheckBox>(view, "meteringPointCheckBox").Checked)),
+                OnEditor(name, view => Assert.True(Find<CheckBox>(view, "meteringPointCheckBox").Checked)),
                 OnTabs(t => tabs.Add(t)),
                 OnMainForm(Click("fileSaveMenuItem")),
                 OnTabs(t => tabs.Add(t)),

@@ -36,10 +36,25 @@ namespace Obveza.Tests
         {
             var queue = new Queue<Func<bool>>(steps);
             Exception failure = null;
+            Form closing = null;
             var timer = new Timer { Interval = 100 };
             DateTime progress = DateTime.Now;
             timer.Tick += (sender, e) =>
             {
+                if (failure != null)
+                {
+                    // The clean-up closes the forms from the top, answering No to what the shell
+                    // asks meanwhile (an editor with changes asks on each close).
+                    Form top = Application.OpenForms.Cast<Form>().LastOrDefault();
+                    if (top != null && top.GetType().Name == "MessageBoxForm")
+                        top.DialogResult = DialogResult.No;
+                    else if (top != null && top != closing)
+                    {
+                        closing = top;
+                        top.BeginInvoke((Action)top.Close);
+                    }
+                    return;
+                }
                 try
                 {
                     if (queue.Count > 0 && queue.Peek()())
@@ -52,10 +67,8 @@ namespace Obveza.Tests
                 }
                 catch (Exception ex)
                 {
-                    failure = failure ?? ex;
+                    failure = ex;
                     queue.Clear();
-                    foreach (Form form in Application.OpenForms.Cast<Form>().Reverse().ToList())
-                        form.Close();
                 }
             };
             timer.Start();
@@ -89,6 +102,74 @@ namespace Obveza.Tests
         {
             return parent.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
         }
+
+        internal static T Find<T>(Control owner, string name) where T : Control
+        {
+            return (T)owner.Controls.Find(name, true).Single();
+        }
+
+        /// <summary>The title of the tab that shows the view.</summary>
+        internal static string TabTitle(Control view)
+        {
+            return view.Parent.Text;
+        }
+
+        internal static string Unique(string name)
+        {
+            return name + " " + Guid.NewGuid().ToString("N").Substring(0, 6);
+        }
+
+        internal static Func<bool> LogIn(string user = Support, string password = SupportPassword)
+        {
+            return Answer("LoginForm", DialogResult.OK, "userNameTextBox", user, "passwordTextBox", password);
+        }
+
+        #region the master-data panel (013)
+
+        internal static Func<bool> OnPanel(Action<Control> action)
+        {
+            return OnView("MainView", action);
+        }
+
+        internal static Action<Control> ClickPanel(string menuItem)
+        {
+            return view => view.BeginInvoke((Action)(() => Field<ToolStripMenuItem>(view, menuItem).PerformClick()));
+        }
+
+        internal static TreeNode Node(Control panel, string text)
+        {
+            return All(Field<TreeView>(panel, "treeView").Nodes).FirstOrDefault(n => n.Text == text);
+        }
+
+        internal static IEnumerable<TreeNode> All(TreeNodeCollection nodes)
+        {
+            return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
+        }
+
+        /// <summary>Gives the tree the focus, as a click into it does, and selects the node.</summary>
+        internal static Func<bool> Select(string text)
+        {
+            return OnPanel(view =>
+            {
+                var tree = Field<TreeView>(view, "treeView");
+                tree.Focus();
+                tree.SelectedNode = Node(view, text) ?? throw new InvalidOperationException(text + " not in the tree");
+            });
+        }
+
+        /// <summary>Selects the node with that text, opens the tree's menu and clicks the item.</summary>
+        internal static Func<bool> OnNode(string text, string menuItem)
+        {
+            return OnPanel(view =>
+            {
+                Select(text)();
+                var tree = Field<TreeView>(view, "treeView");
+                tree.ContextMenuStrip.Show(tree, System.Drawing.Point.Empty);
+                ClickPanel(menuItem)(view);
+            });
+        }
+
+        #endregion
 
         internal static T Field<T>(object owner, string name)
         {

@@ -27,16 +27,6 @@ namespace Obveza.Tests
             EnsureDefaultUsers();
         }
 
-        private static string Unique(string prefix)
-        {
-            return prefix + Guid.NewGuid().ToString("N").Substring(0, 6);
-        }
-
-        private static Func<bool> Login()
-        {
-            return Answer("LoginForm", DialogResult.OK, "userNameTextBox", Support, "passwordTextBox", SupportPassword);
-        }
-
         /// <summary>
         /// Side panel: the folder "Symbole" selected (which makes the panel's commands the shell's
         /// again), then Neu > Symbol, answering name and Symbol-ID; the editor opens.
@@ -45,13 +35,7 @@ namespace Obveza.Tests
         {
             return new[]
             {
-                OnView("MainView", view =>
-                {
-                    TreeView tree = Field<TreeView>(view, "treeView");
-                    tree.SelectedNode = null;
-                    tree.SelectedNode = tree.Nodes.Cast<TreeNode>().Single(n => n.Text == "Symbole");
-                    view.BeginInvoke((Action)(() => Field<ToolStripMenuItem>(view, "newSymbolMenuItem").PerformClick()));
-                }),
+                OnNode("Symbole", "newSymbolMenuItem"),
                 Answer("RenameForm", DialogResult.OK, "nameTextBox", name),
                 Answer("RenameForm", DialogResult.OK, "nameTextBox", symbolId),
             };
@@ -83,20 +67,10 @@ namespace Obveza.Tests
             return Field<Symbol>(view, "model");
         }
 
-        private static T Find<T>(Control view, string name) where T : Control
-        {
-            return (T)view.Controls.Find(name, true).Single();
-        }
-
         private static void AddElement(Control view, string kind)
         {
             Find<ComboBox>(view, "elementKindComboBox").SelectedItem = kind;
             Find<Button>(view, "addElementButton").PerformClick();
-        }
-
-        private static string TabTitle(Control view)
-        {
-            return ((TabPage)view.Parent).Text;
         }
 
         private static Func<bool> ShowTab(Func<Control> view)
@@ -111,10 +85,10 @@ namespace Obveza.Tests
         [Fact]
         public void ANewSymbolGetsAnElementAndIsStoredWithItsPicture()
         {
-            string name = Unique("Symbol "), symbolId = Unique("T-");
+            string name = Unique("Symbol"), symbolId = Unique("T");
             Guid guid = Guid.Empty;
             string titleDirty = null, titleSaved = null;
-            RunShell(new[] { Login() }
+            RunShell(new[] { LogIn() }
                 .Concat(NewSymbol(name, symbolId))
                 .Concat(new[]
                 {
@@ -147,12 +121,12 @@ namespace Obveza.Tests
         [Fact]
         public void AnElementCopiedInOneSymbolEditorIsPastedIntoAnother()
         {
-            string first = Unique("Quelle "), second = Unique("Ziel ");
+            string first = Unique("Quelle"), second = Unique("Ziel");
             Control source = null, target = null;
             SvgElement copied = null;
             SvgElement pasted = null;
-            RunShell(new[] { Login() }
-                .Concat(NewSymbol(first, Unique("T-")))
+            RunShell(new[] { LogIn() }
+                .Concat(NewSymbol(first, Unique("T")))
                 .Concat(new[]
                 {
                     OnSymbolView(first, view =>
@@ -162,7 +136,7 @@ namespace Obveza.Tests
                         copied = Model(view).SymbolLayers[0].SvgElements.Single();
                     }),
                 })
-                .Concat(NewSymbol(second, Unique("T-")))
+                .Concat(NewSymbol(second, Unique("T")))
                 .Concat(new[]
                 {
                     OnSymbolView(second, view => target = view),
@@ -192,13 +166,13 @@ namespace Obveza.Tests
         [Fact]
         public void ACancelledCloseOrLogoutKeepsTheShellAndEveryEditor()
         {
-            string changed = Unique("Geändert "), clean = Unique("Sauber ");
+            string changed = Unique("Geändert"), clean = Unique("Sauber");
             int editorsAfterClose = 0, editorsAfterLogout = 0;
             string userAfterLogout = null;
-            RunShell(new[] { Login() }
-                .Concat(NewSymbol(changed, Unique("T-")))
+            RunShell(new[] { LogIn() }
+                .Concat(NewSymbol(changed, Unique("T")))
                 .Concat(new[] { OnSymbolView(changed, view => AddElement(view, "Linie")) })
-                .Concat(NewSymbol(clean, Unique("T-")))
+                .Concat(NewSymbol(clean, Unique("T")))
                 .Concat(new[]
                 {
                     OnSymbolView(clean, view => { }),
@@ -228,10 +202,10 @@ namespace Obveza.Tests
         [Fact]
         public void AFailedSaveKeepsTheEditorChangedAndOpen()
         {
-            string name = Unique("Ohne ID "), symbolId = Unique("T-");
+            string name = Unique("Ohne ID"), symbolId = Unique("T");
             Guid guid = Guid.Empty;
             string titleAfterSave = null, titleAfterClose = null;
-            RunShell(new[] { Login() }
+            RunShell(new[] { LogIn() }
                 .Concat(NewSymbol(name, symbolId))
                 .Concat(new[]
                 {

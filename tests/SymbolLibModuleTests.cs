@@ -25,33 +25,6 @@ namespace Obveza.Tests
             EnsureDefaultUsers();
         }
 
-        private static Func<bool> OnPanel(Action<Control> action)
-        {
-            return OnView("MainView", action);
-        }
-
-        private static Action<Control> ClickPanel(string menuItem)
-        {
-            return view => view.BeginInvoke((Action)(() => Field<ToolStripMenuItem>(view, menuItem).PerformClick()));
-        }
-
-        private static TreeNode Node(Control view, string text)
-        {
-            return All(Field<TreeView>(view, "treeView").Nodes).FirstOrDefault(n => n.Text == text);
-        }
-
-        /// <summary>Selects the node with that text, opens the tree's menu and clicks the item.</summary>
-        private static Func<bool> OnNode(string text, string menuItem)
-        {
-            return OnPanel(view =>
-            {
-                Select(text)();
-                var tree = Field<TreeView>(view, "treeView");
-                tree.ContextMenuStrip.Show(tree, System.Drawing.Point.Empty);
-                ClickPanel(menuItem)(view);
-            });
-        }
-
         /// <summary>Clicks Stammdateneditor > item in the shell's Datei > Neu menu or its New button.</summary>
         private static Func<bool> ShellNew(string site, string item)
         {
@@ -64,17 +37,6 @@ namespace Obveza.Tests
             return editor.DropDownItems.Cast<ToolStripItem>().Single(i => i.Text == item);
         }
 
-        /// <summary>Gives the tree the focus, as a click into it does, and selects the node.</summary>
-        private static Func<bool> Select(string text)
-        {
-            return OnPanel(view =>
-            {
-                var tree = Field<TreeView>(view, "treeView");
-                tree.Focus();
-                tree.SelectedNode = Node(view, text) ?? throw new InvalidOperationException(text + " not in the tree");
-            });
-        }
-
         private void StoreCountry(string name)
         {
             var country = new Country(name, name);
@@ -83,23 +45,13 @@ namespace Obveza.Tests
             symbolLib.UpdateCountry(country);
         }
 
-        private static Func<bool> LogIn(string user, string password)
-        {
-            return Answer("LoginForm", DialogResult.OK, "userNameTextBox", user, "passwordTextBox", password);
-        }
-
-        private static System.Collections.Generic.IEnumerable<TreeNode> All(TreeNodeCollection nodes)
-        {
-            return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(All(n.Nodes)));
-        }
-
         [Fact]
         public void ANewCountryIsStoredListedInTheTreeAndOpenedInItsEditor()
         {
             string name = "Land " + Guid.NewGuid().ToString("N").Substring(0, 6);
             bool listed = false;
             RunShell(
-                LogIn(Support, SupportPassword),
+                LogIn(),
                 OnPanel(ClickPanel("newCountryMenuItem")),
                 Answer("RenameForm", DialogResult.OK, "nameTextBox", name),
                 OnView("CountryView", editor => { }),
@@ -116,7 +68,7 @@ namespace Obveza.Tests
             string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
             string folder = "Ordner " + tag, symbol = "Symbol " + tag;
             RunShell(
-                LogIn(Support, SupportPassword),
+                LogIn(),
                 OnNode("Symbole", "newFolderMenuItem"),
                 Answer("RenameForm", DialogResult.OK, "nameTextBox", folder),
                 OnNode("Symbole", "newSymbolMenuItem"),
@@ -145,7 +97,7 @@ namespace Obveza.Tests
             string country = "Land " + Guid.NewGuid().ToString("N").Substring(0, 6), region = "Region von " + country;
             string refusal = null;
             RunShell(
-                LogIn(Support, SupportPassword),
+                LogIn(),
                 OnPanel(ClickPanel("newCountryMenuItem")),
                 Answer("RenameForm", DialogResult.OK, "nameTextBox", country),
                 OnNode(country, "newRegionMenuItem"),
@@ -169,7 +121,7 @@ namespace Obveza.Tests
             string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
             bool emptyRefused = false, regionOutsideACountry = true;
             RunShell(
-                LogIn(Support, SupportPassword),
+                LogIn(),
                 Select("Zeichenobjekte"),
                 ShellNew("fileNewMenuItem", "Zeichenobjekt"),
                 Answer("RenameForm", DialogResult.OK, "nameTextBox", "Zeichenobjekt " + tag),
