@@ -76,8 +76,8 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.CountryWorkIte
         public void OnShellClosing(object sender, System.Windows.Forms.FormClosingEventArgs args)
         {
             // A terminated editor has already answered its save question and must not block
-            // shutdown.
-            if (Status == WorkItemStatus.Terminated)
+            // shutdown; once an earlier editor cancelled, this one is kept and not asked.
+            if (Status == WorkItemStatus.Terminated || args.Cancel)
                 return;
 
             // A single Cancel from any open editor stops the whole shell from closing.
@@ -124,7 +124,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.CountryWorkIte
         public void OnLogout(object sender, System.ComponentModel.CancelEventArgs args)
         {
 
-            if (Status == WorkItemStatus.Terminated)
+            if (Status == WorkItemStatus.Terminated || args.Cancel)
                 return;
 
             args.Cancel = this.querySaveModel();
@@ -267,8 +267,8 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.CountryWorkIte
                     }
 
 
-                    // The closing is cancelled when the save throws, keeping the tab and its
-                    // changes.
+                    // The closing is cancelled when the save fails or throws, keeping the tab
+                    // and its changes.
                     if (!this.SaveModel())
                     {
                         e.Cancel = true;
@@ -533,15 +533,16 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.CountryWorkIte
 
 
         /// <summary>
-        /// Exceptions are swallowed and reported as false. The dirty flag is cleared only when the
-        /// view reports a successful save.
+        /// Exceptions are swallowed and reported as false. The dirty flag is cleared and Saved is
+        /// published only when the view reports a successful save.
         /// </summary>
         private Boolean SaveModel()
         {
             try
             {
-                if (view.SaveItem())
-                    Dirty = false;
+                if (!view.SaveItem())
+                    return false;
+                Dirty = false;
                 SetShellMenuState();
                 FireOnNamedObjectBaseSaved();
                 return true;

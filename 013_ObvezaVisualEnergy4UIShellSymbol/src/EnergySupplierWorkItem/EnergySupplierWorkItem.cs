@@ -131,8 +131,8 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.EnergySupplier
 		public void OnShellClosing(object sender, FormClosingEventArgs args)
 		{
 			// Once terminated, this work item must not prompt again, so a second shell closing
-			// event does nothing.
-			if (this.Status == WorkItemStatus.Terminated)
+			// event does nothing; once an earlier editor cancelled, this one is kept and not asked.
+			if (this.Status == WorkItemStatus.Terminated || args.Cancel)
 				return;
 
 			// The return value of querySaveModel means "cancel the shutdown". True keeps the shell
@@ -183,7 +183,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.EnergySupplier
 		[EventSubscription("topic://BeforeLogout")]
 		public void OnLogout(object sender, System.ComponentModel.CancelEventArgs args)
 		{
-			if (this.Status == WorkItemStatus.Terminated)
+			if (this.Status == WorkItemStatus.Terminated || args.Cancel)
 				return;
 
 			args.Cancel = querySaveModel();
@@ -526,6 +526,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.EnergySupplier
 		/// The modal help window blocks until it closes, so the view is disposed right after it
 		/// returns.
 		/// </summary>
+		[CommandHandler("Help")]
 		public void Help(object sender, EventArgs e)
 		{
 			// Check if Workitem is active
@@ -604,12 +605,14 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.EnergySupplier
 		{
 			try
 			{
-				// When SaveItem returns false, Dirty is left set, but the saved event still fires
-				// and the method still returns true.
-				if (view.SaveItem())
+				// When SaveItem returns false, Dirty is left set, the saved event does not fire
+				// and the method returns false.
+				if (!view.SaveItem())
 				{
-					Dirty = false;
+					return false;
 				}
+
+				Dirty = false;
 
 				SetShellMenuState();
 				FireOnNamedObjectBaseSaved();

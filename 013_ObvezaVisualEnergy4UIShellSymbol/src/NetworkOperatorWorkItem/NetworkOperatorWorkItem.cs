@@ -126,8 +126,9 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.NetworkOperato
    public void OnShellClosing(object sender, FormClosingEventArgs args)
    {
       // After termination this subscription can still be called. The early return keeps a finished
-      // editor from prompting or touching its model and view.
-      if (Status == WorkItemStatus.Terminated)
+      // editor from prompting or touching its model and view; once an earlier editor cancelled,
+      // this one is kept and not asked.
+      if (Status == WorkItemStatus.Terminated || args.Cancel)
 	   {
  	 		return;
 	   }
@@ -184,7 +185,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.NetworkOperato
    [EventSubscription("topic://BeforeLogout")]
    public void OnLogout(object sender, System.ComponentModel.CancelEventArgs args)
    {
-      if (Status == WorkItemStatus.Terminated)
+      if (Status == WorkItemStatus.Terminated || args.Cancel)
       {
 	 		return;
       }
@@ -485,8 +486,8 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.NetworkOperato
    [CommandHandler("Save")]
    public void Save(object sender, EventArgs e)
    {
-      // Inactive is the status this command requires. In any other status the command is ignored.
-      if (Status != WorkItemStatus.Inactive)
+      // Only the active editor saves. In any other status the command is ignored.
+      if (Status != WorkItemStatus.Active)
       {
          return;
       }
@@ -522,7 +523,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.NetworkOperato
    [CommandHandler("Print")]
    public void Print(object sender, EventArgs e)
    {
-      if (Status != WorkItemStatus.Inactive)
+      if (Status != WorkItemStatus.Active)
       {
 	      return;
       }
@@ -534,7 +535,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.NetworkOperato
    [CommandHandler("PrintPreview")]
    public void PrintPreview(object sender, EventArgs e)
    {
-      if (Status != WorkItemStatus.Inactive)
+      if (Status != WorkItemStatus.Active)
       {
 	      return;
       }
@@ -546,7 +547,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.NetworkOperato
    [CommandHandler("PageSetup")]
    public void PageSetup(object sender, EventArgs e)
    {
-      if (Status != WorkItemStatus.Inactive)
+      if (Status != WorkItemStatus.Active)
       {
 	      return;
       }
@@ -558,7 +559,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.NetworkOperato
    [CommandHandler("Help")]
    public void Help(object sender, EventArgs e)
    {
-      if (Status != WorkItemStatus.Inactive)
+      if (Status != WorkItemStatus.Active)
       {
 	      return;
       }
@@ -619,17 +620,19 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.NetworkOperato
 
 
    /// <summary>
-   /// Returns true unless an exception occurs. A SaveItem result of false still returns true, but
-   /// the dirty flag stays set and the saved event is still published.
+   /// Returns false when SaveItem fails or an exception occurs; then the dirty flag stays set and
+   /// the saved event is not published.
    /// </summary>
    private bool SaveModel() 
    {
       try
       {
-         if (view.SaveItem())
+         if (!view.SaveItem())
          {
-            Dirty = false;
+            return false;
          }
+
+         Dirty = false;
 
          SetShellMenuState();
 

@@ -1,16 +1,45 @@
+using System;
+using System.Drawing;
 using System.Drawing.Printing;
+using System.Linq;
+using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.ObjectBuilder;
 using Obveza.VisualEnergy4.Definitions.Common;
-using Obveza.VisualEnergy4.Definitions.ObjectData;
+using Region = Obveza.VisualEnergy4.Definitions.Common.Region;
 
 namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.RegionWorkItem
 {
-    /// <summary>A region of a country; saved through the symbol library service.</summary>
+    /// <summary>A region: its name, short name and country; saved through the symbol library service.</summary>
     public class RegionView : EditorView
     {
+        private readonly TextBox shortNameTextBox = new TextBox { Location = new Point(110, 40), Width = 260, Name = "shortNameTextBox" };
+        private readonly ComboBox countryComboBox = new ComboBox { Location = new Point(110, 68), Width = 260, DropDownStyle = ComboBoxStyle.DropDownList, DisplayMember = "Name", Name = "countryComboBox" };
         private RegionController controller;
         private Region model;
+        private bool binding;
+
+        public RegionView()
+        {
+            Controls.Add(new Label { Text = "Kurzbezeichnung:", Location = new Point(12, 43), AutoSize = true });
+            Controls.Add(shortNameTextBox);
+            Controls.Add(new Label { Text = "Land:", Location = new Point(12, 71), AutoSize = true });
+            Controls.Add(countryComboBox);
+            shortNameTextBox.TextChanged += delegate
+            {
+                if (binding)
+                    return;
+                model.ShortName = shortNameTextBox.Text;
+                SetDirty(true);
+            };
+            countryComboBox.SelectedIndexChanged += delegate
+            {
+                if (binding)
+                    return;
+                model.Country = (Country)countryComboBox.SelectedItem;
+                SetDirty(true);
+            };
+        }
 
         [CreateNew]
         public RegionController Controller
@@ -21,7 +50,15 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.RegionWorkItem
         [State("Regio")]
         public Region Model
         {
-            set { model = value; Bind(model); }
+            set { model = value; RefreshView(); }
+        }
+
+        /// <summary>The countries are read once the service is injected and the view is shown.</summary>
+        protected override void OnLoad(EventArgs e)
+        {
+            base.OnLoad(e);
+            countryComboBox.Items.AddRange(SymbolLibService.GetCountries().ToArray());
+            RefreshView();
         }
 
         public override void SetShellMenuState()
@@ -34,15 +71,35 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.RegionWorkItem
             return new RegionPrintDocument { Region = model, CitiesCount = SymbolLibService.GetCities(model).Count };
         }
 
+        /// <summary>Stores the region; false (after telling the user) when the name is empty or the store fails.</summary>
         public bool SaveItem()
         {
-            return Stored(SymbolLibService.UpdateRegion(model));
+            if (!ValidateName(true))
+                return false;
+            try
+            {
+                return Stored(SymbolLibService.UpdateRegion(model));
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.Message, "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
         }
 
-        /// <summary>Shows the stored state of the region again.</summary>
+        /// <summary>Shows the region's fields again; its country object is the listed one of its CountryId.</summary>
         public void RefreshView()
         {
             Bind(model);
+            if (model == null)
+                return;
+            binding = true;
+            shortNameTextBox.Text = model.ShortName;
+            Country country = countryComboBox.Items.Cast<Country>().FirstOrDefault(c => c.Guid == model.CountryId);
+            if (country != null)
+                model.Country = country;
+            countryComboBox.SelectedItem = country;
+            binding = false;
         }
     }
 }

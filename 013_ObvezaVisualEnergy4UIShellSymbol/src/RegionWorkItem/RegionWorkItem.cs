@@ -117,8 +117,8 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.RegionWorkItem
         public void OnShellClosing(object sender, FormClosingEventArgs args)
         {
             // An editor that is already terminated must not veto shutdown or show a prompt for a
-            // closed tab.
-            if (this.Status == WorkItemStatus.Terminated) return;
+            // closed tab; once an earlier editor cancelled, this one is kept and not asked.
+            if (this.Status == WorkItemStatus.Terminated || args.Cancel) return;
             args.Cancel = querySaveModel();
         }
 
@@ -163,7 +163,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.RegionWorkItem
         public void OnLogout(object sender, System.ComponentModel.CancelEventArgs args)
         {
             // Same guard as on shell closing, so a terminated editor never blocks logout.
-            if (this.Status == WorkItemStatus.Terminated) return;
+            if (this.Status == WorkItemStatus.Terminated || args.Cancel) return;
             args.Cancel = querySaveModel();
         }
 
@@ -563,18 +563,19 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.RegionWorkItem
         }
 
         /// <summary>
-        /// Any exception during save yields false, which callers use to cancel a close.
+        /// A failed save or any exception during it yields false, which callers use to cancel a
+        /// close.
         /// </summary>
         bool SaveModel()
         {
             try
             {
-                // The flag is cleared only when the view reports a successful save.
-                if (view.SaveItem())
-                    Dirty = false;
+                // The flag is cleared, menu states are refreshed and Saved is published only when
+                // the view reports a successful save.
+                if (!view.SaveItem())
+                    return false;
+                Dirty = false;
 
-                // Menu states are refreshed and Saved is published even when SaveItem returned
-                // false.
                 SetShellMenuState();
                 FireOnNamedObjectBaseSaved();
                 return true;
