@@ -74,6 +74,33 @@ namespace Obveza.Tests
             return symbolLib.GetEnergySupplier(item.Guid);
         }
 
+        /// <summary>
+        /// RunShell, where a question that no step answers within 5 seconds (an editor left dirty
+        /// by a fault) is answered "No", so that the shell ends and the test fails instead of
+        /// waiting for ever.
+        /// </summary>
+        private static void Run(params Func<bool>[] steps)
+        {
+            Form seen = null;
+            DateTime since = DateTime.Now;
+            using (var net = new Timer { Interval = 500 })
+            {
+                net.Tick += delegate
+                {
+                    Form box = Open("MessageBoxForm");
+                    if (box != seen)
+                    {
+                        seen = box;
+                        since = DateTime.Now;
+                    }
+                    else if (box != null && DateTime.Now - since > TimeSpan.FromSeconds(5))
+                        box.DialogResult = DialogResult.No;
+                };
+                net.Start();
+                RunShell(steps);
+            }
+        }
+
         private static Func<bool> Login()
         {
             return Answer("LoginForm", DialogResult.OK, "userNameTextBox", Support, "passwordTextBox", SupportPassword);
@@ -132,7 +159,7 @@ namespace Obveza.Tests
             Assert.True(symbolLib.UpdateHoliday(holiday));
             Assert.True(symbolLib.AddHoliday(country, holiday.Guid));
             string[] holidays = null;
-            RunShell(
+            Run(
                 Login(),
                 OpenInPanel(country.Name),
                 InEditor("CountryView", view =>
@@ -152,7 +179,7 @@ namespace Obveza.Tests
         {
             var region = (Region)NewObject("RegionView");
             Country other = NewCountry();
-            RunShell(
+            Run(
                 Login(),
                 OpenInPanel(region.Name),
                 InEditor("RegionView", view =>
@@ -176,7 +203,7 @@ namespace Obveza.Tests
         public void ASupplierOrOperatorGetsItsNumberMediumAndWebAddress(string editor)
         {
             NamedObjectBase item = NewObject(editor);
-            RunShell(
+            Run(
                 Login(),
                 OpenInPanel(item.Name),
                 InEditor(editor, view =>
@@ -210,7 +237,7 @@ namespace Obveza.Tests
         {
             NamedObjectBase item = NewObject(editor);
             string title = null;
-            RunShell(
+            Run(
                 Login(),
                 OpenInPanel(item.Name),
                 InEditor(editor, view => Box(view, "nameTextBox").Text = ""),
@@ -238,7 +265,7 @@ namespace Obveza.Tests
             NamedObjectBase[] items = editors.Select(NewObject).ToArray();
             int open = 0;
             string user = null;
-            RunShell(
+            Run(
                 Login(),
                 OpenInPanel(items[0].Name),
                 InEditor(editors[0], view => Box(view, "shortNameTextBox").Text = "X"),
@@ -269,7 +296,7 @@ namespace Obveza.Tests
         public void HelpOpensForTheActiveEditor(string editor, string kind)
         {
             NamedObjectBase item = NewObject(editor);
-            RunShell(
+            Run(
                 Login(),
                 OpenInPanel(item.Name),
                 InEditor(editor, view => { }),
