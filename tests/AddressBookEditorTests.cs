@@ -27,11 +27,6 @@ namespace Obveza.Tests
 
         #region helpers
 
-        private static string Unique(string prefix)
-        {
-            return prefix + " " + Guid.NewGuid().ToString("N").Substring(0, 6);
-        }
-
         private Country NewCountry()
         {
             var country = new Country(Unique("Land"), "L");
@@ -74,67 +69,14 @@ namespace Obveza.Tests
             return symbolLib.GetEnergySupplier(item.Guid);
         }
 
-        /// <summary>
-        /// RunShell, where a question that no step answers within 5 seconds (an editor left dirty
-        /// by a fault) is answered "No", so that the shell ends and the test fails instead of
-        /// waiting for ever.
-        /// </summary>
-        private static void Run(params Func<bool>[] steps)
-        {
-            Form seen = null;
-            DateTime since = DateTime.Now;
-            using (var net = new Timer { Interval = 500 })
-            {
-                net.Tick += delegate
-                {
-                    Form box = Open("MessageBoxForm");
-                    if (box != seen)
-                    {
-                        seen = box;
-                        since = DateTime.Now;
-                    }
-                    else if (box != null && DateTime.Now - since > TimeSpan.FromSeconds(5))
-                        box.DialogResult = DialogResult.No;
-                };
-                net.Start();
-                RunShell(steps);
-            }
-        }
-
-        private static Func<bool> Login()
-        {
-            return Answer("LoginForm", DialogResult.OK, "userNameTextBox", Support, "passwordTextBox", SupportPassword);
-        }
-
-        /// <summary>Selects the object's node in the panel and opens it as a double click does.</summary>
-        private static Func<bool> OpenInPanel(string name)
-        {
-            return OnView("MainView", view =>
-            {
-                TreeView tree = Field<TreeView>(view, "treeView");
-                tree.SelectedNode = Nodes(tree.Nodes).Single(n => n.Text == name);
-                view.GetType().GetMethod("EditItem").Invoke(view, null);
-            });
-        }
-
-        private static System.Collections.Generic.IEnumerable<TreeNode> Nodes(TreeNodeCollection nodes)
-        {
-            return nodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
-        }
-
         /// <summary>Enters the editor (which makes its work item the active one) and acts on it.</summary>
         private static Func<bool> InEditor(string viewType, Action<Control> action)
         {
             return OnView(viewType, view =>
             {
-                Box(view, "nameTextBox").Focus();
+                Find<Control>(view, "nameTextBox").Focus();
                 action(view);
             });
-        }
-
-        private static Control Box(Control view, string name)
-        {
-            return view.Controls.Find(name, true).Single();
         }
 
         private static Func<bool> ClosedWindow(string title)
@@ -159,13 +101,13 @@ namespace Obveza.Tests
             Assert.True(symbolLib.UpdateHoliday(holiday));
             Assert.True(symbolLib.AddHoliday(country, holiday.Guid));
             string[] holidays = null;
-            Run(
-                Login(),
-                OpenInPanel(country.Name),
+            RunShell(
+                LogIn(),
+                OnNode(country.Name, "editMenuItem"),
                 InEditor("CountryView", view =>
                 {
-                    holidays = ((ListView)Box(view, "holidaysListView")).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
-                    Box(view, "shortNameTextBox").Text = "NL";
+                    holidays = ((ListView)Find<Control>(view, "holidaysListView")).Items.Cast<ListViewItem>().Select(i => i.Text).ToArray();
+                    Find<Control>(view, "shortNameTextBox").Text = "NL";
                 }),
                 OnMainForm(Click("fileSaveMenuItem")),
                 OnMainForm(Click("fileExitMenuItem")));
@@ -179,13 +121,13 @@ namespace Obveza.Tests
         {
             var region = (Region)NewObject("RegionView");
             Country other = NewCountry();
-            Run(
-                Login(),
-                OpenInPanel(region.Name),
+            RunShell(
+                LogIn(),
+                OnNode(region.Name, "editMenuItem"),
                 InEditor("RegionView", view =>
                 {
-                    Box(view, "shortNameTextBox").Text = "NW";
-                    var countries = (ComboBox)Box(view, "countryComboBox");
+                    Find<Control>(view, "shortNameTextBox").Text = "NW";
+                    var countries = (ComboBox)Find<Control>(view, "countryComboBox");
                     countries.SelectedItem = countries.Items.Cast<Country>().Single(c => c.Guid == other.Guid);
                 }),
                 OnMainForm(Click("fileSaveMenuItem")),
@@ -203,14 +145,14 @@ namespace Obveza.Tests
         public void ASupplierOrOperatorGetsItsNumberMediumAndWebAddress(string editor)
         {
             NamedObjectBase item = NewObject(editor);
-            Run(
-                Login(),
-                OpenInPanel(item.Name),
+            RunShell(
+                LogIn(),
+                OnNode(item.Name, "editMenuItem"),
                 InEditor(editor, view =>
                 {
-                    Box(view, "numberTextBox").Text = "9907";
-                    ((ComboBox)Box(view, "mediumComboBox")).SelectedItem = ObisGroupA.Gas;
-                    Box(view, "urlTextBox").Text = "http://example.org";
+                    Find<Control>(view, "numberTextBox").Text = "9907";
+                    ((ComboBox)Find<Control>(view, "mediumComboBox")).SelectedItem = ObisGroupA.Gas;
+                    Find<Control>(view, "urlTextBox").Text = "http://example.org";
                 }),
                 OnMainForm(Click("fileSaveMenuItem")),
                 OnMainForm(Click("fileExitMenuItem")));
@@ -237,10 +179,10 @@ namespace Obveza.Tests
         {
             NamedObjectBase item = NewObject(editor);
             string title = null;
-            Run(
-                Login(),
-                OpenInPanel(item.Name),
-                InEditor(editor, view => Box(view, "nameTextBox").Text = ""),
+            RunShell(
+                LogIn(),
+                OnNode(item.Name, "editMenuItem"),
+                InEditor(editor, view => Find<Control>(view, "nameTextBox").Text = ""),
                 OnMainForm(Click("closeMenuItem")),
                 MessageBoxAnswered(DialogResult.Yes),
                 MessageBoxAnswered(DialogResult.OK, text => Assert.Equal("Bitte geben Sie eine Bezeichnung ein!", text)),
@@ -265,15 +207,15 @@ namespace Obveza.Tests
             NamedObjectBase[] items = editors.Select(NewObject).ToArray();
             int open = 0;
             string user = null;
-            Run(
-                Login(),
-                OpenInPanel(items[0].Name),
-                InEditor(editors[0], view => Box(view, "shortNameTextBox").Text = "X"),
-                OpenInPanel(items[1].Name),
+            RunShell(
+                LogIn(),
+                OnNode(items[0].Name, "editMenuItem"),
+                InEditor(editors[0], view => Find<Control>(view, "shortNameTextBox").Text = "X"),
+                OnNode(items[1].Name, "editMenuItem"),
                 OnView(editors[1], view => { }),
-                OpenInPanel(items[2].Name),
+                OnNode(items[2].Name, "editMenuItem"),
                 OnView(editors[2], view => { }),
-                OpenInPanel(items[3].Name),
+                OnNode(items[3].Name, "editMenuItem"),
                 OnView(editors[3], view => { }),
                 OnMainForm(Click(menuItem)),
                 MessageBoxAnswered(DialogResult.Cancel, text => Assert.Contains(items[0].Name, text)),
@@ -296,9 +238,9 @@ namespace Obveza.Tests
         public void HelpOpensForTheActiveEditor(string editor, string kind)
         {
             NamedObjectBase item = NewObject(editor);
-            Run(
-                Login(),
-                OpenInPanel(item.Name),
+            RunShell(
+                LogIn(),
+                OnNode(item.Name, "editMenuItem"),
                 InEditor(editor, view => { }),
                 OnMainForm(Click("helpMenuItem")),
                 ClosedWindow("Hilfe - Eigenschaften von " + kind + " bearbeiten"),
