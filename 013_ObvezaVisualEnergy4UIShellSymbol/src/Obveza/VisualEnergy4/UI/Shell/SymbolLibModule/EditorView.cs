@@ -87,29 +87,51 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems
 
         public void Print()
         {
-            using (PrintDocument document = CreatePrintDocument())
-            using (PrintDialog dialog = new PrintDialog { Document = document, UseEXDialog = true })
+            printing(delegate
             {
-                document.DefaultPageSettings = pageSettings;
-                if (dialog.ShowDialog(this) == DialogResult.OK)
-                    document.Print();
-            }
+                using (PrintDocument document = CreatePrintDocument())
+                using (PrintDialog dialog = new PrintDialog { Document = document, UseEXDialog = true })
+                {
+                    document.DefaultPageSettings = pageSettings;
+                    if (dialog.ShowDialog(this) == DialogResult.OK)
+                        document.Print();
+                }
+            });
         }
 
         public void PrintPreview()
         {
-            using (PrintDocument document = CreatePrintDocument())
-            using (PrintPreviewDialog dialog = new PrintPreviewDialog { Document = document })
+            printing(delegate
             {
-                document.DefaultPageSettings = pageSettings;
-                dialog.ShowDialog(this);
-            }
+                using (PrintDocument document = CreatePrintDocument())
+                using (PrintPreviewDialog dialog = new PrintPreviewDialog { Document = document })
+                {
+                    document.DefaultPageSettings = pageSettings;
+                    dialog.ShowDialog(this);
+                }
+            });
         }
 
         public void PageSetup()
         {
-            using (PageSetupDialog dialog = new PageSetupDialog { PageSettings = pageSettings })
-                dialog.ShowDialog(this);
+            printing(delegate
+            {
+                using (PageSetupDialog dialog = new PageSetupDialog { PageSettings = pageSettings })
+                    dialog.ShowDialog(this);
+            });
+        }
+
+        /// <summary>Shows what keeps the printing from running (no printer installed, say) instead of ending the shell.</summary>
+        private void printing(Action print)
+        {
+            try
+            {
+                print();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.Message, "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
         }
 
         public bool CanAdd() { return false; }
