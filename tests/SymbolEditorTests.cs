@@ -118,6 +118,45 @@ namespace Obveza.Tests
             }
         }
 
+        /// <summary>
+        /// Every kind of element added, the selected one's stroke width changed in the element
+        /// control, the ellipse removed; a stroke opacity above 1 is shown as no transparency.
+        /// </summary>
+        [Fact]
+        public void EveryKindOfElementIsAddedChangedRemovedAndStored()
+        {
+            string name = Unique("Elemente");
+            Guid guid = Guid.Empty;
+            double shownOpacity = -1;
+            RunShell(new[] { LogIn() }
+                .Concat(NewSymbol(name, Unique("T")))
+                .Concat(new[]
+                {
+                    OnSymbolView(name, view =>
+                    {
+                        guid = Model(view).Guid;
+                        foreach (string kind in new[] { "Rechteck", "Ellipse", "Linie", "Pfad", "Text", "Analoganzeige", "Skala" })
+                            AddElement(view, kind);
+                        Find<NumericUpDown>(view, "strokeWidthUpDown").Value = 3;
+                        ListBox elements = Find<ListBox>(view, "elementsListBox");
+                        Model(view).SymbolLayers[0].SvgElements[0].StrokeOpacity = 5;
+                        elements.SelectedIndex = 0;
+                        shownOpacity = (double)Find<NumericUpDown>(view, "strokeOpacityUpDown").Value;
+                        elements.SelectedIndex = 1;
+                        Find<Button>(view, "removeElementButton").PerformClick();
+                    }),
+                    OnMainForm(Click("fileSaveMenuItem")),
+                    OnMainForm(Click("fileExitMenuItem")),
+                }).ToArray());
+
+            Assert.Equal(0, shownOpacity);
+            List<SvgElement> stored = symbolLib.GetSymbol(guid).SymbolLayers[0].SvgElements.ToList();
+            Assert.Equal(new[] { typeof(SvgRectangle), typeof(SvgLine), typeof(SvgPolygon), typeof(SvgText), typeof(SvgAnalog), typeof(SvgScale) },
+                stored.Select(e => e.GetType()));
+            Assert.Equal(1, stored[0].StrokeOpacity);
+            Assert.Equal(3, stored[5].StrokeWidth);
+        }
+
         [Fact]
         public void AnElementCopiedInOneSymbolEditorIsPastedIntoAnother()
         {

@@ -597,7 +597,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 
 			strokeDashOffsetUpDown.Value = Convert.ToDecimal(svgElement.StrokeDashOffset);
 			if (svgElement.StrokeOpacity < 0) { svgElement.StrokeOpacity = 0; }
-			if (svgElement.StrokeOpacity > 100) { svgElement.StrokeOpacity = 100; }
+			if (svgElement.StrokeOpacity > 1) { svgElement.StrokeOpacity = 1; }
 
 			// The element stores stroke opacity as a fraction, but the control shows transparency
 			// as a percentage. For example, an opacity of 0.25 is shown as 75 and an opacity of 1

@@ -27,7 +27,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
     {
         #region Private Variables
 
-        private static readonly string[] ElementKinds = { "Rechteck", "Ellipse", "Linie", "Pfad", "Text" };
+        private static readonly string[] ElementKinds = { "Rechteck", "Ellipse", "Linie", "Pfad", "Text", "Analoganzeige", "Skala" };
         private static readonly XmlSerializer ElementSerializer = new XmlSerializer(typeof(SvgElement));
         private static readonly Regex PathToken = new Regex(@"[A-DF-Za-df-z]|[-+]?(?:[0-9]+\.?[0-9]*|\.[0-9]+)(?:[eE][-+]?[0-9]+)?");
 
@@ -427,6 +427,12 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
                 case 4:
                     element = new SvgText(10, 35, "Text", 12);
                     break;
+                case 5:
+                    element = new SvgAnalog { X = 5, Y = 5, Size = 50 };
+                    break;
+                case 6:
+                    element = new SvgScale { X = 20, Y = 5, Width = 20, Height = 50 };
+                    break;
                 default:
                     element = new SvgRectangle(10, 10, 40, 40);
                     break;
@@ -611,6 +617,15 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
                 else if (element is SvgContainer container)
                 {
                     DrawElements(g, container.SvgElements);
+                }
+                else if (element is SvgAnalog analog)
+                {
+                    // Gauges show their frame; the scale and needle come from the live value.
+                    if (pen != null) g.DrawEllipse(pen, (float)analog.X, (float)analog.Y, (float)analog.Size, (float)analog.Size);
+                }
+                else if (element is SvgScale scale)
+                {
+                    if (pen != null) g.DrawRectangle(pen, (float)scale.X, (float)scale.Y, (float)scale.Width, (float)scale.Height);
                 }
             }
         }
