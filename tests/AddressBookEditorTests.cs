@@ -81,12 +81,7 @@ namespace Obveza.Tests
 
         private static Func<bool> ClosedWindow(string title)
         {
-            return () =>
-            {
-                Form window = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Text == title);
-                window?.Close();
-                return window != null;
-            };
+            return ShellDriver.ClosedWindow(f => f.Text == title);
         }
 
         #endregion

@@ -178,6 +178,20 @@ namespace Obveza.Tests
             };
         }
 
+        /// <summary>Help opens for the active editor (it acted on inactive ones).</summary>
+        [Fact]
+        public void HelpOpensForTheActiveEditor()
+        {
+            string name = StoredPaintObject(Unique("Vorschau")).Name;
+            RunShell(
+                LogIn(),
+                OnNode(name, "editMenuItem"),
+                OnEditor(name, view => { }),
+                OnMainForm(Click("helpMenuItem")),
+                ClosedWindow(f => f.Text == "Hilfe - Eigenschaften von Zeichenobjekt bearbeiten"),
+                OnMainForm(Click("fileExitMenuItem")));
+        }
+
         [Fact]
         public void ACancelledLogoutOrExitKeepsEveryEditorOpen()
         {

@@ -204,6 +204,17 @@ namespace Obveza.Tests
             };
         }
 
+        /// <summary>Closes the shown window that matches, once it is there.</summary>
+        internal static Func<bool> ClosedWindow(Func<Form, bool> which)
+        {
+            return () =>
+            {
+                Form window = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && which(f));
+                window?.Close();
+                return window != null;
+            };
+        }
+
         internal static Func<bool> OnMainForm(Action<Form> action)
         {
             return () =>

@@ -157,6 +157,39 @@ namespace Obveza.Tests
             Assert.Equal(3, stored[5].StrokeWidth);
         }
 
+        /// <summary>
+        /// A stored symbol opened from the tree is saved as a copy under a new name and Guid,
+        /// which opens in its own editor; help opens for it.
+        /// </summary>
+        [Fact]
+        public void AStoredSymbolOpensFromTheTreeAndIsSavedAsACopy()
+        {
+            string name = Unique("Vorlage"), copyName = name + " Kopie";
+            Guid guid = Guid.Empty, copyGuid = Guid.Empty;
+            RunShell(new[] { LogIn() }
+                .Concat(NewSymbol(name, Unique("T")))
+                .Concat(new[]
+                {
+                    OnSymbolView(name, view => AddElement(view, "Skala")),
+                    OnMainForm(Click("fileSaveMenuItem")),
+                    OnMainForm(Click("closeMenuItem")),
+                    OnNode(name, "editMenuItem"),
+                    OnSymbolView(name, view => guid = Model(view).Guid),
+                    OnMainForm(Click("fileSaveAsMenuItem")),
+                    Answer("RenameForm", DialogResult.OK, "nameTextBox", copyName),
+                    OnSymbolView(copyName, view => copyGuid = Model(view).Guid),
+                    OnMainForm(Click("helpMenuItem")),
+                    ClosedWindow(f => f.Text == "Hilfe - Eigenschaften von Symbol bearbeiten"),
+                    OnMainForm(Click("fileExitMenuItem")),
+                }).ToArray());
+
+            Symbol copy = symbolLib.GetSymbol(copyGuid);
+            Assert.NotEqual(guid, copyGuid);
+            Assert.Equal(copyName, copy.Name);
+            Assert.IsType<SvgScale>(Assert.Single(copy.SymbolLayers[0].SvgElements));
+            Assert.Equal(name, symbolLib.GetSymbol(guid).Name);
+        }
+
         [Fact]
         public void AnElementCopiedInOneSymbolEditorIsPastedIntoAnother()
         {
