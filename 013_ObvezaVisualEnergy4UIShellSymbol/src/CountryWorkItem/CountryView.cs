@@ -81,15 +81,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.CountryWorkIte
         {
             if (!ValidateName(true))
                 return false;
-            try
-            {
-                return Stored(SymbolLibService.UpdateCountry(model));
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(this, ex.Message, "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return false;
-            }
+            return Stored(() => SymbolLibService.UpdateCountry(model));
         }
     }
 }

@@ -87,15 +87,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.DefaultCollect
                 MessageBox.Show(this, error.InnerText, "Hinweis", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return false;
             }
-            try
-            {
-                return Stored(SymbolLibService.StoreDefaults(dataType.Guid, model));
-            }
-            catch (Exception e)
-            {
-                MessageBox.Show(this, e.Message, "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return false;
-            }
+            return Stored(() => SymbolLibService.StoreDefaults(dataType.Guid, model));
         }
 
         /// <summary>Property definitions were written elsewhere: the column captions follow their names.</summary>

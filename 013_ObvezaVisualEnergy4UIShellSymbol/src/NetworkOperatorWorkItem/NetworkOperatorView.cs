@@ -80,15 +80,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.NetworkOperato
         {
             if (!ValidateName(true))
                 return false;
-            try
-            {
-                return Stored(SymbolLibService.UpdateNetworkOperator(model));
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(this, ex.Message, "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return false;
-            }
+            return Stored(() => SymbolLibService.UpdateNetworkOperator(model));
         }
     }
 }

@@ -76,15 +76,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.RegionWorkItem
         {
             if (!ValidateName(true))
                 return false;
-            try
-            {
-                return Stored(SymbolLibService.UpdateRegion(model));
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(this, ex.Message, "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
-                return false;
-            }
+            return Stored(() => SymbolLibService.UpdateRegion(model));
         }
 
         /// <summary>Shows the region's fields again; its country object is the listed one of its CountryId.</summary>

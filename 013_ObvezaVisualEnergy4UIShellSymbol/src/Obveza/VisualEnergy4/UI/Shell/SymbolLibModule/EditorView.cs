@@ -58,12 +58,27 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems
             binding = false;
         }
 
-        /// <summary>Clears the dirty flag after the view stored its object; passes the store's answer on.</summary>
-        protected bool Stored(bool success)
+        /// <summary>Stores the object and clears the dirty flag on success; false (after telling the user) when the store fails.</summary>
+        protected bool Stored(Func<bool> store)
         {
+            bool success = Attempt(store);
             if (success)
                 SetDirty(false);
             return success;
+        }
+
+        /// <summary>Runs the action; an exception (a failed store, no printer installed) is shown instead of ending the shell.</summary>
+        private bool Attempt(Func<bool> action)
+        {
+            try
+            {
+                return action();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, ex.Message, "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return false;
+            }
         }
 
         protected void SetDirty(bool value)
@@ -87,7 +102,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems
 
         public void Print()
         {
-            printing(delegate
+            Attempt(delegate
             {
                 using (PrintDocument document = CreatePrintDocument())
                 using (PrintDialog dialog = new PrintDialog { Document = document, UseEXDialog = true })
@@ -96,12 +111,13 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems
                     if (dialog.ShowDialog(this) == DialogResult.OK)
                         document.Print();
                 }
+                return true;
             });
         }
 
         public void PrintPreview()
         {
-            printing(delegate
+            Attempt(delegate
             {
                 using (PrintDocument document = CreatePrintDocument())
                 using (PrintPreviewDialog dialog = new PrintPreviewDialog { Document = document })
@@ -109,29 +125,18 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems
                     document.DefaultPageSettings = pageSettings;
                     dialog.ShowDialog(this);
                 }
+                return true;
             });
         }
 
         public void PageSetup()
         {
-            printing(delegate
+            Attempt(delegate
             {
                 using (PageSetupDialog dialog = new PageSetupDialog { PageSettings = pageSettings })
                     dialog.ShowDialog(this);
+                return true;
             });
-        }
-
-        /// <summary>Shows what keeps the printing from running (no printer installed, say) instead of ending the shell.</summary>
-        private void printing(Action print)
-        {
-            try
-            {
-                print();
-            }
-            catch (Exception ex)
-            {
-                MessageBox.Show(this, ex.Message, "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
-            }
         }
 
         public bool CanAdd() { return false; }
