@@ -79,11 +79,6 @@ namespace Obveza.Tests
             });
         }
 
-        private static Func<bool> ClosedWindow(string title)
-        {
-            return ShellDriver.ClosedWindow(f => f.Text == title);
-        }
-
         #endregion
 
         #region jobs
@@ -238,7 +233,7 @@ namespace Obveza.Tests
                 OnNode(item.Name, "editMenuItem"),
                 InEditor(editor, view => { }),
                 OnMainForm(Click("helpMenuItem")),
-                ClosedWindow("Hilfe - Eigenschaften von " + kind + " bearbeiten"),
+                ClosedWindow(f => f.Text == "Hilfe - Eigenschaften von " + kind + " bearbeiten"),
                 OnMainForm(Click("fileExitMenuItem")));
         }
 
