@@ -60,10 +60,14 @@ namespace Obveza.Tests
             Directory.Delete(folder, true);
         }
 
-        /// <summary>A project with one location in a stored city, one electricity plan of its medium and one plant.</summary>
         private Project NewProject()
         {
-            var symbolLib = new SymbolLibManager(projects.AppContext, ConnectionString);
+            return NewProject(projects, new SymbolLibManager(projects.AppContext, ConnectionString));
+        }
+
+        /// <summary>A project with one location in a stored city, one electricity plan of its medium and one plant.</summary>
+        internal static Project NewProject(ProjectManager projects, SymbolLibManager symbolLib)
+        {
             var country = new Country("Deutschland", "DE");
             country.PeriodLengths.Clear();
             foreach (var group in new[] { ObisGroupA.AbstractObject, ObisGroupA.ColdWater, ObisGroupA.Cooling, ObisGroupA.Electricity, ObisGroupA.Gas,
@@ -73,11 +77,11 @@ namespace Obveza.Tests
             var city = new City("Hamburg", region) { Zip = "20095" };
             Assert.True(symbolLib.UpdateCountry(country) && symbolLib.UpdateRegion(region) && symbolLib.UpdateCity(city));
 
-            var project = new Project { Name = "Werk Nord", Culture = "de-DE", WorkingDaysPerWeek = 5, EvaluationYears = 3, Officer = SecurityManager.GetUser("anna") };
+            var project = new Project { Name = "Werk Nord", Culture = "de-DE", WorkingDaysPerWeek = 5, EvaluationYears = 3, Officer = SecurityManager.GetUser(projects.AppContext.UserName) };
             Assert.True(projects.AddProject(project));
             var medium = new UserMedium { Name = "Strom", ObisGroupA = ObisGroupA.Electricity, ProjectGuid = project.Guid };
             Assert.True(projects.UpdateUserMedium(medium));
-            var location = new Location { Name = "Halle 1", Address = new Address("Hafenstraße 1", city) };
+            var location = new Location { Name = "Halle 1", TimeZone = "Europe/Berlin", Address = new Address("Hafenstraße 1", city) };
             var plan = new DistributionPlan { ObisGroupA = ObisGroupA.Electricity, UserMediumId = medium.Guid };
             var plant = new DistributingPlant { Name = "Hauptverteilung" };
             plan.AddDistributingPlant(plant);
@@ -208,7 +212,7 @@ namespace Obveza.Tests
         public void CreatedProceduresAreRecordedDroppedAndCallable()
         {
             var plant = NewProject().Locations.Single().DistributionPlans.Single().DistributingPlants.Single();
-            var info = projects.GetInfo(ObjectType.Plant, plant.Guid);
+            var info = projects.GetInfo(ObjectType.DistributingPlant, plant.Guid);
             projects.CreateProceduresOfDistributingPlant(info);
             projects.CreateProceduresOfDistributingPlant(info);
 
@@ -239,6 +243,28 @@ namespace Obveza.Tests
             Assert.True(projects.UpdateOrdinal(references[2].Guid, 0));
             Assert.Equal(new[] { "Abgang 2", "Abgang 0", "Abgang 1" },
                 projects.GetPaintObjectReferences(plant.Guid, false).OrderBy(r => r.Ordinal).Select(r => r.Name));
+        }
+
+        [Fact]
+        public void APlantsPageLinksAnEpdsConnectorToThePlantOfItsLinkedReference()
+        {
+            var plant = NewProject().Locations.Single().DistributionPlans.Single().DistributingPlants.Single();
+            SvgManager.SymbolLibDataTypes = new[] { new DataType() };
+            Assert.True(new SymbolLibManager(projects.AppContext, ConnectionString).UpdatePaintobject(SvgManager.SymbolLibPaintObjects[0]));
+            var linked = SvgManager.SymbolLibPaintObjects[0].CreateReference();
+            linked.DistributingPlantGuid = plant.Guid;
+            projects.StoreItem(linked, false);
+            var connector = SvgManager.SymbolLibPaintObjects[0].CreateReference();
+            connector.Name = "Einspeisung";
+            connector.Type = PaintObjectType.Connector;
+            connector.ConnectorType = ConnectorType.Epds;
+            connector.LinkedItemGuid = linked.Guid;
+            connector.SvgTextI = new SvgText();
+
+            string page = projects.UpdateSvgData(plant, new[] { connector }, 0, 0, 0, 1, "zeige('{0}', {1}, '{2}')", false);
+            Assert.Equal("zeige('" + plant.Guid + "', 0, 'Hauptverteilung')", connector.SvgTextI.OnClick);
+            Assert.Contains("Werk Nord", page);
+            Assert.Contains("Halle 1", page);
         }
 
         [Fact]

@@ -8,6 +8,7 @@ using System.Security.Principal;
 using System.Web.Configuration;
 using System.Web.Security;
 using Microsoft.Practices.CompositeUI;
+using Obveza.Utility.Obis;
 using Obveza.VisualEnergy4.Application.SqlLibrary;
 using Obveza.VisualEnergy4.Definitions;
 using Obveza.VisualEnergy4.Definitions.Base;
@@ -127,6 +128,25 @@ namespace Obveza.Tests
 
             Assert.Contains(ProgramDatabase.Service<ProjectService>(login).GetRegisteredServers(), s => s.Guid == server.Guid && s.DisplayName == "Zentrale");
             Assert.Contains(ProgramDatabase.Service<AutomationService>(login).GetAutomationServers(), s => s.Guid == server.Guid && s.Port == 9000);
+        }
+
+        [Fact]
+        public void APlantInfoOfTheTreeMovesToAnotherPlan()
+        {
+            // Projects are made by a system administrator, as the default users' OBVEZA Support.
+            ProgramDatabase.Login();
+            ShellDriver.EnsureDefaultUsers();
+            IAppContext login = Obveza.VisualEnergy4.Application.SqlLibrary.AppContext.InitializeForUser(
+                new GenericPrincipal(new GenericIdentity(ShellDriver.Support), SecurityManager.GetRolesForUser(ShellDriver.Support)), ShellDriver.SupportPassword);
+            Project project = ProjectManagerTests.NewProject(new ProjectManager(login), new SymbolLibManager(login));
+            var first = project.Locations.Single().DistributionPlans.Single();
+            var plant = first.DistributingPlants.Single();
+            var service = ProgramDatabase.Service<ProjectService>(login);
+            var second = new DistributionPlan { ObisGroupA = ObisGroupA.Electricity, UserMediumId = first.UserMediumId, ParentGuid = first.ParentGuid };
+            Assert.True(service.SaveDistributionPlan(second));
+            ObjectInfo info = service.getChildInfos(ObjectType.DistributingPlant, first.Guid).Values.Single();
+            Assert.True(service.MoveItem(info, service.getInfo(ObjectType.DistributionPlan, second.Guid)));
+            Assert.Equal(new[] { "Hauptverteilung" }, service.getChildInfos(ObjectType.DistributingPlant, second.Guid).Values.Select(i => i.Name));
         }
 
         [Fact]

@@ -65,7 +65,6 @@ namespace StandIn.SqlServer
                          "Contract", "TariffModel", "LoadProfile", "LoadProfileModel", "Link", "Info", "Timetable" })
                 if (!TypeTables.ContainsKey(type))
                     TypeTables[type] = "project_" + type + "s";
-            TypeTables["Plant"] = "project_DistributingPlants";
 
             Special["project_General_GetInfo"] = c => Answer(c, Derived(c.Db, TypeTable(c, out _).Name, Rows(c, "ID")));
             Special["project_General_GetInfos"] = c => Answer(c, Derived(c.Db, TypeTable(c, out _).Name, TypeTable(c, out _).Rows));
@@ -281,7 +280,7 @@ namespace StandIn.SqlServer
                     .Column("AssignedLicences", typeof(int)).Column("ParentID", typeof(Guid)).Column("UsedLicences", typeof(int)).Column("ObisGroupA", typeof(byte));
                 var points = Derived(c.Db, "project_MeteringPoints", c.Db.Rows("project_MeteringPoints")).ToList();
                 foreach (var (type, table, parent) in new[] { ("Project", "project_Projects", ""), ("Location", "project_Locations", "ProjectID"),
-                             ("Medium", "project_DistributionPlans", "LocationID") })
+                             ("DistributionPlan", "project_DistributionPlans", "LocationID") })
                     foreach (Row r in c.Db.Rows(table))
                         rs.Rows.Add(new[] { type, r.Get("ID"), r.Get("Name") ?? "", Convert.ToInt32(r.Get("AssignedLicences") ?? 0), r.Get(parent),
                             points.Count(p => Catalog.Equal(p.Get("DistributionPlanID"), r.Get("ID"))), Convert.ToByte(r.Get("ObisGroupA") ?? 0) });
@@ -292,7 +291,7 @@ namespace StandIn.SqlServer
                 foreach (XElement licence in XDocument.Parse((string)c["Data"]).Root.Elements("licence"))
                 {
                     string type = (string)licence.Element("objectType");
-                    Table t = c.Db.Table(type == "Medium" ? "project_DistributionPlans" : TypeTables[type]);
+                    Table t = c.Db.Table(TypeTables[type]);
                     Row row = t.Rows.FirstOrDefault(r => Catalog.Equal(r.Get("ID"), new Guid((string)licence.Element("id"))));
                     if (row != null)
                         c.Db.Set(t, row, "AssignedLicences", (int)licence.Element("assignedLicences"));

@@ -172,7 +172,6 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                         break;
 
-                    case ObjectType.TimetableCollection:
                     case ObjectType.Timetables:
                         var timetables = iObject as TimetableCollection;
 
@@ -205,7 +204,6 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                         break;
 
-                    case ObjectType.MaintenanceCollection:
                     case ObjectType.Maintenances:
                         var maintenances = iObject as MaintenanceCollection;
 
@@ -285,7 +283,6 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                         break;
 
-                    case ObjectType.LocationCollection:
                     case ObjectType.Locations:
                         locations = iObject as LocationCollection;
 
@@ -361,7 +358,6 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                         break;
 
-                    case ObjectType.DistributingPlantCollection:
                     case ObjectType.DistributingPlants:
                         var distributingPlants = iObject as DistributingPlantCollection;
 
@@ -436,7 +432,6 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                         break;
 
-                    case ObjectType.DistributionPlanCollection:
                     case ObjectType.DistributionPlans:
                         distributionPlans = iObject as DistributionPlanCollection;
 
@@ -487,7 +482,6 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                         break;
 
-                    case ObjectType.MeteringPointCollection:
                     case ObjectType.MeteringPoints:
                         var meteringPoints = iObject as MeteringPointCollection;
 
@@ -502,7 +496,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                         cnt += this.DeleteItem(ObjectType.PaintObject, paintObject.Guid);
                         break;
 
-                    case ObjectType.PaintObjectCollection:
+                    case ObjectType.PaintObjects:
                         var paintObjectCollection = iObject as PaintObjectCollection;
 
                         foreach (PaintObject item in paintObjectCollection)

@@ -497,7 +497,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                             {
                                 ObjectInfo distPlantInfo = null;
                                 int trapgangId = 0;
-                                var objInfo = this.GetInfo(ObjectType.LinkedDistPlant, paintObjectReference.LinkedItemGuid);
+                                var objInfo = this.GetInfo(ObjectType.PaintObjectReference, paintObjectReference.LinkedItemGuid);
                                 if (objInfo != null)
                                 {
                                     distPlantInfo = this.GetInfo(ObjectType.DistributingPlant, objInfo.ParentGuid);
@@ -529,7 +529,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                 // Walks Distribution -> Location -> Project for the header texts and time zone.
                 // When a level is missing, the local time zone and empty names stay in place.
-                ObjectInfo distributionInfo = this.GetInfo(Definitions.Base.ObjectType.Distribution, dPlant.ParentGuid);
+                ObjectInfo distributionInfo = this.GetInfo(Definitions.Base.ObjectType.DistributionPlan, dPlant.ParentGuid);
                 if (distributionInfo != null)
                 {
                     tzInfo = GetTimeZoneInfoOfLocation(distributionInfo.ParentGuid);

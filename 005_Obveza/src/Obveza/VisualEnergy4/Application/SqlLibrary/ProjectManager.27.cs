@@ -126,7 +126,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     // readLicenceAssignments creates the matching subclass for each type.
                     lm.Projects = (from x in LicenceAssignments where x.ObjectType == ObjectType.Project select (LicencedProject)x).ToArray();
                     lm.Locations = (from x in LicenceAssignments where x.ObjectType == ObjectType.Location select (LicencedLocation)x).ToArray();
-                    lm.Mediums = (from x in LicenceAssignments where x.ObjectType == ObjectType.Medium select (LicencedMedium)x).ToArray();
+                    lm.Mediums = (from x in LicenceAssignments where x.ObjectType == ObjectType.DistributionPlan select (LicencedMedium)x).ToArray();
 
                     // The totals are built bottom-up from media to locations to projects, so
                     // AssignedLicencesOfChilds must be filled for a location before the project
@@ -214,7 +214,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                                 result.Add(new LicencedLocation { ObjectType = objectType, Id = ID, Name = Name, AssignedLicences = assignedLic, ParentId = parentID });
                                 break;
 
-                            case ObjectType.Medium:
+                            case ObjectType.DistributionPlan:
                                 // Only media rows read UsedLicences and ObisGroupA, so those
                                 // columns may be absent or null on other rows. ObisGroupA is read
                                 // as a byte and cast straight to the enum without a range check.

@@ -249,7 +249,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                             if (locationInfoCache.ContainsKey(guid))
                                 return locationInfoCache[guid];
                             break;
-                        case ObjectType.Plant:
+                        case ObjectType.DistributingPlant:
                             if (plantInfoCache.ContainsKey(guid))
                                 return plantInfoCache[guid];
                             break;
@@ -305,7 +305,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                                 case ObjectType.Location:
                                     locationInfoCache.Add(guid, objectInfo);
                                     break;
-                                case ObjectType.Plant:
+                                case ObjectType.DistributingPlant:
                                     plantInfoCache.Add(guid, objectInfo);
                                     break;
                                 case ObjectType.DistributionPlan:
@@ -385,7 +385,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                         objectInfo = new ObjectInfo(objectType, name, guid, parentGuid, parentObjectType);
                     break;
 
-                case ObjectType.Plant:
+                case ObjectType.DistributingPlant:
                     parentGuid = (Guid)dataReader["DistributionPlanID"];
                     parentObjectType = Obveza.VisualEnergy4.Definitions.Base.ObjectType.DistributionPlan;
 
@@ -400,7 +400,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 // Paint object and symbol references are returned without any permission check.
                 case ObjectType.PaintObjectReference:
                     parentGuid = (Guid)dataReader["DistributingPlantID"];
-                    parentObjectType = Obveza.VisualEnergy4.Definitions.Base.ObjectType.Plant;
+                    parentObjectType = Obveza.VisualEnergy4.Definitions.Base.ObjectType.DistributingPlant;
 
                     objectInfo = new ObjectInfo(objectType, name, guid, parentGuid, parentObjectType);
                     break;
@@ -475,7 +475,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 {
                     case ObjectType.Project:
                     case ObjectType.Location:
-                    case ObjectType.Plant:
+                    case ObjectType.DistributingPlant:
                     case ObjectType.DistributionPlan:
                         break;
                     default:
@@ -534,14 +534,14 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                                     ci = new ObjectInfo(objectType, name, objectGuid, parentGuid, parentObjectType);
                                     break;
 
-                                case ObjectType.Plant:
+                                case ObjectType.DistributingPlant:
                                     // A plant hangs either under a distribution plan or under
                                     // another plant. A null DistributionPlanID selects the parent
                                     // plant as the parent.
                                     if (dataReader.IsDBNull(dataReader.GetOrdinal("DistributionPlanID")))
                                     {
                                         parentGuid = (Guid)dataReader["ParentDistributingPlantID"];
-                                        parentObjectType = Obveza.VisualEnergy4.Definitions.Base.ObjectType.Plant;
+                                        parentObjectType = Obveza.VisualEnergy4.Definitions.Base.ObjectType.DistributingPlant;
                                     }
                                     else
                                     {
@@ -619,7 +619,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                         if (planInfosCache.ContainsKey(parentGuid))
                             return planInfosCache[parentGuid];
                         break;
-                    case ObjectType.Plant:
+                    case ObjectType.DistributingPlant:
                         if (plantInfosCache.ContainsKey(parentGuid))
                             return plantInfosCache[parentGuid];
                         break;
@@ -667,7 +667,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                                     break;
 
 
-                                case ObjectType.Plant:
+                                case ObjectType.DistributingPlant:
                                     // Plant visibility is decided at the level of the distribution
                                     // plan's parent location, using Permissions.Plants instead of
                                     // Settings. This means one extra query per row.
@@ -714,7 +714,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                         case ObjectType.DistributionPlan:
                             planInfosCache.Add(parentGuid, objectInfos);
                             break;
-                        case ObjectType.Plant:
+                        case ObjectType.DistributingPlant:
                             plantInfosCache.Add(parentGuid, objectInfos);
                             break;
                         case ObjectType.PaintObjectReference:

@@ -83,7 +83,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 using (var cmd = db.GetStoredProcCommand("project_General_GetChildInfos"))
                 {
                     db.AddInParameter(cmd, "parentID", DbType.Guid, parentGuid);
-                    db.AddInParameter(cmd, "childObjectType", DbType.String, ObjectType.PlantObject.ToString());
+                    db.AddInParameter(cmd, "childObjectType", DbType.String, ObjectType.DistributingPlant.ToString());
 
                     List<PlantObjectInfo> plantObjects = new List<PlantObjectInfo>();
                     using (var reader = ExecuteReader(db, cmd))
@@ -96,7 +96,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                             Guid parentFolderId = Guid.Empty;
                             if (!reader.IsDBNull(reader.GetOrdinal("ParentFolderID")))
                                 parentFolderId = (Guid)reader["ParentFolderID"];
-                            PlantObjectInfo info = new PlantObjectInfo(ObjectType.PlantObject, name, guid, parentGuid, ObjectType.DistributionPlan, parentFolderId);
+                            PlantObjectInfo info = new PlantObjectInfo(ObjectType.DistributingPlant, name, guid, parentGuid, ObjectType.DistributionPlan, parentFolderId);
                             if (!reader.IsDBNull(reader.GetOrdinal("Changed")))
                                 info.DateChanged = (DateTime)reader["Changed"];
                             if (!reader.IsDBNull(reader.GetOrdinal("Created")))
@@ -142,7 +142,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                             }
                             return obisA;
                         }
-                    case ObjectType.MediumDistribution:
+                    case ObjectType.DistributionPlan:
                         using (var cmd = db.GetStoredProcCommand("project_DistributionPlans_GetObisGroupA"))
                         {
                             db.AddInParameter(cmd, "ID", DbType.Guid, guid);

@@ -1190,7 +1190,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             {
                 return this.CustomFolders.FirstOrDefault(x =>
                        x.Guid == folderGuid
-                    && x.ChildObjectType == ObjectType.ChartLibrary) as ChartFolder;
+                    && x.ChildObjectType == ObjectType.ChartFolder) as ChartFolder;
             }
         }
         /// <summary>
@@ -1203,7 +1203,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             lock (symbolLibLock)
                 return this.CustomFolders.Where(x =>
                        x.ParentFolderGuid == parentFolderGuid
-                    && x.ChildObjectType == ObjectType.ChartLibrary).Cast<ChartFolder>();
+                    && x.ChildObjectType == ObjectType.ChartFolder).Cast<ChartFolder>();
         }
         /// <summary>
         /// Gets the chart folders directly under a location (does not search deeply).
@@ -1216,7 +1216,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 return this.CustomFolders.Where(x =>
                        x.ParentObjectGuid == parentObjectGuid
                     && x.ParentFolderGuid == Guid.Empty
-                    && x.ChildObjectType == ObjectType.ChartLibrary).Cast<ChartFolder>();
+                    && x.ChildObjectType == ObjectType.ChartFolder).Cast<ChartFolder>();
         }
 
 
@@ -1252,7 +1252,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             {
                 return this.CustomFolders.FirstOrDefault(x =>
                        x.Guid == folderGuid
-                    && x.ChildObjectType == ObjectType.DashboardLibrary) as DashboardFolder;
+                    && x.ChildObjectType == ObjectType.DashboardFolder) as DashboardFolder;
             }
         }
         public IEnumerable<DashboardFolder> FindDashboardChildFolders(Guid parentFolderGuid)
@@ -1260,7 +1260,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             lock (symbolLibLock)
                 return this.CustomFolders.Where(x =>
                        x.ParentFolderGuid == parentFolderGuid
-                    && x.ChildObjectType == ObjectType.DashboardLibrary).Cast<DashboardFolder>();
+                    && x.ChildObjectType == ObjectType.DashboardFolder).Cast<DashboardFolder>();
         }
         public IEnumerable<DashboardFolder> FindDashboardRootFolders(Guid parentObjectGuid)
         {
@@ -1268,7 +1268,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 return this.CustomFolders.Where(x =>
                        x.ParentObjectGuid == parentObjectGuid
                     && x.ParentFolderGuid == Guid.Empty
-                    && x.ChildObjectType == ObjectType.DashboardLibrary).Cast<DashboardFolder>();
+                    && x.ChildObjectType == ObjectType.DashboardFolder).Cast<DashboardFolder>();
         }
 
         public Folder FindSymbollibFolder(Guid folderGuid)
