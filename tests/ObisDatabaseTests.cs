@@ -179,6 +179,33 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void InstallCreatesACatalogTheServerKeeps()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "obis-" + Guid.NewGuid().ToString("N"));
+            TextWriter console = Console.Out;
+            var output = new StringWriter();
+            Console.SetOut(output);
+            try
+            {
+                for (int start = 0; start < 2; start++)
+                    using (var server = new SqlServerStandIn(0, folder, "sa", "admin"))
+                    {
+                        string at = "Data Source=127.0.0.1," + server.Port + ";Initial Catalog=";
+                        Assert.True(Database.Install(at + "master;User ID=sa;Password=admin", at + "OBIS Neu;User ID=neu;Password=neu", false), output.ToString());
+                        Assert.Empty(ObisCode.All());
+                    }
+            }
+            finally
+            {
+                Console.SetOut(console);
+                SqlConnection.ClearAllPools();
+                Directory.Delete(folder, true);
+            }
+            // The second start found the catalog in the data folder.
+            Assert.Single(output.ToString().Split('\n'), line => line.Contains("not found, creating OBIS database"));
+        }
+
+        [Fact]
         public void ObsoleteCodesAreMappedFromTheFirstParse()
         {
             Assert.Contains(ObsoleteObisCode.Find(), o => o.OldCode == "1-1:1.29.0*255" && o.NewCode == "1-1:1.5.0*255");

@@ -157,6 +157,21 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void AMovedPlanTakesItsMeteringPointsAlong()
+        {
+            var project = NewProject();
+            var meteringPoint = NewMeteringPoint(project);
+            var first = project.Locations.Single();
+            var second = new Location { Name = "Halle 2", Address = first.Address, ParentGuid = project.Guid };
+            projects.AddLocation(second);
+            Assert.True(projects.MoveItem(first.DistributionPlans.Single(), second));
+
+            // Deleting the old, now empty location deletes the metering points that still name it.
+            projects.DeleteItem(projects.GetLocation(first.Guid, true));
+            Assert.Equal(meteringPoint.Guid, projects.GetMeteringPointsOfLocation(second.Guid, false).Single().Guid);
+        }
+
+        [Fact]
         public void CostCentersAreAssignedAndNotDeletedWhileAssigned()
         {
             var project = NewProject();
@@ -187,6 +202,22 @@ namespace Obveza.Tests
             Assert.Equal(1, projects.GetLog(System.Diagnostics.TraceEventType.Information | System.Diagnostics.TraceEventType.Error, 0, 5,
                 DateTime.UtcNow.AddHours(-1), DateTime.UtcNow.AddHours(1)).Rows.Count);
             Assert.Equal(0, projects.GetLog(System.Diagnostics.TraceEventType.Error, 0, 5, DateTime.UtcNow.AddHours(-1), DateTime.UtcNow.AddHours(1)).Rows.Count);
+        }
+
+        [Fact]
+        public void TheLogAndTheLoginAttemptsAreCutToTheirNewestRows()
+        {
+            for (int i = 0; i < 1002; i++)
+                projects.InsertLog(Guid.NewGuid(), "Eintrag " + i, DateTime.UtcNow, (int)System.Diagnostics.TraceEventType.Information, 1, "Test");
+            Assert.Equal(2L, projects.LimitLog());
+            Assert.Equal(1000, projects.GetLog().Rows.Count);
+            Assert.Equal("Eintrag 1001", projects.GetLog(1).Rows[0]["Message"]);
+
+            for (int i = 0; i < 101; i++)
+                projects.AddLoginAttempt("anna", "Test " + i, true, DateTime.UtcNow);
+            Assert.True(projects.LimitLoginAttempts());
+            Assert.Equal(100, projects.GetLoginAttempts().Length);
+            Assert.DoesNotContain(projects.GetLoginAttempts(), a => a.UserAgent == "Test 0");
         }
 
         [Fact]
@@ -420,6 +451,19 @@ namespace Obveza.Tests
             var read = projects.GetPaintObjectReference(reference.Guid, true);
             Assert.Equal("L1", read.PotentialA.Name);
             Assert.Equal("-Q2", read.SymbolI.Bmk);
+        }
+
+        [Fact]
+        public void APaintObjectThatPlantsUseIsNotDeleted()
+        {
+            var plant = NewProject().Locations.Single().DistributionPlans.Single().DistributingPlants.Single();
+            var symbolLib = new SymbolLibManager(projects.AppContext, ConnectionString);
+            Assert.True(symbolLib.UpdatePaintobject(SvgManager.SymbolLibPaintObjects[0]));
+            var reference = SvgManager.SymbolLibPaintObjects[0].CreateReference();
+            reference.DistributingPlantGuid = plant.Guid;
+            projects.StoreItem(reference, true);
+
+            Assert.Equal(547, Assert.Throws<System.Data.SqlClient.SqlException>(() => symbolLib.DeletePaintobject(SvgManager.SymbolLibPaintObjects[0])).Number);
         }
 
         [Fact]

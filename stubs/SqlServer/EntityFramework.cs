@@ -31,7 +31,7 @@ namespace StandIn.SqlServer
             if (Regex.IsMatch(text, @"^select cast\(serverproperty\('EngineEdition'\) as int\)$", IgnoreCase))
                 c.Scalar(typeof(int), 3);
             else if ((m = Regex.Match(text, @"^IF db_id\(N'(.+)'\) IS NOT NULL SELECT 1 ELSE SELECT Count\(\*\) FROM sys\.databases WHERE \[name\]=N'.+'$", IgnoreCase)).Success)
-                c.Scalar(typeof(int), Store.Names.Contains(m.Groups[1].Value, StringComparer.OrdinalIgnoreCase) ? 1 : 0);
+                c.Scalar(typeof(int), c.Store.Find(m.Groups[1].Value) != null ? 1 : 0);
             else if ((m = Regex.Match(text, @"^SELECT Count\(\*\) FROM INFORMATION_SCHEMA\.TABLES AS t WHERE t\.TABLE_SCHEMA \+ '\.' \+ t\.TABLE_NAME IN \((.+)\) OR t\.TABLE_NAME = 'EdmMetadata'$", IgnoreCase)).Success)
                 c.Scalar(typeof(int), Regex.Matches(m.Groups[1].Value, @"'dbo\.(\w+)'").Cast<Match>().Count(t => c.Db.Find(t.Groups[1].Value)?.Defaults != null)
                     + (c.Db.Find("EdmMetadata") != null ? 1 : 0));

@@ -1,7 +1,7 @@
 // Stands in for the OBIS catalogue's stored procedures, which 004's install script creates (they answer
 // once created), over the tables that its CreateTables script declares; and for the server-level
-// statements of that install: database and procedure lookups, logins, users and role memberships; and
-// the Service Broker probe of query notifications (no broker here).
+// statements of that install: database creation, database and procedure lookups, logins, users and role
+// memberships; and the Service Broker probe of query notifications (no broker here).
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -130,16 +130,19 @@ namespace StandIn.SqlServer
             string text = c.Name;
             if ((m = Regex.Match(text, @"^SELECT database_id FROM sys\.databases WHERE name=@(\w+)$", IgnoreCase)).Success)
             {
-                int id = Array.FindIndex(Store.Names, n => Catalog.Equal(n, c[m.Groups[1].Value])) + 1;
+                int id = c.Store.Id(c[m.Groups[1].Value] as string);
                 var rs = new ResultSet().Column("database_id", typeof(int));
                 if (id > 0)
                     rs.Rows.Add(new object[] { id });
                 c.Results.Add(rs);
             }
             else if ((m = Regex.Match(text, @"^CREATE DATABASE \[(.+)\]$", IgnoreCase)).Success)
-                throw Store.Names.Contains(m.Groups[1].Value, StringComparer.OrdinalIgnoreCase)
-                    ? new SqlError(1801, "Database '" + m.Groups[1].Value + "' already exists. Choose a different database name.")
-                    : new SqlError(262, "CREATE DATABASE permission denied in database 'master'.");
+            {
+                string name = m.Groups[1].Value.Replace("]]", "]");
+                if (c.Store.Find(name) != null)
+                    throw new SqlError(1801, "Database '" + name + "' already exists. Choose a different database name.");
+                c.Store.Create(name);
+            }
             else if (Regex.IsMatch(text, @"^ALTER DATABASE \[.+\] SET AUTO_CLOSE OFF$|^ALTER USER \[.+\] WITH DEFAULT_SCHEMA=\[dbo\]$", IgnoreCase))
             {
             }

@@ -70,6 +70,7 @@ namespace StandIn.SqlServer
             new[] { "project_Projects", "project_Locations", "ProjectID" },
             new[] { "project_Locations", "project_DistributionPlans", "LocationID" },
             new[] { "project_Localization_Countries", "project_Localization_Regions", "CountryID" },
+            new[] { "symbollib_PaintObjects", "project_PaintObjectReferences", "PaintObjectID" },
         };
 
         /// <summary>The table behind each object type name that the general procedures receive.</summary>
@@ -135,7 +136,10 @@ namespace StandIn.SqlServer
             else if (verb == "RemoveHoliday")
                 Delete(c, HolidayLinks(table), Where(c.Db, HolidayLinks(table), c.Inputs));
             else if (verb == "Move")
+            {
                 Write(c, c.Db.Table(table), ById(c, table), c.Inputs.Where(p => p.Name != "ID"));
+                CarryDown(c, table, ById(c, table));
+            }
             else if (verb.StartsWith("Update"))
             {
                 // Update<Column>: the first parameter names the row (ID or <Entity>ID), the others are set.

@@ -58,6 +58,9 @@ namespace StandIn.SqlServer
             "project_PaintObjectReferences",
         };
 
+        /// <summary>The rows that project_Log_LimitLog and system_LoginAttempts_Limit keep, the newest.</summary>
+        const int LogLimit = 1000, LoginAttemptsLimit = 100;
+
         static void Projects()
         {
             foreach (var type in new[] { "Project", "Location", "DistributionPlan", "DistributingPlant", "PaintObjectReference", "SymbolReference",
@@ -135,6 +138,8 @@ namespace StandIn.SqlServer
             Special["project_MeteringPoints_FindByName"] = c => Like(c, "project_MeteringPoints");
             Special["system_MeteringPoints_Of_DistributingPlants_FindByName"] = c => Like(c, "system_MeteringPoints_Of_DistributingPlants");
             Special["system_MeteringPoints_Of_DistributionPlans_FindByName"] = c => Like(c, "system_MeteringPoints_Of_DistributionPlans");
+            // The structure of the metering points (the IDs and names of the objects above them) is answered from the tree
+            // when they are read, and a move carries it down to the points' own columns: nothing is left to recompute.
             Special["system_MeteringPoints_UpdateStructureProperties"] = c => { };
             Special["project_MeteringPoints_Exists"] = c => c.Params.First(p => p.Output).Value = c.Db.Rows("project_MeteringPoints")
                 .Any(r => Catalog.Equal(r.Get("Identification"), c["Identification"]) && !Catalog.Equal(r.Get("ID"), c["MeteringPointID"]));
@@ -268,12 +273,12 @@ namespace StandIn.SqlServer
             Special["project_Log_DeleteAll"] = c => Delete(c, "project_Log", c.Db.Rows("project_Log"));
             Special["project_Log_DeleteByTimeStamp"] = c =>
                 Delete(c, "project_Log", c.Db.Rows("project_Log").Where(r => Catalog.Compare(r.Get("TimeStamp"), c["minimalDate"]) < 0));
-            Special["project_Log_LimitLog"] = c => c.Scalar(typeof(long), 0L);
+            Special["project_Log_LimitLog"] = c => c.Scalar(typeof(long), (long)Limit(c, "project_Log", LogLimit));
             // The event's ID is always sent as 0; the table numbers its rows.
             Special["project_EventStorage_Insert"] = c => Write(c, c.Db.Table("project_EventStorage"), null, c.Inputs.Where(p => p.Name != "ID"));
             Special["project_EventStorage_DeleteByTimeStamp"] = c =>
                 Delete(c, "project_EventStorage", c.Db.Rows("project_EventStorage").Where(r => Catalog.Compare(r.Get("TimeStamp"), c["minimalDate"]) < 0));
-            Special["system_LoginAttempts_Limit"] = c => { };
+            Special["system_LoginAttempts_Limit"] = c => Limit(c, "system_LoginAttempts", LoginAttemptsLimit);
 
             Special["system_GetLicenceAssignments"] = c =>
             {
@@ -361,6 +366,20 @@ namespace StandIn.SqlServer
             });
         }
 
+        /// <summary>After a move: the rows below the moved one that store the IDs of the objects above it get the new ones.</summary>
+        static void CarryDown(Call c, string table, Row moved)
+        {
+            string id = Parents.FirstOrDefault(p => p[2] == table)?[1];
+            if (id == null || moved == null)
+                return;
+            Row above = Derived(c.Db, table, new[] { moved }).Single();
+            var columns = Parents.Select(p => p[1]).Distinct().Where(col => col != id && above.Get(col) is Guid g && g != Guid.Empty).ToList();
+            foreach (Table t in c.Db.Tables.Where(t => t.Types.ContainsKey(id)).ToList())
+                foreach (Row r in t.Rows.Where(r => Catalog.Equal(r.Get(id), moved.Get("ID"))))
+                    foreach (string col in columns.Where(r.ContainsKey))
+                        c.Db.Set(t, r, col, above.Get(col));
+        }
+
         static void Like(Call c, string table) => Answer(c, Derived(c.Db, table, c.Db.Rows(table))
             .Where(r => Catalog.Equal(r.Get("ProjectID"), c["ProjectID"]) && Like(r.Get("Name"), c["NamePattern"])), c.Db.Find(table));
 
@@ -403,6 +422,13 @@ namespace StandIn.SqlServer
         /// <summary>The newest log entries first, as a DataTable of the inserted columns.</summary>
         static void Log(Call c, int count, Func<Row, bool> where) =>
             Answer(c, c.Db.Rows("project_Log").Where(where).OrderByDescending(r => r.Get("ID")).Take(count), c.Db.Find("project_Log"));
+
+        /// <summary>Deletes all but the newest rows (by their number) of a table; answers the count deleted.</summary>
+        static int Limit(Call c, string table, int keep)
+        {
+            Delete(c, table, c.Db.Rows(table).OrderByDescending(r => r.Get("ID")).Skip(keep));
+            return c.RowCount;
+        }
 
         /// <summary>A procedure created by CREATE PROCEDURE: answers the rows of the measured-data tables its text reads.</summary>
         static void RunCreated(Call c, string text)

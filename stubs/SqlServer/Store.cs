@@ -71,7 +71,11 @@ namespace StandIn.SqlServer
                 using (var s = File.OpenRead(file))
                     tables = (Dictionary<string, Table>)new BinaryFormatter().Deserialize(s);
             else
+            {
+                // A new catalog gets its file even while it stays empty.
+                dirty = true;
                 Seed();
+            }
         }
 
         public Table Find(string name) => tables.TryGetValue(name, out Table t) ? t : null;
@@ -206,6 +210,7 @@ namespace StandIn.SqlServer
     public sealed class Store : IDisposable
     {
         readonly System.Threading.Timer timer;
+        readonly string folder;
         bool disposed;
 
         public static readonly string[] Names = { "master", "VE4", "OBIS", "LocalSqlServer" };
@@ -213,9 +218,12 @@ namespace StandIn.SqlServer
 
         public Store(string folder)
         {
+            this.folder = folder;
             Directory.CreateDirectory(folder);
-            foreach (string name in Names)
-                catalogs[name] = new Catalog(name, folder);
+            // The served catalogs, then those that CREATE DATABASE made.
+            foreach (string name in Names.Concat(Directory.GetFiles(folder, "*.db").Select(Path.GetFileNameWithoutExtension)))
+                if (Find(name) == null)
+                    catalogs[name] = new Catalog(name, folder);
             timer = new System.Threading.Timer(_ => Flush(), null, 1000, 1000);
         }
 
@@ -239,6 +247,12 @@ namespace StandIn.SqlServer
         }
 
         public Catalog Find(string name) => catalogs.TryGetValue(name ?? "", out Catalog c) ? c : null;
+
+        /// <summary>The catalog's database_id; 0 if there is none.</summary>
+        public int Id(string name) => catalogs.Keys.ToList().FindIndex(n => string.Equals(n, name, StringComparison.OrdinalIgnoreCase)) + 1;
+
+        /// <summary>CREATE DATABASE: a new, empty catalog in the data folder.</summary>
+        public void Create(string name) => catalogs[name] = new Catalog(name, folder);
 
         /// <summary>Converts a stored value to the type a column is sent as.</summary>
         public static object Convert(object v, Type t)

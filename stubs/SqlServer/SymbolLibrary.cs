@@ -12,7 +12,11 @@ namespace StandIn.SqlServer
         {
             Special["symbollib_General_Rename"] = c => SetOfType(c, _ => "Name", typeof(string), c["NewName"]);
             Special["symbollib_General_Move"] = c =>
+            {
                 SetOfType(c, type => type == "Region" ? "CountryID" : type == "City" ? "RegionID" : "Parent", typeof(Guid), c["NewParent"]);
+                string table = TypeTable(c, out _).Name;
+                CarryDown(c, table, ById(c, table));
+            };
             Special["project_General_Delete"] = c =>
             {
                 Table t = TypeTable(c, out _);
