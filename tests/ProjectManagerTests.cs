@@ -11,6 +11,7 @@ using Obveza.VisualEnergy4.Definitions.Data;
 using Obveza.VisualEnergy4.Definitions.ObjectData;
 using Obveza.VisualEnergy4.Definitions.Svg;
 using Obveza.VisualEnergy4.Definitions.Obis;
+using Obveza.VisualEnergy4.Definitions.Remoting;
 using Obveza.VisualEnergy4.Definitions.Security;
 using StandIn.SqlServer;
 using Xunit;
@@ -348,6 +349,16 @@ namespace Obveza.Tests
             licences.Projects[0].AssignedLicences = 20;
             Assert.True(projects.SaveLicenceAssignments(licences.Projects));
             Assert.Equal(20, projects.GetLicenceManager().Projects.Single().AssignedLicences);
+        }
+
+        [Fact]
+        public void RegisteredServersNumberTheirMasterIndexes()
+        {
+            Assert.Equal(1, projects.GetNextMasterIndex());
+            projects.UpdateRegisteredServer(new RegisteredServer("ve4-server", "Zentrale", 9080) { Guid = Guid.NewGuid(), MasterIndex = 4 });
+            Assert.Equal(5, projects.GetNextMasterIndex());
+            Assert.False(projects.ValidateMasterIndex(4));
+            Assert.True(projects.ValidateMasterIndex(5));
         }
 
         [Fact]

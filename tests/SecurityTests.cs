@@ -2,18 +2,11 @@ using System;
 using System.Linq;
 using System.Web.Security;
 using Obveza.VisualEnergy4.Definitions.Security;
+using Obveza.VisualEnergy4.Definitions.Security.SecuredObjects;
 using Xunit;
 
 namespace Obveza.Tests
 {
-    /// <summary>
-    /// The tests that change or use the LocalSqlServer connection string run one at a time.
-    /// </summary>
-    [CollectionDefinition("LocalSqlServer", DisableParallelization = true)]
-    public class LocalSqlServerCollection
-    {
-    }
-
     /// <summary>
     /// 007: users and roles through SecurityManager, on Mono's membership and role providers as
     /// the program's config names them, against the database stand-in.
@@ -42,6 +35,19 @@ namespace Obveza.Tests
 
             Assert.True(SecurityManager.DeleteUser("berta"));
             Assert.Null(SecurityManager.GetUser("berta"));
+        }
+
+        [Fact]
+        public void RulesGrantByUserOrRoleAndABrokenRuleThrows()
+        {
+            SecurityManager.CreateDefaultRoles();
+            SecurityManager.CreateUser("dora", "dora@example.org", "eins");
+            SecurityManager.AddUserToProjectManagerRole("dora");
+
+            Assert.True(SecuredWithRule.MayUseChart("dora", "(R:SysAdmin OR R:ProjectManager)"));
+            Assert.True(SecuredWithRule.MayUseChart("dora", "I:\"dora\" OR R:\"Energy Data Reader\""));
+            Assert.False(SecuredWithRule.MayUseChart("dora", "R:SysAdmin OR I:\"anna\""));
+            Assert.Throws<FormatException>(() => SecuredWithRule.MayUseChart("dora", "(R:ProjectManager OR R:SysAdmin"));
         }
 
         [Fact]
