@@ -89,6 +89,13 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void MeterValuesSpreadAddsUpToTheConsumption()
+        {
+            // 1 over 3 periods: the rest left after 0.333 + 0.333 + 0.333 goes to the last period.
+            Assert.Equal("00:15=0.333/1 00:30=0.333/1 00:45=0.334/1", Spread(Table((At(0, 0), 10m, "0"), (At(0, 45), 11m, "0")), At(0, 0), false));
+        }
+
+        [Fact]
         public void MeterValuesRollOverOnlyWhenAllowed()
         {
             DataTable readings = Table((At(0, 0), 9999.50m, "0"), (At(0, 30), 0.30m, "0"));

@@ -508,8 +508,7 @@ namespace Obveza.Utility.MeteringCode
                     overallConsumption -= constantValue;
                     overflowRest += valueRest;
                     // Once the carried rest reaches one unit, that period gets one extra unit. In
-                    // the 1-over-3 example the third period becomes 0.334, so the rows add up to
-                    // 1.000.
+                    // the 2-over-3 example the rows become 0.666, 0.667 and 0.667.
                     if (overflowRest >= precisionPlaces)
                     {
                         theValue += precisionPlaces;
@@ -531,14 +530,14 @@ namespace Obveza.Utility.MeteringCode
             }
             if (isValid && dataTable.Rows.Count > 0)
             {
-                // Whatever remains after the last period is added to the last row when it exceeds
-                // one unit, so the spread adds up to the total consumption.
-                if (overallConsumption > precisionPlaces || overflowRest > precisionPlaces)
+                // Whatever remains after the last period (the carried rest is part of it) is added
+                // to the last row, so the spread adds up to the total consumption. In the 1-over-3
+                // example the third period becomes 0.334.
+                if (overallConsumption != 0)
                 {
                     DataRow lastRow = dataTable.Rows[dataTable.Rows.Count - 1];
                     decimal oldValue = lastRow.Field<decimal>("Value");
                     oldValue += overallConsumption;
-                    oldValue += overflowRest;
                     lastRow["Value"] = oldValue;
                 }
             }
