@@ -214,6 +214,19 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void MovingAverageStaysEmptyAfterClearingOnceTheWindowPasses()
+        {
+            using (var average = new TimeMovingAverage(TimeSpan.FromMilliseconds(200), TimeSpan.FromMilliseconds(50)))
+            {
+                average.AddSample(2);
+                Assert.True(SpinWait.SpinUntil(() => average.MovingCount == 1, 2000));
+                average.ClearSamples();
+                Thread.Sleep(600);
+                Assert.Equal(Tuple.Create(0, 0f), Tuple.Create(average.MovingCount, average.MovingTotal));
+            }
+        }
+
+        [Fact]
         public void WorkerStopsOnRequestAndListReportsChanges()
         {
             var started = new ManualResetEventSlim();

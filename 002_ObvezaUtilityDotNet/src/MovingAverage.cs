@@ -177,16 +177,15 @@ namespace Obveza.Utility.DotNet
         /// </summary>
         public void ClearSamples()
         {
-            // The window list is not emptied, so on expiry its buckets are still subtracted from
-            // the cleared totals, and those can go negative.
-            lock (pastAccess)
-            {
-                totalValues.Clear();
-            }
+            // The window list is emptied with the totals, so no bucket is subtracted from them later.
+            // The timer moves buckets into both under currentAccess, so that lock is held too.
             lock (currentAccess)
-            {
-                current.Clear();
-            }
+                lock (pastAccess)
+                {
+                    totalValues.Clear();
+                    intervalPieces.Clear();
+                    current.Clear();
+                }
         }
         /// <summary>
         /// does nothing for this type, sams are initialized within the specified window / part interval time.
