@@ -198,6 +198,20 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void FifoLogbookEntryKeepsItsDataAcrossAReload()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "log.xml");
+            var table = new System.Data.DataTable("Werte");
+            table.Columns.Add("Wert", typeof(decimal));
+            table.Rows.Add(1.5m);
+            new XmlFifoLogbook(file, 5).AddLog(new XmlFifoLogBookLogItem { Title = "T", Data = table });
+
+            var data = (System.Data.DataTable)new XmlFifoLogbook(file, 5).Items.Single().Data;
+            Assert.Equal(1.5m, data.Rows[0]["Wert"]);
+            Directory.Delete(Path.GetDirectoryName(file), true);
+        }
+
+        [Fact]
         public void MovingAverageDropsSamplesOutsideItsWindow()
         {
             using (var average = new TimeMovingAverage(TimeSpan.FromMilliseconds(600), TimeSpan.FromMilliseconds(50)))

@@ -36,14 +36,14 @@ namespace Obveza.Utility.DotNet
             this.Text = (node.Attribute("text") == null) ? "" : node.Attribute("text").Value;
             this.Title = (node.Attribute("title") == null) ? "" : node.Attribute("title").Value;
             this.ActionGuid = (node.Attribute("action") == null) ? Guid.Empty : new Guid(node.Attribute("action").Value);
-            // Data is restored only if Type.GetType resolves the datatype name; any failure leaves
-            // Data null.
+            // Data is restored from the child element written by CreateXElement, as the type that
+            // the datatype attribute names; any failure (such as the ToString text) leaves Data null.
             if (node.Attribute("datatype") != null)
-                if (!string.IsNullOrWhiteSpace(node.Value))
+                if (node.HasElements)
                     try
                     {
                         XmlSerializer xs = new XmlSerializer(Type.GetType(node.Attribute("datatype").Value));
-                        using (StringReader reader = new StringReader(node.Value))
+                        using (System.Xml.XmlReader reader = node.Elements().First().CreateReader())
                             this.Data = xs.Deserialize(reader);
                     }
                     catch { /* Error while converting from XML to Data table! */}
@@ -71,7 +71,7 @@ namespace Obveza.Utility.DotNet
             if (Data != null)
                 try
                 {
-                    node.SetAttributeValue("datatype", Data.GetType().Name);
+                    node.SetAttributeValue("datatype", Data.GetType().AssemblyQualifiedName);
                     XmlSerializer xs = new XmlSerializer(Data.GetType());
                     using (StringWriter sw = new StringWriter())
                     {
