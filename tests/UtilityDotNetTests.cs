@@ -272,6 +272,21 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void WorkerThatEndsAtOnceIsNotRunning()
+        {
+            int running = 0;
+            for (int i = 0; i < 20; i++)
+            {
+                var worker = new WorkerThread();
+                var ended = new ManualResetEventSlim();
+                worker.Start(() => { worker.SignalStopped(); ended.Set(); });
+                Assert.True(ended.Wait(5000));
+                running += worker.IsRunning ? 1 : 0;
+            }
+            Assert.Equal(0, running);
+        }
+
+        [Fact]
         public void SmallHelpersKeepHistoryAndPrintBytes()
         {
             var bits = new StatisticBits(3);

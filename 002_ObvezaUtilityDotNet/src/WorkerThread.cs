@@ -59,6 +59,11 @@ namespace Obveza.Utility.DotNet
                 Stop();
             }
 
+            // Clearing both events marks the instance as running and withdraws any earlier stop
+            // request. This comes before queueing, so a job that ends at once keeps its SignalStopped.
+            evStopRequest.Reset();
+            evThreadStopped.Reset();
+
             // workerthread is assigned only once the pool callback begins, so until then IsRunning
             // and Stop see no thread.
             ThreadPool.QueueUserWorkItem(new WaitCallback((obj) =>
@@ -67,11 +72,6 @@ namespace Obveza.Utility.DotNet
                     threadstart.Invoke();
 
                 }));
-
-            // Clearing both events marks the instance as running and withdraws any earlier stop
-            // request.
-            evStopRequest.Reset();
-            evThreadStopped.Reset();
         }
 
         /// <summary>
