@@ -158,6 +158,18 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void LargeMessageWithAPartMissingOrRepeatedIsNotJoined()
+        {
+            var message = new FileMessage { FileName = "b.bin", Data = new byte[16] };
+            FileMessage[] parts = LargeObjectMSMQMsg.CreateParts(message, 4);
+
+            // Received as 1, 1, 2, 3: part 4 is missing.
+            foreach (FileMessage part in new[] { parts[0], parts[0], parts[1] })
+                Assert.Null(LargeObjectMSMQMsg.AddReceivedPartMsg(part, TimeSpan.FromMinutes(1)));
+            Assert.ThrowsAny<Exception>(() => LargeObjectMSMQMsg.AddReceivedPartMsg(parts[2], TimeSpan.FromMinutes(1)));
+        }
+
+        [Fact]
         public void TextFileIsLocalizedFromTheResxBesideIt()
         {
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());

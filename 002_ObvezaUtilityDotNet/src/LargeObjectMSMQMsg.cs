@@ -72,7 +72,7 @@ namespace Obveza.Utility.DotNet
                     return null;
 
                 List<byte> data = new List<byte>();
-                int index = 0;
+                int index = 1;
                 StringBuilder logerr = new StringBuilder();
                 logerr.AppendFormat("NumDataParts={0}, Listcount={1} //", NumDataParts, this.Messages.Count);
 
@@ -82,12 +82,12 @@ namespace Obveza.Utility.DotNet
                 foreach (T item in Messages.OrderBy(item => item.DataPartIndex))
                 {
                     logerr.AppendFormat("Index={0} / Length={1} //", item.DataPartIndex, item.Data.Length);
-                    // index starts at 0, while the senders in this class number parts from 1, so
-                    // this line writes a note for every part; the note only lands in the text
-                    // built here.
+                    // index counts from 1, as the senders in this class number parts, so a part
+                    // missing or repeated shows as a gap and the set is thrown with the text built here.
                     if (index != item.DataPartIndex)
                     {
                         logerr.AppendFormat("Part message #{0} missing //", index);
+                        missing = true;
                     }
                     index++;
                     data.AddRange(item.Data);
@@ -305,8 +305,8 @@ namespace Obveza.Utility.DotNet
             }
 
             cache.Messages.Add(msg);
-            // Completion is decided by count alone, so a duplicated part counts toward the total
-            // like any other.
+            // Completion is decided by count, so a duplicated part counts toward the total like any
+            // other; CreateResult then throws for the set.
             if (cache.Messages.Count() == msg.NumDataParts)
             {
                 try
