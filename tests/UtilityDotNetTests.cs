@@ -158,6 +158,18 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void LargeMessageWithAPartMissingOrRepeatedIsNotJoined()
+        {
+            var message = new FileMessage { FileName = "b.bin", Data = new byte[16] };
+            FileMessage[] parts = LargeObjectMSMQMsg.CreateParts(message, 4);
+
+            // Received as 1, 1, 2, 3: part 4 is missing.
+            foreach (FileMessage part in new[] { parts[0], parts[0], parts[1] })
+                Assert.Null(LargeObjectMSMQMsg.AddReceivedPartMsg(part, TimeSpan.FromMinutes(1)));
+            Assert.ThrowsAny<Exception>(() => LargeObjectMSMQMsg.AddReceivedPartMsg(parts[2], TimeSpan.FromMinutes(1)));
+        }
+
+        [Fact]
         public void TextFileIsLocalizedFromTheResxBesideIt()
         {
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString());
@@ -198,6 +210,20 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void FifoLogbookEntryKeepsItsDataAcrossAReload()
+        {
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString(), "log.xml");
+            var table = new System.Data.DataTable("Werte");
+            table.Columns.Add("Wert", typeof(decimal));
+            table.Rows.Add(1.5m);
+            new XmlFifoLogbook(file, 5).AddLog(new XmlFifoLogBookLogItem { Title = "T", Data = table });
+
+            var data = (System.Data.DataTable)new XmlFifoLogbook(file, 5).Items.Single().Data;
+            Assert.Equal(1.5m, data.Rows[0]["Wert"]);
+            Directory.Delete(Path.GetDirectoryName(file), true);
+        }
+
+        [Fact]
         public void MovingAverageDropsSamplesOutsideItsWindow()
         {
             using (var average = new TimeMovingAverage(TimeSpan.FromMilliseconds(600), TimeSpan.FromMilliseconds(50)))
@@ -210,6 +236,19 @@ namespace Obveza.Tests
                 Assert.Equal(6, average.MovingTotal);
                 Assert.True(SpinWait.SpinUntil(() => average.MovingCount == 0, 3000));
                 Assert.Equal(2, average.TotalCount);
+            }
+        }
+
+        [Fact]
+        public void MovingAverageStaysEmptyAfterClearingOnceTheWindowPasses()
+        {
+            using (var average = new TimeMovingAverage(TimeSpan.FromMilliseconds(200), TimeSpan.FromMilliseconds(50)))
+            {
+                average.AddSample(2);
+                Assert.True(SpinWait.SpinUntil(() => average.MovingCount == 1, 2000));
+                average.ClearSamples();
+                Thread.Sleep(600);
+                Assert.Equal(Tuple.Create(0, 0f), Tuple.Create(average.MovingCount, average.MovingTotal));
             }
         }
 
@@ -242,6 +281,21 @@ namespace Obveza.Tests
             Assert.Equal(3, events);
             Assert.True(list.ListChanged(true));
             Assert.False(list.ListChanged(false));
+        }
+
+        [Fact]
+        public void WorkerThatEndsAtOnceIsNotRunning()
+        {
+            int running = 0;
+            for (int i = 0; i < 20; i++)
+            {
+                var worker = new WorkerThread();
+                var ended = new ManualResetEventSlim();
+                worker.Start(() => { worker.SignalStopped(); ended.Set(); });
+                Assert.True(ended.Wait(5000));
+                running += worker.IsRunning ? 1 : 0;
+            }
+            Assert.Equal(0, running);
         }
 
         [Fact]
