@@ -110,6 +110,17 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void MetersRoundTripThroughJson()
+        {
+            var meter = new EnergyMeter { Key = "Water", LoadProfile = "008-001:001.005.000*255", Cultures = new[] { new EnergyMeterCulture { Culture = "de", Name = "Wasser" } } };
+
+            var copy = EnergyMeter.FromJson(EnergyMeter.ToJson(meter));
+
+            Assert.Equal("Water", copy.Key);
+            Assert.Equal("Wasser", copy.GetName(new System.Globalization.CultureInfo("de")));
+        }
+
+        [Fact]
         public void TheSeedCatalogueNamesOnlyCodesItDefines()
         {
             var resources = new ResourceManager("Obveza.Utility.Obis.SqlClient.Resources", typeof(ObisCode).Assembly);

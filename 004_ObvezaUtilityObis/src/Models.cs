@@ -24,13 +24,12 @@ namespace Obveza.Utility.Obis
         /// </summary>
         private CultureInfo currentCulture = CultureInfo.CurrentCulture;
 
-        [DataMember]
         public EnergyMeterCulture[] DeletedCultures
         {
             get
             {
                 // Exposes cultures removed since the last ClearDeletedCultures so a save can
-                // delete them. It is get-only, so incoming data never fills it.
+                // delete them. It is not serialized.
                 return this.deletedCultures.Values.ToArray();
             }
         }
