@@ -179,6 +179,26 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void SeedingWritesEnglishTextsIntoTheEnglishCulture()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "obis-" + Guid.NewGuid().ToString("N"));
+            using (var server = new SqlServerStandIn(0, folder, "sa", "admin"))
+            {
+                string at = "Data Source=127.0.0.1," + server.Port + ";User ID=sa;Password=admin;Initial Catalog=";
+                Assert.True(Database.Install(at + "master", at + "OBIS", false));
+                // The install stores the meters with their names; the seeding writes a meter that is missing.
+                Assert.True(EnergyMeter.Find("Quantity_Counter").Delete(true));
+                Database.CreateCodes();
+
+                var english = new CultureInfo("en");
+                Assert.Equal("Quantity", EnergyMeter.Find("Quantity_Counter").GetName(english));
+                Assert.EndsWith(" [Prediction]", ObisCode.FindCode("1-130:1.5.0*255").GetName(english));
+            }
+            SqlConnection.ClearAllPools();
+            Directory.Delete(folder, true);
+        }
+
+        [Fact]
         public void ObsoleteCodesAreMappedFromTheFirstParse()
         {
             Assert.Contains(ObsoleteObisCode.Find(), o => o.OldCode == "1-1:1.29.0*255" && o.NewCode == "1-1:1.5.0*255");

@@ -337,7 +337,8 @@ namespace Obveza.Utility.Obis.SqlClient
                             #region culture DE
 
                             // The localized meter name comes from the resource entry
-                            // Meter_<id>_Name. A culture without that entry adds no row.
+                            // Meter_<id>_Name: German from the neutral resources, English from
+                            // the "en" satellite beside the assembly.
                             var resId = String.Format("Meter_{0}_Name", meterId);
                             try
                             {
