@@ -142,12 +142,21 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void ALocationIsAddedToItsProject()
+        {
+            var project = NewProject();
+            var second = new Location { Name = "Halle 2", Address = project.Locations.Single().Address, ParentGuid = project.Guid };
+
+            Assert.True(projects.AddLocation(second));
+            Assert.Equal("Halle 2", projects.GetLocation(second.Guid).Name);
+        }
+
+        [Fact]
         public void APlanMovesToAnotherLocation()
         {
             var project = NewProject();
             var first = project.Locations.Single();
             var second = new Location { Name = "Halle 2", Address = first.Address, ParentGuid = project.Guid };
-            // AddLocation counts the address as a second write and so answers false after storing both (005 as given).
             projects.AddLocation(second);
             var plan = first.DistributionPlans.Single();
 

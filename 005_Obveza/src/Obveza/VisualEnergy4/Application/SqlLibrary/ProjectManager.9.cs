@@ -380,7 +380,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     this.db.AddInParameter(cmd, "Culture", DbType.String, location.Culture);
                     this.db.AddInParameter(cmd, "TimeZone", DbType.String, location.TimeZone);
                     this.db.AddInParameter(cmd, "AssignedLicences", DbType.Int32, location.AssignedLicences);
-                    result += storeAdress(location.Address);
+                    storeAdress(location.Address);
                     result += ExecuteNonQuery(this.db, cmd);
                 }
                 createRoles(location.Officer, location.ObjectRoles);
