@@ -166,6 +166,23 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void AMovedPlanIsListedUnderItsNewLocationAtOnce()
+        {
+            var project = NewProject();
+            var first = project.Locations.Single();
+            var second = new Location { Name = "Halle 2", Address = first.Address, ParentGuid = project.Guid };
+            projects.AddLocation(second);
+            var plan = first.DistributionPlans.Single();
+            Assert.Single(projects.GetChildInfos(ObjectType.DistributionPlan, first.Guid));
+            Assert.Empty(projects.GetChildInfos(ObjectType.DistributionPlan, second.Guid));
+
+            Assert.True(projects.MoveItem(plan, second));
+            Assert.Empty(projects.GetChildInfos(ObjectType.DistributionPlan, first.Guid));
+            Assert.Equal(plan.Guid, projects.GetChildInfos(ObjectType.DistributionPlan, second.Guid).Keys.Single());
+            Assert.Equal(2, projects.GetChildInfos(ObjectType.Location, project.Guid).Count);
+        }
+
+        [Fact]
         public void CostCentersAreAssignedAndNotDeletedWhileAssigned()
         {
             var project = NewProject();

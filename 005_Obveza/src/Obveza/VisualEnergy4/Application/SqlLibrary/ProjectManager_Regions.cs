@@ -305,6 +305,16 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 // without throwing.
                 ExecuteNonQuery(db, cmd);
 
+                // As on delete, the item leaves the info caches and its old parent's child list;
+                // the new parent's child list is dropped, so the next read lists the item there.
+                removeItemFromCache(item.Guid, item.ObjectType);
+                lock(syncRoot)
+                {
+                    locationInfosCache.Remove(newParent.Guid);
+                    planInfosCache.Remove(newParent.Guid);
+                    plantInfosCache.Remove(newParent.Guid);
+                }
+
                 return true;
             }
             catch(Exception) { throw; }
