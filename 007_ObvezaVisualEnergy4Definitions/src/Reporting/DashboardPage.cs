@@ -87,6 +87,8 @@ namespace Obveza.VisualEnergy4.Definitions.Reporting
             {
                 Changed = item.Changed,
                 ChangedBy = item.ChangedBy,
+                ContentType = item.ContentType,
+                FileName = item.FileName,
                 Created = item.Created,
                 ParentFolderID = item.ParentFolderId,
                 Description = item.Description,
