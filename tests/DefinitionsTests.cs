@@ -585,20 +585,6 @@ namespace Obveza.Tests
         }
 
         [Fact]
-        public void AStartPageKeepsItsTypeAndUserKeyThroughItsFolderItem()
-        {
-            var zip = new BuiltInZipFile(new byte[0]);
-            zip.AddStringAsFile("{\"id\":\"x\",\"name\":\"Start\",\"guid\":\"" + Guid.Empty + "\"}", "page.json", "");
-            DashboardPage page = DashboardPage.CreateFromZip(Guid.NewGuid(), zip, "anna", "anna");
-            page.IsStartPage = true;
-            page.UserKey = "kennzahlen";
-
-            DashboardPage back = DashboardPage.CreateFromProjectFolderItem(DashboardPage.ToProjectFolderItem(page, "anna"), "anna");
-            Assert.True(back.IsStartPage);
-            Assert.Equal("kennzahlen", back.UserKey);
-        }
-
-        [Fact]
         public void StoredDocumentTextFindsItsEncodingByTheMark()
         {
             foreach (string text in new[] { "<?xml version=\"1.0\" encoding=\"utf-8\"?><a>Zähler</a>", "Zähler ∑" })

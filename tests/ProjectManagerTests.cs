@@ -203,6 +203,22 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void AStoredStartPageKeepsItsTypeAndUserKey()
+        {
+            var project = NewProject();
+            var zip = new Obveza.Utility.DotNet.BuiltInZipFile(new byte[0]);
+            zip.AddStringAsFile("{\"id\":\"x\",\"name\":\"Start\",\"guid\":\"" + Guid.NewGuid() + "\"}", "page.json", "");
+            var page = Obveza.VisualEnergy4.Definitions.Reporting.DashboardPage.CreateFromZip(project.Guid, zip, "anna", "anna");
+            page.IsStartPage = true;
+            page.UserKey = "kennzahlen";
+            Assert.True(projects.UpdateProjectFolderItem(Obveza.VisualEnergy4.Definitions.Reporting.DashboardPage.ToProjectFolderItem(page, "anna")));
+
+            var back = projects.GetVe5DashboardPage(page.Guid, true);
+            Assert.True(back.IsStartPage);
+            Assert.Equal("kennzahlen", back.UserKey);
+        }
+
+        [Fact]
         public void CostCentersAreAssignedAndNotDeletedWhileAssigned()
         {
             var project = NewProject();

@@ -37,6 +37,7 @@ namespace StandIn.SqlServer
         {
             { "project_CostCenters", new[] { (typeof(string), new[] { "ReadRule", "EditRule", "DeleteRule" }) } },
             { "project_EnergyBenefits", new[] { (typeof(string), new[] { "ReadRule", "EditRule", "DeleteRule" }) } },
+            { "project_FolderItems", new[] { (typeof(byte[]), new[] { "PreviewImage" }) } },
             { "project_Messaging_Messages", new[] { (typeof(DateTime), new[] { "FirstDateUtc", "LastDateUtc", "AcknowledgedDateUtc" }),
                 (typeof(string), new[] { "AcknowledgedBy" }), (typeof(Guid), new[] { "LocationID", "DistributionPlanID" }) } },
             { "project_Messaging_Actions", new[] { (typeof(DateTime), new[] { "StartDateUtc", "TargetDateUtc" }),
@@ -48,7 +49,7 @@ namespace StandIn.SqlServer
         static readonly Dictionary<string, Type> Declared = new Dictionary<string, Type>(StringComparer.OrdinalIgnoreCase)
         {
             { "project_PaintObjectReferences.Ordinal", typeof(short) }, { "project_ObisOfUserMediumRules.Ordinal", typeof(int) },
-            { "project_AreaMarks.V1", typeof(decimal) }, { "project_AreaMarks.V2", typeof(decimal) },
+            { "project_AreaMarks.V1", typeof(decimal) }, { "project_AreaMarks.V2", typeof(decimal) }, { "project_FolderItems.Size", typeof(long) },
         };
 
         /// <summary>The tables that the text statements of the data layer read and write.</summary>
