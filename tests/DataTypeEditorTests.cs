@@ -78,6 +78,31 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void APropertysDefaultSurvivesTwoSavesOfItsDataType()
+        {
+            string name = "Typ " + Guid.NewGuid().ToString("N").Substring(0, 6);
+            Func<DataType> stored = () => symbolLib.GetObjectDataTypes().FirstOrDefault(t => t.Name == name);
+            RunShell(
+                LogIn(),
+                OnPanel(ClickPanel("newObjectDataTypeMenuItem")),
+                Answer("RenameForm", DialogResult.OK, "nameTextBox", name),
+                ClickIn("ObjectDataTypeView", "newPropertyButton"),
+                Answer("DataPropertyForm", DialogResult.OK, "nameTextBox", "Hersteller", "defaultValueTextBox", "Obveza"),
+                OnMainForm(Click("fileSaveMenuItem")),
+                ClickIn("DoChangesForm", "okButton"),
+                () => !TabTitle(AnyView("ObjectDataTypeView")).EndsWith("*"),
+                OnView("ObjectDataTypeView", view => Field<ListView>(view, "propertiesListView").Items[0].Selected = true),
+                ClickIn("ObjectDataTypeView", "editPropertyButton"),
+                Answer("DataPropertyForm", DialogResult.OK, "unitTextBox", "Firma"),
+                OnMainForm(Click("fileSaveMenuItem")),
+                ClickIn("DoChangesForm", "okButton"),
+                () => symbolLib.GetObjectDataType(stored().Guid).Properties.Single().Unit == "Firma",
+                OnMainForm(Click("fileExitMenuItem")));
+
+            Assert.Equal("Obveza", symbolLib.GetObjectDataType(stored().Guid).Properties.Single().DefaultTextValue);
+        }
+
+        [Fact]
         public void ACancelledBatchWriteLeavesTheDataTypeUnsaved()
         {
             DataType dataType = StoredDataType(false);

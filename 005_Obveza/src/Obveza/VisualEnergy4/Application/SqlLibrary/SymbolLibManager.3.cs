@@ -675,6 +675,21 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                                 pro.Unit = unit;
                                 pro.ValidationErrorMessage = error;
 
+                                // The stored default, parsed as getPropertyMappings parses a
+                                // mapping's, so that a copy of this definition keeps it.
+                                string defaultValue = reader["DefaultValue"] as string;
+                                if (!string.IsNullOrEmpty(defaultValue))
+                                    switch (datatype)
+                                    {
+                                        case Definitions.ObjectData.DataTypes.Int: if (Int32.TryParse(defaultValue, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out int intValue)) pro.DefaultIntValue = intValue; break;
+                                        case Definitions.ObjectData.DataTypes.DateTime: if (DateTime.TryParse(defaultValue, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out DateTime dateValue)) pro.DefaultDateTimeValue = dateValue; break;
+                                        case Definitions.ObjectData.DataTypes.Double: if (double.TryParse(defaultValue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double doubleValue)) pro.DefaultDoubleValue = doubleValue; break;
+                                        case Definitions.ObjectData.DataTypes.Bool: pro.DefaultBoolValue = bool.Parse(defaultValue); break;
+                                        case Definitions.ObjectData.DataTypes.Decimal: if (decimal.TryParse(defaultValue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out decimal decimalValue)) pro.DefaultDecimalValue = decimalValue; break;
+                                        case Definitions.ObjectData.DataTypes.Guid: pro.DefaultGuidValue = new Guid(defaultValue); break;
+                                        default: pro.DefaultTextValue = defaultValue; break;
+                                    }
+
                                 list.Add(pro);
                             }
                         }
