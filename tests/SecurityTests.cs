@@ -1,7 +1,9 @@
 using System;
+using System.IO;
 using System.Linq;
 using System.Web.Security;
 using Obveza.VisualEnergy4.Definitions.Security;
+using StandIn.SqlServer;
 using Xunit;
 
 namespace Obveza.Tests
@@ -42,6 +44,51 @@ namespace Obveza.Tests
 
             Assert.True(SecurityManager.DeleteUser("berta"));
             Assert.Null(SecurityManager.GetUser("berta"));
+        }
+
+        /// <summary>
+        /// Runs the action in an app domain of its own that reads the program's config in the folder
+        /// as a run of the program does; answers what the action put into the domain's data.
+        /// Mono's web configuration finds an exe's config by its entry assembly, which such a domain
+        /// has not, so there the config is the application's web.config.
+        /// </summary>
+        private static object InAProgramRun(string folder, CrossAppDomainDelegate action)
+        {
+            AppDomain run = AppDomain.CreateDomain("run", null, new AppDomainSetup { ApplicationBase = AppDomain.CurrentDomain.BaseDirectory, ConfigurationFile = Path.Combine(folder, "web.config") });
+            run.SetData(".:!MonoAspNetHostedApp!:.", "yes");
+            run.SetData(".appPath", folder + "/");
+            run.SetData(".appVPath", "/");
+            try
+            {
+                run.DoCallBack(action);
+                return run.GetData("answer");
+            }
+            finally
+            {
+                AppDomain.Unload(run);
+            }
+        }
+
+        [Fact]
+        public void ADefaultUserLogsInAgainAfterARestart()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "ve4-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            try
+            {
+                using (var server = new SqlServerStandIn(0, Path.Combine(folder, "data"), "ve4", "ve4"))
+                {
+                    string config = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Obveza.VisualEnergy4.UI.Shell.exe.config"));
+                    File.WriteAllText(Path.Combine(folder, "web.config"), config.Replace("127.0.0.1,14330", "127.0.0.1," + server.Port));
+                    InAProgramRun(folder, ShellDriver.EnsureDefaultUsers);
+
+                    Assert.Equal(true, InAProgramRun(folder, () => AppDomain.CurrentDomain.SetData("answer", SecurityManager.ValidateUser(ShellDriver.Support, ShellDriver.SupportPassword))));
+                }
+            }
+            finally
+            {
+                Directory.Delete(folder, true);
+            }
         }
 
         [Fact]
