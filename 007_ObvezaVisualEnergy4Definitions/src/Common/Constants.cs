@@ -75,6 +75,8 @@ namespace Obveza.VisualEnergy4.Definitions.Common
         CircuitDiagram
     }
 
+    [TypeConverter(typeof(EnumStringResourceConverter))]
+    [EnumStringResourceConverter(typeof(EnumResources))]
     public enum PotentialAssociation
     {
         Connection,
