@@ -91,6 +91,10 @@ namespace Microsoft.Practices.CompositeUI.WinForms
                 pages.Remove(part);
                 Quietly(() =>
                 {
+                    // Mono gives a removed selected page's place to the next page but leaves that
+                    // hidden: the next page is selected first.
+                    if (SelectedTab == page && SelectedIndex < TabCount - 1)
+                        SelectedIndex++;
                     page.Controls.Remove(part);
                     TabPages.Remove(page);
                 });
