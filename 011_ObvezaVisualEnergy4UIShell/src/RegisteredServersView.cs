@@ -439,7 +439,7 @@ namespace Obveza.VisualEnergy4.UI.Shell
 
         private void newCommunicationServerMenuItem_Click(object sender, EventArgs e)
         {
-            MessageBox.Show(this, new NotImplementedException().Message, "Fehler", MessageBoxButtons.OK, MessageBoxIcon.Error);
+            this.addCommunicationServer();
         }
 
         private void newLicenceServerMenuItem_Click(object sender, EventArgs e)
