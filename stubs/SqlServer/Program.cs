@@ -1,5 +1,5 @@
 // Stands in for the SQL Server service: starts the stand-in on the port and data folder given on the
-// command line and runs until stdin closes or Ctrl+C.
+// command line and runs until Ctrl+C.
 using System;
 using System.Threading;
 
