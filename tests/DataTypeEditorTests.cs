@@ -56,28 +56,6 @@ namespace Obveza.Tests
         }
 
         [Fact]
-        public void ANewPropertyOfADataTypeIsWrittenWhenTheShellSavesTheEditor()
-        {
-            string name = "Typ " + Guid.NewGuid().ToString("N").Substring(0, 6);
-            Func<DataType> stored = () => symbolLib.GetObjectDataTypes().FirstOrDefault(t => t.Name == name);
-            RunShell(
-                LogIn(),
-                OnPanel(ClickPanel("newObjectDataTypeMenuItem")),
-                Answer("RenameForm", DialogResult.OK, "nameTextBox", name),
-                ClickIn("ObjectDataTypeView", "newPropertyButton"),
-                Answer("DataPropertyForm", DialogResult.OK, "nameTextBox", "Leistung", "unitTextBox", "kW", "defaultValueTextBox", "Nennwert"),
-                OnMainForm(Click("fileSaveMenuItem")),
-                ClickIn("DoChangesForm", "okButton"),
-                () => symbolLib.GetObjectDataType(stored().Guid).Properties.Count == 1,
-                () => !TabTitle(AnyView("ObjectDataTypeView")).EndsWith("*"),
-                OnMainForm(Click("fileExitMenuItem")));
-
-            PropertyMapping mapping = symbolLib.GetObjectDataType(stored().Guid).Properties.Single();
-            Assert.Equal(new[] { "Leistung", "kW", "Nennwert", "String1" }, new[] { mapping.Name, mapping.Unit, mapping.DefaultTextValue, mapping.FieldName });
-            Assert.Contains(symbolLib.GetObjectDataProperties(), p => p.Guid == mapping.PropertyGuid && p.Name == "Leistung");
-        }
-
-        [Fact]
         public void APropertysDefaultSurvivesTwoSavesOfItsDataType()
         {
             string name = "Typ " + Guid.NewGuid().ToString("N").Substring(0, 6);
@@ -99,7 +77,9 @@ namespace Obveza.Tests
                 () => symbolLib.GetObjectDataType(stored().Guid).Properties.Single().Unit == "Firma",
                 OnMainForm(Click("fileExitMenuItem")));
 
-            Assert.Equal("Obveza", symbolLib.GetObjectDataType(stored().Guid).Properties.Single().DefaultTextValue);
+            PropertyMapping mapping = symbolLib.GetObjectDataType(stored().Guid).Properties.Single();
+            Assert.Equal(new[] { "Hersteller", "Firma", "Obveza", "String1" }, new[] { mapping.Name, mapping.Unit, mapping.DefaultTextValue, mapping.FieldName });
+            Assert.Contains(symbolLib.GetObjectDataProperties(), p => p.Guid == mapping.PropertyGuid && p.Name == "Hersteller");
         }
 
         [Fact]

@@ -147,25 +147,21 @@ namespace Obveza.Tests
         }
 
         [Fact]
-        public void ALocationIsAddedToItsProject()
-        {
-            var project = NewProject();
-            var second = new Location { Name = "Halle 2", Address = project.Locations.Single().Address, ParentGuid = project.Guid };
-
-            Assert.True(projects.AddLocation(second));
-            Assert.Equal("Halle 2", projects.GetLocation(second.Guid).Name);
-        }
-
-        [Fact]
         public void APlanMovesToAnotherLocation()
         {
             var project = NewProject();
             var first = project.Locations.Single();
             var second = new Location { Name = "Halle 2", Address = first.Address, ParentGuid = project.Guid };
-            projects.AddLocation(second);
+            Assert.True(projects.AddLocation(second));
             var plan = first.DistributionPlans.Single();
+            Assert.Single(projects.GetChildInfos(ObjectType.DistributionPlan, first.Guid));
+            Assert.Empty(projects.GetChildInfos(ObjectType.DistributionPlan, second.Guid));
 
             Assert.True(projects.MoveItem(plan, second));
+            // The cached child lists follow at once.
+            Assert.Empty(projects.GetChildInfos(ObjectType.DistributionPlan, first.Guid));
+            Assert.Equal(plan.Guid, projects.GetChildInfos(ObjectType.DistributionPlan, second.Guid).Keys.Single());
+            Assert.Equal(2, projects.GetChildInfos(ObjectType.Location, project.Guid).Count);
             Assert.Empty(projects.GetLocation(first.Guid, false).DistributionPlans);
             Assert.Equal(plan.Guid, projects.GetDistributionPlans(false).Single(p => p.ParentGuid == second.Guid).Guid);
         }
@@ -183,23 +179,6 @@ namespace Obveza.Tests
             // Deleting the old, now empty location deletes the metering points that still name it.
             projects.DeleteItem(projects.GetLocation(first.Guid, true));
             Assert.Equal(meteringPoint.Guid, projects.GetMeteringPointsOfLocation(second.Guid, false).Single().Guid);
-        }
-
-        [Fact]
-        public void AMovedPlanIsListedUnderItsNewLocationAtOnce()
-        {
-            var project = NewProject();
-            var first = project.Locations.Single();
-            var second = new Location { Name = "Halle 2", Address = first.Address, ParentGuid = project.Guid };
-            projects.AddLocation(second);
-            var plan = first.DistributionPlans.Single();
-            Assert.Single(projects.GetChildInfos(ObjectType.DistributionPlan, first.Guid));
-            Assert.Empty(projects.GetChildInfos(ObjectType.DistributionPlan, second.Guid));
-
-            Assert.True(projects.MoveItem(plan, second));
-            Assert.Empty(projects.GetChildInfos(ObjectType.DistributionPlan, first.Guid));
-            Assert.Equal(plan.Guid, projects.GetChildInfos(ObjectType.DistributionPlan, second.Guid).Keys.Single());
-            Assert.Equal(2, projects.GetChildInfos(ObjectType.Location, project.Guid).Count);
         }
 
         [Fact]
