@@ -675,20 +675,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                                 pro.Unit = unit;
                                 pro.ValidationErrorMessage = error;
 
-                                // The stored default, parsed as getPropertyMappings parses a
-                                // mapping's, so that a copy of this definition keeps it.
-                                string defaultValue = reader["DefaultValue"] as string;
-                                if (!string.IsNullOrEmpty(defaultValue))
-                                    switch (datatype)
-                                    {
-                                        case Definitions.ObjectData.DataTypes.Int: if (Int32.TryParse(defaultValue, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out int intValue)) pro.DefaultIntValue = intValue; break;
-                                        case Definitions.ObjectData.DataTypes.DateTime: if (DateTime.TryParse(defaultValue, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out DateTime dateValue)) pro.DefaultDateTimeValue = dateValue; break;
-                                        case Definitions.ObjectData.DataTypes.Double: if (double.TryParse(defaultValue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out double doubleValue)) pro.DefaultDoubleValue = doubleValue; break;
-                                        case Definitions.ObjectData.DataTypes.Bool: pro.DefaultBoolValue = bool.Parse(defaultValue); break;
-                                        case Definitions.ObjectData.DataTypes.Decimal: if (decimal.TryParse(defaultValue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out decimal decimalValue)) pro.DefaultDecimalValue = decimalValue; break;
-                                        case Definitions.ObjectData.DataTypes.Guid: pro.DefaultGuidValue = new Guid(defaultValue); break;
-                                        default: pro.DefaultTextValue = defaultValue; break;
-                                    }
+                                // The stored default, so that a copy of this definition keeps it.
+                                readDefaultValue(pro, reader["DefaultValue"] as string);
 
                                 list.Add(pro);
                             }
@@ -811,6 +799,95 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         }
 
         /// <summary>
+        /// Sets the typed default of the property's data type from its stored text.
+        /// </summary>
+        private static void readDefaultValue(Definitions.ObjectData.DataProperty property, string defaultValue)
+        {
+            if(!string.IsNullOrEmpty(defaultValue))
+            {
+                // The stored default is text; this switch converts it to
+                // the typed default slot that matches the property's data
+                // type. Data types with no case here keep the text unused.
+                switch(property.DataType)
+                {
+                    case Definitions.ObjectData.DataTypes.String:
+                    case Definitions.ObjectData.DataTypes.NText:
+                        {
+                            property.DefaultTextValue = defaultValue;
+                            break;
+                        }
+                    case Definitions.ObjectData.DataTypes.Int:
+                        {
+                            int value = 0;
+                            // Parsing uses the invariant culture so a stored
+                            // default reads the same whatever the culture of the
+                            // current user. When parsing fails, the break leaves
+                            // DefaultIntValue untouched rather than setting it
+                            // to 0.
+                            if (!Int32.TryParse(defaultValue, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out value))
+                                break;
+
+                            property.DefaultIntValue = value;
+                            break;
+                        }
+                    case Definitions.ObjectData.DataTypes.DateTime:
+                        {                                                    
+                            DateTime value;
+                            // The invariant culture fixes the date format, so a
+                            // value written in one user's culture is not misread
+                            // under another's. A value that cannot be parsed
+                            // leaves the default unset.
+                            if (!DateTime.TryParse(defaultValue, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out value))
+                                break;
+
+                            property.DefaultDateTimeValue = value;
+                            break;
+                        }
+                    case Definitions.ObjectData.DataTypes.Double:
+                        {
+                            double value;
+                            // NumberStyles.Float with the invariant culture
+                            // expects "." as the decimal separator, so "1.5"
+                            // gives 1.5 while "1,5" fails and leaves the default
+                            // unset.
+                            if(!double.TryParse(defaultValue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value))
+                                break;
+
+                            property.DefaultDoubleValue = value;
+                            break;
+                        }
+                    case Definitions.ObjectData.DataTypes.Bool:
+                        {
+                            // bool.Parse accepts only "True" or "False" in any
+                            // letter case, with surrounding white space allowed.
+                            property.DefaultBoolValue = bool.Parse(defaultValue);
+                            break;
+                        }
+                    case Definitions.ObjectData.DataTypes.Decimal:
+                        {
+                            decimal value = 0.0M;
+                            // Same rules as the Double case: the invariant
+                            // culture with "." as the separator, so "2.50" gives
+                            // 2.50M. Text that cannot be parsed leaves
+                            // DefaultDecimalValue unset.
+                            if(!decimal.TryParse(defaultValue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value))
+                                break;
+
+                            property.DefaultDecimalValue = value;
+                            break;
+                        }
+                    case Definitions.ObjectData.DataTypes.Guid:
+                        {
+                            // The Guid constructor accepts the usual string
+                            // formats, with or without braces and hyphens.
+                            property.DefaultGuidValue = new Guid(defaultValue);
+                            break;
+                        }
+                }
+            }
+        }
+
+        /// <summary>
         /// Reads a list of all available properties of a datatype.
         /// </summary>
         /// <param name="dataTypeGuid">Guid of the datatpe.</param>
@@ -865,88 +942,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                                     string defaultValue = reader.IsDBNull(reader.GetOrdinal("DefaultValue"))
                                         ? "" : reader["DefaultValue"] as string;
 
-                                    if(!string.IsNullOrEmpty(defaultValue))
-                                    {
-                                        // The stored default is text; this switch converts it to
-                                        // the typed default slot that matches the mapping's data
-                                        // type. Data types with no case here keep the text unused.
-                                        switch(pm.DataType)
-                                        {
-                                            case Definitions.ObjectData.DataTypes.String:
-                                            case Definitions.ObjectData.DataTypes.NText:
-                                                {
-                                                    pm.DefaultTextValue = defaultValue;
-                                                    break;
-                                                }
-                                            case Definitions.ObjectData.DataTypes.Int:
-                                                {
-                                                    int value = 0;
-                                                    // Parsing uses the invariant culture so a stored
-                                                    // default reads the same whatever the culture of the
-                                                    // current user. When parsing fails, the break leaves
-                                                    // DefaultIntValue untouched rather than setting it
-                                                    // to 0.
-                                                    if (!Int32.TryParse(defaultValue, System.Globalization.NumberStyles.Integer, System.Globalization.CultureInfo.InvariantCulture, out value))
-                                                        break;
-
-                                                    pm.DefaultIntValue = value;
-                                                    break;
-                                                }
-                                            case Definitions.ObjectData.DataTypes.DateTime:
-                                                {                                                    
-                                                    DateTime value;
-                                                    // The invariant culture fixes the date format, so a
-                                                    // value written in one user's culture is not misread
-                                                    // under another's. A value that cannot be parsed
-                                                    // leaves the default unset.
-                                                    if (!DateTime.TryParse(defaultValue, System.Globalization.CultureInfo.InvariantCulture, System.Globalization.DateTimeStyles.None, out value))
-                                                        break;
-
-                                                    pm.DefaultDateTimeValue = value;
-                                                    break;
-                                                }
-                                            case Definitions.ObjectData.DataTypes.Double:
-                                                {
-                                                    double value;
-                                                    // NumberStyles.Float with the invariant culture
-                                                    // expects "." as the decimal separator, so "1.5"
-                                                    // gives 1.5 while "1,5" fails and leaves the default
-                                                    // unset.
-                                                    if(!double.TryParse(defaultValue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value))
-                                                        break;
-
-                                                    pm.DefaultDoubleValue = value;
-                                                    break;
-                                                }
-                                            case Definitions.ObjectData.DataTypes.Bool:
-                                                {
-                                                    // bool.Parse accepts only "True" or "False" in any
-                                                    // letter case, with surrounding white space allowed.
-                                                    pm.DefaultBoolValue = bool.Parse(defaultValue);
-                                                    break;
-                                                }
-                                            case Definitions.ObjectData.DataTypes.Decimal:
-                                                {
-                                                    decimal value = 0.0M;
-                                                    // Same rules as the Double case: the invariant
-                                                    // culture with "." as the separator, so "2.50" gives
-                                                    // 2.50M. Text that cannot be parsed leaves
-                                                    // DefaultDecimalValue unset.
-                                                    if(!decimal.TryParse(defaultValue, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.InvariantCulture, out value))
-                                                        break;
-
-                                                    pm.DefaultDecimalValue = value;
-                                                    break;
-                                                }
-                                            case Definitions.ObjectData.DataTypes.Guid:
-                                                {
-                                                    // The Guid constructor accepts the usual string
-                                                    // formats, with or without braces and hyphens.
-                                                    pm.DefaultGuidValue = new Guid(defaultValue);
-                                                    break;
-                                                }
-                                        }
-                                    }
+                                    readDefaultValue(pm, defaultValue);
 
 
 
