@@ -5,7 +5,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.ObjectBuilder;
-using Obveza.Utility.DotNet;
 using Obveza.Utility.Obis;
 using Obveza.VisualEnergy4.Definitions.Common;
 
@@ -15,7 +14,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.EnergySupplier
     public class EnergySupplierView : EditorView
     {
         private readonly TextBox numberTextBox = new TextBox { Location = new Point(110, 40), Width = 260, Name = "numberTextBox" };
-        private readonly ComboBox mediumComboBox = new ComboBox { Location = new Point(110, 68), Width = 260, DropDownStyle = ComboBoxStyle.DropDownList, FormattingEnabled = true, Name = "mediumComboBox" };
+        private readonly ComboBox mediumComboBox = new ComboBox { Location = new Point(110, 68), Width = 260, DropDownStyle = ComboBoxStyle.DropDownList, Name = "mediumComboBox" };
         private readonly TextBox urlTextBox = new TextBox { Location = new Point(110, 96), Width = 260, Name = "urlTextBox" };
         private EnergySupplierController controller;
         private EnergySupplier model;
@@ -27,7 +26,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.EnergySupplier
             Controls.Add(numberTextBox);
             Controls.Add(new Label { Text = "Medium:", Location = new Point(12, 71), AutoSize = true });
             mediumComboBox.Items.AddRange(Enum.GetValues(typeof(ObisGroupA)).Cast<object>().ToArray());
-            mediumComboBox.Format += (sender, e) => e.Value = EnumStringResourceConverter.GetString((Enum)e.ListItem);
+            ShowEnumTexts(mediumComboBox);
             Controls.Add(mediumComboBox);
             Controls.Add(new Label { Text = "Webadresse:", Location = new Point(12, 99), AutoSize = true });
             Controls.Add(urlTextBox);

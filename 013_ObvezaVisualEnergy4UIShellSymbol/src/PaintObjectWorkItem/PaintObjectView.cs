@@ -6,7 +6,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
 using Microsoft.Practices.ObjectBuilder;
-using Obveza.Utility.DotNet;
 using Obveza.Utility.Obis;
 using Obveza.VisualEnergy4.Definitions.Common;
 
@@ -106,9 +105,8 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.PaintObjectWor
         private ComboBox AddComboBox(string label, string name, int top, System.Collections.IEnumerable items)
         {
             Controls.Add(new Label { Text = label, Location = new Point(12, top + 3), AutoSize = true });
-            ComboBox comboBox = new ComboBox { Location = new Point(110, top), Width = 260, DropDownStyle = ComboBoxStyle.DropDownList, FormattingEnabled = true, Name = name };
-            // An enum value is shown by its text from the enum's resources.
-            comboBox.Format += (sender, e) => { if (e.ListItem is Enum value) e.Value = EnumStringResourceConverter.GetString(value); };
+            ComboBox comboBox = new ComboBox { Location = new Point(110, top), Width = 260, DropDownStyle = ComboBoxStyle.DropDownList, Name = name };
+            ShowEnumTexts(comboBox);
             foreach (object item in items)
                 comboBox.Items.Add(item);
             Controls.Add(comboBox);

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Printing;
 using System.Windows.Forms;
 using Microsoft.Practices.CompositeUI;
+using Obveza.Utility.DotNet;
 using Obveza.VisualEnergy4.Definitions.Base;
 using Obveza.VisualEnergy4.UI.Shell.Services;
 
@@ -43,6 +44,13 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems
 
         [ServiceDependency]
         public SymbolLibService SymbolLibService { protected get; set; }
+
+        /// <summary>Shows the combo box's enum values by their texts from the enum's resources.</summary>
+        protected static void ShowEnumTexts(ComboBox comboBox)
+        {
+            comboBox.FormattingEnabled = true;
+            comboBox.Format += (sender, e) => { if (e.ListItem is Enum value) e.Value = EnumStringResourceConverter.GetString(value); };
+        }
 
         /// <summary>Shows the object that the work item handed over in its state.</summary>
         protected void Bind(NamedObjectBase namedObjectBase)
