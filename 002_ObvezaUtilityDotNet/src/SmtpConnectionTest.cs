@@ -111,17 +111,25 @@ namespace Obveza.Utility.DotNet
             public override bool CheckResponse(int expectedCode)
             {
                 var sw = Stopwatch.StartNew();
-                // Polls every 100 ms until bytes arrive, then throws TimeoutException once Timeout
-                // is passed (10000 ms by default).
-                while (_socket.Available == 0)
-                {
-                    if (sw.ElapsedMilliseconds > Timeout) throw new TimeoutException();
-                    System.Threading.Thread.Sleep(100);
-                }
-
+                var decoder = Encoding.UTF8.GetDecoder();
+                var response = new StringBuilder();
                 var data = new byte[1024];
-                _socket.Receive(data, 0, _socket.Available, SocketFlags.None);
-                LastResponse = Encoding.UTF8.GetString(data);
+                do
+                {
+                    // Polls every 100 ms until bytes arrive, then throws TimeoutException once Timeout
+                    // is passed (10000 ms by default).
+                    while (_socket.Available == 0)
+                    {
+                        if (sw.ElapsedMilliseconds > Timeout) throw new TimeoutException();
+                        System.Threading.Thread.Sleep(100);
+                    }
+
+                    var bytes = _socket.Receive(data, 0, Math.Min(data.Length, _socket.Available), SocketFlags.None);
+                    var chars = new char[decoder.GetCharCount(data, 0, bytes)];
+                    decoder.GetChars(data, 0, bytes, chars, 0);
+                    response.Append(chars);
+                } while (response.ToString().IndexOf(EOF) == -1);
+                LastResponse = response.ToString();
                 // The reply code is the first three characters, e.g. "250 OK" gives 250. A reply
                 // that does not start with digits makes Convert.ToInt32 throw FormatException
                 // instead of returning false.
