@@ -11,7 +11,7 @@ namespace Obveza.Utility.DotNet
         public int Size { get; private set; }
         BitArray bits = new BitArray(30, false);
 
-        public StatisticBits() { }
+        public StatisticBits() { this.Size = bits.Length; }
         public StatisticBits(int size)
         {
             this.Size = size;
