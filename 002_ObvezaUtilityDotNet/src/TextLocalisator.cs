@@ -100,7 +100,7 @@ namespace Obveza.Utility.DotNet
                 string dirname = Path.GetDirectoryName(Filename);
 
                 List<string> lst = new List<string>(this.ResourceFiles);
-                if (Directory.GetFiles(dirname, filename + "*.resx").Length > 0)
+                if (Directory.GetFiles(string.IsNullOrEmpty(dirname) ? "." : dirname, filename + "*.resx").Length > 0)
                 {
                     // Put first so its keys are resolved before those of the other resource files.
                     lst.Insert(0, Path.Combine(dirname, filename + ".resx"));
