@@ -43,6 +43,7 @@ namespace Obveza.Utility.DotNet
 
                     foreach (var valueName in rk.GetValueNames())
                     {
+                        if (valueName == "") continue; // default entry holds the active index
                         var kv = new KeyValuePair<int, string>(int.Parse(valueName), rk.GetValue(valueName).ToString());
                         ret.Add(kv);
                     }
