@@ -125,7 +125,7 @@ namespace Obveza.Utility.DotNet
                     {
                         Username = Username,
                         Password = Password,
-                        Authority = "ntlmdomain:DOMAIN",
+                        Authority = Authority,
                         Locale = Locale
                     };
                 }
@@ -415,9 +415,9 @@ namespace Obveza.Utility.DotNet
             {
                 get
                 {
-                    ulong tmp = (ulong)((ulong)1 - PercentProcessorTime);
-                    tmp = tmp / Timestamp_Sys100NS;
-                    tmp = tmp * 100;
+                    if (Timestamp_Sys100NS == 0) return 0;
+                    double tmp = 1d - ((double)PercentProcessorTime / (double)Timestamp_Sys100NS);
+                    tmp = tmp * 100d;
                     return (Single)tmp;
                 }
             }
@@ -1048,7 +1048,7 @@ namespace Obveza.Utility.DotNet
                 var result = ExecuteWMIQuery(string.Format("select workingsetprivate from Win32_PerfFormattedData_PerfProc_Process where Name like '{0}'", EscapeWqlString(processname)));
                 int total = 0;
                 foreach (var pr in result)
-                    total += Convert.ToInt32(pr["workingsetprivate"]) / 1024;
+                    total += (int)(Convert.ToInt64(pr["workingsetprivate"]) / 1024);
                 return total;
             }
             catch
@@ -2128,9 +2128,8 @@ namespace Obveza.Utility.DotNet
             ManagementClass securityDescriptor = null;
             try
             {
-                // Created without a scope, so the share is created on the local machine, whatever
-                // HostAddress is set to.
-                managementClass = new ManagementClass("Win32_Share");
+                // Created in WMIScope, so the share is created on the host named by HostAddress.
+                managementClass = new ManagementClass(WMIScope, new ManagementPath("Win32_Share"), null);
                 ManagementBaseObject inParams = managementClass.GetMethodParameters("Create");
                 inParams["Description"] = Description;
                 inParams["Name"] = ShareName;
