@@ -221,7 +221,19 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             // event of its own.
             TableChanged(Tables.Projects);
             //after a notification occurred, cause the dependency to start listening again
-            StartProjects();
+            if (e.Type != SqlNotificationType.Change)
+            {
+                IsListening = false;
+                return;
+            }
+            try
+            {
+                StartProjects();
+            }
+            catch (Exception)
+            {
+                IsListening = false;
+            }
         }
         #endregion
 
