@@ -431,6 +431,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             if (oi != null)
             {
                 string ShowScript = "";
+                string name = linkhelper != null ? System.Net.WebUtility.HtmlEncode(oi.Name) : oi.Name;
                 switch (objectType)
                 {
                     case Definitions.Base.ObjectType.Project:
@@ -443,7 +444,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                         // Every occurrence of the placeholder becomes the object name, but the
                         // [Show] link is appended to the end of the whole message, not at the
                         // placeholder's position. Each resolved placeholder appends its own link.
-                        message = message.Replace(m.Value, oi.Name) + ShowScript;
+                        message = message.Replace(m.Value, name) + ShowScript;
                         break;
                     case Definitions.Base.ObjectType.Location:
                         if (linkhelper != null)
@@ -452,7 +453,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                             string script = linkhelper.GetLocationScript(oi.Guid, true);
                             ShowScript = string.Format(" <span onclick=\"{0}\"{1}>[Show]</span>", script, style);
                         }
-                        message = message.Replace(m.Value, oi.Name) + ShowScript;
+                        message = message.Replace(m.Value, name) + ShowScript;
                         break;
                     case Definitions.Base.ObjectType.DistributionPlan:
                         if (linkhelper != null)
@@ -461,7 +462,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                             string script = linkhelper.GetDistributionPlanViewScript(oi.Guid, true);
                             ShowScript = string.Format(" <span onclick=\"{0}\"{1}>[Show]</span>", script, style);
                         }
-                        message = message.Replace(m.Value, oi.Name) + ShowScript;
+                        message = message.Replace(m.Value, name) + ShowScript;
                         break;
                     case Definitions.Base.ObjectType.DistributingPlant:
                         if (linkhelper != null)
@@ -470,7 +471,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                             string script = linkhelper.GetDistributingPlantViewScript(oi.Guid, true, 1);
                             ShowScript = string.Format(" <span onclick=\"{0}\"{1}>[Show]</span>", script, style);
                         }
-                        message = message.Replace(m.Value, oi.Name) + ShowScript;
+                        message = message.Replace(m.Value, name) + ShowScript;
                         break;
                 }
             }
