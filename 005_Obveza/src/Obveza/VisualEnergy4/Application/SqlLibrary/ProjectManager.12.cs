@@ -663,14 +663,13 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
         public bool HasInputsOfConnectorType(DistributingPlant distributingPlant, MeteringPointCondition condition, ConnectorType connectorType)
         {
-            // Inputs must also be symbol-reference inputs. Outputs are matched on connector type
-            // alone, so they also match inputs of that type.
+            // Inputs must also be symbol-reference inputs. Outputs must be output paint objects.
             return GetMeteringPointsOfDistributingPlant(distributingPlant.Guid, condition).Any(x => x.ConnectorType == connectorType && x.PaintObjectType == PaintObjectType.SymbolReferenceInput);
         }
 
         public bool HasOutputsOfConnectorType(DistributingPlant distributingPlant, MeteringPointCondition condition, ConnectorType connectorType)
         {
-            return GetMeteringPointsOfDistributingPlant(distributingPlant.Guid, condition).Any(x => x.ConnectorType == connectorType);
+            return GetMeteringPointsOfDistributingPlant(distributingPlant.Guid, condition).Any(x => x.ConnectorType == connectorType && x.PaintObjectType == PaintObjectType.Output);
         }
 
         #endregion
