@@ -443,10 +443,14 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         throw new ArgumentNullException("obisCodeOfMeteringPoint");
       }
 
-      // Unlike the other public methods here, this update has no AppContext check, so it runs even
-      // without an authenticated user.
+      // Like the other public methods here, this update requires an authenticated user.
       try
       {
+        if (AppContext == null)
+        {
+          throw new SecurityException(Resources.NoUserAuthenticated);
+        }
+
         initDatabase();
 
         using (DbCommand cmd = db.GetStoredProcCommand("project_ObisCodes_Of_MeteringPoint_Update"))
