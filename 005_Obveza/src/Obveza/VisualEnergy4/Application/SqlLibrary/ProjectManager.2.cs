@@ -587,10 +587,9 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                     using (System.Data.IDataReader dataReader = ExecuteReader(db, dbCommand))
                     {
-                        // Only the first row the procedure returns is read, so the array holds at
-                        // most one reference; any further references of the metering point are
-                        // dropped.
-                        if (dataReader.Read())
+                        // Every row the procedure returns is read, so the array holds all
+                        // references of the metering point.
+                        while (dataReader.Read())
                         {
                             var current = getPaintObjectReference(dataReader, getChilds);
                             paintObjectReferences.Add(current);
