@@ -565,8 +565,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     initDatabase();
 
                     // A null parentFolderID means every folder in the project. The folder query
-                    // compares with '=', so a database null never matches there; when Guid.Empty
-                    // is passed it turns into null and that query returns no rows.
+                    // also matches a database null; when Guid.Empty is passed it turns into null
+                    // and that query returns the items at the root.
                     if (parentFolderID == null)
                     {
                         using (DbCommand cmd = db.GetSqlStringCommand("SELECT * FROM [project_FolderItems] WHERE [ProjectID] = @ProjectID AND  [ContentType] like @ContentTypeQuery"))
@@ -578,7 +578,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     }
                     else
                     {
-                        using (DbCommand cmd = db.GetSqlStringCommand("SELECT * FROM [project_FolderItems] WHERE [ProjectID] = @ProjectID AND  [ContentType] like @ContentTypeQuery AND [ParentFolderID] = @ParentFolderID"))
+                        using (DbCommand cmd = db.GetSqlStringCommand("SELECT * FROM [project_FolderItems] WHERE [ProjectID] = @ProjectID AND  [ContentType] like @ContentTypeQuery AND ([ParentFolderID] = @ParentFolderID OR ([ParentFolderID] IS NULL AND @ParentFolderID IS NULL))"))
                         {
                             db.AddInParameter(cmd, "ProjectID", DbType.Guid, projectGuid);
                             db.AddInParameter(cmd, "ContentTypeQuery", DbType.String, contentTypeQuery);
