@@ -86,12 +86,13 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                             break;
                     }
 
-                    // Every hierarchy GUID on the item is overwritten from the resolved objects.
+                    // Every hierarchy GUID on the item is overwritten from the resolved objects,
+                    // except that a template, which has no project, keeps its ProjectGuid.
                     // Levels below the target become Guid.Empty. Example: a DistributionPlan
                     // target sets ProjectGuid, LocationGuid and DistributionPlanGuid, and leaves
                     // DistributingPlant, PaintObjectReference, SymbolReference and MeteringPoint
                     // empty.
-                    item.ProjectGuid = project.Guid;
+                    item.ProjectGuid = project != null ? project.Guid : item.ProjectGuid;
                     item.LocationGuid = location != null ? location.Guid : Guid.Empty;
                     item.DistributionPlanGuid = distri != null ? distri.Guid : Guid.Empty;
                     item.DistributingPlantGuid = splant != null ? splant.Guid : Guid.Empty;
