@@ -25,10 +25,11 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             // isGlobalHoliday; they must be set before the interval loop runs.
             LocalHolidays = GetHolidays(location.Address.City).ToArray();
             GlobalHolidays = GetHolidays(location.Address.City.Region.Country).ToArray();
-            // Keeps assignments that start or end inside the range. An assignment that starts
-            // before firstDate and ends after lastDate matches neither condition and is dropped.
-            var loadModelAssigments = GetLoadProfileModelAssignmentsOfMeteringPoint(meteringPoint.Guid).Where(x => (x.StartDate >= firstDate && x.StartDate <= lastDate) ||
-                    (x.EndDate >= firstDate && x.EndDate <= lastDate)).ToArray();
+            // Keeps assignments that overlap the range, including one that starts before
+            // firstDate and ends after lastDate.
+            var loadModelAssigments = GetLoadProfileModelAssignmentsOfMeteringPoint(meteringPoint.Guid).Where(x => x.StartDate <= lastDate &&
+                    x.EndDate >= firstDate).ToArray();
+            DateTime requestedFirstDate = firstDate;
             Dictionary<Obveza.Utility.Obis.ObisCode, DataTable> result = new Dictionary<Obveza.Utility.Obis.ObisCode, DataTable>();
             // One pass per load profile model. Models sharing an OBIS code write into the same
             // table, so overlapping ranges can add duplicate timestamps.
@@ -62,14 +63,14 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 }
                 // Clamps the stored data range to the requested range, both in UTC, so the loop
                 // only covers the overlap.
-                if (firstDateUtc < firstDate.ToUniversalTime()) firstDateUtc = firstDate.ToUniversalTime();
+                if (firstDateUtc < requestedFirstDate.ToUniversalTime()) firstDateUtc = requestedFirstDate.ToUniversalTime();
                 if (lastDateUtc > lastDate.ToUniversalTime()) lastDateUtc = lastDate.ToUniversalTime();
                 // Steps in UTC so daylight-saving changes neither skip nor repeat an interval; the
                 // local time is only used for day and slot lookup.
                 while (firstDateUtc <= lastDateUtc)
                 {
-                    // Reuses the parameter as the local time of the current interval end, so after
-                    // the first interval the original firstDate is no longer available.
+                    // Reuses the parameter as the local time of the current interval end; the
+                    // original firstDate is kept in requestedFirstDate.
                     firstDate = firstDateUtc.ToLocalTime();
                     var row = dt.NewRow();
                     dt.Rows.Add(row);
@@ -86,7 +87,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     {
                         // Only intervals whose local end time lies inside an assignment's start
                         // and end dates get a profile value.
-                        if (loadModelAssigments.FirstOrDefault(x => (x.StartDate <= firstDate && x.EndDate >= firstDate)) != null)
+                        if (by.FirstOrDefault(x => (x.StartDate <= firstDate && x.EndDate >= firstDate)) != null)
                         {
                             // Day assignments are loaded again for every interval of the model.
                             var loadModelAssigmentDays = GetLoadProfileAssignmentsOfModel(loadModel.Guid).ToArray();
