@@ -606,6 +606,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     throw new System.Security.SecurityException(Obveza.VisualEnergy4.Application.SqlLibrary.Properties.Resources.NoUserAuthenticated);
                 }
 
+                lock (syncRoot)
+                {
                 // The child caches are keyed by the parent ID and the object type. The cached
                 // dictionary is returned as the same instance, so changes by a caller show up for
                 // every later caller.
@@ -725,6 +727,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     }
 
                     return objectInfos;
+                }
                 }
             }
             catch (Exception ex)
