@@ -472,7 +472,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                             else
                             {
                                 var plan = GetDistributionPlan(plant.ParentGuid, false);
-                                var permitted = ReadSecuredDistributionPlan(Guid.Empty, plan.ParentGuid, plant.Guid, Permissions.Plants);
+                                var permitted = ReadSecuredDistributionPlan(Guid.Empty, plan.ParentGuid, plant.ParentGuid, Permissions.Plants);
                                 if (permitted == true)
                                 {
                                     InsertLog(Guid.Empty, "Distribution '" + plant.Name + "' loaded (with permissions)", 
