@@ -229,8 +229,12 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 						while (dr.Read())
 						{
 							// Can be null when the symbol library has no symbol for the stored
-							// SymbolID; the slot cases then dereference it.
+							// SymbolID; such rows are skipped.
 							SymbolReference s = getSymbolReference(dr);
+							if (s == null)
+							{
+								continue;
+							}
 							// The position byte selects which symbol slot the row belongs to: 0..5
 							// map to SymbolB..SymbolG, 6 to SymbolI. Any other value leaves the
 							// row unassigned.
