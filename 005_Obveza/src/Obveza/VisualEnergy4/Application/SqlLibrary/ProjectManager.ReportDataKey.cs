@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Obveza.Utility.Obis;
 using Obveza.VisualEnergy4.Definitions.Base;
 
@@ -52,7 +53,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             {
                 // ObisGroupA is written as its integer value, while ObjectType and DataFormat are
                 // written as enum names. The parser reads each back the same way.
-                return string.Format(EnergyDataReportKeyPattern, objectGuid, objectType, reportType, (int)obisGroupA, obisCode, firstDate, lastDate, culture, uiCulture, dataFormat, userMediumGuid);
+                return string.Format(CultureInfo.InvariantCulture, EnergyDataReportKeyPattern, objectGuid, objectType, reportType, (int)obisGroupA, obisCode, firstDate, lastDate, culture, uiCulture, dataFormat, userMediumGuid);
             }
 
 
@@ -103,12 +104,12 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     string[] settings = section.Split("=".ToCharArray());
                     if (settings.Length == 1)
                     {
-                        if (settings[0].ToLower() != "energydatareport")
+                        if (settings[0].ToLowerInvariant() != "energydatareport")
                             throw new InvalidEnergyDataReportKey(string.Format("Invalid name of datakey: '{0}', expected 'EnergyDataReport'", settings[0]));
                     }
                     else
                     {
-                        switch (settings[0].ToLower())
+                        switch (settings[0].ToLowerInvariant())
                         {
                             case "objectid":
                                 objectGuid = new Guid(settings[1]);
