@@ -1621,12 +1621,12 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
             evaluator.VariableHolder = parameters;
             var formulaResult = LoadProfileValidator.CreateDataTable();
+            var culture = Thread.CurrentThread.CurrentCulture;
             try
             {
-                var culture = Thread.CurrentThread.CurrentCulture;
                 // The parse runs under the invariant culture so that decimal points in the formula
-                // are read the same way on every thread culture. The culture is restored only when
-                // parsing succeeds; if Parse throws, the thread keeps the invariant culture.
+                // are read the same way on every thread culture. The culture is restored after
+                // parsing, and by the catch below if Parse throws.
                 Thread.CurrentThread.CurrentCulture = CultureInfo.InvariantCulture;
                 if (formulaDetails.CSharpFormula.StartsWith("+"))
                     formulaDetails.CSharpFormula = formulaDetails.CSharpFormula.Substring(1);
@@ -1711,6 +1711,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             {
                 // Errors are not rethrown. The caller receives a partial or empty table, and the
                 // error is reported only through OnError under a fresh operation id.
+                Thread.CurrentThread.CurrentCulture = culture;
                 Console.WriteLine("Exception:" + ex.GetType().Name + "->" + ex.Message);
                 FireOnErrorEvent(ex, Guid.NewGuid());
             }
@@ -2052,8 +2053,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         {
             // Upsert through a scratch table: drop any leftover table, create it, bulk copy, MERGE
             // on ID, drop it. The table name contains the metering point Guid, so concurrent calls
-            // for the same point would collide. The static lock below guards only the steps after
-            // the table is created.
+            // for the same point would collide. The static lock below guards every step from the
+            // first drop on.
             try
             {
                 initDatabase();
@@ -2074,6 +2075,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                         string strTmpTableName = string.Format("datawarehouse_TempTable_{0}", meteringPointGuid);
                         string strTableName = string.Format("datawarehouse_MeasureData_{0}", meteringPointGuid);
 
+                        lock (SyncRoot)
+                        {
                         // Irgendeine Temp.Table existiert noch – die killen wir:
                         string Sql = "IF EXISTS(SELECT type FROM sys.tables WHERE name='" + strTmpTableName + "' AND type='U') " +
                         "BEGIN " +
@@ -2111,8 +2114,6 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                             db.ExecuteNonQuery(command);
                         }
 
-                        lock (SyncRoot)
-                        {
                             int rows = dataTable.Rows.Count;
                             for (int i = 0; i < rows; i++)
                             {
@@ -3134,13 +3135,12 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 {
                     if (row.StartOfMeasurement > intervalStart)
                     {
-                        // startOfMeasurement is treated as local here, yet the branch then
-                        // converts it from UTC and stores it as the UTC value. The local and UTC
-                        // meanings mix in this comparison.
+                        // startOfMeasurement is local time, so it is stored as is and converted
+                        // to UTC for the UTC value.
                         if (intervalStart < startOfMeasurement)
                         {
-                            row.StartOfMeasurement = TimeZoneInfo.ConvertTimeFromUtc(startOfMeasurement, timeZoneInfo);
-                            row.StartOfMeasurementUtc = startOfMeasurement;
+                            row.StartOfMeasurement = startOfMeasurement;
+                            row.StartOfMeasurementUtc = Extentions.ToUniversalTime(timeZoneInfo, startOfMeasurement);
                         }
                         else
                         {
@@ -3153,8 +3153,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     {
                         if (intervalEnd > endOfMeasurement)
                         {
-                            row.EndOfMeasurement = TimeZoneInfo.ConvertTimeFromUtc(endOfMeasurement, timeZoneInfo);
-                            row.EndOfMeasurementUtc = endOfMeasurement;
+                            row.EndOfMeasurement = endOfMeasurement;
+                            row.EndOfMeasurementUtc = Extentions.ToUniversalTime(timeZoneInfo, endOfMeasurement);
                         }
                         else
                         {
