@@ -719,17 +719,16 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 {
                     initDatabase();
 
-                    using (DbCommand getTemplatesCommand = db.GetStoredProcCommand("symbollib_Templates_GetByObisGroupA"))
+                    using (DbCommand getTemplatesCommand = db.GetStoredProcCommand("symbollib_Templates_GetAll"))
                     {
-                        db.AddInParameter(getTemplatesCommand, "ObjectType", DbType.String, templateObjectType.ToString());
-
                         using (IDataReader reader = db.ExecuteReader(getTemplatesCommand))
                         {
                             while (reader.Read())
                                 try
                                 {
                                     Template template = readTemplate(reader);
-                                    templates.Add(template);
+                                    if (template.TemplateObjectType == templateObjectType)
+                                        templates.Add(template);
                                 }
                                 catch
                                 {
