@@ -145,10 +145,27 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 		{
 			try
 			{
-				// When db is still null, initDatabase throws on a version mismatch, so a first
-				// call reports NoConnection. Once db is set, the same mismatch reports
-				// DatabaseIsNotSupported.
-				if ( !checkDatabaseVersion() )
+				// When db is still null it is created here so that a version mismatch is reported
+				// as DatabaseIsNotSupported. A database created here that fails the check is
+				// cleared again, so later calls still run the version check.
+				Database existing = db;
+				if ( db == null )
+				{
+					db = new SqlDatabase( ConnectionString );
+				}
+				bool supported = false;
+				try
+				{
+					supported = checkDatabaseVersion();
+				}
+				finally
+				{
+					if ( !supported && existing == null )
+					{
+						db = null;
+					}
+				}
+				if ( !supported )
 				{
 					return DatabaseState.InvalidVersion;
 				}
