@@ -184,12 +184,18 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         {
             roles = SecurityManager.GetAllRoles();
             users = SecurityManager.GetAllUsers();
-            rolesOfUsers.Clear();
-            securedProjects.Clear();
-            securedLocations.Clear();
-            securedDistributionPlans.Clear();
-            securedCostCenters.Clear();
-            securedEnergyBenefits.Clear();
+            lock (rolesOfUsers)
+                rolesOfUsers.Clear();
+            lock (securedProjects)
+                securedProjects.Clear();
+            lock (securedLocations)
+                securedLocations.Clear();
+            lock (securedDistributionPlans)
+                securedDistributionPlans.Clear();
+            lock (securedCostCenters)
+                securedCostCenters.Clear();
+            lock (securedEnergyBenefits)
+                securedEnergyBenefits.Clear();
         }
 
         /// <summary>
@@ -500,13 +506,13 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
         public SecuredLocation FindSecuredLocation(Guid locationGuid, string userName)
         {
+            var location = FindLocation(locationGuid);
             lock (securedLocations)
             {
                 var uniqueKey = $"L_{userName}_{locationGuid.ToString()}";
                 if (securedLocations.ContainsKey(uniqueKey))
                     return securedLocations[uniqueKey];
                 var roles = getRolesOfUser(userName);
-                var location = FindLocation(locationGuid);
                 // The location must be present in the Locations cache. An unknown Guid fails with
                 // a NullReferenceException.
                 var res = new SecuredLocation(userName, roles, location.ParentGuid, location.Guid);
@@ -517,16 +523,16 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
         public SecuredDistributionPlan FindSecuredDistributionPlan(System.Guid planGuid, string userName)
         {
+            var plan = FindDistributionPlan(planGuid);
+            var location = plan == null ? null : FindLocation(plan.ParentGuid);
             lock (securedDistributionPlans)
             {
                 var uniqueKey = $"D_{userName}_{planGuid.ToString()}";
                 if (securedDistributionPlans.ContainsKey(uniqueKey))
                     return securedDistributionPlans[uniqueKey];
                 var roles = getRolesOfUser(userName);
-                var plan = FindDistributionPlan(planGuid);
                 // The plan and its location must both be cached. The permission object is keyed to
                 // the location's parent project.
-                var location = FindLocation(plan.ParentGuid);
                 var res = new SecuredDistributionPlan(userName, roles, location.ParentGuid, plan.Guid);
                 securedDistributionPlans.Add(uniqueKey, res);
                 return res;
@@ -535,6 +541,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
         public SecuredCostCenter FindSecuredCostCenter(System.Guid costCenterGuid, string userName)
         {
+            var costCenter = FindCostCenter(costCenterGuid);
+            var project = costCenter == null ? null : FindProject(costCenter.ProjectGuid);
             lock (securedCostCenters)
             {
                 var uniqueKey = $"CC_{userName}_{costCenterGuid.ToString()}";
@@ -543,8 +551,6 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 var roles = getRolesOfUser(userName);
                 // The cost center and its project must both be cached, or this fails with a
                 // NullReferenceException.
-                var costCenter = FindCostCenter(costCenterGuid);
-                var project = FindProject(costCenter.ProjectGuid);
                 var res = new SecuredCostCenter(userName, roles, project.Guid, costCenter);
                 securedCostCenters.Add(uniqueKey, res);
                 return res;
@@ -553,6 +559,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
         public SecuredEnergyBenefit FindSecuredEnergyBenefit(System.Guid energyBenefitGuid, string userName)
         {
+            var energyBenefit = FindEnergyBenefit(energyBenefitGuid);
+            var project = energyBenefit == null ? null : FindProject(energyBenefit.ProjectGuid);
             lock (securedEnergyBenefits)
             {
                 var uniqueKey = $"EB_{userName}_{energyBenefitGuid.ToString()}";
@@ -561,8 +569,6 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 var roles = getRolesOfUser(userName);
                 // The energy benefit and its project must both be cached, or this fails with a
                 // NullReferenceException.
-                var energyBenefit = FindEnergyBenefit(energyBenefitGuid);
-                var project = FindProject(energyBenefit.ProjectGuid);
                 var res = new SecuredEnergyBenefit(userName, roles, project.Guid, energyBenefit);
                 securedEnergyBenefits.Add(uniqueKey, res);
                 return res;
@@ -981,15 +987,18 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         public ObisCode GetObisCode(string code)
         {
             var c = ObisCode.ToFullCode(code);
-            if (obisCache.ContainsKey(c))
-                return obisCache[c];
-            var ocd = ObisCode.FindCode(c);
-            if (!ocd.IsEmpty())
+            lock (obisCodeLock)
             {
-                obisCache.Add(c, ocd);
-                return ocd;
+                if (obisCache.ContainsKey(c))
+                    return obisCache[c];
+                var ocd = ObisCode.FindCode(c);
+                if (!ocd.IsEmpty())
+                {
+                    obisCache.Add(c, ocd);
+                    return ocd;
+                }
+                return ObisCode.Empty;
             }
-            return ObisCode.Empty;
         }
         #endregion
 
@@ -1683,22 +1692,26 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         {
             // The OBIS cache is rebuilt from scratch from the codes in use. Unlike GetObisCode,
             // this pass also stores results that FindCode reports as empty.
-            obisCache.Clear();
+            lock (obisCodeLock)
+                obisCache.Clear();
             var list = new List<ObisCodeOfMeteringPoint>(projectManager.GetAllObisCodesOfRealMeteringPoints());
             list.AddRange(projectManager.GetAllObisCodesOfMediumMeteringPoints());
             list.AddRange(projectManager.GetAllObisCodesOfPlantMeteringPoints());
 
             // Caches befüllen, es ist schneller einmal alle in eine Liste zu schreiben als
             // später jedesmal auf die Datenbank zuzugreifen
-            foreach (var item in list)
+            lock (obisCodeLock)
             {
-                // Keys are always the normalized full code, so short and full spellings of the
-                // same code share a single entry.
-                var c = ObisCode.ToFullCode(item.ObisCode);
-                if (!obisCache.ContainsKey(c))
+                foreach (var item in list)
                 {
-                    var ocd = ObisCode.FindCode(c);
-                    obisCache.Add(c, ocd);
+                    // Keys are always the normalized full code, so short and full spellings of the
+                    // same code share a single entry.
+                    var c = ObisCode.ToFullCode(item.ObisCode);
+                    if (!obisCache.ContainsKey(c))
+                    {
+                        var ocd = ObisCode.FindCode(c);
+                        obisCache.Add(c, ocd);
+                    }
                 }
             }
             return list.ToArray();
