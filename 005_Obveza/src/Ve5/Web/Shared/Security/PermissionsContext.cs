@@ -530,11 +530,19 @@ namespace Ve5.Web.Shared.Security
 
         public bool MayEdit(string userId, string rule)
         {
+            if (string.IsNullOrEmpty(rule))
+            {
+                return false;
+            }
             return CheckRulePermission(userId, rule);
         }
 
         public bool MayDelete(string userId, string rule)
         {
+            if (string.IsNullOrEmpty(rule))
+            {
+                return false;
+            }
             return CheckRulePermission(userId, rule);
         }
 
