@@ -122,6 +122,10 @@ namespace Obveza.VisualEnergy4.Definitions.Common
             set
             {
                 base.Guid = value;
+                if (this.OnlineDataSources == null)
+                {
+                    return;
+                }
                 foreach (OnlineDataSource onlineDataSource in this.OnlineDataSources)
                 {
                     onlineDataSource.SymbolReferenceID = base.Guid;
