@@ -89,7 +89,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common {
             set 
             { 
                 this.city = value;
-                this._cityId = this.city.Guid;
+                this._cityId = this.city?.Guid ?? Guid.Empty;
             }
         }
 	}
