@@ -286,7 +286,9 @@ namespace Obveza.VisualEnergy4.Definitions.Common
         public DistributingPlant Clone()
         {
 
-            return DistributingPlant.Deserialize(DistributingPlant.Serialize(this));
+            DistributingPlant clone = DistributingPlant.Deserialize(DistributingPlant.Serialize(this));
+            clone.Color = this.Color;
+            return clone;
 
         }
 
@@ -378,9 +380,12 @@ namespace Obveza.VisualEnergy4.Definitions.Common
 
                 using (MemoryStream memoryStream = new MemoryStream(this.ImageData))
                 {
-                    // The bitmap is created while the stream is open and returned as the stream is
-                    // disposed; callers own and should dispose the image.
-                    return new System.Drawing.Bitmap(memoryStream);
+                    // The bitmap is decoded while the stream is open and copied into an independent
+                    // bitmap before the stream is disposed; callers own and should dispose the image.
+                    using (System.Drawing.Bitmap source = new System.Drawing.Bitmap(memoryStream))
+                    {
+                        return new System.Drawing.Bitmap(source);
+                    }
 
                 }
 
