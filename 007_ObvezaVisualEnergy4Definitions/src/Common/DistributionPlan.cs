@@ -80,11 +80,35 @@ namespace Obveza.VisualEnergy4.Definitions.Common
         /// <summary>
         /// Read-only view; units are added through AddDistributingPlant so the parent link is set.
         /// </summary>
+        [XmlIgnore]
         public ReadOnlyCollection<DistributingPlant> DistributingPlants
         {
             get
             {
                 return distributingPlants.AsReadOnly();
+            }
+        }
+
+        /// <summary>
+        /// Serializable form of the units; the setter adds each through AddDistributingPlant.
+        /// </summary>
+        [XmlArray("DistributingPlants")]
+        public DistributingPlant[] DistributingPlantsXml
+        {
+            get
+            {
+                return distributingPlants.ToArray();
+            }
+            set
+            {
+                distributingPlants = new DistributingPlantCollection();
+                if (value != null)
+                {
+                    foreach (DistributingPlant distributingPlant in value)
+                    {
+                        AddDistributingPlant(distributingPlant);
+                    }
+                }
             }
         }
 
@@ -107,6 +131,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
         /// <summary>
         /// Gets or sets the object permissions
         /// </summary>
+        [XmlIgnore]
         public Dictionary<ObjectPermissions, string> ObjectRoles
         {
             get
