@@ -17,7 +17,8 @@ namespace Obveza.VisualEnergy4.Definitions.Common
         /// </summary>
         private Guid guid = Guid.NewGuid();
 
-        private static Guid guidToFind = Guid.Empty;
+        [ThreadStatic]
+        private static Guid guidToFind;
 
         /// <summary>
         /// Gets or sets the GUID.
@@ -58,7 +59,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
         }
 
         /// <summary>
-        /// Uses the same shared static key as Find.
+        /// Uses the same per-thread static key as Find.
         /// </summary>
         public Boolean Exists(Guid guid)
         {
