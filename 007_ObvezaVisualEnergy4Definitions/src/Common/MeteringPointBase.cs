@@ -79,6 +79,8 @@ namespace Obveza.VisualEnergy4.Definitions.Common
         {
         }
 
+        private static readonly Random SharedRandom = new Random();
+
         /// <summary>
         /// Returns 20 minus prefix.Length characters; the prefix itself is not part of the result.
         /// A prefix of 20 or more characters yields an empty string. Example: a six-character
@@ -87,14 +89,15 @@ namespace Obveza.VisualEnergy4.Definitions.Common
         public static string CreateNewIdentification(string prefix)
         {
             int len = 20 - prefix.Length;
-            var random = new Random();
+            var random = SharedRandom;
             string result = "";
 
             while (result.Length < len)
             {
                 // The upper bound is exclusive, so the values are '0'..'Y'. The punctuation codes
                 // 58 to 64 are discarded and drawn again, leaving digits and A..Y.
-                int cval = random.Next(48, 90);
+                int cval;
+                lock (random) { cval = random.Next(48, 90); }
                 if (cval <= 57 || cval >= 65)
                 {
                     string chars = char.ConvertFromUtf32(cval);
