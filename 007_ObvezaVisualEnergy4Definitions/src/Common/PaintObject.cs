@@ -396,8 +396,8 @@ namespace Obveza.VisualEnergy4.Definitions.Common
         }
 
         /// <summary>
-        /// Returns null for missing, empty or undecodable data. The Bitmap is built while the
-        /// stream is open; it is then disposed, which GDI+ may require to stay open for later use.
+        /// Returns null for missing, empty or undecodable data. The Bitmap is decoded while the
+        /// stream is open and copied, so the returned image does not depend on the stream.
         /// </summary>
         public Image GetImage()
         {
@@ -414,7 +414,10 @@ namespace Obveza.VisualEnergy4.Definitions.Common
 
                 using (var ms = new MemoryStream(this.ImageData))
                 {
-                    return new Bitmap(ms);
+                    using (var loaded = new Bitmap(ms))
+                    {
+                        return new Bitmap(loaded);
+                    }
                 }
             }
             catch (Exception)
