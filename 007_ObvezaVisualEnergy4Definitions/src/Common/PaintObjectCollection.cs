@@ -15,6 +15,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
 
         private Guid guid = Guid.NewGuid();
 
+        [ThreadStatic]
         private static Guid guidToFind = Guid.Empty;
 
         #endregion fields
