@@ -16,6 +16,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
         /// </summary>
         private Guid guid = Guid.NewGuid();
 
+        [ThreadStatic]
         private static Guid guidToFind = Guid.Empty;
 
         /// <summary>
