@@ -590,10 +590,9 @@ namespace Obveza.VisualEnergy4.Definitions.Common
                     return null;
                 }
 
-                using (MemoryStream stream = new MemoryStream(ImageData))
-                {
-                    return new Bitmap(stream);
-                }
+                // The bitmap reads from this stream for its whole lifetime, so it stays open.
+                MemoryStream stream = new MemoryStream(ImageData);
+                return new Bitmap(stream);
 
             }
             catch (Exception )
