@@ -31,9 +31,10 @@ namespace Obveza.VisualEnergy4.Definitions.Common
         }
 
         /// <summary>
-        /// Static, so it is shared by all instances. Find and Exists set it just before running the
-        /// predicate.
+        /// Static per thread, so it is shared by all instances on one thread. Find and Exists set it
+        /// just before running the predicate.
         /// </summary>
+        [ThreadStatic]
         static Guid guidToFind = Guid.Empty;
         static bool ObjectHasGuid(Symbol match)
         {
