@@ -119,7 +119,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
                     }
                 }
 
-                result.Append(t.ToSvg());
+                result.Append(t.ToSvg(id + ".." + t.Guid.ToString("N")));
 
                 t.StrokeColor = scolor;
                 t.FillColor = fcolor;
