@@ -778,6 +778,7 @@ namespace Obveza.VisualEnergy4.Definitions.DefaultView
                                                new object[] { Int64.Parse(propertyValue) });
                     break;
                 case "bool":
+                case "Boolean":
                     myElementType.InvokeMember(propertyName,
                                                BindingFlags.SetProperty,
                                                null,
