@@ -263,6 +263,8 @@ namespace Obveza.VisualEnergy4.Definitions.Mobile
                 ObisCodeShortName = this.ObisCodeShortName,
                 ObisGroupA = this.ObisGroupA,
                 OrderPosition = this.OrderPosition,
+                PeriodLength = this.PeriodLength,
+                PlanID = this.PlanID,
                 ProgressFlag = this.ProgressFlag,
                 ProjectGUID = this.ProjectGUID,
                 RelativeAverage = this.RelativeAverage,
