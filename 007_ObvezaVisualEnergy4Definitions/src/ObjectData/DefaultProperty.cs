@@ -179,8 +179,8 @@ namespace Obveza.VisualEnergy4.Definitions.ObjectData
                         return textValue;
                     case DataTypes.Bool:
                         if (!string.IsNullOrEmpty(Format))
-                            return decimalValue.ToString(Format);
-                        return decimalValue.ToString(CultureInfo.CurrentCulture);
+                            return BoolValue.ToString();
+                        return BoolValue.ToString(CultureInfo.CurrentCulture);
                     default:
                         return textValue;
                 }
