@@ -14,6 +14,7 @@ namespace Obveza.VisualEnergy4.Definitions.OnlineData
     public class OnlineDataSourceCollection : List<OnlineDataSource>, IUniqueIdentifier
     {
         // Fields
+        [ThreadStatic]
         private static Guid guidToFind = Guid.Empty;
 
         // Variables
@@ -35,7 +36,7 @@ namespace Obveza.VisualEnergy4.Definitions.OnlineData
         /// <returns>true, wenn die <see cref="System.Guid"/> in der <see cref="OnlineDataSourceCollection"/> vorhanden ist; ansonsten false.</returns>
         public new bool Exists(Guid guid)
         {
-            // Shares one static key across all instances and sets it right before the search.
+            // Shares one per-thread static key across all instances and sets it right before the search.
             guidToFind = guid;
 
             return base.Exists(ObjectHasGuid);
