@@ -202,13 +202,19 @@ namespace Obveza.VisualEnergy4.Definitions.Reporting
             set
             {
                 base.Guid = value;
-                // Reads page.json from the current zip and writes the new id back into it,
+                // Reads page.json from the current zip and writes the new id back into its "id"
+                // and "guid" (the one CreateFromZip reads), each only where page.json has it,
                 // updating the zip bytes as well.
                 string json = this.JsonPageData;
                 if (!String.IsNullOrEmpty(json))
                 {
                     var obj = (object)JsonConvert.DeserializeObject(json);
-                    ((JObject)obj).Property("id").Value = value;
+                    if (((JObject)obj).Property("id") != null) {
+                        ((JObject)obj).Property("id").Value = value;
+                    }
+                    if (((JObject)obj).Property("guid") != null) {
+                        ((JObject)obj).Property("guid").Value = value;
+                    }
                     this.JsonPageData = JsonConvert.SerializeObject(obj);
                 }
             }
