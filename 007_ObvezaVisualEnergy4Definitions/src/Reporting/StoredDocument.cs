@@ -118,19 +118,14 @@ namespace Obveza.VisualEnergy4.Definitions.Reporting
         }
         public static string GetPreferredEncoding(byte[] data)
         {
-            // Inputs under three bytes cannot hold the UTF-8 BOM check; they and any input without
-            // a BOM get UTF-16 in the machine's byte order.
-            if (data.Length < 3) {
-                if (BitConverter.IsLittleEndian) {
-                    // Throws on a null array, because Length is read before anything else.
-                    return "utf-16;le";
-                } else {
-                    return "utf-16;be";
-                }
-                
+            // Inputs under two bytes cannot hold a BOM; they and any input without a BOM are
+            // read as UTF-8.
+            if (data.Length < 2) {
+                // Throws on a null array, because Length is read before anything else.
+                return Encodings.UTF8;
             }
 
-            if (data[0]==0xEF && data[1]==0xBB && data[2] == 0xBF) {
+            if (data.Length >= 3 && data[0]==0xEF && data[1]==0xBB && data[2] == 0xBF) {
                 return "utf-8;bom";
             }
 
@@ -140,10 +135,7 @@ namespace Obveza.VisualEnergy4.Definitions.Reporting
             if (data[0]==0xFE && data[1]==0xFF) {
                 return "utf-16;be";
             }
-            if (BitConverter.IsLittleEndian) {
-                return "utf-16;le";
-            }
-            return "utf-16;be";
+            return Encodings.UTF8;
         }
 
 
