@@ -71,10 +71,10 @@ namespace Obveza.VisualEnergy4.Definitions.Security.SecuredObjects
         {
             get
             {
-                // Owner names are compared without regard to case; a null owner with no manager
-                // role throws on the comparison.
+                // Owner names are compared without regard to case; an ownerless centre is editable
+                // only by energy-data managers.
                 if (CostCenter == null) return false;
-                if (string.IsNullOrEmpty(CostCenter.Owner) && IsEdm) return true;
+                if (string.IsNullOrEmpty(CostCenter.Owner)) return IsEdm;
                 return UserName.ToLower().Equals(CostCenter.Owner.ToLower());
             }
         }
