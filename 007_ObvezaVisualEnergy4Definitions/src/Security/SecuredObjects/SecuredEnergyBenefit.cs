@@ -96,9 +96,8 @@ namespace Obveza.VisualEnergy4.Definitions.Security.SecuredObjects
             {
                 // Unlike IsOwner, a missing record grants no edit rights.
                 if (this.EnergyBenefit == null) return false;
-                if (string.IsNullOrEmpty(this.EnergyBenefit.Owner) && this.IsEdm) return true;
-                // Reached when the owner is empty and the user is not EDM; Owner is then null or
-                // empty, and a null Owner makes ToLower throw here.
+                if (string.IsNullOrEmpty(this.EnergyBenefit.Owner)) return this.IsEdm;
+                // Reached only when the owner is set; names are compared without regard to case.
                 return this.UserName.ToLower().Equals(this.EnergyBenefit.Owner.ToLower());
             }
         }
