@@ -143,7 +143,7 @@ namespace Obveza.VisualEnergy4.Definitions.Security.SecuredObjects
         public bool MayViewAquisitionTree =>
             IsNwm || IsNww || IsNwr
             || SecuredLocations.Any(
-                x => x.IsNwm || x.IsNww || x.IsNwr || x.SecuredDistributionPlans.Any(v => v.IsNwm || v.IsNww || v.IsNwr));
+                x => x.IsNwm || x.IsNww || x.IsNwr || (x.SecuredDistributionPlans?.Any(v => v.IsNwm || v.IsNww || v.IsNwr) ?? false));
 
         /// <summary>
         ///     Datenauswertung View
@@ -151,7 +151,7 @@ namespace Obveza.VisualEnergy4.Definitions.Security.SecuredObjects
         public bool MayViewEvaluationTree =>
             IsEdm || IsEdr
             || SecuredLocations.Any(
-                x => x.IsEdm || x.IsEdr || x.SecuredDistributionPlans.Any(v => v.IsEdm || v.IsEdr));
+                x => x.IsEdm || x.IsEdr || (x.SecuredDistributionPlans?.Any(v => v.IsEdm || v.IsEdr) ?? false));
 
         #endregion
 
