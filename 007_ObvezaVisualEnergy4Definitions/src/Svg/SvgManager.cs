@@ -1204,7 +1204,10 @@ namespace Obveza.VisualEnergy4.Definitions.Svg
 			circle.StrokeWidth = 1;
 			// The format receives {0} = metering point Guid and {1} = its escaped name, matching
 			// the documented arguments.
-			circle.OnClick = String.Format(SvgManager.ShowMeteringPointDataActionScript, poRef.MeteringPoint.Guid, EscapeXml(poRef.MeteringPoint.Name));
+			if (!String.IsNullOrEmpty(SvgManager.ShowMeteringPointDataActionScript))
+			{
+				circle.OnClick = String.Format(SvgManager.ShowMeteringPointDataActionScript, poRef.MeteringPoint.Guid, EscapeXml(poRef.MeteringPoint.Name));
+			}
 			// The ids built above must match the ids that hideMeteringPointPanels hides when the
 			// page loads.
 			circle.OnMouseOver = String.Format("showElement(evt,'{0}');showElement(evt,'{1}');showElement(evt,'{2}');", rectName, textName, textId);
