@@ -14,10 +14,16 @@ namespace Obveza.VisualEnergy4.Definitions.Workflow
 	{
 		private DateTime startDateUtc = DateTime.MinValue;
 		private DateTime endDateUtc = DateTime.MinValue;
-		private readonly object syncRoot = new object();
+		private object syncRoot = new object();
 
 		public DataValidation()
 		{
+		}
+
+		[OnDeserializing]
+		private void OnDeserializing(StreamingContext context)
+		{
+			syncRoot = new object();
 		}
 
 		public DataValidation(string meteringPointId, string meteringPointName, DataTable sourceData, ObisCode targetCode) : this()
