@@ -1594,7 +1594,7 @@ namespace Obveza.VisualEnergy4.Deployment
 
                 runtimeElement.RemoveAll();
 
-                XmlElement bindingElement = doc.CreateElement("assemblyBinding");
+                XmlElement bindingElement = doc.CreateElement("assemblyBinding", "urn:schemas-microsoft-com:asm.v1");
                 bindingElement.SetAttribute("xmlns", "urn:schemas-microsoft-com:asm.v1");
                 runtimeElement.AppendChild(bindingElement);
 
@@ -1612,16 +1612,16 @@ namespace Obveza.VisualEnergy4.Deployment
                 {
                     string[] vpsArr = s.Split("|".ToCharArray());
 
-                    XmlElement dependentAssemblyEl = doc.CreateElement("dependentAssembly", null);
+                    XmlElement dependentAssemblyEl = doc.CreateElement("dependentAssembly", bindingElement.NamespaceURI);
                     bindingElement.AppendChild(dependentAssemblyEl);
 
-                    XmlElement assemblyIdEl = doc.CreateElement("assemblyIdentity");
+                    XmlElement assemblyIdEl = doc.CreateElement("assemblyIdentity", bindingElement.NamespaceURI);
                     assemblyIdEl.SetAttribute("name", vpsArr[0]);
                     assemblyIdEl.SetAttribute("publicKeyToken", vpsArr[1]);
                     assemblyIdEl.SetAttribute("culture", vpsArr[2]);
                     dependentAssemblyEl.AppendChild(assemblyIdEl);
 
-                    XmlElement bindingRedirEl = doc.CreateElement("bindingRedirect");
+                    XmlElement bindingRedirEl = doc.CreateElement("bindingRedirect", bindingElement.NamespaceURI);
                     bindingRedirEl.SetAttribute("oldVersion", vpsArr[3]);
                     bindingRedirEl.SetAttribute("newVersion", vpsArr[4]);
                     dependentAssemblyEl.AppendChild(bindingRedirEl);
@@ -1660,7 +1660,7 @@ namespace Obveza.VisualEnergy4.Deployment
 
                 runtimeElement.RemoveAll();
 
-                XmlElement bindingElement = doc.CreateElement("assemblyBinding");
+                XmlElement bindingElement = doc.CreateElement("assemblyBinding", "urn:schemas-microsoft-com:asm.v1");
                 bindingElement.SetAttribute("xmlns", "urn:schemas-microsoft-com:asm.v1");
                 runtimeElement.AppendChild(bindingElement);
 
@@ -1678,16 +1678,16 @@ namespace Obveza.VisualEnergy4.Deployment
                 {
                     string[] vpsArr = s.Split("|".ToCharArray());
 
-                    XmlElement dependentAssemblyEl = doc.CreateElement("dependentAssembly", null);
+                    XmlElement dependentAssemblyEl = doc.CreateElement("dependentAssembly", bindingElement.NamespaceURI);
                     bindingElement.AppendChild(dependentAssemblyEl);
 
-                    XmlElement assemblyIdEl = doc.CreateElement("assemblyIdentity");
+                    XmlElement assemblyIdEl = doc.CreateElement("assemblyIdentity", bindingElement.NamespaceURI);
                     assemblyIdEl.SetAttribute("name", vpsArr[0]);
                     assemblyIdEl.SetAttribute("publicKeyToken", vpsArr[1]);
                     assemblyIdEl.SetAttribute("culture", vpsArr[2]);
                     dependentAssemblyEl.AppendChild(assemblyIdEl);
 
-                    XmlElement bindingRedirEl = doc.CreateElement("bindingRedirect");
+                    XmlElement bindingRedirEl = doc.CreateElement("bindingRedirect", bindingElement.NamespaceURI);
                     bindingRedirEl.SetAttribute("oldVersion", vpsArr[3]);
                     bindingRedirEl.SetAttribute("newVersion", vpsArr[4]);
                     dependentAssemblyEl.AppendChild(bindingRedirEl);
