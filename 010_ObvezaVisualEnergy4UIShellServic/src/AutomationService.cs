@@ -735,6 +735,10 @@ namespace Obveza.VisualEnergy4.UI.Shell.Services
 				case ObjectType.Location:
 					// Both objects are loaded by Guid, so a stale objectInfo or newParent gives
 					// whatever the getters return for a missing item.
+					if(newParent.ObjectType != ObjectType.Project)
+					{
+						return false;
+					}
 					Location l = this.getLocation(objectInfo.Guid);
 					Project project = getProject(newParent.Guid);
 					bool result = pm.MoveItem(l, project);
@@ -747,6 +751,10 @@ namespace Obveza.VisualEnergy4.UI.Shell.Services
 					}
 					return result;
 				case ObjectType.DistributionPlan:
+					if(newParent.ObjectType != ObjectType.Location)
+					{
+						return false;
+					}
 					DistributionPlan dp = this.getDistributionPlan(objectInfo.Guid);
 					location = this.getLocation(newParent.Guid);
 					bool result2 = pm.MoveItem(dp, location);
