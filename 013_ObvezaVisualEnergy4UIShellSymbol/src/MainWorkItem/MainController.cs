@@ -231,9 +231,9 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.MainWorkItem
           autoObject = autoObject.Clone ();
           autoObject.Name = "Kopie von " + autoObject.Name;
           // The copy gets a new library id built from the current symbol count plus one, padded to
-          // three digits. With 41 symbols stored, the id becomes "9-9-99-042". The id is derived
-          // from the count alone and never checked against existing ids here.
-          autoObject.SymbolLibId = String.Format ("9-9-99-{0:000}", symbolLibService.GetAllSymbols ().Count + 1);
+          // three digits. With 41 symbols stored, the id becomes "9-9-99-042". If that id is
+          // already used, the number is raised until a free id is found.
+          autoObject.SymbolLibId = getFreeSymbolLibId ();
           autoObject.Guid = Guid.NewGuid ();
           autoObject.Parent = newParent;
 
@@ -727,7 +727,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.MainWorkItem
 
         renameForm.Text = "Neues Symbol...";
         renameForm.Label.Text = "Symbol-ID:";
-        // This suggests the Symbol-ID the same way CopyItem builds one: the current symbol count
+        // This suggests the Symbol-ID from the current symbol count
         // plus one, padded to three digits. With 7 symbols stored, the suggestion is "9-9-99-008".
         // The user may overwrite it, and whatever is typed is used unchanged.
         renameForm.ObjectName = String.Format ("9-9-99-{0:000}", symbolLibService.GetAllSymbols ().Count + 1);
@@ -1110,6 +1110,19 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.MainWorkItem
       setShellMenuState ("NewPaintObject", view.CanAddPaintObject ());
       setShellMenuState ("NewRegion", view.CanAddRegion ());
       setShellMenuState ("NewSymbol", view.CanAddSymbol ());
+    }
+
+    private string getFreeSymbolLibId ()
+    {
+      SymbolCollection symbols = symbolLibService.GetAllSymbols ();
+      int number = symbols.Count + 1;
+      string id = String.Format ("9-9-99-{0:000}", number);
+      while (symbols.Exists (symbol => symbol.SymbolLibId == id))
+      {
+        id = String.Format ("9-9-99-{0:000}", ++number);
+      }
+
+      return id;
     }
 
     private bool workItemIsActive ()
