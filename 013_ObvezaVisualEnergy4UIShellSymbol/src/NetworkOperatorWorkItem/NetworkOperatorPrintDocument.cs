@@ -109,7 +109,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.NetworkOperato
                 // Values start at twice the left offset. A 300 offset puts the value column at
                 // 600, one inch to the right of the captions.
                 _x = _offsetx*2;
-                // drawProperty measures value.Length, so a null Name, Number or Url throws here.
+                // drawProperty prints a null Name, Number or Url as an empty value.
                 drawProperty(networkOperator.Name, pagewidth, sf, g);
                 _x = _offsetx;
                 _y += 75;
@@ -172,6 +172,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.NetworkOperato
         }
         private void drawProperty(string value, float pagewidth, StringFormat sf, Graphics g)
         {
+            value = value ?? string.Empty;
             var size = g.MeasureString(value, _font, value.Length, sf);
             RectangleF rc = new RectangleF(_x, _y, pagewidth, size.Height);
             sf.Alignment = StringAlignment.Near;
