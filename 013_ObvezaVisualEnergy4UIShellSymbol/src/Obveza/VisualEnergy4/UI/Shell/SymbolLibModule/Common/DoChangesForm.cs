@@ -257,12 +257,14 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Common
         /// Works through nine groups in a fixed order: added, changed, then deleted types; then
         /// properties in the same order; then defaults. Each item marks its row as running, calls
         /// the service, then marks the row as success or error. With stopRadioButton checked, the
-        /// first error returns at once and no later item or group is touched. Otherwise processing
+        /// first error ends its group, the items of that group that succeeded are removed, and the
+        /// method returns; no later item or group is touched. Otherwise processing
         /// moves on to the next item.
         /// </summary>
         private void doChanges()
         {
             List<Guid> completedItemGuids = new List<Guid>();
+            bool stopped = false;
             ListViewItem item;
 
             foreach (var dataType in this.addedTypes)
@@ -316,7 +318,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Common
                     }
                     // continueRadioButton is checked by default, so by default an error is
                     // recorded and the loop goes on with the next item.
-                    if (this.stopRadioButton.Checked) return;
+                    if (this.stopRadioButton.Checked) { stopped = true; break; }
                 }
                 // Pumps messages again so this row's final state is painted before the next item
                 // starts.
@@ -330,6 +332,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Common
                 if (this.addedTypes.Exists(guid)) this.addedTypes.Remove(this.addedTypes.Find(guid));
             }
             completedItemGuids.Clear();
+            if (stopped) return;
 
             foreach (var dataType in this.changedTypes)
             {
@@ -366,7 +369,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Common
                                             MessageBoxButtons.OK,
                                             MessageBoxIcon.Information);
                     }
-                    if (this.stopRadioButton.Checked) return;
+                    if (this.stopRadioButton.Checked) { stopped = true; break; }
                 }
                 Application.DoEvents();
             }
@@ -375,6 +378,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Common
                 if (this.changedTypes.Exists(guid)) this.changedTypes.Remove(this.changedTypes.Find(guid));
             }
             completedItemGuids.Clear();
+            if (stopped) return;
 
             foreach (var dataType in this.deletedTypes)
             {
@@ -413,7 +417,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Common
                                             MessageBoxButtons.OK,
                                             MessageBoxIcon.Information);
                     }
-                    if (this.stopRadioButton.Checked) return;
+                    if (this.stopRadioButton.Checked) { stopped = true; break; }
                 }
                 Application.DoEvents();
             }
@@ -422,6 +426,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Common
                 if (this.deletedTypes.Exists(guid)) this.deletedTypes.Remove(this.deletedTypes.Find(guid));
             }
             completedItemGuids.Clear();
+            if (stopped) return;
 
             // properties
             foreach (var dataProperty in this.addedProperties)
@@ -459,7 +464,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Common
                                             MessageBoxButtons.OK,
                                             MessageBoxIcon.Information);
                     }
-                    if (this.stopRadioButton.Checked) return;
+                    if (this.stopRadioButton.Checked) { stopped = true; break; }
                 }
                 Application.DoEvents();
             }
@@ -468,6 +473,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Common
                 if (this.addedProperties.Exists(guid)) this.addedProperties.Remove(this.addedProperties.Find(guid));
             }
             completedItemGuids.Clear();
+            if (stopped) return;
 
             foreach (var dataProperty in this.changedProperties)
             {
@@ -504,7 +510,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Common
                                             MessageBoxButtons.OK,
                                             MessageBoxIcon.Information);
                     }
-                    if (this.stopRadioButton.Checked) return;
+                    if (this.stopRadioButton.Checked) { stopped = true; break; }
                 }
                 Application.DoEvents();
             }
@@ -513,6 +519,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Common
                 if (this.changedProperties.Exists(guid)) this.changedProperties.Remove(this.changedProperties.Find(guid));
             }
             completedItemGuids.Clear();
+            if (stopped) return;
 
             foreach (var dataProperty in this.deletedProperties)
             {
@@ -549,7 +556,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Common
                                         MessageBoxButtons.OK,
                                         MessageBoxIcon.Information);
                     }
-                    if (this.stopRadioButton.Checked) return;
+                    if (this.stopRadioButton.Checked) { stopped = true; break; }
                 }
                 Application.DoEvents();
             }
@@ -558,6 +565,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Common
                 if (this.deletedProperties.Exists(guid)) this.deletedProperties.Remove(this.deletedProperties.Find(guid));
             }
             completedItemGuids.Clear();
+            if (stopped) return;
 
             #region defaults
             foreach (DataType defaultObject in this.addedDefaults)
@@ -595,15 +603,16 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Common
                                             MessageBoxButtons.OK,
                                             MessageBoxIcon.Information);
                     }
-                    if (this.stopRadioButton.Checked) return;
+                    if (this.stopRadioButton.Checked) { stopped = true; break; }
                 }
                 Application.DoEvents();
             }
             foreach (var guid in completedItemGuids)
             {
-                if (this.addedTypes.Exists(guid)) this.addedTypes.Remove(this.addedTypes.Find(guid));
+                this.addedDefaults.RemoveAll(d => d.Guid == guid);
             }
             completedItemGuids.Clear();
+            if (stopped) return;
 
             foreach (DataType dataType in this.changedDefaults)
             {
@@ -640,15 +649,16 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Common
                                             MessageBoxButtons.OK,
                                             MessageBoxIcon.Information);
                     }
-                    if (this.stopRadioButton.Checked) return;
+                    if (this.stopRadioButton.Checked) { stopped = true; break; }
                 }
                 Application.DoEvents();
             }
             foreach (var guid in completedItemGuids)
             {
-                if (this.changedTypes.Exists(guid)) this.changedTypes.Remove(this.changedTypes.Find(guid));
+                this.changedDefaults.RemoveAll(d => d.Guid == guid);
             }
             completedItemGuids.Clear();
+            if (stopped) return;
 
             foreach (DataType dataType in this.deletedDefaults)
             {
@@ -685,13 +695,13 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.Common
                                             MessageBoxButtons.OK,
                                             MessageBoxIcon.Information);
                     }
-                    if (this.stopRadioButton.Checked) return;
+                    if (this.stopRadioButton.Checked) { stopped = true; break; }
                 }
                 Application.DoEvents();
             }
             foreach (var guid in completedItemGuids)
             {
-                if (this.deletedTypes.Exists(guid)) this.deletedTypes.Remove(this.deletedTypes.Find(guid));
+                this.deletedDefaults.RemoveAll(d => d.Guid == guid);
             }
             completedItemGuids.Clear();
             #endregion defaults
