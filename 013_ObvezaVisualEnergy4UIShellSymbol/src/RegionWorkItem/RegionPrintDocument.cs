@@ -106,16 +106,17 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.RegionWorkItem
            
             if (this.region != null)
             {
+                float valuex = Math.Max(_offsetx * 2, _offsetx + g.MeasureString("Kurzbezeichnung:", _itemFont).Width);
                 drawCaption("Name:", pagewidth, strfmt, g);
-                // Values start at twice the left offset. With a one-inch margin, a caption at 300
-                // gets its value at 600.
-                _x = _offsetx * 2;                
+                // Values start at twice the left offset, or after the widest caption if that ends
+                // further right, so captions and values do not overlap.
+                _x = valuex;
                 drawProperty(this.region.Name, pagewidth, strfmt, g);
                 _x = _offsetx;
                 _y += 75;
 
                 drawCaption("Kurzbezeichnung:", pagewidth, strfmt, g);
-                _x = _offsetx * 2;
+                _x = valuex;
                 drawProperty(this.region.ShortName, pagewidth, strfmt, g);
                 _x = _offsetx;
                 _y += 75;
@@ -125,7 +126,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.RegionWorkItem
                 if (this.region.Country != null)
                 {
                     drawCaption("Land:", pagewidth, strfmt, g);
-                    _x = _offsetx * 2;
+                    _x = valuex;
                     drawProperty(this.region.Country.Name, pagewidth, strfmt, g);
                     _x = _offsetx;
                     _y += 75;
@@ -133,7 +134,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.RegionWorkItem
 
                 _y += 40;
                 drawCaption("Städte:", pagewidth, strfmt, g);
-                _x = _offsetx * 2;
+                _x = valuex;
                 drawProperty(this.citiesCount.ToString(), pagewidth, strfmt, g);
                 _x = _offsetx;
                 _y += 75;
