@@ -230,7 +230,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
         {
             int chars;
             int rows;
-            SizeF sOrig = new SizeF(pagewidth, 80);
+            SizeF sOrig = new SizeF(pagewidth, float.MaxValue);
             SizeF sMeasured = g.MeasureString(value, font, sOrig, sf, out chars, out rows);
 
             // The rectangle is the measured height times the row count, so it is taller than
