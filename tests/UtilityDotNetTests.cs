@@ -352,5 +352,36 @@ namespace Obveza.Tests
                 listener.Stop();
             }
         }
+
+        [Fact]
+        public void SmtpTestReadsAReplyThatArrivesInPieces()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var server = new Thread(() =>
+            {
+                // The greeting comes in two packets, the second after a pause.
+                using (TcpClient client = listener.AcceptTcpClient())
+                using (var reader = new StreamReader(client.GetStream()))
+                {
+                    NetworkStream stream = client.GetStream();
+                    stream.Write(Encoding.ASCII.GetBytes("22"), 0, 2);
+                    Thread.Sleep(300);
+                    stream.Write(Encoding.ASCII.GetBytes("0 ready\r\n"), 0, 9);
+                    reader.ReadLine();
+                    stream.Write(Encoding.ASCII.GetBytes("250 hello\r\n"), 0, 11);
+                }
+            });
+            server.IsBackground = true;
+            server.Start();
+            try
+            {
+                SmtpConnectionTest.Test("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, false);
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
     }
 }
