@@ -383,5 +383,14 @@ namespace Obveza.Tests
                 listener.Stop();
             }
         }
+
+        [Fact]
+        public void StatisticBitsMadeWithoutASizeKeepThirtyResults()
+        {
+            var bits = new StatisticBits();
+            for (int i = 0; i < 31; i++)
+                bits.Set(true);
+            Assert.Equal(30, bits.SetCount);
+        }
     }
 }
