@@ -727,10 +727,10 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.MainWorkItem
 
         renameForm.Text = "Neues Symbol...";
         renameForm.Label.Text = "Symbol-ID:";
-        // This suggests the Symbol-ID from the current symbol count
+        // This suggests the Symbol-ID the same way CopyItem builds one: the current symbol count
         // plus one, padded to three digits. With 7 symbols stored, the suggestion is "9-9-99-008".
         // The user may overwrite it, and whatever is typed is used unchanged.
-        renameForm.ObjectName = String.Format ("9-9-99-{0:000}", symbolLibService.GetAllSymbols ().Count + 1);
+        renameForm.ObjectName = getFreeSymbolLibId ();
 
         if (renameForm.ShowDialog (this.view) != DialogResult.OK)
         {
