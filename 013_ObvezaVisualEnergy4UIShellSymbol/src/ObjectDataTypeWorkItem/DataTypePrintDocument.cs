@@ -225,7 +225,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.ObjectDataType
         private void drawProperty(string value, float pagewidth, StringFormat sf, Graphics g)
         {
             int charFitted, linesFilled;
-            SizeF size = new SizeF(pagewidth, 80);
+            SizeF size = new SizeF(pagewidth, float.MaxValue);
             SizeF layout = g.MeasureString(value, this.font, size, sf, out charFitted, out linesFilled);
             // The height is multiplied by the number of lines again, although layout.Height
             // already covers every measured line.
@@ -233,7 +233,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.ObjectDataType
 
             sf.Alignment = StringAlignment.Near;
             g.DrawString(value, this.font, Brushes.Black, rect, sf);
-            this.yPos += layout.Height * linesFilled;
+            this.yPos += layout.Height;
         }        
     }
 }
