@@ -104,24 +104,24 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.CountryWorkIte
 
 			// Without a country, only the heading and footer are printed.
 			if ( country != null ) {
+				float valuex = Math.Max( _offsetx * 2, _offsetx + g.MeasureString( "Kurzbezeichnung:", _itemFont ).Width );
 				drawCaption( "Name:", pagewidth, sf, g );
-				// The value column starts at twice the left offset. With a one-inch margin that
-				// puts values at 600, one inch right of the captions. With a zero margin, values
-				// would overlap the captions.
-				_x = _offsetx * 2;
+				// The value column starts at twice the left offset, or after the widest caption if
+				// that ends further right, so captions and values do not overlap.
+				_x = valuex;
 				drawProperty( country.Name, pagewidth, sf, g );
 
 				_x = _offsetx;
 				_y += 75;
 				drawCaption( "Kurzbezeichnung:", pagewidth, sf, g );
-				_x = _offsetx * 2;
+				_x = valuex;
 				drawProperty( country.ShortName, pagewidth, sf, g );
 
 				_x = _offsetx;
 				_y += 75;
 				_y += 40;
 				drawCaption( "Regionen:", pagewidth, sf, g );
-				_x = _offsetx * 2;
+				_x = valuex;
 				drawProperty( regionCount.ToString(), pagewidth, sf, g );
 
 				_x = _offsetx;
