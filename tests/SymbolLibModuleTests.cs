@@ -67,6 +67,9 @@ namespace Obveza.Tests
         {
             string tag = Guid.NewGuid().ToString("N").Substring(0, 6);
             string folder = "Ordner " + tag, symbol = "Symbol " + tag;
+            // The id that the count alone would give the copy (after this one and the new symbol) is taken.
+            string taken = string.Format("9-9-99-{0:000}", symbolLib.GetAllSymbols().Count + 3);
+            Assert.True(symbolLib.SaveSymbol(new Symbol("Belegt " + Guid.NewGuid().ToString("N"), Guid.NewGuid(), taken)));
             RunShell(
                 LogIn(),
                 OnNode("Symbole", "newFolderMenuItem"),
@@ -89,6 +92,7 @@ namespace Obveza.Tests
             Assert.Equal(new[] { "Kopie von " + symbol, symbol + " neu" }, stored.Select(s => s.Name).OrderBy(n => n));
             Assert.All(stored, s => Assert.Equal(folderGuid, s.Parent));
             Assert.NotEqual(stored[0].SymbolLibId, stored[1].SymbolLibId);
+            Assert.Single(symbolLib.GetAllSymbols(), s => s.SymbolLibId == taken);
         }
 
         [Fact]
