@@ -414,7 +414,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                         message = createEbusMasterReplacement(message, m, items, linkhelper);
                         break;
                     case PlaceHolders.SwitchGroupLocation:
-                        message = createSwitchGroupReplacement(message, m, items);
+                        message = createSwitchGroupReplacement(message, m, items, linkhelper);
                         break;
                 }
             }
@@ -495,12 +495,14 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 // The display name combines the name with the identification in brackets, e.g.
                 // name "Main" and identification "M-01" give "Main [M-01]".
                 string displayName = string.Format("{0} [{1}]", oi.Name, oi.Identification);
+                if (linkhelper != null)
+                    displayName = System.Net.WebUtility.HtmlEncode(displayName);
                 message = message.Replace(m.Value, displayName) + ShowScript;
             }
             return message;
         }
 
-        private string createSwitchGroupReplacement(string message, Match m, string[] items)
+        private string createSwitchGroupReplacement(string message, Match m, string[] items, ILogMessageLinkHelper linkhelper)
         {
             string sgLocGuid = items[1];
             // Only the first "${SG:n}" in the message is resolved for each SGLOC match; n has 1 to
@@ -514,7 +516,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 // since the pattern allows three digits.
                 byte groupNumber = byte.Parse(sgsm.Groups[1].Value);
                 string toName = switchGroupManager.GetSwitchGroup(groupNumber).Name;
-                message = message.Replace(sgsm.Groups[0].Value, toName);
+                message = message.Replace(sgsm.Groups[0].Value, linkhelper != null ? System.Net.WebUtility.HtmlEncode(toName) : toName);
             }
             // The SGLOC placeholder itself is replaced by its raw GUID text, not by a name.
             message = message.Replace(m.Value, sgLocGuid);
@@ -536,7 +538,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 }
                 // The registered server's DisplayName replaces the placeholder; the link, as
                 // elsewhere, goes at the end of the message.
-                message = message.Replace(m.Value, renewal.DisplayName) + ShowScript;
+                message = message.Replace(m.Value, linkHelper != null ? System.Net.WebUtility.HtmlEncode(renewal.DisplayName) : renewal.DisplayName) + ShowScript;
             }
 
             return message;
