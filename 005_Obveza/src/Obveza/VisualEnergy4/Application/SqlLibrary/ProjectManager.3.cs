@@ -674,7 +674,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                                     // plan's parent location, using Permissions.Plants instead of
                                     // Settings. This means one extra query per row.
                                     DistributionPlan distributionPlan = this.GetDistributionPlan(parentGuid, false);
-                                    if (!ReadSecuredDistributionPlan(Guid.Empty, distributionPlan.ParentGuid, objectGuid, Permissions.Plants))
+                                    if (!ReadSecuredDistributionPlan(Guid.Empty, distributionPlan.ParentGuid, parentGuid, Permissions.Plants))
                                         continue;
                                     break;
 
