@@ -549,10 +549,10 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     string[] settings = section.Split("=".ToCharArray());
                     if (settings.Length == 1)
                     {
-                        if (settings[0].ToLower() != "webchartinfolist")
+                        if (settings[0].ToLowerInvariant() != "webchartinfolist")
                             throw new InvalidDataKeyException(String.Format("Invalid name of datakey: '{0}', expected 'WebChartInfoList'", settings[0]));
                     }
-                    else if (settings[0].ToLower() == "projectid")
+                    else if (settings[0].ToLowerInvariant() == "projectid")
                     {
                         projectID = settings[1];
                     }
@@ -586,7 +586,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                         if (settings[0].ToLower() != "webchart")
                             throw new InvalidDataKeyException(String.Format("Invalid name of datakey: '{0}', expected 'WebChart'", settings[0]));
                     }
-                    else if (settings[0].ToLower() == "id")
+                    else if (settings[0].ToLowerInvariant() == "id")
                     {
                         webChartID = settings[1];
                     }
