@@ -16,7 +16,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
             public static string GetCostCenterDataKey(Guid objectGuid, ObjectType objectType, ObisGroupA obisGroupA, ObisCode obisCode, DateTime firstDate, DateTime lastDate)
             {
-                return string.Format(CostCenterDataKeyPattern, objectGuid, (int)objectType, (int)obisGroupA, obisCode, firstDate, lastDate);
+                return string.Format(System.Globalization.CultureInfo.InvariantCulture, CostCenterDataKeyPattern, objectGuid, (int)objectType, (int)obisGroupA, obisCode, firstDate, lastDate);
             }
         }
 
