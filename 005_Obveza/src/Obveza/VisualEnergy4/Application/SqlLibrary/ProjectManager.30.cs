@@ -67,14 +67,14 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     if (v.Length == 1)
                     {
                         // Case-insensitive compare via ToLower on both sides; property names below
-                        // are matched the same way.
+                        // are lowered culture-invariantly.
                         if (v[0].ToLower() != "CostCenterData".ToLower())
                             throw new InvalidCostCenterDataKey(string.Format(
                                 "Invalid name of datakey: '{0}', expected 'CostCenterData'", v[0]));
                     }
                     else
                     {
-                        switch (v[0].ToLower())
+                        switch (v[0].ToLowerInvariant())
                         {
                             case "objectid":
                                 // Malformed or empty Guid text throws FormatException from the
