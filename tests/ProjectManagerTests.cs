@@ -182,6 +182,47 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void APlantWithOnlyInputsHasNoOutputsOfTheirConnectorType()
+        {
+            var project = NewProject();
+            var meteringPoint = NewMeteringPoint(project);
+            meteringPoint.PaintObjectType = PaintObjectType.Input;
+            meteringPoint.ConnectorType = ConnectorType.Consumption;
+            projects.StoreItem(meteringPoint, false);
+            var plant = project.Locations.Single().DistributionPlans.Single().DistributingPlants.Single();
+
+            Assert.False(projects.HasOutputsOfConnectorType(plant, meteringPoint.Condition, ConnectorType.Consumption));
+            meteringPoint.PaintObjectType = PaintObjectType.Output;
+            projects.StoreItem(meteringPoint, false);
+            Assert.True(projects.HasOutputsOfConnectorType(plant, meteringPoint.Condition, ConnectorType.Consumption));
+        }
+
+        [Fact]
+        public void DataKeysWriteGregorianDatesAndParseUnderTurkishCulture()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            try
+            {
+                var first = new DateTime(2020, 3, 5, 14, 7, 0);
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+                Assert.Contains("FirstDate=20200305-1407", ProjectManager.ReportDataKey.GetEnergyDataReportKey(Guid.NewGuid(), ObjectType.MeteringPoint, 1,
+                    ObisGroupA.Electricity, ObisCode.Empty, first, first, "de-DE", "de-DE", ProjectManager.ReportDataKey.DataFormat.CSV, Guid.Empty));
+                Assert.Contains("FirstDate=20200305-1407", ProjectManager.CostCenterDataKey.GetCostCenterDataKey(Guid.NewGuid(), ObjectType.MeteringPoint,
+                    ObisGroupA.Electricity, ObisCode.Empty, first, first));
+
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("tr-TR");
+                ProjectManager.XmlDataKey.ParseWebChartInfoListKey(ProjectManager.XmlDataKey.GetWebChartInfoListKey("p-1"), out string projectID);
+                Assert.Equal("p-1", projectID);
+                ProjectManager.XmlDataKey.ParseWebChartKey(ProjectManager.XmlDataKey.GetWebChartKey("c-1"), out string chartID);
+                Assert.Equal("c-1", chartID);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void AStoredStartPageKeepsItsTypeAndUserKey()
         {
             var project = NewProject();
