@@ -100,8 +100,22 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             {
                 // A version mismatch is reported as InvalidVersion. Any exception, such as a
                 // missing connection string or an unreachable server, is logged and reported as
-                // NotConnected instead.
-                if(!checkDatabaseVersion())
+                // NoConnection instead. When db is still null it is created here, as initDatabase
+                // would throw on the mismatch; if the check fails it is cleared again.
+                Microsoft.Practices.EnterpriseLibrary.Data.Database existing = db;
+                if(db == null)
+                    db = new SqlDatabase(ConnectionString);
+                bool supported = false;
+                try
+                {
+                    supported = checkDatabaseVersion();
+                }
+                finally
+                {
+                    if(!supported && existing == null)
+                        db = null;
+                }
+                if(!supported)
                     return DatabaseState.InvalidVersion;
 
                 return DatabaseState.Valid;
