@@ -44,7 +44,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
         /// <summary>
         /// Set to true only after every subscription succeeded. A throw part way through leaves it
-        /// false, while the subscriptions made before the throw stay active.
+        /// false, while the subscriptions made before the throw stay active. A table that cannot
+        /// be subscribed again after a notification sets it back to false.
         /// </summary>
         public static bool IsListening { get; private set; }
 
@@ -172,6 +173,28 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 OnTableChanged(table);
         }
 
+        /// <summary>
+        /// Subscribes a table again after its notification. A notification that reports no change
+        /// (the subscription failed) or a subscription that throws (connection lost, or Stop was
+        /// called) ends the watching of that table and clears IsListening; Start subscribes again.
+        /// </summary>
+        private static void Resubscribe(SqlNotificationEventArgs e, Action start)
+        {
+            if (e.Type != SqlNotificationType.Change)
+            {
+                IsListening = false;
+                return;
+            }
+            try
+            {
+                start();
+            }
+            catch (Exception)
+            {
+                IsListening = false;
+            }
+        }
+
 
 
         #region Projects
@@ -221,19 +244,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             // event of its own.
             TableChanged(Tables.Projects);
             //after a notification occurred, cause the dependency to start listening again
-            if (e.Type != SqlNotificationType.Change)
-            {
-                IsListening = false;
-                return;
-            }
-            try
-            {
-                StartProjects();
-            }
-            catch (Exception)
-            {
-                IsListening = false;
-            }
+            Resubscribe(e, StartProjects);
         }
         #endregion
 
@@ -268,7 +279,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= UserMedium_OnChange;
             TableChanged(Tables.UserMediums);
             //after a notification occurred, cause the dependency to start listening again
-            StartUserMediums();
+            Resubscribe(e, StartUserMediums);
         }
 
         #endregion
@@ -306,7 +317,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= Dashboards_OnChange;
             TableChanged(Tables.Dashboards);
             //after a notification occurred, cause the dependency to start listening again
-            StartDashboards();
+            Resubscribe(e, StartDashboards);
         }
 
         #endregion
@@ -342,7 +353,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= Location_OnChange;
             TableChanged(Tables.Locations);
             //after a notification occurred, cause the dependency to start listening again
-            StartLocations();
+            Resubscribe(e, StartLocations);
         }
         #endregion
 
@@ -380,7 +391,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= LocationMediums_OnChange;
             TableChanged(Tables.LocationMediums);
             //after a notification occurred, cause the dependency to start listening again
-            StartLocationMediums();
+            Resubscribe(e, StartLocationMediums);
         }
 
         #endregion
@@ -416,7 +427,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= CostCenters_OnChange;
             TableChanged(Tables.CostCenters);
             //after a notification occurred, cause the dependency to start listening again
-            StartCostCenters();
+            Resubscribe(e, StartCostCenters);
         }
         #endregion
 
@@ -451,7 +462,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= EnergyBenefits_OnChange;
             TableChanged(Tables.EnergyBenefits);
             //after a notification occurred, cause the dependency to start listening again
-            StartEnergyBenefits();
+            Resubscribe(e, StartEnergyBenefits);
         }
         #endregion
 
@@ -486,7 +497,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= RegisteredServers_OnChange;
             TableChanged(Tables.RegisteredServers);
             //after a notification occurred, cause the dependency to start listening again
-            StartRegisteredServers();
+            Resubscribe(e, StartRegisteredServers);
         }
         #endregion
 
@@ -524,7 +535,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= Plants_OnChange;
             TableChanged(Tables.Plants);
             //after a notification occurred, cause the dependency to start listening again
-            StartPlants();
+            Resubscribe(e, StartPlants);
         }
         #endregion
 
@@ -559,7 +570,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= MeteringPoints_OnChange;
             TableChanged(Tables.MeteringPoints);
             //after a notification occurred, cause the dependency to start listening again
-            StartMeteringPoints();
+            Resubscribe(e, StartMeteringPoints);
         }
         #endregion
 
@@ -598,7 +609,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= SystemMeteringPointsOfPlans_OnChange;
             TableChanged(Tables.SystemMeteringPointsOfLocationMediums);
             //after a notification occurred, cause the dependency to start listening again
-            StartSystemMeteringPointsOfPlans();
+            Resubscribe(e, StartSystemMeteringPointsOfPlans);
         }
         #endregion
 
@@ -633,7 +644,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= SystemMeteringPointsOfPlants_OnChange;
             TableChanged(Tables.SystemMeteringPointsOfPlants);
             //after a notification occurred, cause the dependency to start listening again
-            StartSystemMeteringPointsOfPlants();
+            Resubscribe(e, StartSystemMeteringPointsOfPlants);
         }
         #endregion
 
@@ -668,7 +679,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= ObisCodes_Of_MeteringPoint_OnChange;
             TableChanged(Tables.ObisCodes_Of_MeteringPoint);
             //after a notification occurred, cause the dependency to start listening again
-            StartObisCodes_Of_MeteringPoint();
+            Resubscribe(e, StartObisCodes_Of_MeteringPoint);
         }
         #endregion
 
@@ -707,7 +718,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= BMNamespaces_OnChange;
             TableChanged(Tables.BMNamespaces);
             //after a notification occurred, cause the dependency to start listening again
-            StartBMNamespaces();
+            Resubscribe(e, StartBMNamespaces);
         }
         #endregion
 
@@ -742,7 +753,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= NetworkOperators_OnChange;
             TableChanged(Tables.NetworkOperators);
             //after a notification occurred, cause the dependency to start listening again
-            StartNetworkOperators();
+            Resubscribe(e, StartNetworkOperators);
         }
         #endregion
 
@@ -777,7 +788,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= Symbols_OnChange;
             TableChanged(Tables.Symbols);
             //after a notification occurred, cause the dependency to start listening again
-            StartSymbols();
+            Resubscribe(e, StartSymbols);
         }
         #endregion
 
@@ -812,7 +823,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= PaintObjects_OnChange;
             TableChanged(Tables.PaintObjects);
             //after a notification occurred, cause the dependency to start listening again
-            StartPaintObjects();
+            Resubscribe(e, StartPaintObjects);
         }
         #endregion
 
@@ -847,7 +858,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= DataTypes_OnChange;
             TableChanged(Tables.DataTypes);
             //after a notification occurred, cause the dependency to start listening again
-            StartDataTypes();
+            Resubscribe(e, StartDataTypes);
         }
         #endregion
 
@@ -882,7 +893,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= Defaults_OnChange;
             TableChanged(Tables.Defaults);
             //after a notification occurred, cause the dependency to start listening again
-            StartDefaults();
+            Resubscribe(e, StartDefaults);
         }
         #endregion
 
@@ -917,7 +928,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= SymbollibFolders_OnChange;
             TableChanged(Tables.SymbollibFolders);
             //after a notification occurred, cause the dependency to start listening again
-            StartSymbollibFolders();
+            Resubscribe(e, StartSymbollibFolders);
         }
         #endregion
 
@@ -952,7 +963,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= CustomFolders_OnChange;
             TableChanged(Tables.CustomFolders);
             //after a notification occurred, cause the dependency to start listening again
-            StartCustomFolders();
+            Resubscribe(e, StartCustomFolders);
         }
         #endregion
 
@@ -989,7 +1000,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             (sender as SqlDependency).OnChange -= ExcelTokens_OnChange;
             TableChanged(Tables.ExcelTokens);
             //after a notification occurred, cause the dependency to start listening again
-            StartExcelTokens();
+            Resubscribe(e, StartExcelTokens);
         }
         #endregion
 
