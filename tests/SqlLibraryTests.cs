@@ -53,6 +53,37 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void AnotherSchemaRevisionIsReportedAsInvalidVersion()
+        {
+            string older = Path.Combine(Path.GetTempPath(), "sqllib-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(older);
+            var catalog = new Catalog("VE4", older);
+            Table versions = catalog.Find("system_VersionInfo");
+            catalog.Set(versions, versions.Rows[0], "Revision", 152);
+            catalog.Save();
+            try
+            {
+                using (var server152 = new SqlServerStandIn(0, older, "ve4", "secret"))
+                {
+                    string connectionString = "Data Source=127.0.0.1," + server152.Port + ";Initial Catalog=VE4;User ID=ve4;Password=secret";
+                    var symbols = new SymbolLibManager(symbolLib.AppContext, connectionString);
+                    var projects = new ProjectManager(symbolLib.AppContext, connectionString);
+                    // A second call answers the same.
+                    for (int i = 0; i < 2; i++)
+                    {
+                        Assert.Equal(Obveza.VisualEnergy4.Definitions.Data.DatabaseState.InvalidVersion, symbols.GetState());
+                        Assert.Equal(Obveza.VisualEnergy4.Definitions.Data.DatabaseState.InvalidVersion, projects.GetState());
+                    }
+                }
+            }
+            finally
+            {
+                System.Data.SqlClient.SqlConnection.ClearAllPools();
+                Directory.Delete(older, true);
+            }
+        }
+
+        [Fact]
         public void FoldersAreStoredRenamedMovedAndDeleted()
         {
             var root = new Folder { Name = "Zähler", FolderObjectType = ObjectType.Symbol };
