@@ -77,6 +77,9 @@ namespace Obveza.Tests
             // Ben edits cost centers by his role's grant; deleting one needs the rule to name him.
             Dictionary<AccessLevel, bool> costCenter = permissions.GetObjectPermissions(Obveza.VisualEnergy4.Definitions.Base.ObjectType.CostCenter, project, "u-ben", "", "", onlyAnna);
             Assert.Equal((true, true, false), (costCenter[AccessLevel.Read], costCenter[AccessLevel.Edit], costCenter[AccessLevel.Full]));
+            // Empty edit and delete rules add nothing to his grant.
+            costCenter = permissions.GetObjectPermissions(Obveza.VisualEnergy4.Definitions.Base.ObjectType.CostCenter, project, "u-ben", "", "", "");
+            Assert.Equal((true, true, false), (costCenter[AccessLevel.Read], costCenter[AccessLevel.Edit], costCenter[AccessLevel.Full]));
         }
     }
 }
