@@ -118,6 +118,22 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void AFormulaThatFailsToParseLeavesTheThreadCulture()
+        {
+            var culture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+            try
+            {
+                Assert.Equal(0, profiles.CreateFormulaData("(2 *", new DataTable[0], Day, Day.AddHours(1), new ObisCode { GroupA = 1, GroupB = 1, GroupC = 1, GroupD = 5, GroupE = 0, GroupF = 255, PeriodLength = 15 }).Rows.Count);
+                Assert.Equal("de-DE", System.Threading.Thread.CurrentThread.CurrentCulture.Name);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = culture;
+            }
+        }
+
+        [Fact]
         public void TheDatabaseWatcherFindsNoServiceBroker()
         {
             // The watcher reads the config's VE4 database; the stand-in has no query notifications.
