@@ -256,12 +256,18 @@ namespace Obveza.VisualEnergy4.Definitions.Common
 
 
         /// <summary>
-        /// XML round-trip deep copy keeping the original Guid; unserialized members are lost.
+        /// XML round-trip deep copy keeping the original Guid; unserialized members are lost, except
+        /// the units' Color, which XmlSerializer writes empty and is copied over.
         /// </summary>
         public DistributionPlan Clone()
         {
 
-            return DistributionPlan.Deserialize(DistributionPlan.Serialize(this));
+            DistributionPlan clone = DistributionPlan.Deserialize(DistributionPlan.Serialize(this));
+            for (int i = 0; i < distributingPlants.Count; i++)
+            {
+                clone.distributingPlants[i].Color = distributingPlants[i].Color;
+            }
+            return clone;
 
         }
 
