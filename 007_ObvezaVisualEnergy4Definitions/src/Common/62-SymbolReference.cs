@@ -323,9 +323,10 @@ namespace Obveza.VisualEnergy4.Definitions.Common
 
 
         /// <summary>
-        /// The search Guid is kept in a static field because ObjectHasGuid is a static predicate.
-        /// It is shared by every collection instance.
+        /// The search Guid is kept in a per-thread static field because ObjectHasGuid is a static
+        /// predicate. It is shared by every collection instance on one thread.
         /// </summary>
+        [ThreadStatic]
         private static Guid guidToFind = Guid.Empty;
 		private static bool ObjectHasGuid(SymbolReference match) 
 		{
