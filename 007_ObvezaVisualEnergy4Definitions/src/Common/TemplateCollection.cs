@@ -13,6 +13,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
     {
         private Guid guid = Guid.NewGuid();
 
+        [ThreadStatic]
         private static Guid guidToFind = Guid.Empty;
 
         public static ObjectType ObjectType
@@ -32,8 +33,8 @@ namespace Obveza.VisualEnergy4.Definitions.Common
         }
 
         /// <summary>
-        /// The search key goes through a static field shared by all instances, so concurrent Find
-        /// calls on any collection can see each other's key. Returns null when nothing matches.
+        /// The search key goes through a per-thread static field shared by all instances on one
+        /// thread. Returns null when nothing matches.
         /// </summary>
         public Template Find(Guid guid)
         {
