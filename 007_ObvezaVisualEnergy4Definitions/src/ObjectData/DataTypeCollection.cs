@@ -34,6 +34,7 @@ namespace Obveza.VisualEnergy4.Definitions.ObjectData
         }
 
         // Fields
+        [ThreadStatic]
         private static Guid guidToFind = Guid.Empty;
 
         /// <summary>
@@ -43,8 +44,8 @@ namespace Obveza.VisualEnergy4.Definitions.ObjectData
         /// <returns>true, wenn die <see cref="System.Guid"/> in der <see cref="DataTypeCollection"/> vorhanden ist; ansonsten false.</returns>
         public new bool Exists(Guid guid)
         {
-            // Sets the shared static key that ObjectHasGuid reads. It is the same for all
-            // instances.
+            // Sets the per-thread static key that ObjectHasGuid reads. It is the same for all
+            // instances on one thread.
             guidToFind = guid;
 
             return base.Exists(ObjectHasGuid);
