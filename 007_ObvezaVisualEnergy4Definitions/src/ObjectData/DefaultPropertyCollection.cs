@@ -14,11 +14,13 @@ namespace Obveza.VisualEnergy4.Definitions.ObjectData
     public class DefaultPropertyCollection : List<DefaultProperty>, IObject
     {
         // Fields
+        [ThreadStatic]
         private static Guid guidToFind = Guid.Empty;
         /// <summary>
-        /// These search keys are static, so every instance shares them. Each public Find or Exists
-        /// sets one immediately before the predicate reads it.
+        /// These search keys are static per thread, so every instance on one thread shares them.
+        /// Each public Find or Exists sets one immediately before the predicate reads it.
         /// </summary>
+        [ThreadStatic]
         private static DataProperty propertyToFind;
 
         /// <summary>
