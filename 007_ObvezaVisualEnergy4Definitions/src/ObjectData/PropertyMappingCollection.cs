@@ -34,11 +34,13 @@ namespace Obveza.VisualEnergy4.Definitions.ObjectData
         }
 
         // Fields
+        [ThreadStatic]
         private static Guid guidToFind = Guid.Empty;
         /// <summary>
-        /// Static search keys shared by all instances. They are set right before each List.Find or
-        /// Exists call.
+        /// Static search keys shared by all instances on one thread. They are set right before each
+        /// List.Find or Exists call.
         /// </summary>
+        [ThreadStatic]
         private static DataProperty propertyToFind;
 
         /// <summary>
