@@ -107,6 +107,16 @@ namespace Obveza.Tests
             Assert.Contains("NSHV <1>", texts);
             Assert.Contains("anna", texts);
 
+            // A metered feeding on a plan while no metering point click script is set.
+            PaintObject feeding = Outgoing(symbol);
+            feeding.Type = PaintObjectType.Input;
+            PaintObjectReference feedingReference = feeding.CreateReference();
+            feedingReference.ConnectorType = ConnectorType.Feeding;
+            feedingReference.MeteringPoint = new MeteringPoint { Name = "Zähler 1", Identification = "DE0001" };
+            string planSvg = SvgManager.CreateDistributionPlanCode(new DistributionPlan { Name = "Strom" }, new Dictionary<DistributingPlant, IEnumerable<PaintObjectReference>> { { new DistributingPlant { Name = "UV" }, new[] { feedingReference } } },
+                null, new DistributionPlanFolder[0], 0, 0, 1).ToString();
+            Assert.Contains("Zähler 1", planSvg);
+
             // Page 2 of ten fields a page holds the eleventh field only.
             for (int i = 1; i < 11; i++)
                 plant.PaintObjectReferences.Add(paintObject.CreateReference());
