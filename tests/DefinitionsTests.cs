@@ -274,14 +274,21 @@ namespace Obveza.Tests
             Assert.All(reference.SymbolB.OnlineDataSources, source => Assert.Equal(reference.SymbolB.Guid, source.SymbolReferenceID));
             Assert.Equal(reference.SymbolB.Guid, reference.Clone().SymbolB.Guid);
 
-            var plant = new DistributingPlant { Name = "NSHV" };
+            var plant = new DistributingPlant { Name = "NSHV", Color = Color.Red };
             plant.PaintObjectReferences.Add(reference);
             DistributingPlant copy = plant.Copy();
+            Assert.Equal(Color.Red.ToArgb(), copy.Color.ToArgb());
             Assert.NotEqual(plant.Guid, copy.Guid);
             Assert.NotEqual(reference.Guid, copy.PaintObjectReferences[0].Guid);
             Assert.NotEqual(reference.SymbolB.Guid, copy.PaintObjectReferences[0].SymbolB.Guid);
             copy.PaintObjectReferences[0].FieldNumber = "F2";
             Assert.Equal("F1", reference.FieldNumber);
+
+            var plan = new DistributionPlan { Name = "Plan" };
+            plan.AddDistributingPlant(plant);
+            DistributingPlant planCopyPlant = plan.Copy().DistributingPlants.Single();
+            Assert.NotEqual(plant.Guid, planCopyPlant.Guid);
+            Assert.Equal(new object[] { "NSHV", Color.Red.ToArgb() }, new object[] { planCopyPlant.Name, planCopyPlant.Color.ToArgb() });
         }
 
         #endregion
