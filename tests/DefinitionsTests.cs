@@ -598,7 +598,14 @@ namespace Obveza.Tests
             Assert.Equal("Neu", back.Name);
             Assert.Contains("\"name\":\"Neu\"", back.JsonPageData);
             Assert.Contains("\"id\":\"" + project + "\"", back.JsonPageData);
+            Assert.Contains("\"guid\":\"" + project + "\"", back.JsonPageData);
             Assert.False(back.IsStartPage);
+
+            var guidOnly = new BuiltInZipFile(new byte[0]);
+            guidOnly.AddStringAsFile("{\"name\":\"Ohne Id\",\"guid\":\"" + Guid.Empty + "\"}", "page.json", "");
+            DashboardPage withoutId = DashboardPage.CreateFromZip(project, guidOnly, "anna", "bert");
+            withoutId.Guid = project;
+            Assert.Equal(project, DashboardPage.CreateFromZip(project, withoutId.ZipFile, "anna", "bert").Guid);
         }
 
         [Fact]
