@@ -617,6 +617,8 @@ namespace Obveza.Tests
                 Assert.Equal(text, StoredDocument.GetString(data, StoredDocument.GetPreferredEncoding(data)));
             }
             Assert.Equal("utf-8;bom", StoredDocument.GetPreferredEncoding(StoredDocument.GetBytes("<?xml version=\"1.0\" encoding=\"UTF-8\" ?><a/>", true)));
+            byte[] withoutBom = Encoding.UTF8.GetBytes("Zähler");
+            Assert.Equal("Zähler", StoredDocument.GetString(withoutBom, StoredDocument.GetPreferredEncoding(withoutBom)));
         }
 
         #endregion
