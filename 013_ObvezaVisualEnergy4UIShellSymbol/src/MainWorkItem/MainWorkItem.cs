@@ -555,7 +555,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.MainWorkItem
 
         #endregion
 
-        #region manif
+        #region show/work with
 
         /// <summary>
         /// Builds the side panel and registers it under the caption "Stammdaten". The panel is only

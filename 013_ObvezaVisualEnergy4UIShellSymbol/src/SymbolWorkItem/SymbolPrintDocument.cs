@@ -168,11 +168,11 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
                     drawCaption("Bild:", pagewidth, sf, g);
                     yPos += 80;
 
-                    Image immage = itemToPrint.GetImage();
+                    Image image = itemToPrint.GetImage();
                     // The image is drawn at its native resolution, not scaled to the page, and is
                     // disposed right after drawing.
-                    g.DrawImageUnscaled(immage, (int)offsetX, (int)yPos);
-                    immage.Dispose();
+                    g.DrawImageUnscaled(image, (int)offsetX, (int)yPos);
+                    image.Dispose();
                 }
             }
 

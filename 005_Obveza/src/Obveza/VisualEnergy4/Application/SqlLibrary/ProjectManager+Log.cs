@@ -508,15 +508,15 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             // Only the first "${SG:n}" in the message is resolved for each SGLOC match; n has 1 to
             // 3 digits.
             Regex reSwitchGroups = new Regex(@"\$\{SG:([0-9]{1,3})\}");
-            Match sgsm = reSwitchGroups.Match(message);
-            if (sgsm.Length > 0)
+            Match switchGroupMatch = reSwitchGroups.Match(message);
+            if (switchGroupMatch.Length > 0)
             {
                 var switchGroupManager = new Obveza.EbusMaster.SwitchGroups.SwitchGroupManager(new Guid(sgLocGuid));
                 // byte.Parse throws OverflowException for values above 255, e.g. "${SG:300}",
                 // since the pattern allows three digits.
-                byte groupNumber = byte.Parse(sgsm.Groups[1].Value);
+                byte groupNumber = byte.Parse(switchGroupMatch.Groups[1].Value);
                 string toName = switchGroupManager.GetSwitchGroup(groupNumber).Name;
-                message = message.Replace(sgsm.Groups[0].Value, linkhelper != null ? System.Net.WebUtility.HtmlEncode(toName) : toName);
+                message = message.Replace(switchGroupMatch.Groups[0].Value, linkhelper != null ? System.Net.WebUtility.HtmlEncode(toName) : toName);
             }
             // The SGLOC placeholder itself is replaced by its raw GUID text, not by a name.
             message = message.Replace(m.Value, sgLocGuid);

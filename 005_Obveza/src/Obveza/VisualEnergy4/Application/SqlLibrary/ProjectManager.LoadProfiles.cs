@@ -381,8 +381,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     {
                         while (dataReader.Read())
                         {
-                            LoadProfile enrgMetRdng = this.getLoadProfile(dataReader);
-                            list.Add(enrgMetRdng);
+                            LoadProfile loadProfile = this.getLoadProfile(dataReader);
+                            list.Add(loadProfile);
                         }
                     }
 
@@ -421,8 +421,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     {
                         while (dataReader.Read())
                         {
-                            LoadProfile enrgMetRdng = this.getLoadProfile(dataReader);
-                            list.Add(enrgMetRdng);
+                            LoadProfile loadProfile = this.getLoadProfile(dataReader);
+                            list.Add(loadProfile);
                         }
                     }
 
@@ -587,8 +587,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     {
                         while (dataReader.Read())
                         {
-                            LoadProfileModel enrgMetRdng = this.getLoadProfileModel(dataReader);
-                            list.Add(enrgMetRdng);
+                            LoadProfileModel loadProfileModel = this.getLoadProfileModel(dataReader);
+                            list.Add(loadProfileModel);
                         }
                     }
 
@@ -762,8 +762,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     {
                         while (dataReader.Read())
                         {
-                            LoadProfileAssignment enrgMetRdng = this.getLoadProfileAssignment(dataReader);
-                            list.Add(enrgMetRdng);
+                            LoadProfileAssignment assignment = this.getLoadProfileAssignment(dataReader);
+                            list.Add(assignment);
                         }
                     }
 
@@ -798,8 +798,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     {
                         while (dataReader.Read())
                         {
-                            LoadProfileAssignment enrgMetRdng = this.getLoadProfileAssignment(dataReader);
-                            list.Add(enrgMetRdng);
+                            LoadProfileAssignment assignment = this.getLoadProfileAssignment(dataReader);
+                            list.Add(assignment);
                         }
                     }
 
@@ -969,8 +969,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     {
                         while (dataReader.Read())
                         {
-                            LoadProfileModelAssignment enrgMetRdng = this.getLoadProfileModelAssignment(dataReader);
-                            list.Add(enrgMetRdng);
+                            LoadProfileModelAssignment modelAssignment = this.getLoadProfileModelAssignment(dataReader);
+                            list.Add(modelAssignment);
                         }
                     }
 
@@ -1007,8 +1007,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     {
                         while (dataReader.Read())
                         {
-                            LoadProfileModelAssignment enrgMetRdng = this.getLoadProfileModelAssignment(dataReader);
-                            list.Add(enrgMetRdng);
+                            LoadProfileModelAssignment modelAssignment = this.getLoadProfileModelAssignment(dataReader);
+                            list.Add(modelAssignment);
                         }
                     }
 

@@ -496,7 +496,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                             if (!string.IsNullOrEmpty(showDistributingPlantActionScript))
                             {
                                 ObjectInfo distPlantInfo = null;
-                                int trapgangId = 0;
+                                int linkedPage = 0;
                                 var objInfo = this.GetInfo(ObjectType.PaintObjectReference, paintObjectReference.LinkedItemGuid);
                                 if (objInfo != null)
                                 {
@@ -506,7 +506,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                                         // The page holding the linked reference is its ordinal
                                         // divided by the objects per page, using integer division.
                                         // For example, ordinal 45 with 20 per page gives page 2.
-                                        trapgangId = this.GetPaintObjectReference(paintObjectReference.LinkedItemGuid, false).Ordinal / SvgManager.PaintObjectsPerPage;
+                                        linkedPage = this.GetPaintObjectReference(paintObjectReference.LinkedItemGuid, false).Ordinal / SvgManager.PaintObjectsPerPage;
                                     }
                                 }
                                 paintObjectReference.SvgTextI.Cursor = SvgCursor.Pointer;
@@ -516,7 +516,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                                 // page and {2} the HTML-encoded plant name. When no parent plant
                                 // is found, the label still looks like a link but gets an empty
                                 // OnClick.
-                                paintObjectReference.SvgTextI.OnClick = distPlantInfo != null ? String.Format(showDistributingPlantActionScript, distPlantInfo.Guid, trapgangId, HttpUtility.HtmlEncode(distPlantInfo.Name)) : "";
+                                paintObjectReference.SvgTextI.OnClick = distPlantInfo != null ? String.Format(showDistributingPlantActionScript, distPlantInfo.Guid, linkedPage, HttpUtility.HtmlEncode(distPlantInfo.Name)) : "";
                             }
                         }
                     }
