@@ -123,7 +123,7 @@ namespace Obveza.Tests
             Assert.Equal("rot", symbolLib.GetDefaults(dataType.Guid).Single().DefaultProperties.Single().TextValue);
         }
 
-        #region mended slips of the work items
+        #region refused save, cancelled closing and deleting
 
         // A save that the view refuses keeps the tab dirty (and is asked about on exit); the first
         // Cancel on closing keeps the shell and the other editors open; deleting the data type

@@ -11,8 +11,8 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems
 {
     /// <summary>
     /// What the editors' views share: the edited object's name, the dirty flag and its events, the
-    /// shell commands' states, and printing through the editor's print document. The views of
-    /// issues to come add the object's other fields.
+    /// shell commands' states, and printing through the editor's print document. The derived
+    /// views add the object's other fields.
     /// </summary>
     public abstract class EditorView : UserControl
     {
