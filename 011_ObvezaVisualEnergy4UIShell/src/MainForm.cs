@@ -480,7 +480,7 @@ namespace Obveza.VisualEnergy4.UI.Shell
                 if (!DatabaseVersion.DoVersionControl("VE4", ref major, ref minor))
                 {
                     string message = string.Format("Die Datenbank für Visual Energy 4 besitzt das falsche Format ({0}.{1})! Möchten Sie die Datenbank auf die Version {2}.{3} aktualisieren?",
-                        major, minor, 2, 153);
+                        major, minor, DatabaseVersion.RequiredVersion, DatabaseVersion.RequiredRevision);
 
                     if (MessageBox.Show(this, message, Settings.Default.MainForm_Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {

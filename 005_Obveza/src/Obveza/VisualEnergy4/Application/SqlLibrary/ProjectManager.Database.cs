@@ -32,14 +32,14 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 if(db == null)
                 {
                     if(string.IsNullOrEmpty(ConnectionString))
-                        throw new Exception(string.Format("The connection string must be set before calling initDatabase()", 2, 153));
+                        throw new Exception("The connection string must be set before calling initDatabase()");
 
                     // db must be assigned before checkDatabaseVersion runs. That method calls
                     // initDatabase again, and the non-null db is what stops the recursion.
                     db = new SqlDatabase(ConnectionString);
 
                     if(!checkDatabaseVersion())
-                        throw new Exception(string.Format("The database for visual energy 4 has the wrong format! Expected: {0}.{1}", 2, 153));
+                        throw new Exception(string.Format("The database for visual energy 4 has the wrong format! Expected: {0}.{1}", DatabaseVersion.RequiredVersion, DatabaseVersion.RequiredRevision));
                 }
             }
             catch(Exception ex)
@@ -79,7 +79,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                 // Only version 2, revision 153 is accepted, with an exact match in both
                 // directions. A newer database fails just like an older one.
-                if(version != 2 || revision != 153)
+                if(version != DatabaseVersion.RequiredVersion || revision != DatabaseVersion.RequiredRevision)
                     return false;
 
                 return true;

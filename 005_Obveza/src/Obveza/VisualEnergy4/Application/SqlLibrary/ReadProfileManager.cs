@@ -1845,8 +1845,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 {
                     if (String.IsNullOrEmpty(this.ConnectionString))
                     {
-                        // The format arguments are unused because the message has no placeholders.
-                        throw new Exception(string.Format("The connection string must be set before calling initDatabase()", 2, 153));
+                        throw new Exception("The connection string must be set before calling initDatabase()");
                     }
 
                     // The field is assigned before the version check. That check calls
@@ -1856,7 +1855,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                     // Requires schema version 2.153 exactly. On a mismatch the catch below resets
                     // db to null, so every later call checks again and fails again.
                     if (!checkDatabaseVersion())
-                        throw new Exception(string.Format("The database for visual energy 4 has the wrong format! Expected: {0}.{1}", 2, 153));
+                        throw new Exception(string.Format("The database for visual energy 4 has the wrong format! Expected: {0}.{1}", DatabaseVersion.RequiredVersion, DatabaseVersion.RequiredRevision));
                 }
             }
             catch (Exception exc)
@@ -1888,7 +1887,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                         versionRevision = (int)reader["Revision"];
                     }
                 }
-                if (versionMain != 2 || versionRevision != 153)
+                if (versionMain != DatabaseVersion.RequiredVersion || versionRevision != DatabaseVersion.RequiredRevision)
                 {
                     return false;
                 }

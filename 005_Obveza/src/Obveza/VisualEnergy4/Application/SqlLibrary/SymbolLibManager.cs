@@ -69,7 +69,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 				{
 					if ( string.IsNullOrEmpty( base.ConnectionString ) )
 					{
-						throw new Exception( string.Format( "The connection string must be set before calling initDatabase()", 2, 153 ) );
+						throw new Exception( "The connection string must be set before calling initDatabase()" );
 					}
 
 					// db has to be assigned before checkDatabaseVersion runs, because that method
@@ -78,7 +78,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
 					if ( !checkDatabaseVersion() )
 					{
-						throw new Exception( string.Format( "The database for visual energy 4 has the wrong format! Expected: {0}.{1}", 2, 153 ) );
+						throw new Exception( string.Format( "The database for visual energy 4 has the wrong format! Expected: {0}.{1}", DatabaseVersion.RequiredVersion, DatabaseVersion.RequiredRevision ) );
 					}
 				}
 			}
@@ -122,8 +122,8 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 					}
 				}
 
-				if ( ( version != 2 ) ||
-					( revision != 153 ) )
+				if ( ( version != DatabaseVersion.RequiredVersion ) ||
+					( revision != DatabaseVersion.RequiredRevision ) )
 				{
 					return false;
 				}
