@@ -259,7 +259,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 			}
 			catch(Exception ex)
 			{
-				Log.LogEntry(99, ex.ToString(), LogCategories.UICategory, 
+				Log.LogEntry(OandlEvents.App_Exception, ex.ToString(), LogCategories.UICategory, 
 					System.Diagnostics.TraceEventType.Error);
 			}
 		}
@@ -288,7 +288,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 			}
 			catch (Exception ex)
 			{
-				Log.LogEntry(99, ex.ToString(), LogCategories.UICategory,
+				Log.LogEntry(OandlEvents.App_Exception, ex.ToString(), LogCategories.UICategory,
 					System.Diagnostics.TraceEventType.Error);
 			}
 		}

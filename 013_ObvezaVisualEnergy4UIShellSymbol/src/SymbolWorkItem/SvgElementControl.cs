@@ -218,7 +218,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				}
 				catch (Exception ex)
 				{
-					Log.LogEntry(99, ex.ToString(), LogCategories.ErrorsAll, TraceEventType.Error);
+					Log.LogEntry(OandlEvents.App_Exception, ex.ToString(), LogCategories.ErrorsAll, TraceEventType.Error);
 				}
 			}
 		}
@@ -240,7 +240,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				}
 				catch (Exception ex)
 				{
-					Log.LogEntry(99, ex.ToString(), LogCategories.ErrorsAll, TraceEventType.Error);
+					Log.LogEntry(OandlEvents.App_Exception, ex.ToString(), LogCategories.ErrorsAll, TraceEventType.Error);
 				}
 			}
 		}
@@ -262,7 +262,7 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
 				}
 				catch (Exception ex)
 				{
-					Log.LogEntry(99, ex.ToString(), LogCategories.ErrorsAll, TraceEventType.Error);
+					Log.LogEntry(OandlEvents.App_Exception, ex.ToString(), LogCategories.ErrorsAll, TraceEventType.Error);
 				}
 			}
 		}
