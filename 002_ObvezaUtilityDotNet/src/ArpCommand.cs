@@ -72,7 +72,7 @@ namespace Obveza.Utility.DotNet
             {
                 long macAddr = 0x0;
                 // In/out length of the hardware address; 6 bytes for Ethernet.
-                int macAddrLen = (int)6;
+                int macAddrLen = 6;
                 // The error code is ignored; on failure macAddr stays 0, so an unresolved address
                 // comes back as MacAddress(0) as in the catch below. localIP is not used.
                 SendARP(ldest, 0, ref macAddr, ref macAddrLen);
