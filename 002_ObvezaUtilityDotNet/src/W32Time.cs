@@ -97,8 +97,7 @@ namespace Obveza.Utility.DotNet
                     {
                         var value = rk.GetValue("Type").ToString();
                         // Enum.Parse accepts both the name ("NTP") and numeric text ("1").
-                        var enumValue = (NtpTypeEnum)System.Enum.Parse(typeof(NtpTypeEnum), value);
-                        return enumValue;
+                        return (NtpTypeEnum)System.Enum.Parse(typeof(NtpTypeEnum), value);
                     }
                     catch { }
                 }

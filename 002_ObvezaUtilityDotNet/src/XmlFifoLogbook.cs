@@ -357,8 +357,7 @@ namespace Obveza.Utility.DotNet
         private IEnumerable<LOG_ITEM_TYPE> ConvertElementsFromDocument(XDocument doc)
         {
             // Lazy; items are created when the constructor enumerates them.
-            var en = doc.Root.Elements().Select(item => OnCreateNewLogItem(item));
-            return en;
+            return doc.Root.Elements().Select(item => OnCreateNewLogItem(item));
         }
     }
 

@@ -1740,8 +1740,7 @@ namespace Obveza.VisualEnergy4.Deployment
             string pattern = @"Password=.*;|Password.*$|Pwd=.*;|Pwd.*$";
             string replacement = "Password=****;";
             Regex rgx = new Regex(pattern, RegexOptions.IgnoreCase);
-            string result = rgx.Replace(input, replacement);
-            return result;
+            return rgx.Replace(input, replacement);
         }
 
         #endregion

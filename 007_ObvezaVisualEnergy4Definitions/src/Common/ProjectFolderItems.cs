@@ -93,8 +93,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
             {
                 string content = new ASCIIEncoding().GetString(data).Replace("\"", "");
                 // For example, the text "a;b\r\n;;\r\n\r\nc" gives the two lines "a;b" and "c".
-                string[] requests = content.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Where(x => x.Replace(";", "").Length > 0).ToArray();
-                return requests;
+                return content.Split(new[] { '\r', '\n' }, StringSplitOptions.RemoveEmptyEntries).Where(x => x.Replace(";", "").Length > 0).ToArray();
             }
             catch (Exception)
             {
@@ -112,8 +111,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
             try
             {
                 // ASCII turns every byte above 127 into '?', so non-ASCII text is lost.
-                string content = new ASCIIEncoding().GetString(data).Replace("\"", "");
-                return content;
+                return new ASCIIEncoding().GetString(data).Replace("\"", "");
             }
             catch (Exception)
             {

@@ -214,8 +214,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
                 strom.AddDistributingPlant(distributingPlant);
             }
             location.AddDistributionPlan(strom);
-            LocationCollection locations = new LocationCollection { location };
-            return locations;
+            return new LocationCollection { location };
         }
 
         /// <summary>
@@ -320,8 +319,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
                 strom.AddDistributingPlant(distributingPlant);
             }
             location.AddDistributionPlan(strom);
-            LocationCollection locations = new LocationCollection { location };
-            return locations;
+            return new LocationCollection { location };
         }
 
         /// <summary>

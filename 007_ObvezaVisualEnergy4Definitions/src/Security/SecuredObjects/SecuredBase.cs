@@ -143,15 +143,13 @@ namespace Obveza.VisualEnergy4.Definitions.Security.SecuredObjects
             var identity = new GenericIdentity(userName, Membership.Provider.Name);
             var wi = new GenericIdentity(identity.Name);
 
-            var principal = new GenericPrincipal(wi, Roles.GetRolesForUser(userName));
-            return principal;
+            return new GenericPrincipal(wi, Roles.GetRolesForUser(userName));
         }
 
         internal static Dictionary<string, IAuthorizationRule> CreateRules(string rule)
         {
             // The key must match the name passed to Authorize.
-            var rules = new Dictionary<string, IAuthorizationRule> {{"Rule1", new AuthorizationRule("Rule1", rule)}};
-            return rules;
+            return new Dictionary<string, IAuthorizationRule> {{"Rule1", new AuthorizationRule("Rule1", rule)}};
         }
 
         #region private Methods

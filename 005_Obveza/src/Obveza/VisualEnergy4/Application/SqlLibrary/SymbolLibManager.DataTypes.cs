@@ -702,8 +702,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             {
                 // This wraps readDataProperties and adds its own log entry, so a failure is logged
                 // twice.
-                Definitions.ObjectData.DataPropertyCollection properties = readDataProperties();
-                return properties;
+                return readDataProperties();
             }
             catch (Exception e)
             {

@@ -1544,8 +1544,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
         {
             ResetSecurity();
             // Strukturobjekte der Ph. III holen.
-            var plans = projectManager.GetDistributionPlans(false);
-            return plans;
+            return projectManager.GetDistributionPlans(false);
         }
 
         private IEnumerable<DistributingPlant> readPlants()
