@@ -608,126 +608,126 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                 lock (syncRoot)
                 {
-                // The child caches are keyed by the parent ID and the object type. The cached
-                // dictionary is returned as the same instance, so changes by a caller show up for
-                // every later caller.
-                switch (objectType)
-                {
-                    case ObjectType.Location:
-                        if (locationInfosCache.ContainsKey(parentGuid))
-                            return locationInfosCache[parentGuid];
-                        break;
-                    case ObjectType.DistributionPlan:
-                        if (planInfosCache.ContainsKey(parentGuid))
-                            return planInfosCache[parentGuid];
-                        break;
-                    case ObjectType.DistributingPlant:
-                        if (plantInfosCache.ContainsKey(parentGuid))
-                            return plantInfosCache[parentGuid];
-                        break;
-                    case ObjectType.PaintObjectReference:
-                        if (paintObjectReferenceInfosCache.ContainsKey(parentGuid))
-                            return paintObjectReferenceInfosCache[parentGuid];
-                        break;
-                    default:
-                        // SymbolReference and Project are not valid child types here.
-                        throw new InvalidOperationException(string.Format("Für den Objekttypen '{0}' können keine Childinfos abgerufen werden!", objectType.ToString()));
-                }
-
-
-
-
-                using (DbCommand cmd = this.db.GetStoredProcCommand("project_General_GetChildInfos"))
-                {
-                    this.db.AddInParameter(cmd, "parentID", System.Data.DbType.Guid, parentGuid);
-                    this.db.AddInParameter(cmd, "childObjectType", System.Data.DbType.String, objectType.ToString());
-                    Dictionary<Guid, ObjectInfo> objectInfos = new Dictionary<Guid, ObjectInfo>();
-
-                    using (IDataReader dataReader = ExecuteReader(this.db, cmd))
-                    {
-                        while (dataReader.Read())
-                        {
-                            Guid objectGuid = (Guid)dataReader["ID"];
-                            string name = dataReader["Name"].ToString();
-                            // The parent type comes from the row. Enum.Parse throws if the value
-                            // is not a name of ObjectType.
-                            Obveza.VisualEnergy4.Definitions.Base.ObjectType parentObjectType = (Obveza.VisualEnergy4.Definitions.Base.ObjectType)Enum.Parse(typeof(Obveza.VisualEnergy4.Definitions.Base.ObjectType),
-                                                                                      dataReader["ParentObjectType"].ToString());
-
-                            ObjectInfo ci;
-                            switch (objectType)
-                            {
-                                case ObjectType.Location:
-                                    if (!ReadSecuredLocation(parentGuid, objectGuid, Permissions.Settings))
-                                        continue;
-                                    break;
-
-
-                                case ObjectType.DistributionPlan:
-                                    if (!ReadSecuredDistributionPlan(Guid.Empty, parentGuid, objectGuid, Permissions.Settings))
-                                        continue;
-                                    break;
-
-
-                                case ObjectType.DistributingPlant:
-                                    // Plant visibility is decided at the level of the distribution
-                                    // plan's parent location, using Permissions.Plants instead of
-                                    // Settings. This means one extra query per row.
-                                    DistributionPlan distributionPlan = this.GetDistributionPlan(parentGuid, false);
-                                    if (!ReadSecuredDistributionPlan(Guid.Empty, distributionPlan.ParentGuid, parentGuid, Permissions.Plants))
-                                        continue;
-                                    break;
-
-                                // References are listed for any authenticated user.
-                                case ObjectType.PaintObjectReference:
-                                    break;
-
-                                default:
-                                    throw new InvalidOperationException(string.Format("Für den Objekttypen '{0}' können keine Childinfos abgerufen werden!", objectType.ToString()));
-                            }
-
-                            ci = new ObjectInfo(objectType, name, objectGuid, parentGuid, parentObjectType);
-
-                            #region einlesen von Created und Changed
-                            if (!dataReader.IsDBNull(dataReader.GetOrdinal("Changed")))
-                            {
-                                ci.DateChanged = (DateTime)dataReader["Changed"];
-                            }
-                            if (!dataReader.IsDBNull(dataReader.GetOrdinal("Created")))
-                            {
-                                ci.DateCreated = (DateTime)dataReader["Created"];
-                            }
-
-                            #endregion
-
-                            // Add throws if the procedure returns the same child ID twice.
-                            objectInfos.Add(objectGuid, ci);
-                        }
-                    }
-
-                    //Infos in den Cache legen
+                    // The child caches are keyed by the parent ID and the object type. The cached
+                    // dictionary is returned as the same instance, so changes by a caller show up for
+                    // every later caller.
                     switch (objectType)
                     {
-                        // An empty result is cached as well. A parent without visible children is
-                        // not queried again.
                         case ObjectType.Location:
-                            locationInfosCache.Add(parentGuid, objectInfos);
+                            if (locationInfosCache.ContainsKey(parentGuid))
+                                return locationInfosCache[parentGuid];
                             break;
                         case ObjectType.DistributionPlan:
-                            planInfosCache.Add(parentGuid, objectInfos);
+                            if (planInfosCache.ContainsKey(parentGuid))
+                                return planInfosCache[parentGuid];
                             break;
                         case ObjectType.DistributingPlant:
-                            plantInfosCache.Add(parentGuid, objectInfos);
+                            if (plantInfosCache.ContainsKey(parentGuid))
+                                return plantInfosCache[parentGuid];
                             break;
                         case ObjectType.PaintObjectReference:
-                            paintObjectReferenceInfosCache.Add(parentGuid, objectInfos);
+                            if (paintObjectReferenceInfosCache.ContainsKey(parentGuid))
+                                return paintObjectReferenceInfosCache[parentGuid];
                             break;
                         default:
+                            // SymbolReference and Project are not valid child types here.
                             throw new InvalidOperationException(string.Format("Für den Objekttypen '{0}' können keine Childinfos abgerufen werden!", objectType.ToString()));
                     }
 
-                    return objectInfos;
-                }
+
+
+
+                    using (DbCommand cmd = this.db.GetStoredProcCommand("project_General_GetChildInfos"))
+                    {
+                        this.db.AddInParameter(cmd, "parentID", System.Data.DbType.Guid, parentGuid);
+                        this.db.AddInParameter(cmd, "childObjectType", System.Data.DbType.String, objectType.ToString());
+                        Dictionary<Guid, ObjectInfo> objectInfos = new Dictionary<Guid, ObjectInfo>();
+
+                        using (IDataReader dataReader = ExecuteReader(this.db, cmd))
+                        {
+                            while (dataReader.Read())
+                            {
+                                Guid objectGuid = (Guid)dataReader["ID"];
+                                string name = dataReader["Name"].ToString();
+                                // The parent type comes from the row. Enum.Parse throws if the value
+                                // is not a name of ObjectType.
+                                Obveza.VisualEnergy4.Definitions.Base.ObjectType parentObjectType = (Obveza.VisualEnergy4.Definitions.Base.ObjectType)Enum.Parse(typeof(Obveza.VisualEnergy4.Definitions.Base.ObjectType),
+                                                                                          dataReader["ParentObjectType"].ToString());
+
+                                ObjectInfo ci;
+                                switch (objectType)
+                                {
+                                    case ObjectType.Location:
+                                        if (!ReadSecuredLocation(parentGuid, objectGuid, Permissions.Settings))
+                                            continue;
+                                        break;
+
+
+                                    case ObjectType.DistributionPlan:
+                                        if (!ReadSecuredDistributionPlan(Guid.Empty, parentGuid, objectGuid, Permissions.Settings))
+                                            continue;
+                                        break;
+
+
+                                    case ObjectType.DistributingPlant:
+                                        // Plant visibility is decided at the level of the distribution
+                                        // plan's parent location, using Permissions.Plants instead of
+                                        // Settings. This means one extra query per row.
+                                        DistributionPlan distributionPlan = this.GetDistributionPlan(parentGuid, false);
+                                        if (!ReadSecuredDistributionPlan(Guid.Empty, distributionPlan.ParentGuid, parentGuid, Permissions.Plants))
+                                            continue;
+                                        break;
+
+                                    // References are listed for any authenticated user.
+                                    case ObjectType.PaintObjectReference:
+                                        break;
+
+                                    default:
+                                        throw new InvalidOperationException(string.Format("Für den Objekttypen '{0}' können keine Childinfos abgerufen werden!", objectType.ToString()));
+                                }
+
+                                ci = new ObjectInfo(objectType, name, objectGuid, parentGuid, parentObjectType);
+
+                                #region einlesen von Created und Changed
+                                if (!dataReader.IsDBNull(dataReader.GetOrdinal("Changed")))
+                                {
+                                    ci.DateChanged = (DateTime)dataReader["Changed"];
+                                }
+                                if (!dataReader.IsDBNull(dataReader.GetOrdinal("Created")))
+                                {
+                                    ci.DateCreated = (DateTime)dataReader["Created"];
+                                }
+
+                                #endregion
+
+                                // Add throws if the procedure returns the same child ID twice.
+                                objectInfos.Add(objectGuid, ci);
+                            }
+                        }
+
+                        //Infos in den Cache legen
+                        switch (objectType)
+                        {
+                            // An empty result is cached as well. A parent without visible children is
+                            // not queried again.
+                            case ObjectType.Location:
+                                locationInfosCache.Add(parentGuid, objectInfos);
+                                break;
+                            case ObjectType.DistributionPlan:
+                                planInfosCache.Add(parentGuid, objectInfos);
+                                break;
+                            case ObjectType.DistributingPlant:
+                                plantInfosCache.Add(parentGuid, objectInfos);
+                                break;
+                            case ObjectType.PaintObjectReference:
+                                paintObjectReferenceInfosCache.Add(parentGuid, objectInfos);
+                                break;
+                            default:
+                                throw new InvalidOperationException(string.Format("Für den Objekttypen '{0}' können keine Childinfos abgerufen werden!", objectType.ToString()));
+                        }
+
+                        return objectInfos;
+                    }
                 }
             }
             catch (Exception ex)

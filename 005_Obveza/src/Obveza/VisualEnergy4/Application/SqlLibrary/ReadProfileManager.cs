@@ -2076,42 +2076,42 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
 
                         lock (SyncRoot)
                         {
-                        // Irgendeine Temp.Table existiert noch – die killen wir:
-                        string Sql = "IF EXISTS(SELECT type FROM sys.tables WHERE name='" + strTmpTableName + "' AND type='U') " +
-                        "BEGIN " +
-                        "DROP TABLE [" + strTmpTableName + "]; " +
-                        "END";
+                            // Irgendeine Temp.Table existiert noch – die killen wir:
+                            string Sql = "IF EXISTS(SELECT type FROM sys.tables WHERE name='" + strTmpTableName + "' AND type='U') " +
+                            "BEGIN " +
+                            "DROP TABLE [" + strTmpTableName + "]; " +
+                            "END";
 
-                        using (DbCommand command = db.GetSqlStringCommand(Sql))
-                        {
-                            command.CommandTimeout = 30;
-                            db.ExecuteNonQuery(command);
-                        }
+                            using (DbCommand command = db.GetSqlStringCommand(Sql))
+                            {
+                                command.CommandTimeout = 30;
+                                db.ExecuteNonQuery(command);
+                            }
 
-                        // Wegwerf Temp.Table anlegen:
-                        Sql = "CREATE TABLE [dbo].[" + strTmpTableName + "](" +
-                        "[ID] [bigint] NOT NULL," +
-                        "[TimeStamp] [datetime] NOT NULL," +
-                        "[Value] [decimal](19, 3) NOT NULL," +
-                        "[Status] [char](1) NOT NULL," +
-                        "[ObisGroupA] [tinyint] NOT NULL," +
-                        "[ObisGroupB] [tinyint] NOT NULL," +
-                        "[ObisGroupC] [tinyint] NOT NULL," +
-                        "[ObisGroupD] [tinyint] NOT NULL," +
-                        "[ObisGroupE] [tinyint] NOT NULL," +
-                        "[ObisGroupF] [tinyint] NOT NULL," +
-                        "[StartTimeStamp] [datetime] NULL" +
-                        ") ON [PRIMARY];";
+                            // Wegwerf Temp.Table anlegen:
+                            Sql = "CREATE TABLE [dbo].[" + strTmpTableName + "](" +
+                            "[ID] [bigint] NOT NULL," +
+                            "[TimeStamp] [datetime] NOT NULL," +
+                            "[Value] [decimal](19, 3) NOT NULL," +
+                            "[Status] [char](1) NOT NULL," +
+                            "[ObisGroupA] [tinyint] NOT NULL," +
+                            "[ObisGroupB] [tinyint] NOT NULL," +
+                            "[ObisGroupC] [tinyint] NOT NULL," +
+                            "[ObisGroupD] [tinyint] NOT NULL," +
+                            "[ObisGroupE] [tinyint] NOT NULL," +
+                            "[ObisGroupF] [tinyint] NOT NULL," +
+                            "[StartTimeStamp] [datetime] NULL" +
+                            ") ON [PRIMARY];";
 
-                        // The table layout must match the bulk-copy mappings and the MERGE
-                        // columns. ID is NOT NULL, so every input row needs an ID even when the
-                        // row will be inserted.
-                        using (DbCommand command = db.GetSqlStringCommand(Sql))
-                        {
-                            // hier den Timeout hoch setzen, für spezialfälle
-                            command.CommandTimeout = 600;
-                            db.ExecuteNonQuery(command);
-                        }
+                            // The table layout must match the bulk-copy mappings and the MERGE
+                            // columns. ID is NOT NULL, so every input row needs an ID even when the
+                            // row will be inserted.
+                            using (DbCommand command = db.GetSqlStringCommand(Sql))
+                            {
+                                // hier den Timeout hoch setzen, für spezialfälle
+                                command.CommandTimeout = 600;
+                                db.ExecuteNonQuery(command);
+                            }
 
                             int rows = dataTable.Rows.Count;
                             for (int i = 0; i < rows; i++)
