@@ -431,7 +431,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
             if (oi != null)
             {
                 string ShowScript = "";
-                string name = linkhelper != null ? System.Net.WebUtility.HtmlEncode(oi.Name) : oi.Name;
+                string name = encodeForHtml(oi.Name, linkhelper);
                 switch (objectType)
                 {
                     case Definitions.Base.ObjectType.Project:
@@ -495,9 +495,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 // The display name combines the name with the identification in brackets, e.g.
                 // name "Main" and identification "M-01" give "Main [M-01]".
                 string displayName = string.Format("{0} [{1}]", oi.Name, oi.Identification);
-                if (linkhelper != null)
-                    displayName = System.Net.WebUtility.HtmlEncode(displayName);
-                message = message.Replace(m.Value, displayName) + ShowScript;
+                message = message.Replace(m.Value, encodeForHtml(displayName, linkhelper)) + ShowScript;
             }
             return message;
         }
@@ -516,7 +514,7 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 // since the pattern allows three digits.
                 byte groupNumber = byte.Parse(switchGroupMatch.Groups[1].Value);
                 string toName = switchGroupManager.GetSwitchGroup(groupNumber).Name;
-                message = message.Replace(switchGroupMatch.Groups[0].Value, linkhelper != null ? System.Net.WebUtility.HtmlEncode(toName) : toName);
+                message = message.Replace(switchGroupMatch.Groups[0].Value, encodeForHtml(toName, linkhelper));
             }
             // The SGLOC placeholder itself is replaced by its raw GUID text, not by a name.
             message = message.Replace(m.Value, sgLocGuid);
@@ -538,13 +536,23 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 }
                 // The registered server's DisplayName replaces the placeholder; the link, as
                 // elsewhere, goes at the end of the message.
-                message = message.Replace(m.Value, linkHelper != null ? System.Net.WebUtility.HtmlEncode(renewal.DisplayName) : renewal.DisplayName) + ShowScript;
+                message = message.Replace(m.Value, encodeForHtml(renewal.DisplayName, linkHelper)) + ShowScript;
             }
 
             return message;
         }
 
         //Hilfsmethoden
+
+        /// <summary>
+        /// A message expanded with a link helper is HTML, so names put into it are encoded there;
+        /// without one the message is plain text and the name stays as it is.
+        /// </summary>
+        private static string encodeForHtml(string text, ILogMessageLinkHelper linkhelper)
+        {
+            return linkhelper != null ? System.Net.WebUtility.HtmlEncode(text) : text;
+        }
+
         private PlaceHolders getPlaceHolderType(string text)
         {
             // Guards let this be called with any text; anything not wrapped as "${...}" is
