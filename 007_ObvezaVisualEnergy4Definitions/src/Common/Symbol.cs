@@ -590,9 +590,13 @@ namespace Obveza.VisualEnergy4.Definitions.Common
                     return null;
                 }
 
-                // The bitmap reads from this stream for its whole lifetime, so it stays open.
-                MemoryStream stream = new MemoryStream(ImageData);
-                return new Bitmap(stream);
+                // The bitmap is decoded while the stream is open and copied, so the returned image
+                // does not depend on the stream.
+                using (MemoryStream stream = new MemoryStream(ImageData))
+                using (Bitmap loaded = new Bitmap(stream))
+                {
+                    return new Bitmap(loaded);
+                }
 
             }
             catch (Exception )
