@@ -1115,12 +1115,12 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.MainWorkItem
     private string getFreeSymbolLibId ()
     {
       SymbolCollection symbols = symbolLibService.GetAllSymbols ();
-      int number = symbols.Count + 1;
-      string id = String.Format ("9-9-99-{0:000}", number);
-      while (symbols.Exists (symbol => symbol.SymbolLibId == id))
+      int number = symbols.Count;
+      string id;
+      do
       {
         id = String.Format ("9-9-99-{0:000}", ++number);
-      }
+      } while (symbols.Exists (symbol => symbol.SymbolLibId == id));
 
       return id;
     }
