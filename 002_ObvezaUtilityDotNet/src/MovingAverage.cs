@@ -64,8 +64,11 @@ namespace Obveza.Utility.DotNet
                 {
                     // The bucket is only added to the window totals here, so Average and
                     // MovingCount leave out samples from the last part interval.
-                    totalValues.Add(current);
-                    intervalPieces.AddLast(current);
+                    lock (pastAccess)
+                    {
+                        totalValues.Add(current);
+                        intervalPieces.AddLast(current);
+                    }
                     current = new TimeIntervalWrapper();
                 }
 
