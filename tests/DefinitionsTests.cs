@@ -289,6 +289,15 @@ namespace Obveza.Tests
             DistributingPlant planCopyPlant = plan.Copy().DistributingPlants.Single();
             Assert.NotEqual(plant.Guid, planCopyPlant.Guid);
             Assert.Equal(new object[] { "NSHV", Color.Red.ToArgb() }, new object[] { planCopyPlant.Name, planCopyPlant.Color.ToArgb() });
+
+            var location = new Location { Name = "Halle", Address = new Address() };
+            location.AddDistributionPlan(plan);
+            Location locationCopy = location.Copy();
+            DistributionPlan locationCopyPlan = locationCopy.DistributionPlans.Single();
+            Assert.Equal(new object[] { "Plan", "NSHV", locationCopy.Guid }, new object[] { locationCopyPlan.Name, locationCopyPlan.DistributingPlants.Single().Name, locationCopyPlan.ParentGuid });
+            Assert.NotEqual(plan.Guid, locationCopyPlan.Guid);
+            Assert.Equal(Color.Red.ToArgb(), locationCopyPlan.DistributingPlants.Single().Color.ToArgb());
+            Assert.Same(location.Address, locationCopy.Address);
         }
 
         #endregion

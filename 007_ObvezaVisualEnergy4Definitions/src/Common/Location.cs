@@ -63,6 +63,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
         /// <summary>
         /// Gets or sets the locations address
         /// </summary>
+        [XmlIgnore]
         public Address Address { get; set; }
 
 
@@ -82,6 +83,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
         /// Read-only view; plans must be added through AddDistributionPlan so their parent id is
         /// set.
         /// </summary>
+        [XmlIgnore]
         public ReadOnlyCollection<DistributionPlan> DistributionPlans
         {
             get
@@ -97,6 +99,7 @@ namespace Obveza.VisualEnergy4.Definitions.Common
         /// <summary>
         /// Gets or sets the object permissions
         /// </summary>
+        [XmlIgnore]
         public Dictionary<ObjectPermissions, string> ObjectRoles
         {
             get
@@ -187,12 +190,19 @@ namespace Obveza.VisualEnergy4.Definitions.Common
 
         /// <summary>
         /// Deep copy by XML round trip: only members XmlSerializer writes survive, and the Guid is
-        /// kept unchanged; use Copy for fresh ids.
+        /// kept unchanged; use Copy for fresh ids. The plans are cloned on their own, and the
+        /// address, which XmlSerializer can't write, is shared with the source.
         /// </summary>
         public Location Clone()
         {
 
-            return Location.Deserialize(Location.Serialize(this));
+            Location clone = Location.Deserialize(Location.Serialize(this));
+            clone.Address = this.Address;
+            foreach (DistributionPlan distributionPlan in this.distributionPlans)
+            {
+                clone.AddDistributionPlan(distributionPlan.Clone());
+            }
+            return clone;
 
         }
 
