@@ -145,6 +145,21 @@ namespace Obveza.Tests
             Assert.True(symbolLib.CanDeleteDefault(read.Guid));
             Assert.True(symbolLib.DeleteDefault(read.Guid));
             Assert.Empty(symbolLib.GetDefaults(dataType.Guid));
+
+            // A failed save keeps the defaults it would have dropped: a date before 1753 is refused.
+            var calibrated = new DataProperty { Name = "Geeicht", DataType = DataTypes.DateTime };
+            Assert.True(symbolLib.StoreProperty(calibrated));
+            var calibration = new DataType { Name = "Eichung" };
+            calibration.Properties.Add(calibrated.CreateMapping());
+            calibration.Properties[0].FieldName = "Calibrated";
+            Assert.True(symbolLib.StoreDataType(calibration));
+            calibration = symbolLib.GetDataType(calibration.Guid);
+            var kept = calibration.CreateDefault();
+            Assert.True(symbolLib.StoreDefaults(calibration.Guid, new DefaultCollection(calibration.Guid) { kept }));
+            var early = calibration.CreateDefault();
+            early.DefaultProperties.Single().DateTimeValue = new DateTime(1000, 1, 1);
+            Assert.ThrowsAny<Exception>(() => symbolLib.StoreDefaults(calibration.Guid, new DefaultCollection(calibration.Guid) { early }));
+            Assert.Equal(kept.Guid, symbolLib.GetDefaults(calibration.Guid).Single().Guid);
         }
 
         [Fact]

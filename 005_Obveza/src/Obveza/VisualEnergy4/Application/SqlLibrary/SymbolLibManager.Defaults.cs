@@ -557,7 +557,11 @@ namespace Obveza.VisualEnergy4.Application.SqlLibrary
                 {
                     if (!defaults.Exists(defaultObject.Guid))
                     {
-                        DeleteDefault(defaultObject.Guid);
+                        using (var deleteDbCommand = db.GetStoredProcCommand("symbollib_ObjectData_Defaults_Delete"))
+                        {
+                            db.AddInParameter(deleteDbCommand, "ID", DbType.Guid, defaultObject.Guid);
+                            db.ExecuteNonQuery(deleteDbCommand, dbTransaction);
+                        }
                     }
                 }
 
