@@ -82,6 +82,11 @@ namespace Obveza.Tests
             Assert.Equal("001-001:001.005.000*255", meter.LoadProfile);
             Assert.Equal("Wirkenergie Bezug", meter.GetName(German));
 
+            // A system meter's names are not changed without force, and the save says so.
+            meter.Cultures.Single(culture => culture.Culture == "de").Name = "Zähler";
+            Assert.False(meter.Save());
+            Assert.Equal("Wirkenergie Bezug", EnergyMeter.Find("ActiveEnergy_Counter").GetName(German));
+
             // A second install finds the catalogue at its version and changes nothing.
             Assert.True(Database.Install(catalogue.Admin, catalogue.Client, true));
             Assert.Equal(all.Length, ObisCode.All().Length);

@@ -2117,11 +2117,11 @@ namespace Obveza.Utility.Obis.SqlClient
 
         private static bool saveEnergyMeterCultures(EnergyMeter meter, SqlConnection cn, bool ignoreSystemObject = false)
         {
-            // Each deletion is tried even after an earlier one fails, because | does not
+            // Each deletion is tried even after an earlier one fails, because & does not
             // short-circuit.
-            bool ok = meter.DeletedCultures.Aggregate(true, (current, occ) => current | deleteEnergyMeterCulture(cn, occ.Id, ignoreSystemObject));
+            bool ok = meter.DeletedCultures.Aggregate(true, (current, occ) => current & deleteEnergyMeterCulture(cn, occ.Id, ignoreSystemObject));
 
-            ok = meter.Cultures.Aggregate(ok, (current, occ) => current | saveEnergyMeterCulture(cn, meter.Id, occ, ignoreSystemObject));
+            ok = meter.Cultures.Aggregate(ok, (current, occ) => current & saveEnergyMeterCulture(cn, meter.Id, occ, ignoreSystemObject));
 
             // The deletion list is cleared whatever the results were, so failed deletions are not
             // retried on the next save.
@@ -2157,10 +2157,10 @@ namespace Obveza.Utility.Obis.SqlClient
         private static bool saveObisCodeCultures(ObisCode obisCode, SqlConnection cn, bool ignoreSystemObject = false)
         {
             // update cultures
-            bool ok = obisCode.DeletedCultures.Aggregate(true, (current, occ) => current | deleteObisCodeCulture(cn, occ, ignoreSystemObject));
+            bool ok = obisCode.DeletedCultures.Aggregate(true, (current, occ) => current & deleteObisCodeCulture(cn, occ, ignoreSystemObject));
 
             // Code cultures are saved without the system-object check that deletions get.
-            ok = obisCode.Cultures.Aggregate(ok, (current, occ) => current | saveObisCodeCulture(cn, occ));
+            ok = obisCode.Cultures.Aggregate(ok, (current, occ) => current & saveObisCodeCulture(cn, occ));
 
             obisCode.ClearDeletedCultures();
 
