@@ -124,6 +124,7 @@ namespace Obveza.Tests
             Assert.Equal("Eigener Zähler", found.GetName(German));
             Assert.Equal("Own counter", found.GetName(new CultureInfo("en")));
 
+            Assert.True(ObisCode.FromJson(ObisCode.ToJson(found)).RemoveCulture("en"));
             found.RemoveCulture("en");
             found.Save();
             found.Reload();

@@ -118,6 +118,8 @@ namespace Obveza.Tests
 
             Assert.Equal("Water", copy.Key);
             Assert.Equal("Wasser", copy.GetName(new System.Globalization.CultureInfo("de")));
+            Assert.True(copy.RemoveCulture("de"));
+            Assert.Equal("Wasser", copy.DeletedCultures.Single().Name);
         }
 
         [Fact]

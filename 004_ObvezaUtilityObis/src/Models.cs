@@ -15,7 +15,7 @@ namespace Obveza.Utility.Obis
     [DataContract]
     public class EnergyMeter : IObjectWithObisCodeReferences, IOverwriteable<EnergyMeter>
     {
-        private readonly Dictionary<string, EnergyMeterCulture> deletedCultures = new Dictionary<string, EnergyMeterCulture>();
+        private Dictionary<string, EnergyMeterCulture> deletedCultures = new Dictionary<string, EnergyMeterCulture>();
 
         private Dictionary<string, EnergyMeterCulture> cultures = new Dictionary<string, EnergyMeterCulture>();
 
@@ -392,10 +392,20 @@ namespace Obveza.Utility.Obis
             return save;
         }
 
+        /// <summary>
+        /// Data-contract deserialization runs no field initializers, so the removal list is made
+        /// here.
+        /// </summary>
+        [OnDeserializing]
+        private void OnDeserializing(StreamingContext context)
+        {
+            this.deletedCultures = new Dictionary<string, EnergyMeterCulture>();
+        }
+
         internal void ClearDeletedCultures()
         {
-            // Guards against data-contract deserialization, which does not run field initializers
-            // and can leave this field null.
+            // Guards against a null list; OnDeserializing makes it for data-contract
+            // deserialization.
             if (this.deletedCultures == null)
             {
                 return;

@@ -21,7 +21,7 @@ public sealed class ObisCode : IOverwriteable<ObisCode>
 {
 	#region Fields
 
-	private readonly Dictionary<string, ObisCodeCulture> deletedCultures = [];
+	private Dictionary<string, ObisCodeCulture> deletedCultures = [];
 
 	private Dictionary<string, ObisCodeCulture> cultures = [];
 
@@ -503,6 +503,12 @@ public sealed class ObisCode : IOverwriteable<ObisCode>
 
 		return true;
 	}
+
+	/// <summary>
+	/// Data-contract deserialization runs no field initializers, so the removal list is made here.
+	/// </summary>
+	[OnDeserializing]
+	private void OnDeserializing(StreamingContext context) => this.deletedCultures = [];
 
 	public void ClearDeletedCultures()
 	{
