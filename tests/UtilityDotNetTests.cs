@@ -270,6 +270,12 @@ namespace Obveza.Tests
             Assert.True(sawStopRequest);
             Assert.False(worker.IsRunning);
 
+            // A stop right after the start reaches the job once it begins.
+            bool sawEarlyStop = false;
+            worker.Start(() => { sawEarlyStop = worker.WaitForStopRequest(5000); worker.SignalStopped(); });
+            worker.Stop(5000);
+            Assert.True(sawEarlyStop);
+
             var list = new LockedList<int>();
             int events = 0;
             list.OnListChanged += changed => events++;

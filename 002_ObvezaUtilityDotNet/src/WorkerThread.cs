@@ -64,8 +64,8 @@ namespace Obveza.Utility.DotNet
             evStopRequest.Reset();
             evThreadStopped.Reset();
 
-            // workerthread is assigned only once the pool callback begins, so until then IsRunning
-            // and Stop see no thread.
+            // workerthread is assigned only once the pool callback begins; until then IsRunning
+            // and Stop go by evThreadStopped.
             ThreadPool.QueueUserWorkItem(new WaitCallback((obj) =>
                 {
                     workerthread = Thread.CurrentThread;
@@ -81,7 +81,7 @@ namespace Obveza.Utility.DotNet
         {
             get
             {
-                if (workerthread != null)
+                if (workerthread != null || !evThreadStopped.IsSet)
                 {
                     // The thread counts as stopped only after SignalStopped or Stop sets
                     // evThreadStopped, not when the delegate returns.
@@ -111,7 +111,7 @@ namespace Obveza.Utility.DotNet
         {
             try
             {
-                if (workerthread != null)
+                if (workerthread != null || !evThreadStopped.IsSet)
                 {
 
                     evStopRequest.Set();
