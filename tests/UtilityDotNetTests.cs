@@ -203,6 +203,9 @@ namespace Obveza.Tests
             // The sixth entry passes the limit of 5: the log is cut to the newest 4.
             Assert.Equal(new[] { "T5", "T4", "T3", "T2" }, logbook.Items.Select(item => item.Title));
             Assert.Equal(new[] { "T5", "T4", "T3", "T2" }, new XmlFifoLogbook(file, 5).Items.Select(item => item.Title));
+            // The times come back as the UTC times written.
+            DateTime newest = new XmlFifoLogbook(file, 5).Items.First().Time;
+            Assert.Equal(Tuple.Create(start.AddMinutes(5), DateTimeKind.Utc), Tuple.Create(newest, newest.Kind));
 
             logbook.DeleteLogfile();
             Assert.Empty(new XmlFifoLogbook(file, 5).Items);

@@ -32,7 +32,7 @@ namespace Obveza.Utility.DotNet
         /// </summary>
         public XmlFifoLogBookLogItem(XElement node)
         {
-            this.Time = (node.Attribute("time") != null) ? DateTime.Parse(node.Attribute("time").Value) : new DateTime();
+            this.Time = (node.Attribute("time") != null) ? DateTime.Parse(node.Attribute("time").Value, null, System.Globalization.DateTimeStyles.RoundtripKind) : new DateTime();
             this.Text = (node.Attribute("text") == null) ? "" : node.Attribute("text").Value;
             this.Title = (node.Attribute("title") == null) ? "" : node.Attribute("title").Value;
             this.ActionGuid = (node.Attribute("action") == null) ? Guid.Empty : new Guid(node.Attribute("action").Value);
