@@ -498,6 +498,15 @@ namespace Obveza.Tests
             reference.LinkedItemGuid = Guid.NewGuid();
             reference.MeteringPoint = new MeteringPoint();
             Assert.All(reference.SymbolB.Validate(types).GetOperations().Concat(plant.Validate(types).GetOperations()), t => Assert.Equal(ValidationResults.Success, t.Result));
+
+            // Only points in the asked condition count.
+            var points = new MeteringPointInfoCollection
+            {
+                new MeteringPoint { PaintObjectType = PaintObjectType.Input, ConnectorType = ConnectorType.Feeding, Condition = MeteringPointCondition.Damaged },
+                new MeteringPoint { PaintObjectType = PaintObjectType.Output, ConnectorType = ConnectorType.Feeding, Condition = MeteringPointCondition.Damaged }
+            };
+            Assert.Equal(new[] { false, false, true, true }, new[] { points.HasInputsOfConnectorType(MeteringPointCondition.Active, ConnectorType.Feeding), points.HasOutputsOfConnectorType(MeteringPointCondition.Active, ConnectorType.Feeding),
+                points.HasInputsOfConnectorType(MeteringPointCondition.Damaged, ConnectorType.Feeding), points.HasOutputsOfConnectorType(MeteringPointCondition.Damaged, ConnectorType.Feeding) });
         }
 
         #endregion

@@ -7,28 +7,28 @@ namespace Obveza.VisualEnergy4.Definitions.Common
         #region Methods
 
         /// <summary>
-        /// Returns true at the first input point with the given connector type. An empty list gives
-        /// false.
+        /// Returns true at the first input point with the given condition and connector type. An
+        /// empty list gives false.
         /// </summary>
         public bool HasInputsOfConnectorType(MeteringPointCondition condition, ConnectorType connectorType)
         {
             foreach (var mp in this)
             {
-                if (mp.PaintObjectType == PaintObjectType.Input && mp.ConnectorType == connectorType) return true;
+                if (mp.PaintObjectType == PaintObjectType.Input && mp.ConnectorType == connectorType && mp.Condition == condition) return true;
             }
 
             return false;
         }
 
         /// <summary>
-        /// Returns true at the first output point with the given connector type. An empty list
-        /// gives false.
+        /// Returns true at the first output point with the given condition and connector type. An
+        /// empty list gives false.
         /// </summary>
         public bool HasOutputsOfConnectorType(MeteringPointCondition condition, ConnectorType connectorType)
         {
             foreach (var mp in this)
             {
-                if (mp.PaintObjectType == PaintObjectType.Output && mp.ConnectorType == connectorType) return true;
+                if (mp.PaintObjectType == PaintObjectType.Output && mp.ConnectorType == connectorType && mp.Condition == condition) return true;
             }
 
             return false;
