@@ -308,6 +308,15 @@ namespace Obveza.Tests
         }
 
         [Fact]
+        public void NtpPeriodIsStoredAsTheNumberTheTimeServiceReads()
+        {
+            W32Time.NtpPeriod = (int)W32Time.NtpPeriodEnum.Weekly;
+            using (var key = ObvezaSystemInformation.HKLM.OpenSubKey(@"SYSTEM\CurrentControlSet\Services\W32Time\Parameters"))
+                Assert.Equal(Microsoft.Win32.RegistryValueKind.DWord, key.GetValueKind("Period"));
+            Assert.Equal(65533, W32Time.NtpPeriod);
+        }
+
+        [Fact]
         public void SmallHelpersKeepHistoryAndPrintBytes()
         {
             var bits = new StatisticBits(3);

@@ -77,9 +77,9 @@ namespace Obveza.Utility.DotNet
             {
                 using (RegistryKey rk = ObvezaSystemInformation.HKLM.CreateSubKey(@"SYSTEM\CurrentControlSet\Services\W32Time\Parameters"))
                 {
-                    // Stored as decimal text (REG_SZ), e.g. Weekly is written as "65533".
+                    // Stored as the number (REG_DWORD) the time service reads, e.g. Weekly as 65533.
                     // CreateSubKey creates the key if it is absent and needs write access to HKLM.
-                    rk.SetValue("Period", value.ToString(), RegistryValueKind.String);
+                    rk.SetValue("Period", value, RegistryValueKind.DWord);
                 }
             }
         }
