@@ -290,7 +290,7 @@ namespace Obveza.Tests
             Assert.NotEqual(plant.Guid, planCopyPlant.Guid);
             Assert.Equal(new object[] { "NSHV", Color.Red.ToArgb() }, new object[] { planCopyPlant.Name, planCopyPlant.Color.ToArgb() });
 
-            var location = new Location { Name = "Halle", Address = new Address() };
+            Location location = Location();
             location.AddDistributionPlan(plan);
             Location locationCopy = location.Copy();
             DistributionPlan locationCopyPlan = locationCopy.DistributionPlans.Single();
