@@ -86,6 +86,10 @@ namespace Obveza.Tests
             DataTable readings = Table((At(0, 0), 100m, "0"), (At(0, 30), 999m, "4"), (At(0, 45), 102m, "0"), (At(1, 15), 103m, "0"));
 
             Assert.Equal("00:15=0.666/1 00:30=0.667/1 00:45=0.667/1 | 01:00=0.5/1 01:15=0.5/1", Spread(readings, At(0, 0), false));
+
+            // A missing first reading is skipped too: the next usable one is the reference.
+            readings = Table((At(0, 0), 999m, "4"), (At(0, 15), 100m, "0"), (At(0, 45), 102m, "0"));
+            Assert.Equal("00:30=1/1 00:45=1/1", Spread(readings, At(0, 15), false));
         }
 
         [Fact]
@@ -195,6 +199,11 @@ namespace Obveza.Tests
 
             Assert.Equal("00:00=0/4 00:15=0/4 00:30=10/0 00:45=4/0 01:00=11/1 01:15=15.5/1 01:30=20/0 01:45=0/4 02:00=0/4", Dump(result));
             Assert.Equal(At(1, 0), result.Rows[5]["StartTimeStamp"]);
+
+            // An invalid row merged with an OK one keeps its invalid status.
+            table = Table((At(0, 30), 10m, "0"), (At(0, 45), 4m, "0"), (At(0, 48), 6m, "3"), (At(1, 0), 5m, "0"));
+            result = LoadProfileValidator.CreateValidOrAlternateDataFromDataTable(15, table, false, true, true, true, true, At(0, 0), At(2, 0));
+            Assert.Contains("01:00=11/3", Dump(result));
         }
 
         [Fact]

@@ -289,8 +289,8 @@ namespace Obveza.Utility.MeteringCode
                         continue;
                     }
 
-                    // The first reading is always kept as the starting reference.
-                    if (i == 0)
+                    // The first usable reading is always kept as the starting reference.
+                    if (rowList.Count == 0)
                     {
                         rowList.Add(row);
                         oldValue = value;
@@ -941,7 +941,7 @@ namespace Obveza.Utility.MeteringCode
                                 ts = (DateTime)tmpRow["TimeStamp"];
                                 tmpValue += Convert.ToDecimal(tmpRow["Value"]);
                                 var _k = Convert.ToString(tmpRow["Status"])[0];
-                                tmpStatus = StatusFlag.Max(StatusFlag.VE4_ALTERNATE, StatusFlag.FromChar(_k)).Status;
+                                tmpStatus = StatusFlag.Max(StatusFlag.FromChar(tmpStatus), StatusFlag.FromChar(_k)).Status;
                             }
                             // The last rows all fall into a period already taken: they are dropped,
                             // as a single last duplicate is above.
