@@ -2260,7 +2260,7 @@ namespace Obveza.Utility.DotNet
             [DataMember]
             public Int32 Bias;
             [DataMember]
-            public UInt32 DaylightBias;
+            public Int32 DaylightBias;
             [DataMember]
             public UInt32 DaylightDay;
             [DataMember]
@@ -2280,7 +2280,7 @@ namespace Obveza.Utility.DotNet
             [DataMember]
             public UInt32 DaylightYear;
             [DataMember]
-            public UInt32 StandardBias;
+            public Int32 StandardBias;
             [DataMember]
             public UInt32 StandardDay;
             [DataMember]

@@ -100,8 +100,8 @@ namespace Obveza.Utility.DotNet
         /// </summary>
         public void Stop(bool throwExceptions = true)
         {
-            // 120000 ms gives the worker two minutes to call SignalStopped.
-            Stop(timeout: 120000, throwExceptions: throwExceptions);
+            // The worker has StopTimeout (1000 ms unless set) to call SignalStopped.
+            Stop(timeout: StopTimeout, throwExceptions: throwExceptions);
         }
 
         /// <summary>

@@ -206,8 +206,8 @@ namespace Obveza.Utility.Obis
 
         public static EnergyMeter[] FindNearest(byte groupA)
         {
-            // Throws a null reference error if any meter's LoadProfile matches no known code,
-            // because FindCode then returns null.
+            // A meter whose LoadProfile is empty or matches no known code gets the empty code
+            // (group A 0) from FindCode, so it is left out.
             return All().Where(item => item.LoadProfileObisCode.GroupA == groupA)
                 .ToArray();
         }

@@ -871,7 +871,8 @@ namespace Obveza.VisualEnergy4.UI.Shell.SymbolLibModule.WorkItems.SymbolWorkItem
                 // The new Guid keeps the copy apart from the original in the library and in
                 // Guid-matched events.
                 symbol.Guid = Guid.NewGuid();
-                symbolLibService.SaveSymbol(symbol);
+                if (!symbolLibService.SaveSymbol(symbol))
+                    return false;
 
                 // Neues Symbol in der Library ablegen
                 // Event wird selber abgefangen
