@@ -178,12 +178,24 @@ namespace Obveza.Tests
             {
                 File.WriteAllText(Path.Combine(folder, "page.html"), "<p><%Gruss%>, <%Name%></p>");
                 using (var writer = new ResXResourceWriter(Path.Combine(folder, "page.resx")))
+                {
                     writer.AddResource("Gruss", "Hallo");
+                    writer.AddResource("Selbst", "x <%Selbst%>");
+                    writer.AddResource("A", "<%B%>");
+                    writer.AddResource("B", "<%A%>");
+                    writer.AddResource("C", "<%Gruss%>!");
+                }
 
                 TextLocalisator.CompileAllResourceFiles(folder);
                 var localisator = new TextLocalisator(CultureInfo.InvariantCulture);
                 string text = localisator.LocalizeFile(Path.Combine(folder, "page.html"), true);
                 Assert.Equal("<p>Hallo, Welt</p>", localisator.ReplaceText(text, "Name", "Welt"));
+
+                // Markers inside a value are filled too; one that leads back to its own key keeps
+                // that marker instead of growing forever.
+                var cyclic = System.Threading.Tasks.Task.Run(() => localisator.LocalizeText("<%C%> <%Selbst%> <%A%>"));
+                Assert.True(cyclic.Wait(5000));
+                Assert.Equal("Hallo! x <%Selbst%> <%A%>", cyclic.Result);
             }
             finally
             {
@@ -278,6 +290,15 @@ namespace Obveza.Tests
             worker.Start(() => { sawEarlyStop = worker.WaitForStopRequest(5000); worker.SignalStopped(); });
             worker.Stop(5000);
             Assert.True(sawEarlyStop);
+
+            // The plain Stop waits the StopTimeout that the worker was built with.
+            var slow = new WorkerThread(200);
+            var release = new ManualResetEventSlim();
+            slow.Start(() => { release.Wait(10000); slow.SignalStopped(); });
+            var watch = System.Diagnostics.Stopwatch.StartNew();
+            slow.Stop();
+            release.Set();
+            Assert.True(watch.ElapsedMilliseconds < 5000);
 
             var list = new LockedList<int>();
             int events = 0;
@@ -395,6 +416,46 @@ namespace Obveza.Tests
             try
             {
                 SmtpConnectionTest.Test("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, false);
+            }
+            finally
+            {
+                listener.Stop();
+            }
+        }
+
+        [Fact]
+        public void SmtpTestWithSslAsksForStartTlsInPlainText()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var received = new List<string>();
+            var server = new Thread(() =>
+            {
+                // A submission port: greeting, EHLO and STARTTLS in plain text, then the handshake.
+                using (TcpClient client = listener.AcceptTcpClient())
+                using (var reader = new StreamReader(client.GetStream()))
+                using (var writer = new StreamWriter(client.GetStream()) { AutoFlush = true, NewLine = "\r\n" })
+                {
+                    client.ReceiveTimeout = 3000;
+                    try
+                    {
+                        writer.WriteLine("220 ready");
+                        received.Add(reader.ReadLine());
+                        writer.Write("250-hello\r\n250 STARTTLS\r\n");
+                        received.Add(reader.ReadLine());
+                        writer.WriteLine("220 go ahead");
+                    }
+                    catch (IOException) { }
+                }
+            });
+            server.IsBackground = true;
+            server.Start();
+            try
+            {
+                // The server closes instead of a handshake.
+                Assert.ThrowsAny<Exception>(() => SmtpConnectionTest.Test("127.0.0.1", ((IPEndPoint)listener.LocalEndpoint).Port, true));
+                server.Join(5000);
+                Assert.Equal(new[] { "EHLO " + Dns.GetHostName(), "STARTTLS" }, received);
             }
             finally
             {

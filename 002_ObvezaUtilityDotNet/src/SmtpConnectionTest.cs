@@ -149,9 +149,37 @@ namespace Obveza.Utility.DotNet
         {
             private System.Net.Security.SslStream _sslStream;
             private System.Net.Sockets.TcpClient _client;
+            private string greeting;
             public SmtpConnectorWithSsl(string smtpServerAddress, int port, int msecTimeout = 10000) : base(smtpServerAddress, port, msecTimeout)
             {
                 var client = new TcpClient(smtpServerAddress, port);
+                // As with SmtpClient.EnableSsl, the session starts in plain text and STARTTLS turns
+                // it into TLS (RFC 3207). The greeting is kept for the first CheckResponse; any
+                // other greeting leaves no stream, so that check fails.
+                var plain = new System.IO.StreamReader(client.GetStream(), Encoding.UTF8);
+                Func<string> readReply = () =>
+                {
+                    // A reply goes on over "250-" lines up to the line with a space after the code.
+                    string line, reply = "";
+                    do { line = plain.ReadLine() ?? "000"; reply += line + EOF; } while (line.Length > 3 && line[3] == '-');
+                    return reply;
+                };
+                greeting = readReply();
+                if (!greeting.StartsWith("220"))
+                {
+                    client.Close();
+                    return;
+                }
+                foreach (var command in new[] { "EHLO " + Dns.GetHostName(), "STARTTLS" })
+                {
+                    var bytes = Encoding.UTF8.GetBytes(command + EOF);
+                    client.GetStream().Write(bytes, 0, bytes.Length);
+                    if (!readReply().StartsWith(command == "STARTTLS" ? "220" : "250"))
+                    {
+                        client.Close();
+                        throw new System.Security.Authentication.AuthenticationException(command + " refused");
+                    }
+                }
                 this._sslStream = new SslStream(client.GetStream(), false, new RemoteCertificateValidationCallback(ValidateServerCertificate), null);
                 // On a failed TLS handshake, the TCP connection is closed before the exception is
                 // passed on.
@@ -209,7 +237,8 @@ namespace Obveza.Utility.DotNet
             public override bool CheckResponse(int expectedCode)
             {
                 if (_sslStream == null) return false;
-                LastResponse = ReadMessageFromStream(_sslStream);
+                LastResponse = greeting ?? ReadMessageFromStream(_sslStream);
+                greeting = null;
                 if (Convert.ToInt32(LastResponse.Substring(0, 3)) == expectedCode) return true;
                 return false;
             }

@@ -355,7 +355,8 @@ namespace Obveza.Utility.DotNet
         /// <param name="resman"></param>
         /// <param name="culture"></param>
         /// <returns></returns>
-        private static string replaceEscapedStringResources(string source, string escapeStart, string escapeEnd, ResourceManager resman, CultureInfo culture, string rplstart, string rplend, ReplaceTextDelegate ReplaceTextCallback = null)
+        /// <param name="expanding">Keys whose values are being expanded around this text; they are left as they are.</param>
+        private static string replaceEscapedStringResources(string source, string escapeStart, string escapeEnd, ResourceManager resman, CultureInfo culture, string rplstart, string rplend, ReplaceTextDelegate ReplaceTextCallback = null, List<string> expanding = null)
         {
             String tmp = source;
             Int32 pos = 0;
@@ -389,7 +390,7 @@ namespace Obveza.Utility.DotNet
                                     // Non-string resources are inserted through ToString.
                                     object o = resman.GetObject(key, culture);
 
-                                    if (o != null)
+                                    if (o != null && (expanding == null || !expanding.Contains(key)))
                                     {
                                         value = o.ToString();
 
@@ -409,10 +410,13 @@ namespace Obveza.Utility.DotNet
 
                             if (value != null)
                             {
-                                // Replaces every occurrence of this placeholder at once. pos stays
-                                // at start, so markers inside the inserted value are expanded too.
+                                // Markers inside the value are expanded first, with this key among
+                                // the expanding ones, so a value that leads back to its own key
+                                // keeps that marker. Every occurrence of this placeholder is then
+                                // replaced at once and scanning goes on after the inserted value.
+                                value = replaceEscapedStringResources(value, escapeStart, escapeEnd, resman, culture, rplstart, rplend, ReplaceTextCallback, new List<string>(expanding ?? new List<string>()) { key });
                                 tmp = tmp.Replace(escapeStart + key + escapeEnd, rplstart + value + rplend);
-                                pos = start;
+                                pos = start + rplstart.Length + value.Length + rplend.Length;
                             }
                             else
                             {
