@@ -415,8 +415,9 @@ namespace Obveza.Utility.DotNet
                                 // keeps that marker. Every occurrence of this placeholder is then
                                 // replaced at once and scanning goes on after the inserted value.
                                 value = replaceEscapedStringResources(value, escapeStart, escapeEnd, resman, culture, rplstart, rplend, ReplaceTextCallback, new List<string>(expanding ?? new List<string>()) { key });
-                                tmp = tmp.Replace(escapeStart + key + escapeEnd, rplstart + value + rplend);
-                                pos = start + rplstart.Length + value.Length + rplend.Length;
+                                value = rplstart + value + rplend;
+                                tmp = tmp.Replace(escapeStart + key + escapeEnd, value);
+                                pos = start + value.Length;
                             }
                             else
                             {
